@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace DbOptimize {
+  public partial class App : Application {
+  }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using MobileClientXT.Applications.Services.SyncJobs.ImportOrder;
+using MobileClientXT.Domain;
+using MobileClientXT.Domain.External;
+using MobileClientXT.Domain.External.Generated;
+using MobileClientXT.Domain.Settings;
+using MobileClientXT.Domain.Sync;
+using MobileClientXT.Foundation.FbGlobal;
+using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Persistence.Services;
+using MobileClientXT.RemoteServices.EventArguments;
+using MobileClientXT.RemoteServices.UnifiedExportService;
+
+namespace MobileClientXT.Applications.Services.SyncJobs.Import
+{
+    /// <summary>
+    /// Imports the LM sampling plan from files that carry the probenplanLm signature. It keeps the
+    /// job name set by the base class.
+    /// </summary>
+    public class SyncJobImportProbenplanFile : SyncJobImportProbenplanFileBase
+    {
+        #region Constructors
+
+        public SyncJobImportProbenplanFile(
+            CompositionContainer container,
+            SyncSettings settings,
+            UserSettings userSettings,
+            UsernameToken userToken)
+            : base(container, settings, userSettings, userToken)
+        {
+            ProbenplanPositionRepository = container.GetExportedValue<ILmProbenplanPositionRepository>();
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public override SyncJobResult DoSyncJob(BackgroundWorker b, DateTime lastSync)
+        {
+            // Commits after every 20 entries.
+            MaxItemsPerTransaction = 20; // prevents dbEntityValidationExceptions caused by obsolete outdated proben entries
+
+            count = 0;
+            // Reset on every run, because the base class adds to these fields across files.
+            excludeList = new List<ProbenplanPositionBase>();
+            SyncJobResult result = null;
+
+            ImportOrderOptimizerTimestamp importOrderOptimizer = new ImportOrderOptimizerTimestamp();
+            importOrderOptimizer.SignatureCheckXpath = "//entityContainer/probenplanLm";
+            importOrderOptimizer.TimestampXpath = "//entityContainer/meta/timestamp";
+
+            result = DoFileImport(b, lastSync, (s, worker, arg3, arg4) => DoImportInternal(s, worker, arg3, arg4, plan => plan.probenplanLm.ToList<probenplanBaseType>()), importOrderOptimizer, "", ImportProcessorProbenplan);
+
+            // Deletes every stored LM entry that was not imported in this run. If no file matched,
+            // all stored entries are deleted.
+            ProbenplanPositionRepository.DeleteAll(excludeList);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Offered only when the sampling plan is enabled and the Fachbereich is LM.
+        /// </summary>
+        public override bool CanRunSyncJob(IConfigurationService configurationService, MobilFachbereich currentFachbereich)
+        {
+            return configurationService.IsProbenplanEnabled() && currentFachbereich == MobilFachbereich.LM;
+        }
+
+        #endregion
+    }
+}

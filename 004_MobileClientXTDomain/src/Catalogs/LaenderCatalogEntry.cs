@@ -1,0 +1,10 @@
+namespace MobileClientXT.Domain.Catalogs
+{
+    /// <summary>
+    /// Typed catalog entry for countries.
+    /// </summary>
+    public class LaenderCatalogEntry : CommonCatalogEntry
+    {
+
+    }
+}

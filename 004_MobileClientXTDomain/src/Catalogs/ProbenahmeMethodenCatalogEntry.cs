@@ -1,0 +1,7 @@
+namespace MobileClientXT.Domain.Catalogs
+{
+    /// <summary>
+    /// Catalog entry with no fields beyond the common ones.
+    /// </summary>
+    public class ProbenahmeMethodenCatalogEntry : CommonCatalogEntry { }
+}

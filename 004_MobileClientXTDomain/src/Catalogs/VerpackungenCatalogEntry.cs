@@ -1,0 +1,10 @@
+namespace MobileClientXT.Domain.Catalogs
+{
+    /// <summary>
+    /// Typed catalog entry for packaging kinds.
+    /// </summary>
+    public class VerpackungenCatalogEntry : CommonCatalogEntry
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace MobileClientXT.Domain
+{
+    public interface IObjectState
+    {
+        ObjectState PersistenceState { get; set; }
+    }
+}

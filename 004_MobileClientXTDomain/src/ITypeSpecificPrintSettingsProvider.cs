@@ -1,0 +1,10 @@
+using MobileClientXT.Domain.Settings;
+using System;
+
+namespace MobileClientXT.Domain
+{
+    public interface ITypeSpecificPrintSettingsProvider
+    {
+        Int32 GetCopyCount(UserSettings userSettings);
+    }
+}

@@ -1,0 +1,10 @@
+namespace MobileClientXT.Domain
+{
+    /// <summary>
+    /// Kontrollbereich für die LMÜ
+    /// </summary>
+    public class LmKontrollBereich
+        : KontrollBereichBase
+    {
+    }
+}

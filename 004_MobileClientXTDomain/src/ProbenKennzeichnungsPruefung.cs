@@ -1,0 +1,9 @@
+namespace MobileClientXT.Domain
+{
+  public enum ProbenKennzeichnungsPruefung
+  {
+        pkpNone = 0,
+        pkpOk = 1,
+        pkpVerstoss = 2,
+  }
+}

@@ -1,0 +1,17 @@
+namespace MobileClientXT.Domain
+{
+    /// <summary>
+    /// Risikoeinschätzung
+    /// </summary>
+    public class RiskAssessmentBase
+        : TaetigkeitBase
+    {
+
+        /// <summary>
+        /// Risiokeeinschätzungen
+        /// </summary>
+        public RiskAssessmentBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MobileClientXT.Domain.Settings
+{
+    public enum ProxyUsageProfile
+    {
+      puNoProxy,
+      puIESetting,
+      puCustomSettings,
+    }
+}

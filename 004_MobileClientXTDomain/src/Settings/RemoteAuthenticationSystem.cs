@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+
+namespace MobileClientXT.Domain.Settings
+{
+    public enum RemoteAuthenticationSystem
+    {
+		rasNoAuthentication = 0,
+		rasGalsaniaIp = 1,
+    }
+}

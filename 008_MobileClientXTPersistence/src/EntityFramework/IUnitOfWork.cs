@@ -1,0 +1,13 @@
+namespace MobileClientXT.Persistence.EntityFramework
+{
+    public interface IUnitOfWork
+    {
+        /// <summary>
+        /// Both Dispose overloads are part of the contract, so callers may use either one.
+        /// </summary>
+        void Dispose();
+        void Save(bool applyStateChanges = true);
+        void Dispose(bool disposing);
+        IRepository<T> Repository<T>() where T : class;
+    }
+}

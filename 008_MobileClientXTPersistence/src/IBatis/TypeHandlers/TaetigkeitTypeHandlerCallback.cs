@@ -1,0 +1,92 @@
+using System;
+using IBatisNet.DataMapper.TypeHandlers;
+using MobileClientXT.Domain;
+
+namespace MobileClientXT.Persistence.IBatis.TypeHandlers
+{
+	public class TaetigkeitTypeHandlerCallback : ITypeHandlerCallback
+	{
+		public object GetResult(IResultGetter getter)
+		{
+			var id = getter.DataReader["TAETIGKEIT_ID"] != null ? getter.DataReader["TAETIGKEIT_ID"].ToString() : null;
+
+			// A missing activity id or a non-short type column gives null instead of an activity.
+			if (string.IsNullOrEmpty(id) || !(getter.Value is short)) return null;
+
+			var taetigkeitTypeId = (TaetigkeitType)(short)getter.Value;
+
+			switch (taetigkeitTypeId)
+			{
+				case TaetigkeitType.Probenahme:
+					return new LmProbenahme { Id = id };
+
+				case TaetigkeitType.Kontrolle:
+					return new LmKontrolle { Id = id };
+
+				case TaetigkeitType.RiskAssCalc:
+					return new RiskAssessmentResult { Id = id };
+
+				case TaetigkeitType.Massname:
+					return new Massnahme { Id = id };
+
+				case TaetigkeitType.WeitereTaetigkeit:
+					return new WeitereTaetigkeit { Id = id };
+
+				case TaetigkeitType.FmProbenahme:
+					return new FmProbenahme { Id = id };
+
+				case TaetigkeitType.FmKontrolle:
+					return new FmKontrolle { Id = id };
+
+				default:
+					// Unknown type codes still give a base activity carrying the id.
+					return new TaetigkeitBase() { Id = id };
+			}
+		}
+
+		public object NullValue
+		{
+			get { return null; }
+		}
+
+		public void SetParameter(IParameterSetter setter, object parameter)
+		{
+			if (parameter != null)
+			{
+                // Any non-null activity is written as 0, not as its type code.
+                setter.Value = 0;
+            }
+		}
+
+		public object ValueOf(string s)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <summary>
+		/// LmKontrolle is checked before FmKontrolle and FmProbenahme; if those derive from the Lm
+		/// types, reordering changes the result. Massnahme never maps back to its own code.
+		/// </summary>
+		public static TaetigkeitType ConvertToTaetigkeitTypeId( TaetigkeitBase tb )
+		{
+			if( tb != null )
+			{
+				if( tb is LmProbenahme ){
+					return TaetigkeitType.Probenahme;
+				} else if( tb is LmKontrolle ){
+					return TaetigkeitType.Kontrolle;
+				} else if( tb is RiskAssessmentResult ){
+					return TaetigkeitType.RiskAssCalc;
+				} else if( tb is FmKontrolle ){
+					return TaetigkeitType.FmKontrolle;
+				} else if( tb is FmProbenahme ){
+					return TaetigkeitType.FmProbenahme;
+                } else if (tb is TamKontrolle ) {
+                    return TaetigkeitType.TamKontrolle;
+				}			
+			}
+			// Null and unmatched types all fall back to WeitereTaetigkeit.
+			return TaetigkeitType.WeitereTaetigkeit; // Nur noch Weitere Tätigkeit
+		}
+	}
+}
