@@ -55,7 +55,7 @@ namespace DbOptimize {
                 fbBackup.BackupFiles.Add(new FbBackupFile(backupPath, new int?(2048)));
                 fbBackup.Verbose = true;
                 fbBackup.Options = FbBackupFlags.IgnoreLimbo;
-                fbBackup.ServiceOutput += new ServiceOutputEventHandler(this.ServiceOutput);
+                fbBackup.ServiceOutput += this.ServiceOutput;
                 fbBackup.Execute();
 
 
@@ -75,7 +75,7 @@ namespace DbOptimize {
                 // Create lets the restore build a new file, and Replace lets it overwrite one that
                 // already exists at the target path.
                 fbRestore.Options = FbRestoreFlags.Replace | FbRestoreFlags.Create;
-                fbRestore.ServiceOutput += new ServiceOutputEventHandler(this.ServiceOutput);
+                fbRestore.ServiceOutput += this.ServiceOutput;
                 fbRestore.Execute();
                 
                 Thread.Sleep(2000);

@@ -2787,13 +2787,13 @@ namespace MobileClientXT.Foundation
             [Option('i', "immediatesync", Required = false)]
             public string CommandLineImmediateSync { get; set; }
 
-            [OptionArray('r', "remoteparams", Required = false)]
-            public string[] CommandLineRemotingTestParams { get; set; }
+            [Option('r', "remoteparams", Required = false)]
+            public IEnumerable<string> CommandLineRemotingTestParams { get; set; }
 
-            [Option('m', "messaging", DefaultValue = false, Required = false)]
+            [Option('m', "messaging", Default = false, Required = false)]
             public bool CommandLineEnableInterprocessMessaging { get; set; }
 
-            [Option('s', "several", DefaultValue = false, Required = false)]
+            [Option('s', "several", Default = false, Required = false)]
             public bool CommandLineSeveralInstances { get; set; }
 
             [Option('f', "forcereportreloading", Required = false)]
@@ -2839,7 +2839,7 @@ namespace MobileClientXT.Foundation
             {
                 StoreCommandLineParameters(parameters);
                 var commandLineParams = new LocalCommandLineParams();
-                CommandLine.Parser.Default.ParseArguments(parameters, commandLineParams);
+                CommandLine.Parser.Default.ParseArguments<LocalCommandLineParams>(parameters).WithParsed(o => commandLineParams = o);
                 CommandLine_UserDirectory = commandLineParams.CommandLineUserDirectory != null ? ReplacePlaceHolders(commandLineParams.CommandLineUserDirectory) : null;
                 CommandLine_LicenseFileName = commandLineParams.CommandLineLicenseFileName != null ? ReplacePlaceHolders(commandLineParams.CommandLineLicenseFileName) : null;
                 CommandLine_DatabaseLocation = commandLineParams.CommandLineDatabaseLocation != null ? ReplacePlaceHolders(commandLineParams.CommandLineDatabaseLocation) : null;
