@@ -1,0 +1,37 @@
+// Small working replacement for WPFLocalizeExtension, written for this project: the attached properties that
+// give the {lex:Loc Key} texts of a view their default assembly and dictionary (inherited down the element tree).
+using System.Windows;
+
+namespace WPFLocalizeExtension.Providers
+{
+    public static class ResxLocalizationProvider
+    {
+        public static readonly DependencyProperty DefaultAssemblyProperty = DependencyProperty.RegisterAttached(
+            "DefaultAssembly", typeof(string), typeof(ResxLocalizationProvider),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+
+        public static readonly DependencyProperty DefaultDictionaryProperty = DependencyProperty.RegisterAttached(
+            "DefaultDictionary", typeof(string), typeof(ResxLocalizationProvider),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+
+        public static string GetDefaultAssembly(DependencyObject obj)
+        {
+            return (string)obj.GetValue(DefaultAssemblyProperty);
+        }
+
+        public static void SetDefaultAssembly(DependencyObject obj, string value)
+        {
+            obj.SetValue(DefaultAssemblyProperty, value);
+        }
+
+        public static string GetDefaultDictionary(DependencyObject obj)
+        {
+            return (string)obj.GetValue(DefaultDictionaryProperty);
+        }
+
+        public static void SetDefaultDictionary(DependencyObject obj, string value)
+        {
+            obj.SetValue(DefaultDictionaryProperty, value);
+        }
+    }
+}
