@@ -24,6 +24,20 @@ namespace MobileClientXT.Domain
         adcNichtKontrollBericht = 14,
         adcWeitereTaetigkeitBericht = 15,
         adcBetriebsListe = 17,
-        adcA5Etikett2 = 18
+        adcA5Etikett2 = 18,
+        Order = 19,
+        FormbaseElectronic = 20,
+        MobileReservationCanceled = 21,
+        DrugOut = 22,
+        StructureRating = 23,
+        OtherRiskDocument = 24,
+        FmReport = 25,
+        Bestandsplan = 26,
+        SpoGraphic = 27,
+        Gefaehrdungsbeurteilung = 28,
+        Uebersichtsbild = 29,
+        Massnahmenplan = 30,
+        Foto = 31,
+        Soptograph = 32
     }
 }

@@ -1,4 +1,3 @@
-using MobileClientXT.Foundation.Sys;
 
 namespace MobileClientXT.Domain
 {
@@ -11,5 +10,7 @@ namespace MobileClientXT.Domain
         /// </summary>
         adfXtraReportPreviewFormat = 3,
         adfUnknown = 4,
+        PdfOriginal = 5,
+        Raster = 6
     }
 }

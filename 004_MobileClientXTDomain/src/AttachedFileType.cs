@@ -29,6 +29,9 @@ namespace MobileClientXT.Domain
         /// </summary>
         afProbenplandokumentNrkp = 4,
 
-        afProbenplandokumentHyg = 5
+        afProbenplandokumentHyg = 5,
+        Pdf = 6,
+        Videos = 7,
+        Andim = 8
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.SearchParameters;
 using MobileClientXT.Domain.Settings;
 namespace MobileClientXT.Domain
 {

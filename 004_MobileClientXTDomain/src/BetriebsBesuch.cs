@@ -1,4 +1,3 @@
-using MobileClientXT.Domain.Filters;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Foundation;
 using NLog;

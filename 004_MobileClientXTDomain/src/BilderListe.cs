@@ -18,7 +18,7 @@ namespace MobileClientXT.Domain
         /// </summary>
         public BilderListe(List<AttachedFile> attachedFiles,
                            Func<AttachedFile, byte[]> getAttachedContent,
-                           CommonUtils.ImageOrientation orientation = CommonUtils.ImageOrientation.ioNone)
+                           CommonUtils.ImageOrientation orientation = CommonUtils.ImageOrientation.standard)
         {
             AttachedFiles = attachedFiles ?? new List<AttachedFile>();
             getAttachedFileContent = getAttachedContent;

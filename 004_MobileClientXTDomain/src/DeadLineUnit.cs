@@ -25,5 +25,8 @@ namespace MobileClientXT.Domain
         /// sofort
         /// </summary>
         dluNow = 4,
+        Hour = 5,
+        BusinessDay = 6,
+        USER_DEFINED = 7
     }
 }

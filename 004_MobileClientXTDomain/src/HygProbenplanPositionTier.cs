@@ -8,7 +8,7 @@ namespace MobileClientXT.Domain
     {
         public HygProbenplanPosition UntersuchungsPosition { get; set; }
 
-        public HygTierart TierArt { get; set; }
+        public HygTierartCatalogEntry TierArt { get; set; }
 
         /// <summary>
         /// Defaults to 0. SchlachtTierlisten is not initialised and stays null until assigned.

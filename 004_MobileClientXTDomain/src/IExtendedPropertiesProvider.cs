@@ -1,4 +1,3 @@
-using MobileClientXT.Domain.Extensions.Persistence;
 using MobileClientXT.Foundation.PropterySerialization;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -6,5 +6,6 @@ namespace MobileClientXT.Domain
         kpbUnverz = 1,
         kpbZeitraum = 2,
         kpbDatum = 3,
+        ZukuenftigeVorkehrung = 4
   }
 }

@@ -8,6 +8,7 @@ namespace MobileClientXT.Domain
         Unchanged = 0,
         Added = 1,
         Modified = 2,
-        Deleted = 3
+        Deleted = 3,
+        Proxy = 4
     }
 }

@@ -5,5 +5,7 @@ namespace MobileClientXT.Domain
         pkpNone = 0,
         pkpOk = 1,
         pkpVerstoss = 2,
+        Vorschrift = 3,
+        KeineVorschrift = 4
   }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Rechtsnormen;
 using MobileClientXT.Domain.Settings;
-using MobileClientXT.Foundation.Helper;
 using MobileClientXT.Foundation.PropterySerialization;
 using NLog;
 
@@ -286,7 +285,7 @@ namespace MobileClientXT.Domain
             // as adcNone, so it yields only the business letter.
             var emailSettings = new List<EmailSettings>();
 
-            var documentClass = attachedDocument != null ? attachedDocument.Class : AttachedDocumentClass.adcNone;
+            var documentClass = attachedDocument != null ? attachedDocument.Class : AttachedDocumentClass.adcUnknown;
 
             if (documentClass != AttachedDocumentClass.adcHerstellerAnschreiben)
             {
@@ -329,7 +328,7 @@ namespace MobileClientXT.Domain
 
 
             if (documentClass == AttachedDocumentClass.adcHerstellerAnschreiben ||
-                (sendDocument2AllRecipients && documentClass != AttachedDocumentClass.adcProtokoll))
+                (sendDocument2AllRecipients && documentClass != AttachedDocumentClass.adcProbenahmeForm))
             {
                 var anschreibenHersteller = new EmailSettings("emailAdressatHersteller");
 

@@ -11,6 +11,9 @@ namespace MobileClientXT.Domain
       ltFmKontrolle = 6,
       ltTamKontrolle = 7,
       ltDmProbenahme = 8,
-      ltDmKontrolle = 9
+      ltDmKontrolle = 9,
+      MassnahmeOT = 10,
+      MassnahmeTE = 11,
+      MassnahmeTAM = 12
   }
 }

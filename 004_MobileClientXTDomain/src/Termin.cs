@@ -14,7 +14,12 @@ namespace MobileClientXT.Domain
             Plankontrolle,
             Wiedervorlage,
             LetzteKontrolle,
-            LetzteProbenahme
+            LetzteProbenahme,
+            MindestTermin,
+            NachKontrolle,
+            KEK,
+            MobileBegehung,
+            MobileTierTransport
         }
 
         /// <summary>

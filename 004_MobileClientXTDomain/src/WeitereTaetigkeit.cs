@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using NLog;
-using MobileClientXT.Foundation.Win;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Domain.Settings;

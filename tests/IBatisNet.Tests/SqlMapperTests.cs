@@ -1,7 +1,6 @@
 // Tests of the rules of the iBATIS.NET replacement (stubs/IBatisNet) on a real embedded Firebird database.
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using IBatisNet.DataMapper;
 using Xunit;
 
@@ -65,7 +64,11 @@ namespace IBatisNet.Tests
             db.Mapper.BeginTransaction();
             db.Mapper.Insert("insertPerson", new Person { Id = "1", Name = "Anna" });
             Assert.True(db.Mapper.LocalSession.IsTransactionStart);
-            Assert.Null(Task.Run(() => db.Mapper.LocalSession).Result);
+            ISqlMapSession otherThreadSession = db.Mapper.LocalSession;
+            var other = new System.Threading.Thread(() => otherThreadSession = db.Mapper.LocalSession);
+            other.Start();
+            other.Join();
+            Assert.Null(otherThreadSession);
             db.Mapper.RollBackTransaction();
             Assert.Null(db.Mapper.LocalSession);
             Assert.Equal(0, db.Mapper.QueryForObject<int>("countPersons", null));

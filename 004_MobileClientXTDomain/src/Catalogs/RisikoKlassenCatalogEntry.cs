@@ -7,7 +7,7 @@ namespace MobileClientXT.Domain.Catalogs
             // A new risk class always starts with an empty DeadLine and the rcmNormal method, so
             // neither is null.
             DeadLine = new DeadLine();
-            RiskCalualaionMethod = RiskCalculationMethod.rcmNormal;
+            RiskCalualaionMethod = RiskCalculationMethod.KbStandard;
         }
         public DeadLine DeadLine { get; set; }
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using NLog;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 
 namespace MobileClientXT.Domain.Settings
 {
@@ -130,7 +130,7 @@ namespace MobileClientXT.Domain.Settings
         /// </summary>
         protected FachbereichSettings()
         {
-            RiskAssessmentCalculation = RiskAssessmentCalculation.racStandard;
+            RiskAssessmentCalculation = RiskAssessmentCalculation.Standard;
             AnzeigeOwiKennzeichen = false;
             IsVerstossZeitraumVisible = true;
             IsGesetzVisible = false;

@@ -3,7 +3,7 @@ using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Checklists;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Rechtsnormen;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 
 namespace MobileClientXT.Domain.Settings
 {
@@ -162,6 +162,8 @@ namespace MobileClientXT.Domain.Settings
         {
             return probenplanServerExpDef;
         }
+        public override ServerInterfaceDefinition GetDefaultNrkpProbenplanServerExportDefintion() { throw new System.NotSupportedException(); }
+        public override ServerInterfaceDefinition GetDefaultHygProbenplanServerExportDefinition() { throw new System.NotSupportedException(); }
 
         /// <summary>
         /// Returns the same instance on every call, with export "aBetriebsfavoriten" at version

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using MobileClientXT.Foundation;
 using System.Diagnostics.CodeAnalysis;
-using MobileClientXT.Foundation.ConfigurationSettingsFormat;
 using System.Runtime.Serialization.Formatters.Binary;
-using MobileClientXT.Foundation.Sys;
 
 namespace MobileClientXT.Domain.Settings
 {
@@ -114,9 +112,9 @@ namespace MobileClientXT.Domain.Settings
 
         public LicenseSettings()
         {
-            LicenseType = LicenseType.ltDemo;
+            LicenseType = LicenseType.Demo;
             LicenseeName = "Nicht Lizensiert";
-            LicensedBetriebsSync = LicensedBetriebsSync.lbsDefault;
+            LicensedBetriebsSync = LicensedBetriebsSync.Undefined;
             AllowSyncSettingsModification = true;
             AllowPersonalSettingsModification = true;
             LicensedBetriebExportRequestIdentifier = null;

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Catalogs;
 using System.Xml.Serialization;
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Foundation.Configuration;
-using MobileClientXT.Foundation.Persistence;
-using MobileClientXT.Foundation.Logging;
+using static MobileClientXT.Foundation.FbGlobal;
 using NLog;
 
 namespace MobileClientXT.Domain.Settings
@@ -894,7 +891,7 @@ namespace MobileClientXT.Domain.Settings
 
         public override MobilFachbereich GetInternalFachbereich()
         {
-            return MobilFachbereich.Lm;
+            return MobilFachbereich.LM;
         }
 
         /// <summary>

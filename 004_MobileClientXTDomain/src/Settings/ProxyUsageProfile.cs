@@ -5,5 +5,8 @@ namespace MobileClientXT.Domain.Settings
       puNoProxy,
       puIESetting,
       puCustomSettings,
+      UseSystemSettingsWithStoredCredentials,
+      UseUserProxyPresetWithCredential,
+      UseUserProxyConfigWithCredential
     }
 }

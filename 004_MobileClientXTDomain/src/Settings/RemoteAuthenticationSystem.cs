@@ -6,5 +6,6 @@ namespace MobileClientXT.Domain.Settings
     {
 		rasNoAuthentication = 0,
 		rasGalsaniaIp = 1,
+		ActiveDirectory = 2
     }
 }

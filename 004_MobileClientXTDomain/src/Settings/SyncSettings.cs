@@ -1,7 +1,4 @@
-using MobileClientXT.Domain.Exceptions;
-using MobileClientXT.Domain.Extensions.Persistence;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.ExceptionManagement;
 using MobileClientXT.Foundation.PropterySerialization;
 using System;
 using System.Diagnostics.CodeAnalysis;

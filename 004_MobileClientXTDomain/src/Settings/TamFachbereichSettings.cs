@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 using MobileClientXT.Domain.Rechtsnormen;
 
 
@@ -152,7 +152,7 @@ namespace MobileClientXT.Domain.Settings
 
         public override MobilFachbereich GetInternalFachbereich()
         {
-            return MobilFachbereich.Tam;
+            return MobilFachbereich.TAM;
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Foundation.Win;
+using static MobileClientXT.Foundation.FbGlobal;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Checklists;

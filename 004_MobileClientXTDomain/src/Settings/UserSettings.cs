@@ -380,7 +380,7 @@ namespace MobileClientXT.Domain.Settings
             FachbereichUserSettings singleSettings;
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.Lm:
+                case FbGlobal.MobilFachbereich.LM:
                     // Matches on the runtime type, so the first entry of that subclass wins and
                     // any later duplicate is ignored.
                     singleSettings = FachbereichUserSettings.FirstOrDefault(fbs => fbs is LmFachbereichUserSettings);
@@ -390,7 +390,7 @@ namespace MobileClientXT.Domain.Settings
                     }
                     singleSettings = new LmFachbereichUserSettings();
                     break;
-                case FbGlobal.MobilFachbereich.Fm:
+                case FbGlobal.MobilFachbereich.FM:
                     singleSettings = FachbereichUserSettings.FirstOrDefault(fbs => fbs is FmFachbereichUserSettings);
                     if (singleSettings != null)
                     {
@@ -398,7 +398,7 @@ namespace MobileClientXT.Domain.Settings
                     }
                     singleSettings = new FmFachbereichUserSettings();
                     break;
-                case FbGlobal.MobilFachbereich.Tam:
+                case FbGlobal.MobilFachbereich.TAM:
                     singleSettings = FachbereichUserSettings.FirstOrDefault(fbs => fbs is TamFachbereichUserSettings);
                     if (singleSettings != null)
                     {

@@ -1,5 +1,4 @@
 using System;
-using MobileClientXT.Foundation.Win;
 
 namespace MobileClientXT.Domain.Sync
 {
@@ -39,7 +38,7 @@ namespace MobileClientXT.Domain.Sync
     {
         public FileSyncJobResult()
         {
-            FileSyncFault = FileSyncFault.fsfNoFault;
+            FileSyncFault = FileSyncFault.Success;
         }
 
         public FileSyncFault FileSyncFault { get; set; }
@@ -49,7 +48,7 @@ namespace MobileClientXT.Domain.Sync
         /// </summary>
         public override Boolean IsFault()
         {
-            return FileSyncFault.fsfNoFault != FileSyncFault;
+            return FileSyncFault.Success != FileSyncFault;
         }
 
     }
@@ -58,7 +57,7 @@ namespace MobileClientXT.Domain.Sync
     {
         public WsSyncJobResult()
         {
-            WSFault = WSFault.wsNoFault;
+            WSFault = WSFault.NoFault;
         }
 
         public WSFault WSFault { get; set; }
@@ -69,7 +68,7 @@ namespace MobileClientXT.Domain.Sync
         /// </summary>
         public override bool IsFault()
         {
-            return WSFault.wsNoFault != WSFault;
+            return WSFault.NoFault != WSFault;
         }
     }
 

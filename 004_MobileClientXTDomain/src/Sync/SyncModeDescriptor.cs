@@ -1,4 +1,3 @@
-using MobileClientXT.Foundation.Win;
 
 namespace MobileClientXT.Domain.Sync
 {

@@ -40,7 +40,7 @@ namespace MobileClientXT.Domain.External.Generated {
         public optionTypeType fld_type {
             get {
                 if ((this.fld_typeField == null)) {
-                    return optionTypeType.@string;
+                    return optionTypeType.String;
                 }
                 else {
                     return this.fld_typeField.Value;

@@ -151,7 +151,7 @@ namespace MobileClientXT.Domain.External.Generated {
 
         public SmileyFarbWertungInfoType farbWertung {
             get {
-                return this.farbWertungField.HasValue ? this.farbWertungField.Value : SmileyFarbWertungInfoType.fwGruen;
+                return this.farbWertungField.HasValue ? this.farbWertungField.Value : SmileyFarbWertungInfoType.gruen;
             }
             set {
                 this.farbWertungField = value;

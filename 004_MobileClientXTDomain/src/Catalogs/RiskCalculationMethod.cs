@@ -1,0 +1,11 @@
+namespace MobileClientXT.Domain.Catalogs
+{
+    /// <summary>
+    /// Berechnungsmethode der Risikoklassen; KbStandard ist der Vorgabewert.
+    /// </summary>
+    public enum RiskCalculationMethod
+    {
+        KbStandard,
+        KbMethod2
+    }
+}

@@ -1,0 +1,20 @@
+// Hand-written in the style of the xsd.exe-generated files beside it: the check-list enums that
+// zeilenTyp and zelleTyp name but whose generated code is missing. Only values the callers use.
+namespace MobileClientXT.Domain.External.Generated.checkliste {
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.galsania.de/schemas/check-list-1.0")]
+    public enum zeilenTypVerhalten {
+
+        editierbareBemerkungKontrollwert,
+
+        fehlendeEintragungTituliert,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.galsania.de/schemas/check-list-1.0")]
+    public enum zelleTypCheckVerstoss {
+    }
+}

@@ -1,0 +1,10 @@
+namespace MobileClientXT.Domain.Rechtsnormen
+{
+    /// <summary>
+    /// Gemeinsamer Eintrag des Rechtsnormenbaums (Rechtsnorm und RechtsnormText).
+    /// </summary>
+    public interface IRechtsnormEntry
+    {
+        string Key { get; }
+    }
+}

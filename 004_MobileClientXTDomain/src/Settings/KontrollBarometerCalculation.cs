@@ -1,0 +1,11 @@
+namespace MobileClientXT.Domain.Settings
+{
+    /// <summary>
+    /// Berechnungsart des Kontrollbarometers.
+    /// </summary>
+    public enum KontrollBarometerCalculation
+    {
+        None,
+        Relevant
+    }
+}
