@@ -80,38 +80,38 @@ namespace MobileClientXT.RemoteServices
             string exceptionText = e.Message.ToLower();
             if (exceptionText.Contains("resourceismissingexception"))
             {
-                return WSFault.MISSING_KONTROLLE_CATALOG;
+                return WSFault.EntityNotAvailabel;
             }
             if (exceptionText.Contains("security") && exceptionText.Contains("username"))
             {
-                return WSFault.INVALID_LOGIN_DATA;
+                return WSFault.AuthenticationFailed;
             }
             if (e is EndpointNotFoundException)
             {
-                return WSFault.SERVER_NOT_AVAILABLE;
+                return WSFault.ServerConnectionFailed;
             }
             if (e is TimeoutException)
             {
-                return WSFault.SERVER_NO_ANSWER;
+                return WSFault.TimeoutOccured;
             }
             if (e is WebException && (e as WebException).Status == WebExceptionStatus.ProtocolError && (e as WebException).Response != null && ((e as WebException).Response as HttpWebResponse).StatusCode == HttpStatusCode.InternalServerError)
             {
-                return WSFault.GALSANIA_SYSTEM_API_PROBLEM;
+                return WSFault.UnCaptuered;
             }
             if (e is WebException && (e as WebException).Status == WebExceptionStatus.ProtocolError && (e as WebException).Response != null && ((e as WebException).Response as HttpWebResponse).StatusCode == HttpStatusCode.ServiceUnavailable)
             {
-                return WSFault.GALSANIA_TOO_MANY_INVOCATIONS;
+                return WSFault.ServerBandwidthExceeded;
             }
             string exceptionFullTypeName = e.GetType().FullName;
             if (e is CommunicationException || e is WebException || e is ProtocolViolationException || e is IOException || (exceptionFullTypeName != null && exceptionFullTypeName.StartsWith("System.Net.")))
             {
                 if (exceptionText.Contains("407"))
                 {
-                    return WSFault.PROXY_AUTHENTICATION_REQUIRED;
+                    return WSFault.ProxyAuthenticationRequired;
                 }
-                return WSFault.NO_CONNECTION;
+                return WSFault.UnableToSendRequest;
             }
-            return WSFault.GALSANIA_SYSTEM_API_PROBLEM;
+            return WSFault.UnCaptuered;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,7 +13,7 @@ namespace MobileClientXT.Foundation.Extensions
         {
             var items = source.ToArray();
             var comparer = EqualityComparer<T>.Default;
-            return sequences.Any(sequence => sequence.Length > 0 && Enumerable.Range(0, items.Length - sequence.Length + 1)
+            return sequences.Any(sequence => sequence.Length > 0 && Enumerable.Range(0, Math.Max(0, items.Length - sequence.Length + 1))
                 .Any(start => !sequence.Where((item, i) => !comparer.Equals(items[start + i], item)).Any()));
         }
     }

@@ -38,10 +38,10 @@ namespace MobileClientXT.RemoteServices.PushServices
         {
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.KBB:
+                case FbGlobal.MobilFachbereich.LM:
                     return new ServerInterfaceDefinition("LmKontrolle", "1.9", "Abgleich d. LmKontrolle");
 
-                case FbGlobal.MobilFachbereich.AWM:
+                case FbGlobal.MobilFachbereich.FM:
                     return new ServerInterfaceDefinition("FmKontrolle", "1.4", "Abgleich d. FmKontrolle");
 
                 case FbGlobal.MobilFachbereich.TAM:

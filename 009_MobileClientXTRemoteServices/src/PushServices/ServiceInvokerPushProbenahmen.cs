@@ -38,10 +38,10 @@ namespace MobileClientXT.RemoteServices.PushServices
         {
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.KBB:
+                case FbGlobal.MobilFachbereich.LM:
                     return new ServerInterfaceDefinition("LmProbenahme", "1.9", "Abgleich d. LmProbenahmen");
 
-                case FbGlobal.MobilFachbereich.AWM:
+                case FbGlobal.MobilFachbereich.FM:
                     return new ServerInterfaceDefinition("FmProbenahme", "1.4", "Abgleich d. FmProbenahmen");
 
                 default:

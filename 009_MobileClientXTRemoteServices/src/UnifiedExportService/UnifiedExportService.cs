@@ -111,7 +111,7 @@ namespace MobileClientXT.RemoteServices.UnifiedExportService
         public void InvokeEntityStreaming<TEntity>(UsernameToken usernameToken, string exportIdentifier, string exportVersion, string baseElementName,
             List<Tuple<string, string>> postParams) where TEntity : class
         {
-            fault = WSFault.NONE;
+            fault = WSFault.NoFault;
             List<unifiedExportParamType> unifiedExportParams = null;
             if (postParams != null && postParams.Count > 0)
             {
@@ -154,7 +154,7 @@ namespace MobileClientXT.RemoteServices.UnifiedExportService
                         if (ex.Message.IndexOf("unerwartetes dateiende", StringComparison.OrdinalIgnoreCase) >= 0 ||
                             ex.Message.IndexOf("unexpected end of file", StringComparison.OrdinalIgnoreCase) >= 0)
                         {
-                            fault = WSFault.NO_CONNECTION;
+                            fault = WSFault.UnableToSendRequest;
                         }
                         else
                         {

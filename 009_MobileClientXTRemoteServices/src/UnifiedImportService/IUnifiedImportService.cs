@@ -2,7 +2,7 @@ namespace MobileClientXT.RemoteServices.UnifiedImportService {
 	/// <summary>
 	/// The namespace must match the service's schema.
 	/// </summary>
-	[System.ServiceModel.ServiceContractAttribute(Namespace="http://www.import-vendor.example/schemas/unified-import")]
+	[System.ServiceModel.ServiceContractAttribute(Namespace="http://www.galsania.de/schemas/unified-import")]
 	public interface IUnifiedImportService {
 
 		/// <summary>
