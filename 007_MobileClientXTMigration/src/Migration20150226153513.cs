@@ -1,5 +1,4 @@
 using FluentMigrator;
-using MobileClientXT.Foundation.Data;
 using System;
 using System.Linq;
 

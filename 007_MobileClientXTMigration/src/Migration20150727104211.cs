@@ -1,5 +1,4 @@
 using FluentMigrator;
-using MobileClientXT.Foundation.Data;
 
 namespace MobileClientXT.Migration
 {

@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151027133141)]
-    public class Migration20151027133141 : Migration
+    public class Migration20151027133141 : FluentMigrator.Migration
     {
         public override void Up()
         {

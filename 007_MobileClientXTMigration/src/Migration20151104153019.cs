@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151104153019)]
-    public class Migration20151104153019 : Migration
+    public class Migration20151104153019 : FluentMigrator.Migration
     {
         public override void Up()
         {

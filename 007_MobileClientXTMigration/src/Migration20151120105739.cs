@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151120105739)]
-    public class Migration20151120105739 : Migration
+    public class Migration20151120105739 : FluentMigrator.Migration
     {
         public override void Up()
         {

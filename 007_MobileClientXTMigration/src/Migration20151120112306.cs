@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151120112306)]
-    public class Migration20151120112306 : Migration
+    public class Migration20151120112306 : FluentMigrator.Migration
     {
         public override void Up()
         {

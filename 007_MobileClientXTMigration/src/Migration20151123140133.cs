@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151123140133)]
-    public class Migration20151123140133 : Migration
+    public class Migration20151123140133 : FluentMigrator.Migration
     {
         public override void Up()
         {

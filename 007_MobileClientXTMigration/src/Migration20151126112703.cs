@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151126112703)]
-    public class Migration20151126112703 : Migration
+    public class Migration20151126112703 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151130090317)]
-    public class Migration20151130090317 : Migration
+    public class Migration20151130090317 : FluentMigrator.Migration
     {
         public override void Up()
         {

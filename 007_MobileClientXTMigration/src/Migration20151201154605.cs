@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151201154605)]
-    public class Migration20151201154605 : Migration
+    public class Migration20151201154605 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151201154606)]
-    public class Migration20151201154606 : Migration
+    public class Migration20151201154606 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20151201154608)]
-    public class Migration20151201154608 : Migration
+    public class Migration20151201154608 : FluentMigrator.Migration
     {
         public override void Up()
         {

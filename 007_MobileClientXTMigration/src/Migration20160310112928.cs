@@ -1,4 +1,3 @@
-using MobileClientXT.Migration.Logic;
 using FluentMigrator;
 
 namespace MobileClientXT.Migration

@@ -1,5 +1,4 @@
 using System;
-using MobileClientXT.Migration.Logic;
 using FluentMigrator;
 
 namespace MobileClientXT.Migration

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using FluentMigrator;
-using MobileClientXT.Foundation.DAL.DataTypes;
 
 namespace MobileClientXT.Migration
 {

@@ -1,5 +1,4 @@
 using FluentMigrator;
-using MobileClientXT.Foundation.DAL.DataTypes;
 
 namespace MobileClientXT.Migration
 {

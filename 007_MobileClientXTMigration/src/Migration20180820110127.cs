@@ -3,7 +3,6 @@ using System;
 using FluentMigrator;
 using FluentMigrator.Expressions;
 using FluentMigrator.Runner;
-using FluentMigrator.Runner.Announcers;
 using FluentMigrator.Runner.Initialization;
 using MobileClientXT.Foundation;
 

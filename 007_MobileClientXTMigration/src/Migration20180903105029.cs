@@ -1,7 +1,6 @@
 using FluentMigrator;
 using FluentMigrator.Expressions;
 using FluentMigrator.Runner;
-using FluentMigrator.Runner.Announcers;
 using FluentMigrator.Runner.Initialization;
 using MobileClientXT.Foundation;
 

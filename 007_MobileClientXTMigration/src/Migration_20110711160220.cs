@@ -5,7 +5,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
 	[Migration(20110711160220)]
-	public class Migration_20110711160220 : Migration
+	public class Migration_20110711160220 : FluentMigrator.Migration
 	{
 		public override void Up()
 		{

@@ -53,7 +53,7 @@ namespace MobileClientXT.Migration
             Update.Table("CAT_BEZUGSQUELLENARTEN")
                 .Set(new
                 {
-                    BEZEICHNUNG = "sieheEANcode"
+                    NAME = "sieheEANcode"
                 })
                 .Where(new
                 {
@@ -83,7 +83,7 @@ namespace MobileClientXT.Migration
         }
 
         /// <summary>
-        /// Columns are dropped in the reverse of the order they were added. The BEZEICHNUNG value
+        /// Columns are dropped in the reverse of the order they were added. The NAME value
         /// set in Up stays as it is.
         /// </summary>
         public override void Down()

@@ -7,7 +7,6 @@ using FluentMigrator;
 
 using MobileClientXT.Migration;
 using MobileClientXT.Foundation;
-using MobileClientXT.Data;
 
 
 namespace MobileClientXT.Migration

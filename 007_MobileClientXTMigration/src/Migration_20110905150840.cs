@@ -5,7 +5,6 @@ using FluentMigrator;
 
 using MobileClientXT.Migration;
 using MobileClientXT.Foundation;
-using MobileClientXT.Data;
 
 
 namespace MobileClientXT.Migration

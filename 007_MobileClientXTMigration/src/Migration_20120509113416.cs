@@ -1,6 +1,5 @@
 using FluentMigrator;
 
-using MobileClientXT.Foundation.Database;
 
 namespace MobileClientXT.Migration
 {

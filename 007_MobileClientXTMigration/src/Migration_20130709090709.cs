@@ -10,7 +10,7 @@ namespace MobileClientXT.Migration
     /// than every earlier step's number and must not be changed once applied.
     /// </summary>
     [Migration(20130709090709)]
-    public class Migration_20130709090709 : Migration
+    public class Migration_20130709090709 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20130814161008)]
-    public class Migration_20130814161008 : Migration
+    public class Migration_20130814161008 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -3,22 +3,21 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20130927095816)]
-    public class Migration_20130927095816 : Migration
+    public class Migration_20130927095816 : FluentMigrator.Migration
     {
         /// <summary>
-        /// Clearing the system-table null flag makes BETRIEBSPERSONAL.EXTERNALID nullable without
+        /// Dropping the NOT NULL constraint makes BETRIEBSPERSONAL.EXTERNALID nullable without
         /// recreating the column.
         /// </summary>
         public override void Up()
         {
-            // Dirty!!!!
-            Execute.Sql("UPDATE RDB$RELATION_FIELDS SET RDB$NULL_FLAG = NULL WHERE RDB$FIELD_NAME = 'EXTERNALID' AND RDB$RELATION_NAME = 'BETRIEBSPERSONAL'");
+            Execute.Sql("ALTER TABLE BETRIEBSPERSONAL ALTER EXTERNALID DROP NOT NULL");
         }
 
         public override void Down()
         {
-            // Restoring the flag does not check existing rows, so NULLs stored meanwhile remain.
-            Execute.Sql("UPDATE RDB$RELATION_FIELDS SET RDB$NULL_FLAG = 1 WHERE RDB$FIELD_NAME = 'EXTERNALID' AND RDB$RELATION_NAME = 'BETRIEBSPERSONAL'");
+            // Firebird checks existing rows here, so this fails while NULLs are stored.
+            Execute.Sql("ALTER TABLE BETRIEBSPERSONAL ALTER EXTERNALID SET NOT NULL");
         }
     }
 }

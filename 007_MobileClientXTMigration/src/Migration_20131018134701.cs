@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20131018134701)]
-    public class Migration_20131018134701 : Migration
+    public class Migration_20131018134701 : FluentMigrator.Migration
     {
         public override void Up()
         {

@@ -6,7 +6,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20131216115933)]
-    public class Migration_20131216115933 : Migration
+    public class Migration_20131216115933 : FluentMigrator.Migration
     {
         public override void Up()
         {

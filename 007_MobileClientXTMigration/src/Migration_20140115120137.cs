@@ -3,7 +3,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20140115120137)]
-    public class Migration_20140115120137 : Migration
+    public class Migration_20140115120137 : FluentMigrator.Migration
     {
         public override void Up()
         {

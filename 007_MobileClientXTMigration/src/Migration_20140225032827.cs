@@ -6,7 +6,7 @@ namespace MobileClientXT.Migration {
     /// The number sets this migration's order among the others.
     /// </summary>
     [Migration(20140225032827)]
-    public class Migration_20140225032827 : Migration {
+    public class Migration_20140225032827 : FluentMigrator.Migration {
         public override void Up()
         {
             Alter.Table("CHECKLIST_COLUMN_DEFINITIONS")

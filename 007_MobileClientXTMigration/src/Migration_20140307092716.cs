@@ -11,7 +11,7 @@ namespace MobileClientXT.Migration
   /// - tamk_checklistentry_massnahmen: links checklist items to measures (massnahmen)
   /// </summary>
   [Migration (20140307092716)]
-  public class Migration_20140307092716 : Migration
+  public class Migration_20140307092716 : FluentMigrator.Migration
   {
     /// <summary>
     /// Executes the <c>Upgrade</c> operation.

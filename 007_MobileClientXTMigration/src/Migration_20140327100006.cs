@@ -16,7 +16,7 @@ namespace MobileClientXT.Migration
     /// We will use the UPDATED_ON to sync the results until we found a different solution. 
     ///</summary>
     [Migration(20140327100006)]
-    public class Migration_20140327100006 : Migration
+    public class Migration_20140327100006 : FluentMigrator.Migration
     {
         /// <summary>
         /// Creates the three result tables, then links them with foreign keys, then adds the delete

@@ -5,7 +5,7 @@ using FluentMigrator;
 namespace MobileClientXT.Migration
 {
     [Migration(20140401104911)]
-    public class Migration_20140401104911 : Migration
+    public class Migration_20140401104911 : FluentMigrator.Migration
     {
         public override void Up()
         {

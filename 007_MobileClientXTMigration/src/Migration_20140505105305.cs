@@ -4,7 +4,6 @@ using FluentMigrator.Builders.Create.Table;
 using FluentMigrator.Builders;
 using FluentMigrator.Builders.Create;
 using FluentMigrator.Expressions;
-using MobileClientXT.Foundation.Database;
 
 namespace MobileClientXT.Migration
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MobileClientXT.Foundation.Tables;
 using FluentMigrator;
 
 namespace MobileClientXT.Migration {

@@ -1,6 +1,9 @@
+using System;
 using System.Reflection;
+using FirebirdSql.Data.FirebirdClient;
 using FluentMigrator.Runner;
-using FluentMigrator.Runner.Announcers;
+using FluentMigrator.Runner.Processors.Firebird;
+using Microsoft.Extensions.DependencyInjection;
 using MobileClientXT.Migration;
 using NLog;
 
@@ -16,24 +19,24 @@ namespace MobileClientXT.Persistence.Services
     {
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
-        private readonly RunnerContext runnerContext;
+        private readonly IServiceProvider runnerContext;
 
         public MigrationService(IDbConnectionService connectionService)
         {
-            var console = new CompositeAnnouncer(new ConsoleAnnouncer());
             logger.Info("Migration initialized");
             // The Target assembly is found through Migration_1, and Namespace limits which
             // migrations in it are picked up.
             var assemblyOfMigration1 = Assembly.GetAssembly(typeof(Migration_1));
-            var connectionstring = connectionService.GetConnectionString();
-            runnerContext = new RunnerContext(console)
-            {
-                Database = "Firebird",
-                Connection = connectionstring,
-                PreviewOnly = false,
-                Target = assemblyOfMigration1.FullName,
-                Namespace = "MobileClientXT.Migration"
-            };
+            // Without pooling: a pooled connection keeps tables "in use", so a later DROP fails.
+            var connectionstring = new FbConnectionStringBuilder(connectionService.GetConnectionString()) { Pooling = false }.ToString();
+            // Firebird sees DDL only after a commit, and names may have at most 31 characters.
+            var firebirdOptions = FirebirdOptions.AutoCommitBehaviour();
+            firebirdOptions.TruncateLongNames = true;
+            // All: the migrations, their embedded scripts and their convention set.
+            runnerContext = new ServiceCollection().AddFluentMigratorCore().AddLogging(lb => lb.AddFluentMigratorConsole())
+                .ConfigureRunner(rb => rb.AddFirebird(firebirdOptions).WithGlobalConnectionString(connectionstring).ScanIn(assemblyOfMigration1).For.All())
+                .Configure<TypeFilterOptions>(o => o.Namespace = "MobileClientXT.Migration")
+                .BuildServiceProvider(false);
         }
 
         /// <summary>
@@ -48,11 +51,12 @@ namespace MobileClientXT.Persistence.Services
         public bool RunMigrations()
         {
             logger.Info("Migration started");
-            var executor = new TaskExecutor(runnerContext);
-
-            // Exceptions from the runner propagate to the caller. true is returned only when
-            // execution completes.
-            executor.Execute();
+            using (var scope = runnerContext.CreateScope())
+            {
+                // Exceptions from the runner propagate to the caller. true is returned only when
+                // execution completes.
+                scope.ServiceProvider.GetRequiredService<IMigrationRunner>().MigrateUp();
+            }
 
             logger.Info("Migration ended");
 
