@@ -22,7 +22,9 @@ namespace MobileClientXT.ExtensionInterface
         /// <summary>vorhandene Extension editieren</summary>
         efrmEdit,
         /// <summary>Extension kopieren</summary>
-        efrmCopy
+        efrmCopy,
+        /// <summary>Anlage ist am Datensatz nicht ausgewählt</summary>
+        efrmUndefined
     }
 
     /// <summary>

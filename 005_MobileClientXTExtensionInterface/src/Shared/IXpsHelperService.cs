@@ -17,7 +17,8 @@ namespace MobileClientXT.ExtensionInterface.Shared
     public enum VectorBarcodeType
     {
         vbtCode128,
-        vbtQrCode
+        vbtQrCode,
+        vbtCode39
     };
 
     public interface IXpsHelperService

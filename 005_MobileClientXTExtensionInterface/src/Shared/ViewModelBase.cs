@@ -237,7 +237,7 @@ namespace MobileClientXT.ExtensionInterface.Shared
         /// <summary>
         /// Raises the PropertyChanged event for the given property name.
         /// </summary>
-        protected void RaisePropertyChanged(string propertyName = null)
+        protected void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }

@@ -95,7 +95,7 @@ namespace MobileClientXT.ExtensionInterface.Shared
                 {
                     Thread.Sleep(CommonUtils.CommandLineVmCatalogMapperAsyncDelay);
                 }
-                return catalogEntryRepository.ListAll<TCatType>(CatalogOrder.ByTextFull, includeObsoleteEntries: true);
+                return catalogEntryRepository.ListAll<TCatType>(CatalogOrder.coName);
             });
             task.ContinueWith(res =>
             {

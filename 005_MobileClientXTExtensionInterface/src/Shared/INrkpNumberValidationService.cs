@@ -1,0 +1,9 @@
+namespace MobileClientXT.ExtensionInterface.Shared
+{
+    /// <summary>
+    /// Prüfung der NRKP-Probenummern
+    /// </summary>
+    public interface INrkpNumberValidationService : INumberValidationService
+    {
+    }
+}
