@@ -84,7 +84,7 @@ namespace MobileClientXT.Persistence.DBProfile
             {
                 return _connectionService;
             }
-            throw new InstanceNotFoundException("Connection Service is not intialized!");
+            throw NotInitialized("Connection Service is not intialized!");
         }
        
 		public DataBaseProfile GetCurrentProfile()
@@ -93,9 +93,18 @@ namespace MobileClientXT.Persistence.DBProfile
 			{
 				return _currentContext;
 			}
-			throw new InstanceNotFoundException("DB Profile is not intialized!");
+			throw NotInitialized("DB Profile is not intialized!");
 		
 		}
+
+        /// <summary>
+        /// Creates the exception outside the callers: Mono's System.Core lacks InstanceNotFoundException, and a method
+        /// naming it cannot be compiled there.
+        /// </summary>
+        private static Exception NotInitialized(string message)
+        {
+            return new InstanceNotFoundException(message);
+        }
 
         public DataBaseProfile GetProfileById(string id)
         {

@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using NLog;
-using RefactorThis.GraphDiff;
 
 namespace MobileClientXT.Persistence.EntityFramework
 {

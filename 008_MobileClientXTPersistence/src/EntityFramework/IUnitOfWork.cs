@@ -1,6 +1,6 @@
 namespace MobileClientXT.Persistence.EntityFramework
 {
-    public interface IUnitOfWork
+    public interface IUnitOfWork : System.IDisposable
     {
         /// <summary>
         /// Both Dispose overloads are part of the contract, so callers may use either one.

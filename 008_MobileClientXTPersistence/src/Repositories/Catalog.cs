@@ -6,10 +6,6 @@ using MobileClientXT.Domain.Catalogs;
 namespace MobileClientXT.Persistence.Repositories
 {
     /// <summary>
-    /// Supplies catalog entries when they are requested, so loading is deferred to the caller.
-    /// </summary>
-    public delegate IList<CommonCatalogEntry> CatalogLoadingDelegate();
-    /// <summary>
     /// The explicit values let the order be stored or compared as an integer.
     /// </summary>
     public enum CatalogOrder { coName = 0, coCode = 1, coPosition = 2, coExternalId = 3 };

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MobileClientXT.Domain;
 using System;
 using MobileClientXT.Persistence.EntityFramework;
-using MobileClientXT.Persistence.ORMapping;
 using MobileClientXT.Persistence.Services;
 using System.ComponentModel.Composition;
 using NLog;

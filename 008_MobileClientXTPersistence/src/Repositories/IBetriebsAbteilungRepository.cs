@@ -10,7 +10,7 @@ namespace MobileClientXT.Persistence.Repositories
 		/// <summary>
 		/// A null listDeleted most likely means no filter on the deleted flag.
 		/// </summary>
-		IList<BetriebsAbteilung> ListByBetrieb(Betrieb betrieb, Boolean? listDeleted);
+		IList<BetriebsAbteilung> ListByBetrieb(Betrieb betrieb, Boolean? listDeleted = false);
 
 		DateTime? FindFirstUsageDateInKontrollen(BetriebsAbteilung ba);
 		BetriebsAbteilung FindById(string id, bool check4ExternalNull = false);

@@ -5,7 +5,7 @@ namespace MobileClientXT.Persistence.Repositories
 {
 	public interface IBetriebsPersonalRepository : IExternalAssoicatedDomainTypeRepository<BetriebsPersonal>
 	{
-		IList<BetriebsPersonal> ListByBetrieb(Betrieb betrieb, bool? listDeleted);
+		IList<BetriebsPersonal> ListByBetrieb(Betrieb betrieb, bool? listDeleted = false, bool minimalSelect = false);
 
 		/// <summary>
 		/// destroy is true by default, and it has the same meaning as in the department repository.

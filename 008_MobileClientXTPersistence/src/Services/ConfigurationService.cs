@@ -49,7 +49,7 @@ namespace MobileClientXT.Persistence.Services
 
         public bool IsProbenahmeEnabled()
         {
-            return (currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.PROBENAHME));
+            return (currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessSampling));
         }
 
         public bool IsHygProbenahmeEnabled()
@@ -66,34 +66,34 @@ namespace MobileClientXT.Persistence.Services
 
         public bool IsNrkpProbenplanEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.NRKP_PROBENPLAN);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessNrkpSamplingPlan);
         }
 
 
         public bool IsHygProbenplanEnabled()
         {
-            return (currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.HYG_PROBENPLAN));
+            return (currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessHygSamplingplan));
         }
 
 
         public bool IsProbenplanEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.PROBENPLAN);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessSamplingPlan);
         }
 
         public bool IsKontrolleEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.KONTROLLE);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessControl);
         }
 
         public bool IsRisikoBeurteilungEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.RISIKOBEURTEILUNG);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessRiskAssessment);
         }
 
         public bool IsWeitereTaetigkeitEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.WEITERE_TAETIGKEIT);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessOtherActivity);
         }
 
         public bool IsNichtKontrolleEnabled()
@@ -103,7 +103,7 @@ namespace MobileClientXT.Persistence.Services
 
         public bool IsTaetigkeitenHistorieEnabled()
         {
-            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.TAETIGKEITEN_HISTORIE);
+            return currentLicenseSettings.IsProcessBundleLicensed(LicensedProcessBundle.ProzessActivityHistory);
         }
 
         #endregion
@@ -426,7 +426,7 @@ namespace MobileClientXT.Persistence.Services
             {
                 currentLicenseSettings = new LicenseSettings
                 {
-                    LicenseType = LicenseType.DEMO,
+                    LicenseType = LicenseType.Demo,
                 };
             }
             currentLicenseValidationResult = result;
@@ -448,7 +448,7 @@ namespace MobileClientXT.Persistence.Services
 
         public bool IsProgramUnlicensed()
         {
-            return (currentLicenseSettings.LicenseType == LicenseType.DEMO) ||
+            return (currentLicenseSettings.LicenseType == LicenseType.Demo) ||
                 (currentLicenseSettings.GetFachbereichSettings() == null);
         }
 

@@ -15,9 +15,10 @@ namespace MobileClientXT.Persistence.EntityFramework.Mappings
     {
         /// <summary>
         /// Id is capped at 32 characters and PersistenceState is never stored. Pass ignoreDeleted
-        /// false only for tables that actually have a Deleted column.
+        /// false only for tables that actually have a Deleted column. isExternalCatalog, updateMetaFields and
+        /// cascadeDelete describe the table for the callers; they change nothing in the model.
         /// </summary>
-        public static void AddDefaultDomainTypeMappings<TEntity>(this EntityTypeConfiguration<TEntity> etc, bool ignoreDeleted = true) where TEntity : DomainType
+        public static void AddDefaultDomainTypeMappings<TEntity>(this EntityTypeConfiguration<TEntity> etc, bool ignoreDeleted = true, bool isExternalCatalog = false, bool updateMetaFields = false, bool cascadeDelete = false) where TEntity : DomainType
         {
             etc.Property(eb => eb.Id).HasMaxLength(32);
             etc.Ignore(c => c.PersistenceState);
@@ -33,9 +34,10 @@ namespace MobileClientXT.Persistence.EntityFramework.Mappings
 
         /// <summary>
         /// Position, ShortName and ExternalId get explicit column names, so the other properties
-        /// keep the default naming. Auswahl is stored only when ignoreAuswahl is false.
+        /// keep the default naming. Auswahl is stored only when ignoreAuswahl is false. isExternalCatalog and
+        /// useUserAccessLevelValidation describe the catalog for the callers; they change nothing in the model.
         /// </summary>
-        public static void AddDefaultCatalogEntryMappings<TCatalogEntity>(this EntityTypeConfiguration<TCatalogEntity> etc, bool ignoreAuswahl = true) where TCatalogEntity : CommonCatalogEntry
+        public static void AddDefaultCatalogEntryMappings<TCatalogEntity>(this EntityTypeConfiguration<TCatalogEntity> etc, bool ignoreAuswahl = true, bool isExternalCatalog = false, bool useUserAccessLevelValidation = true) where TCatalogEntity : CommonCatalogEntry
         {
             etc.Property(p => p.Position).HasColumnName("POS");
             etc.Property(p => p.Name).HasMaxLength(255);

@@ -17,25 +17,25 @@ namespace MobileClientXT.Persistence.IBatis.TypeHandlers
 
 			switch (taetigkeitTypeId)
 			{
-				case TaetigkeitType.Probenahme:
+				case TaetigkeitType.ltLmProbenahme:
 					return new LmProbenahme { Id = id };
 
-				case TaetigkeitType.Kontrolle:
+				case TaetigkeitType.ltLmKontrolle:
 					return new LmKontrolle { Id = id };
 
-				case TaetigkeitType.RiskAssCalc:
+				case TaetigkeitType.ltLmRisikobeurteilung:
 					return new RiskAssessmentResult { Id = id };
 
-				case TaetigkeitType.Massname:
+				case TaetigkeitType.ltMassnahme:
 					return new Massnahme { Id = id };
 
-				case TaetigkeitType.WeitereTaetigkeit:
+				case TaetigkeitType.ltWeitere:
 					return new WeitereTaetigkeit { Id = id };
 
-				case TaetigkeitType.FmProbenahme:
+				case TaetigkeitType.ltFmProbenahme:
 					return new FmProbenahme { Id = id };
 
-				case TaetigkeitType.FmKontrolle:
+				case TaetigkeitType.ltFmKontrolle:
 					return new FmKontrolle { Id = id };
 
 				default:
@@ -72,21 +72,21 @@ namespace MobileClientXT.Persistence.IBatis.TypeHandlers
 			if( tb != null )
 			{
 				if( tb is LmProbenahme ){
-					return TaetigkeitType.Probenahme;
+					return TaetigkeitType.ltLmProbenahme;
 				} else if( tb is LmKontrolle ){
-					return TaetigkeitType.Kontrolle;
+					return TaetigkeitType.ltLmKontrolle;
 				} else if( tb is RiskAssessmentResult ){
-					return TaetigkeitType.RiskAssCalc;
+					return TaetigkeitType.ltLmRisikobeurteilung;
 				} else if( tb is FmKontrolle ){
-					return TaetigkeitType.FmKontrolle;
+					return TaetigkeitType.ltFmKontrolle;
 				} else if( tb is FmProbenahme ){
-					return TaetigkeitType.FmProbenahme;
+					return TaetigkeitType.ltFmProbenahme;
                 } else if (tb is TamKontrolle ) {
-                    return TaetigkeitType.TamKontrolle;
+                    return TaetigkeitType.ltTamKontrolle;
 				}			
 			}
 			// Null and unmatched types all fall back to WeitereTaetigkeit.
-			return TaetigkeitType.WeitereTaetigkeit; // Nur noch Weitere Tätigkeit
+			return TaetigkeitType.ltWeitere; // Nur noch Weitere Tätigkeit
 		}
 	}
 }

@@ -104,7 +104,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
             {
                 return repo.Repository<AttachedFile>()
                         .Query().Include(att => att.DokumentArt)
-                        .Filter(f => string.Equals(f.OwnerId, ownerId) && (f.TemporaryState != AttachedFileTemporaryState.DeleteOnStart))
+                        .Filter(f => string.Equals(f.OwnerId, ownerId) && (f.TemporaryState != AttachedFileTemporaryState.afDeletion))
                         .Get().ToList();
             }
         }
@@ -116,15 +116,15 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
         {
             // Each subject area keeps its inspections in its own set of tables. Any area not
             // listed here always yields 0 rather than failing.
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.LuftmessungDmdt)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
             {
                 return CountImagesByKontrolle("LM_KONTROLLEN", "LMK_KONTROLLBEREICHE", "LMK_KONTROLLPUNKTE", "LMK_KONTROLLBEREICHE_ID", kontrollId);
             }
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.FemessungDmdt)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
             {
                 return CountImagesByKontrolle("FM_KONTROLLEN", "FMK_KONTROLLBEREICHE", "FMK_KONTROLLPUNKTE", "FMK_KONTROLLBEREICHE_ID", kontrollId);
             }
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.TabakrauchMonitoring)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.TAM)
             {
                 return CountImagesByKontrolle("TAM_KONTROLLEN", "TAMK_KONTROLLBEREICHE", "TAMK_KONTROLLPUNKTE", "TAMK_KONTROLLBEREICHE_ID", kontrollId);
             }

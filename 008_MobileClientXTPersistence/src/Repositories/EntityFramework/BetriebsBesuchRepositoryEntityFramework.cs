@@ -13,7 +13,7 @@ using NLog;
 namespace MobileClientXT.Persistence.Repositories.EntityFramework
 {
     [Export(typeof(IBetriebsBesuchRepository))]
-    public class BetriebsBesuchRepositoryEntityFramework : IBetriebsBesuchRepository
+    public partial class BetriebsBesuchRepositoryEntityFramework : IBetriebsBesuchRepository
     {
         #region attributes
 

@@ -14,7 +14,7 @@ using System.ComponentModel.Composition;
 namespace MobileClientXT.Persistence.Repositories.EntityFramework
 {
     [Export(typeof(IChecklistDefinitionRepository))]
-    public class ChecklistDefinitionRepositoryEntityFramework : RepositoryBase, IChecklistDefinitionRepository
+    public partial class ChecklistDefinitionRepositoryEntityFramework : RepositoryBase, IChecklistDefinitionRepository
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
         private readonly IORMappingService orMappingService;

@@ -14,7 +14,7 @@ using NLog;
 namespace MobileClientXT.Persistence.Repositories.EntityFramework
 {
     [Export(typeof(IChecklistResultRepository))]
-    public class ChecklistResultRepositoryEntityFramework : RepositoryBase, IChecklistResultRepository
+    public partial class ChecklistResultRepositoryEntityFramework : RepositoryBase, IChecklistResultRepository
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
         private readonly IORMappingService orMappingService;

@@ -6,7 +6,6 @@ using MobileClientXT.Persistence.Repositories.Ibatis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq.Expressions;
-using FluentMigrator.Runner;
 using MobileClientXT.Persistence.IBatis.TypeHandlers;
 using MobileClientXT.Persistence.DBProfile;
 

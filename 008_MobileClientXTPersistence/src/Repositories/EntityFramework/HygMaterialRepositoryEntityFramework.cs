@@ -8,7 +8,6 @@ using System.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.EntityFramework;
-using MobileClientXT.Persistence.EntityFramework.Utils;
 using MobileClientXT.Persistence.Repositories.Ibatis;
 using MobileClientXT.Persistence.Services;
 using FirebirdSql.Data.FirebirdClient;
@@ -25,7 +24,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
     /// Each call opens and disposes its own unit of work, so returned entities are detached.
     /// </summary>
     [Export(typeof (IHygMaterialRepository))]
-    public class HygMaterialRepositoryEntityFramework : RepositoryBase, IHygMaterialRepository
+    public partial class HygMaterialRepositoryEntityFramework : RepositoryBase, IHygMaterialRepository
     {
 
         #region Fields

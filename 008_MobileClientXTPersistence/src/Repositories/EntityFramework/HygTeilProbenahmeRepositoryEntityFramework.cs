@@ -8,7 +8,6 @@ using System.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.EntityFramework;
-using MobileClientXT.Persistence.EntityFramework.Utils;
 using MobileClientXT.Persistence.Repositories.Ibatis;
 using MobileClientXT.Persistence.Services;
 using FirebirdSql.Data.FirebirdClient;
@@ -25,7 +24,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
     /// department.
     /// </summary>
     [Export(typeof (IHygTeilProbenahmeRepository))]
-    public class HygTeilProbenahmeRepositoryEntityFramework : RepositoryBase, IHygTeilProbenahmeRepository
+    public partial class HygTeilProbenahmeRepositoryEntityFramework : RepositoryBase, IHygTeilProbenahmeRepository
     {
 
         #region Fields
@@ -103,7 +102,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
 						{
 							// loadBetrieb:false keeps the department lookup from also loading its
 							// Betrieb.
-							teilProbenahme.Abteilung = betriebsAbteilungRepository.FindById(teilProbenahme.Abteilung.Id, loadBetrieb:false);
+							teilProbenahme.Abteilung = betriebsAbteilungRepository.FindById(teilProbenahme.Abteilung.Id);
 						}
 					}
 				}

@@ -11,12 +11,8 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Rechtsnormen;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.Repositories.Ibatis;
-using MobileClientXT.Persistence.Repositories.Ibatis.Mapper;
 using MobileClientXT.Persistence.Services;
-using MobileClientXT.Foundation.Logging;
 using MobileClientXT.Persistence.EntityFramework;
-using MobileClientXT.Persistence.EntityFramework.Utils;
-using MobileClientXT.Domain.Rechtsnormen.Paragraphen;
 using RefactorThis.GraphDiff;
 
 #endregion

@@ -17,7 +17,7 @@ using MobileClientXT.Persistence.Services;
 
 namespace MobileClientXT.Persistence.Repositories.EntityFramework {
     [Export(typeof(IRechtsnormTextRepository))]
-    public class RechtsnormTextRepositoryEf : RepositoryBase, IRechtsnormTextRepository, IBasicRepository<RechtsnormText>, IExternalAssoicatedDomainTypeRepository<RechtsnormText> {
+    public partial class RechtsnormTextRepositoryEf : RepositoryBase, IRechtsnormTextRepository, IBasicRepository<RechtsnormText>, IExternalAssoicatedDomainTypeRepository<RechtsnormText> {
 
         private readonly IORMappingService orMappingService;
         private readonly DomainTypeHelper domainTypeHelper;

@@ -16,7 +16,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
 
     [Export(typeof(INonGenericBasicRepository))]
     [Export(typeof(IWeitereTaetigkeitRepository))]
-    public class WeitereTaetigkeitRepositoryEntityFramework : RepositoryBase, IWeitereTaetigkeitRepository
+    public partial class WeitereTaetigkeitRepositoryEntityFramework : RepositoryBase, IWeitereTaetigkeitRepository, INonGenericBasicRepository
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
@@ -113,7 +113,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
                 throw new NoNullAllowedException("Betrieb or Betrieb ID can't be null");
 
             return
-                InternalFind(f => (f.Betrieb.Id == betrieb.Id), new MemberLoadOptions<WeitereTaetigkeit>(loadAll: false));
+                InternalFind(f => (f.Betrieb.Id == betrieb.Id), new MemberLoadOptions<WeitereTaetigkeit>(loadAllMembers: false));
         }
 
         public IList<WeitereTaetigkeit> ListValidByBetriebWithDetails(Betrieb betrieb)
@@ -237,7 +237,7 @@ namespace MobileClientXT.Persistence.Repositories.EntityFramework
 
         public void CreateTaetigkeitHistory(WeitereTaetigkeit taetigkeit)
         {
-            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(taetigkeit, TaetigkeitType.WEITERE_TAETIGKEIT);
+            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(taetigkeit, TaetigkeitType.ltWeitere);
         }
 
         public int CountOpen()

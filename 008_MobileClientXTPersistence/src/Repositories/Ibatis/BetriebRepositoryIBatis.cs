@@ -177,7 +177,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
           parameters.Add("nextTerminWhere", "WHERE TERMINART in (" + terminArt.Trim(new Char[] { ',' }) + ")");
         }
 
-        if (searchParams.FilterTermin != FilterTermin.None)
+        if (searchParams.FilterTermin != FilterTermin.Undefiniert)
         {
           if (searchParams.FromDate != null)
           {
@@ -366,7 +366,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
           // other than the two handled here loads none of them.
           switch (FbGlobal.Current)
           {
-            case FbGlobal.MobilFachbereich.Mobil:
+            case FbGlobal.MobilFachbereich.LM:
               LoadAndAssignMember(betrieb, b => b.JahresUmsatz, memberLoadOptions,
                 () =>
                 {
@@ -582,6 +582,18 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
           infoCallback(count++, betriebIDs.Count);
         }
       }
+    }
+
+    public void DeleteAll()
+    {
+      DeleteAll(null, null);
+    }
+
+    /// <summary>
+    /// Businesses are master data from the synchronisation; they are not aged out by date.
+    /// </summary>
+    public void DeleteB4Date(DateTime date, Action<TaetigkeitBase> removeAssociations = null)
+    {
     }
 
     public void EnableExternalIdCache()

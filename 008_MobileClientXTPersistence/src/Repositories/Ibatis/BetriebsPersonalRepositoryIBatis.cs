@@ -28,7 +28,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
         /// company returns null rather than an empty list. listDeleted=null leaves out the
         /// "deleted" filter, so active and removed rows both come back.
         /// </summary>
-        public IList<BetriebsPersonal> ListByBetrieb(Betrieb betrieb, bool? listDeleted = false) {
+        public IList<BetriebsPersonal> ListByBetrieb(Betrieb betrieb, bool? listDeleted = false, bool minimalSelect = false) {
             if (betrieb != null) {
                 IDictionary<string, object> queryParams = new Dictionary<string, object>();
                 queryParams.Add("betriebId", betrieb.Id);
@@ -41,7 +41,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 
                 // Each person costs two further association queries plus one catalog lookup per
                 // linked id. Catalog entries that do not resolve are dropped, not kept as null.
-                foreach (BetriebsPersonal bp in pList) {
+                foreach (BetriebsPersonal bp in minimalSelect ? new List<BetriebsPersonal>() : pList) {
                     bp.PersonalFunktionen = new List<PersonalFunktionCatalogEntry>(domainTypeHelper.FindAllAssociationsForBaseDomainObject<PersonalFunktionCatalogEntry>(bp, PERSONAL_FUNKTION_TABLE_NAME, "BETRIEBSPERSONAL_ID", "CAT_PERSONALFUNKTION_ID",
                                                                   (id) => 
                                                                   {

@@ -5,7 +5,6 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.Services;
-using MobileClientXT.Persistence.Extensions;
 
 
 namespace MobileClientXT.Persistence.Repositories.Ibatis

@@ -33,14 +33,14 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 		/// null target list also throws. Targets with the same Id are inserted only once. Rows
 		/// inserted before a failing target are kept, and any old links were already deleted.
 		/// </summary>
-		public void CreateMultipleDomainObjectAssociations(DomainType baseObject, List<DomainType> targetOjects, string joinTableName, string baseFieldname, string targetFieldname, bool deleteOldAssociations=true) {
+		public void CreateMultipleDomainObjectAssociations<T>(DomainType baseObject, List<T> targetOjects, string joinTableName, string baseFieldname, string targetFieldname, bool deleteOldAssociations=true) where T : DomainType {
 			if (targetOjects != null && !string.IsNullOrEmpty(baseObject.Id)) {
 				IDictionary<string, object> queryParams = new Dictionary<string, object>();
 				if (deleteOldAssociations) {
 					this.DeleteAllAssociationsForDomainObject (baseObject, joinTableName, baseFieldname);
 				}
                 var preventDuplicatesDic = new HashSet<string>();
-				foreach (DomainType dt in targetOjects) {
+				foreach (T dt in targetOjects) {
 					if (dt != null && !string.IsNullOrEmpty (dt.Id)) {
                         if (!preventDuplicatesDic.Contains(dt.Id))
                         {
@@ -131,7 +131,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 		/// Sets the in-memory State before the update, so the object changes even if the database
 		/// write fails.
 		/// </summary>
-		public void SetTransferableState(string targetTable, Transferable transferable, MutableState state, string stateText = null, string customStateTextColumn = null) {
+		public void SetTransferableState<T>(string targetTable, T transferable, MutableState state, string stateText = null, string customStateTextColumn = null) where T : Transferable {
 			transferable.State = state;
 
 			IDictionary<string, object> queryParams = new Dictionary<string, object>();
@@ -144,7 +144,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 			queryParams.Add("stateText", stateText);
 			queryParams.Add("stateTextColumnName", !string.IsNullOrEmpty(customStateTextColumn) ? customStateTextColumn : "STATE_TEXT");
 			// A date is stored only for Frozen. Every other state writes null into the date.
-			if (state == MutableState.Frozen) {
+			if (state == MutableState.TRANSMITTED) {
 				queryParams.Add("date", DateTime.Now);
 			} else {
 				queryParams.Add("date", null);
@@ -158,7 +158,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 		/// <summary>
 		/// Runs one count query per state and sums the results. A null array gives 0.
 		/// </summary>
-		public int CountByState(string targetTable, bool joinBetriebeTable, MutableState[] states) {
+		public int CountByState(string targetTable, bool joinBetriebeTable, params MutableState[] states) {
 			int c = 0;
 
 			if (states != null) {

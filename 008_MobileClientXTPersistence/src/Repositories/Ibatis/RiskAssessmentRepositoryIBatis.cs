@@ -200,7 +200,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 
         public void CreateTaetigkeitHistory(RiskAssessmentResult taetigkeit)
         {
-            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(taetigkeit, TaetigkeitType.RISK_ASSESSMENT);
+            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(taetigkeit, TaetigkeitType.ltLmRisikobeurteilung);
         }
 
         public IList<RiskAssessmentResult> ListValidByBetriebWithDetails(Betrieb betrieb)
@@ -338,7 +338,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
         public int CountOpen()
         {
             // Open means state UNDEFINED, and this counts rows of RISIKO_BEWERTUNGEN.
-            return this.domainTypeHelper.CountByState(this.BaseTableName, true, new[] { MutableState.UNDEFINED });
+            return this.domainTypeHelper.CountByState(this.BaseTableName, true, new[] { MutableState.UNFINISHED });
         }
 
         public int CountTransmitted()

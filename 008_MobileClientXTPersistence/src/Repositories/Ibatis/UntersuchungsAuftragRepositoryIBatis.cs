@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Data.SqlClient;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.FactoryMethods;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.DBProfile;

@@ -12,7 +12,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
 
   [Export(typeof (IFmKontrolleRepository))]
   [Export(typeof (INonGenericBasicRepository))]
-  public class FmKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, IFmKontrolleRepository {
+  public class FmKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, IFmKontrolleRepository, INonGenericBasicRepository {
     private readonly IFmProbenahmeRepository fmProbenahmeRepository;
 
     private readonly ITaetigkeitHistorieRepository taetigkeitHistorieRepository;
@@ -93,11 +93,11 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
     public void CreateTaetigkeitHistory(FmKontrolle fmkontrolle) {
       // The text is the label, a line break, then the file number; a null file number gives an
       // empty second line.
-      taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(fmkontrolle, TaetigkeitType.FleischmarktKontrolleBericht, string.Format("PrüfberichtsNr:" + "\n" + "{0}", fmkontrolle.Aktenzeichen), null);
+      taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(fmkontrolle, TaetigkeitType.ltFmKontrolle, string.Format("PrüfberichtsNr:" + "\n" + "{0}", fmkontrolle.Aktenzeichen), null);
     }
 
     public IList<FmKontrolle> ListValidByBetriebWithDetails(Betrieb betrieb) {
-      IList<FmKontrolle> list = InternalListValidByBetriebWithDetails<FmKontrolle, FmKontrollBereich, FmKontrollPunkt>(betrieb, TaetigkeitType.FleischmarktKontrolleBericht);
+      IList<FmKontrolle> list = InternalListValidByBetriebWithDetails<FmKontrolle, FmKontrollBereich, FmKontrollPunkt>(betrieb, TaetigkeitType.ltFmKontrolle);
       foreach (var kontrolle in list) {
         LoadKennzeichnungskontrollPositionen(kontrolle);
       }
@@ -134,11 +134,11 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
     }
 
     public int CountOpen() {
-      return domainTypeHelper.CountByState(BaseTableName, true, MutableState.Open);
+      return domainTypeHelper.CountByState(BaseTableName, true, MutableState.OPEN);
     }
 
     public int CountTransmitted() {
-      return domainTypeHelper.CountByState(BaseTableName, true, MutableState.Transfered);
+      return domainTypeHelper.CountByState(BaseTableName, true, MutableState.TRANSMITTED);
     }
 
     public int CountUnfinished() {
@@ -155,7 +155,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
     /// </summary>
     public void DeleteB4Date(DateTime date, Action<TaetigkeitBase> removeAssociations = null) {
       var datebase = new Tuple<string, object>("b4Date", date);
-      var transfered = new MutableState[] { MutableState.Transfered };
+      var transfered = new MutableState[] { MutableState.TRANSMITTED };
       var fmKontrollen = InternalListByState<FmKontrolle>(transfered, datebase);
       foreach (var fmKontrolle in fmKontrollen) {
         Delete(fmKontrolle);
@@ -245,7 +245,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
     }
 
     public new FmKontrolle FindById(string id, MemberLoadOptions<FmKontrolle> memberLoadOptions = null) {
-      FmKontrolle fmKontrolle = InternalFindById<FmKontrolle, FmKontrollBereich, FmKontrollPunkt>(id, TaetigkeitType.FleischmarktKontrolleBericht, memberLoadOptions);
+      FmKontrolle fmKontrolle = InternalFindById<FmKontrolle, FmKontrollBereich, FmKontrollPunkt>(id, TaetigkeitType.ltFmKontrolle, memberLoadOptions);
       // With no options given, all members are loaded. The check sits after InternalFindById, so
       // the base lookup still receives the original null.
       if (memberLoadOptions == null) {
@@ -304,7 +304,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle {
       domainTypeHelper.SetTransferableState("FM_KONTROLLEN", fmKontrolle, state, stateText);
       // A history entry is written only on the change to Transfered, after the state has been set,
       // with the report's file number in the text.
-      if (state == MutableState.Transfered) {
+      if (state == MutableState.TRANSMITTED) {
         CreateTaetigkeitHistory(fmKontrolle);
       }
     }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Dapper;
 using MobileClientXT.Domain;
+using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Checklists;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Persistence.DBProfile;
@@ -131,7 +132,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
         /// <typeparam name="TTargetType"></typeparam>
         /// <param name="states"></param>
         /// <returns></returns>
-        protected IList<TTargetType> InternalListByState<TTargetType>(MutableState[] states, Tuple<string, object>[] queryParameter = null)
+        protected IList<TTargetType> InternalListByState<TTargetType>(MutableState[] states, params Tuple<string, object>[] queryParameter)
         {
             IDictionary<string, object> queryParams = new Dictionary<string, object>();
             // The states are passed as one preformatted string for an SQL IN list, not as a bound
@@ -170,6 +171,56 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
                                      })).ToList();
 
             return result;
+        }
+
+        /// <summary>
+        /// Loads a kontrolle by id with its kontrollbereiche (and their kontrollpunkte), massnahmen, betrieb, account,
+        /// associated catalog entries, personnel, documents and checklist results, as far as the load options allow
+        /// (none given: all). Null for a null id or when no kontrolle has this id.
+        /// </summary>
+        protected TKontrollType InternalFindById<TKontrollType, TKontrollBereichType, TKontrollPunktType>(string id, TaetigkeitType taetigkeitType, MemberLoadOptions<TKontrollType> memberLoadOptions = null) where TKontrollType : KontrolleBase where TKontrollBereichType : KontrollBereichBase where TKontrollPunktType : KontrollPunktBase
+        {
+            if (id == null)
+            {
+                return null;
+            }
+
+            TKontrollType kontrolle = iBatisMappingService.Mapper.QueryForObject<TKontrollType>(FindKontrolleByIdIBatisQueryId, new Dictionary<string, object> { { "id", id } });
+            if (kontrolle == null)
+            {
+                return null;
+            }
+
+            if (memberLoadOptions == null)
+            {
+                memberLoadOptions = new MemberLoadOptions<TKontrollType>(true);
+            }
+
+            LoadAndAssignMember(kontrolle, k => k.Account, memberLoadOptions, () => kontrolle.Account != null ? accountRepository.FindById(kontrolle.Account.Id) : null);
+            LoadAndAssignMember(kontrolle, k => k.Betrieb, memberLoadOptions, () => kontrolle.Betrieb != null ? betriebRepository.FindById(kontrolle.Betrieb.Id) : null);
+            LoadAndAssignMember(kontrolle, k => k.KontrollBereiche, memberLoadOptions,
+                () => InternalFindAllKontrollBereicheByKontrolle<TKontrollBereichType, TKontrollPunktType>(kontrolle).Cast<KontrollBereichBase>().ToList());
+            LoadAndAssignMember(kontrolle, k => k.Massnahmen, memberLoadOptions, () => massnahmeRepository.ListByKontrolle(kontrolle, taetigkeitType).ToList());
+            LoadAndAssignMember(kontrolle, k => k.Verantwortlicher, memberLoadOptions,
+                () => kontrolle.Verantwortlicher != null ? betriebsPersonalRepository.FindById(kontrolle.Verantwortlicher.Id) : null);
+            LoadAndAssignMember(kontrolle, k => k.Anwesender, memberLoadOptions,
+                () => kontrolle.Anwesender != null ? betriebsPersonalRepository.FindById(kontrolle.Anwesender.Id) : null);
+            LoadAndAssignMember(kontrolle, k => k.Betriebsarten, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLE_BETRIEBSARTEN_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, "BETRIEBSARTEN_ID", betriebsartRepository.FindById).ToList());
+            LoadAndAssignMember(kontrolle, k => k.Merkblaetter, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLEN_CAT_MERKB_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, "CAT_MERKBLAETTER_ID", catalogEntryRepository.FindById<MerkblaetterCatalogEntry>).ToList());
+            LoadAndAssignMember(kontrolle, k => k.QmArbeitsAnweisungen, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLEN_CAT_QM_AAW_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, "CAT_QM_AAW_ID", catalogEntryRepository.FindById<QmArbeitsAnweisungenCatalogEntry>).ToList());
+            LoadAndAssignMember(kontrolle, k => k.Schwerpunkte, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLEN_CAT_K_SCHW_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, CAT_K_SCHWERPUNKTE_ID, catalogEntryRepository.FindById<KSchwerpunkteCatalogEntry>).ToList());
+            LoadAndAssignMember(kontrolle, k => k.BehoerdenPersonal, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLEN_CAT_BEPER_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, "CAT_BEHOERDEN_PERSONAL_ID", catalogEntryRepository.FindById<BehoerdenPersonalCatalogEntry>).ToList());
+            LoadAndAssignMember(kontrolle, k => k.BetriebsPersonalList, memberLoadOptions,
+                () => domainTypeHelper.FindAllAssociationsForBaseDomainObject(kontrolle, KONTROLLEN_BETRIEBSPERSONAL_TABLE_NAME, DEFAULT_KONTROLLE_ID_JOIN_FIELD, "BETRIEBSPERSONAL_ID", bpId => betriebsPersonalRepository.FindById(bpId)).ToList());
+            LoadAndAssignMember(kontrolle, k => k.AttachedDocuments, memberLoadOptions, () => attachedDocumentRepository.FindByOwner(kontrolle.Id));
+            LoadAndAssignMember(kontrolle, k => k.ChecklistResults, memberLoadOptions, () => checklistResultRepository.ListByKontrolleId(kontrolle.Id));
+
+            return kontrolle;
         }
 
         protected List<Tuple<string, string>> DeleteAssociations { get; private set; }

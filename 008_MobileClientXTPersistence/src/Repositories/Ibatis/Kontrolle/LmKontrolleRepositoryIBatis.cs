@@ -16,7 +16,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
     /// </summary>
     [Export(typeof(INonGenericBasicRepository))]
     [Export(typeof(ILmKontrolleRepository))]
-    public class LmKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, ILmKontrolleRepository
+    public class LmKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, ILmKontrolleRepository, INonGenericBasicRepository
     {
         private readonly ITaetigkeitHistorieRepository taetigkeitHistorieRepository;
 
@@ -67,7 +67,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
 
         public IList<LmKontrolle> ListValidByBetriebWithDetails(Betrieb betrieb)
         {
-            return this.InternalListValidByBetriebWithDetails<LmKontrolle, LmKontrollBereich, LmKontrollPunkt>(betrieb, TaetigkeitType.LM);
+            return this.InternalListValidByBetriebWithDetails<LmKontrolle, LmKontrollBereich, LmKontrollPunkt>(betrieb, TaetigkeitType.ltLmKontrolle);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
         {
             // The history text is the label "Aktenzeichen:" followed by a newline and the
             // Aktenzeichen.
-            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(lmkontrolle, TaetigkeitType.LM, "Aktenzeichen:\n" + lmkontrolle.Aktenzeichen);
+            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(lmkontrolle, TaetigkeitType.ltLmKontrolle, "Aktenzeichen:\n" + lmkontrolle.Aktenzeichen);
         }
 
         public int CountOpen()
@@ -113,7 +113,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
 
         public int CountTransmitted()
         {
-            return domainTypeHelper.CountByState(this.BaseTableName, true, MutableState.TRANSMIT);
+            return domainTypeHelper.CountByState(this.BaseTableName, true, MutableState.TRANSMITTED);
         }
         public int CountUnfinished()
         {
@@ -152,7 +152,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
         public void DeleteB4Date(DateTime date, Action<TaetigkeitBase> removeAssociations = null)
         {
             Tuple<string, object> param = new Tuple<string, object>("b4Date", date);
-            var l = InternalListByState<LmKontrolle>(new[] {MutableState.TRANSMIT}, param);
+            var l = InternalListByState<LmKontrolle>(new[] {MutableState.TRANSMITTED}, param);
             foreach (LmKontrolle k in l)
             {
                 this.Delete(k);
@@ -183,7 +183,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
         public LmKontrolle FindById(string id,
             MemberLoadOptions<LmKontrolle> memberLoadOptions = null)
         {
-            LmKontrolle kontrolle = this.InternalFindById<LmKontrolle, LmKontrollBereich, LmKontrollPunkt>(id, TaetigkeitType.LM,
+            LmKontrolle kontrolle = this.InternalFindById<LmKontrolle, LmKontrollBereich, LmKontrollPunkt>(id, TaetigkeitType.ltLmKontrolle,
                 memberLoadOptions);
 
             if (kontrolle == null)
@@ -205,7 +205,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
 
             // A history entry is written only on the change to TRANSMIT, after the state has been
             // set.
-            if (state == MutableState.TRANSMIT)
+            if (state == MutableState.TRANSMITTED)
             {
                 CreateTaetigkeitHistory(lmKontrolle);
             }

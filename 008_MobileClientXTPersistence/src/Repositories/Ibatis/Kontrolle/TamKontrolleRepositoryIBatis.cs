@@ -15,7 +15,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
     /// </summary>
     [Export(typeof(ITamKontrolleRepository))]
     [Export(typeof(INonGenericBasicRepository))]
-    public class TamKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, ITamKontrolleRepository
+    public class TamKontrolleRepositoryIBatis : KontrolleBaseRepositoryIBatis, ITamKontrolleRepository, INonGenericBasicRepository
     {
         private readonly ITaetigkeitHistorieRepository taetigkeitHistorieRepository;
 
@@ -80,7 +80,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
 
         public IList<TamKontrolle> ListValidByBetriebWithDetails(Betrieb betrieb)
         {
-            return InternalListValidByBetriebWithDetails<TamKontrolle, TamKontrollBereich, TamKontrollPunkt>(betrieb, TaetigkeitType.TAM);
+            return InternalListValidByBetriebWithDetails<TamKontrolle, TamKontrollBereich, TamKontrollPunkt>(betrieb, TaetigkeitType.ltTamKontrolle);
         }
 
         public IList<TamKontrolle> ListByBetriebMitVerstoss(Betrieb betrieb)
@@ -148,7 +148,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
         /// </summary>
         public void CreateTaetigkeitHistory(TamKontrolle tamkontrolle)
         {
-            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(tamkontrolle, TaetigkeitType.TAM,
+            taetigkeitHistorieRepository.CreateByTaetigkeitAndStore(tamkontrolle, TaetigkeitType.ltTamKontrolle,
                 "Aktenzeichen:\n" + ((KontrolleBase)tamkontrolle).Aktenzeichen);
         }
 
@@ -213,7 +213,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Kontrolle
 
         public TamKontrolle FindById(string id, MemberLoadOptions<TamKontrolle> memberLoadOptions = null)
         {
-            return InternalFindById<TamKontrolle, TamKontrollBereich, TamKontrollPunkt>(id, TaetigkeitType.TAM, memberLoadOptions);
+            return InternalFindById<TamKontrolle, TamKontrollBereich, TamKontrollPunkt>(id, TaetigkeitType.ltTamKontrolle, memberLoadOptions);
         }
 
         public void SetState(TamKontrolle tamKontrolle, MutableState state, string stateText = null)

@@ -21,7 +21,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
     /// </summary>
     [Export(typeof (INonGenericBasicRepository))]
     [Export(typeof(IFmProbenahmeRepository))]
-    public class FmProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<FmProbenahme>, IFmProbenahmeRepository
+    public class FmProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<FmProbenahme>, IFmProbenahmeRepository, INonGenericBasicRepository
     {
         #region Fields
 
@@ -88,7 +88,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
                 foreach (FmProbenahme fp in fmProbenahmen)
                 {
                     LoadAndAssignMember(fp, p => p.BefundList, memberLoadOptions, 
-                        () => new List<Befund>(this.befundRepository.ListByTaetigkeit(fp, TaetigkeitType.FmProbenahme)));
+                        () => new List<Befund>(this.befundRepository.ListByTaetigkeit(fp, TaetigkeitType.ltFmProbenahme)));
                 }
             }
             return fmProbenahmen;
@@ -136,7 +136,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
 
         public void CreateTaetigkeitHistory(FmProbenahme taetigkeit)
         {
-            base.CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.FmProbenahme);
+            base.CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.ltFmProbenahme);
         }
 
         #endregion
@@ -206,7 +206,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
             {
                 // Dependent rows are removed before base.Delete. Findings go first, then the lab
                 // orders reached through the join table, then the join rows themselves.
-                this.befundRepository.DeleteByTaetigkeit(fmProbenahme, TaetigkeitType.FmProbenahme);
+                this.befundRepository.DeleteByTaetigkeit(fmProbenahme, TaetigkeitType.ltFmProbenahme);
 
                 // Each lab order Id is read from PROBENAHMEN_UAUFTRAEGE and the order is deleted.
                 // This has to happen before the join rows are removed at the next step, or the Ids

@@ -14,7 +14,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
     /// </summary>
     [Export(typeof(IHygProbenahmeRepository))]
     [Export(typeof(INonGenericBasicRepository))]
-    public class HygProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<Domain.HygProbenahme>, IHygProbenahmeRepository
+    public class HygProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<Domain.HygProbenahme>, IHygProbenahmeRepository, INonGenericBasicRepository
     {
         private readonly IHygTeilProbenahmeRepository hygieneTeilprobenRepository;
 
@@ -48,7 +48,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         /// </summary>
         public void CreateTaetigkeitHistory(Domain.HygProbenahme taetigkeit)
         {
-            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.ProbeUntersuchung);
+            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.ltLmProbenahme);
         }
 
         public override void Store(Domain.HygProbenahme hygProbenahme)

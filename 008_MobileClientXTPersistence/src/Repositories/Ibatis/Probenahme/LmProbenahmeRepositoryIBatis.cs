@@ -15,7 +15,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
     /// </summary>
     [Export(typeof (INonGenericBasicRepository))]
     [Export(typeof (ILmProbenahmeRepository))]
-    public class LmProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<LmProbenahme>, ILmProbenahmeRepository
+    public class LmProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<LmProbenahme>, ILmProbenahmeRepository, INonGenericBasicRepository
     {
         private readonly ILmProbenplanPositionRepository probenplanPositionRepository;
         private readonly IBetriebsAbteilungRepository betriebsAbteilungRepository;
@@ -66,7 +66,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         /// </summary>
         public void CreateTaetigkeitHistory(LmProbenahme taetigkeit)
         {
-            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.NORMAL);
+            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.ltLmProbenahme);
         }
 
         public override void Store(LmProbenahme probenahme)

@@ -10,7 +10,7 @@ using MobileClientXT.Persistence.Services;
 namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme {
     [Export (typeof (INonGenericBasicRepository))]
     [Export (typeof (INrkpProbenahmeRepository))]
-    public class NrkpProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<NrkpProbenahme>, INrkpProbenahmeRepository {
+    public class NrkpProbenahmeRepositoryIBatis : ProbenahmeBaseRepositoryIBatis<NrkpProbenahme>, INrkpProbenahmeRepository, INonGenericBasicRepository {
         private readonly INrkpMaterialRepository nrkpMaterialRepository;
         private readonly INrkpProbenplanPositionRepository probenplanPositionRepository;
 
@@ -44,7 +44,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme {
         /// Records a history entry of type Neu for a newly created sample.
         /// </summary>
         public void CreateTaetigkeitHistory (NrkpProbenahme taetigkeit) {
-            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.Neu);
+            CreateTaetigkeitHistory(taetigkeit, TaetigkeitType.ltLmProbenahme);
         }
 
         #endregion

@@ -150,6 +150,16 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         }
 
         /// <summary>
+        ///     Liefert alle Probenahmen eines Betriebs, gleich in welchem Status.
+        /// </summary>
+        /// <param name="betrieb">Der betreffende Betrieb</param>
+        /// <returns>Leere Liste oder Liste von Probenahmen</returns>
+        public virtual IList<TProbenahmeType> ListByBetrieb(Betrieb betrieb)
+        {
+            return ListByBetriebAndState(betrieb, null);
+        }
+
+        /// <summary>
         ///     Liefert alle Probenahmen die zu einem bestimmten Betrieb und mit einem bestimmten Status (optional) vorhanden sind.
         /// </summary>
         /// <param name="betrieb">Der betreffende Betrieb</param>
@@ -295,7 +305,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         /// <returns></returns>
         public int CountOpen()
         {
-            return DomainTypeHelper.CountByState(SourceTableName, true, MutableState.Open);
+            return DomainTypeHelper.CountByState(SourceTableName, true, MutableState.OPEN);
         }
 
         /// <summary>
@@ -304,7 +314,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         /// <returns></returns>
         public int CountTransmitted()
         {
-            return DomainTypeHelper.CountByState(SourceTableName, true, MutableState.Transmitted);
+            return DomainTypeHelper.CountByState(SourceTableName, true, MutableState.TRANSMITTED);
         }
 
         /// <summary>
@@ -366,6 +376,17 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
         }
 
         /// <summary>
+        ///     Löscht alle Probenahmen.
+        /// </summary>
+        public void DeleteAll()
+        {
+            foreach (TProbenahmeType probenahme in ListAll())
+            {
+                Delete(probenahme);
+            }
+        }
+
+        /// <summary>
         ///     Löscht Probenahmen anhand ihres Datum's
         /// </summary>
         /// <param name="date">Das Lösch Datum</param>
@@ -375,7 +396,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
             // Only transmitted records older than the date are removed; open or unfinished records
             // are kept no matter how old they are.
             Tuple<string, object> argument = new Tuple<string, object>("b4Date", date);
-            IList<TProbenahmeType> probenahmen = InternalListByState<TProbenahmeType>(new MutableState[] { MutableState.Transmitted },
+            IList<TProbenahmeType> probenahmen = InternalListByState<TProbenahmeType>(new MutableState[] { MutableState.TRANSMITTED },
                 new[] { argument });
 
             foreach (TProbenahmeType probenahme in probenahmen)
@@ -506,9 +527,9 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
 
             // Only the move to Transmitted is logged as Sent; setting that state twice creates two
             // history entries.
-            if (state == MutableState.Transmitted)
+            if (state == MutableState.TRANSMITTED)
             {
-                CreateTaetigkeitHistory(obj, TaetigkeitType.Sent);
+                CreateTaetigkeitHistory(obj, TaetigkeitType.ltLmProbenahme);
             }
         }
 

@@ -238,7 +238,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenplan
         {
             // Only positions in the Stored state count as open; the optional criteria below are
             // added only when set, so an omitted argument does not restrict the selection.
-            var parameters = new Dictionary<String, Object>() { { "state", MutableState.Stored } };
+            var parameters = new Dictionary<String, Object>() { { "state", MutableState.OPEN } };
             if (beginDate != null)
             {
                 parameters.Add("beginEntnahme", beginDate.Value);

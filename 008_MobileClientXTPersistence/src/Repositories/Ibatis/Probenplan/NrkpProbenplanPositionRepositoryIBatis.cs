@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Persistence.DBProfile;
-using MobileClientXT.Persistence.Mapper;
 using MobileClientXT.Persistence.Search;
 using MobileClientXT.Persistence.Services;
 using NLog;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MobileClientXT.DatabaseMigrationDeprecate;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Foundation.Helpers;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.Search;
 using MobileClientXT.Persistence.Services;
@@ -127,7 +125,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenplan
             // filters are.
             var parameters = new Dictionary<string, object>
             {
-                { "state", MutableState.Active }
+                { "state", MutableState.OPEN }
             };
 
             if (beginDate != null)
@@ -247,6 +245,18 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenplan
             });
         }
 
+        public void DeleteAll()
+        {
+            DeleteAll(null);
+        }
+
+        /// <summary>
+        /// Positions of the sample plan are replaced as a whole by the synchronisation (DeleteAll); they are not aged out by date.
+        /// </summary>
+        public void DeleteB4Date(DateTime date, Action<TaetigkeitBase> removeAssociations = null)
+        {
+        }
+
         public virtual void Delete(TTargetType probenplanPosition)
         {
             // Delete all associations to the ProbenplanPosition
@@ -268,6 +278,31 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenplan
             // The cache holds the external ids of the table named by ProbenPlanTableId as they
             // were when it was enabled; later changes do not reach it.
             externalIdCache = domainTypeHelper.GetExternalIds(ProbenPlanTableId);
+        }
+
+        /// <summary>
+        /// With the cache on and loadIdsOnly, only Id and ExternalId are set, and a miss gives null.
+        /// </summary>
+        public TTargetType FindByExternalId(string id, bool loadIdsOnly = false)
+        {
+            if (id == null)
+            {
+                return null;
+            }
+
+            if (externalIdCache != null && loadIdsOnly)
+            {
+                ExternalAssociatedDomainType result;
+                externalIdCache.TryGetValue(id, out result);
+                return result == null ? null : new TTargetType { Id = result.Id, ExternalId = result.ExternalId };
+            }
+
+            var parameters = new Dictionary<string, object>
+            {
+                { "externalId", id }
+            };
+
+            return InternalLoad(parameters, loadIdsOnly ? new MemberLoadOptions<TTargetType>(false) : null).FirstOrDefault();
         }
 
         public void DisableExternalIdCache()
