@@ -102,6 +102,22 @@ namespace MobileClientXT.Extensions.lmpftNI
             txtProbenummer.Select(0, 0);
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         /// <summary>
         /// Shared by the manufacturer-name box and the e-mail box, yet it always reads
         /// txtBezugsquelle1, so typing into the e-mail box only re-evaluates the name box. A filled
@@ -174,6 +190,12 @@ namespace MobileClientXT.Extensions.lmpftNI
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften);
+        }
+
+        public void RemoveSignatures()
+        {
+            FocusFirstControl();
+            SignatureHelper.RemoveSignatures(LayoutRoot, ViewModel.Unterschriften, ViewModel.SetWriteProtection);
         }
 
         public void CreateSignature(object sender, EventArgs e)

@@ -78,8 +78,8 @@ namespace MobileClientXT.Extensions.lmpftNI
             ProbenartCatMapper = new VmCatalogMapper<ProbenartenCatalogEntry, LmProbenahme>(
                         catalogEntryRepository,
                         probe => probe.Probenart,
-                        selectedAction: ent => ((IDocumentLmProbenahmeNIView)ViewCore).SetIsVerfolgsprobe(ent != null && string.Equals("010240", ent.Code)),
-                        onValidationMessage: ent => ent == null ? "Eine Probenart muss ausgewählt werden" : ""
+                        afterSelectedAction: ent => ((IDocumentLmProbenahmeNIView)ViewCore).SetIsVerfolgsprobe(ent != null && string.Equals("010240", ent.Code)),
+                        customValidation: ent => ent == null ? "Eine Probenart muss ausgewählt werden" : ""
                         )
             {
                 SelectFromList = true
@@ -105,7 +105,7 @@ namespace MobileClientXT.Extensions.lmpftNI
             ProduktArtCatMapper = new VmCatalogMapper<ProduktartenCatalogEntry, LmProbenahme>(
                       catalogEntryRepository,
                       probenahme => probenahme.Produktart,
-                      onValidationMessage: entry => null != entry ? "" : "Ein Matrixcode muss ausgewählt werden.")
+                      customValidation: entry => null != entry ? "" : "Ein Matrixcode muss ausgewählt werden.")
             {
                 SelectFromList = true,
             };
@@ -135,8 +135,8 @@ namespace MobileClientXT.Extensions.lmpftNI
             // Unlike the product mappers, the manufacturer, supplier, postcode and target mappers
             // are bound to this view model and not to the LmProbenahme entity.
             HerstellerCatMapper = new VmCatalogMapper<HerstellerCatalogEntry, DocumentLmProbenahmeNIViewModel>(
-                       catalogEntryRepository,
-                       selectedAction: entry =>
+                       catalogEntryRepository, null,
+                       afterSelectedAction: entry =>
                        {
                            if (null != entry)
                            {
@@ -184,8 +184,8 @@ namespace MobileClientXT.Extensions.lmpftNI
             };
 
             LieferantCatMapper = new VmCatalogMapper<LieferantCatalogEntry, DocumentLmProbenahmeNIViewModel>(
-                      catalogEntryRepository,
-                      selectedAction: entry =>
+                      catalogEntryRepository, null,
+                      afterSelectedAction: entry =>
                       {
                           if (null != entry)
                           {
@@ -225,8 +225,8 @@ namespace MobileClientXT.Extensions.lmpftNI
             // entry overwrites the free-text postcode and town. A null selection leaves them
             // unchanged.
             PlzCatMapper1 = new VmCatalogMapper<PostleitzahlenCatalogEntry, DocumentLmProbenahmeNIViewModel>(
-                      catalogEntryRepository,
-                      selectedAction: entry =>
+                      catalogEntryRepository, null,
+                      afterSelectedAction: entry =>
                       {
                           if (null != entry)
                           {
@@ -236,7 +236,7 @@ namespace MobileClientXT.Extensions.lmpftNI
 
                           }
                       },
-                    onValidationMessage: entry => ""
+                    customValidation: entry => ""
 
             ) {
                 SelectFromList = true                 

@@ -16,11 +16,8 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.Misc;
 using MobileClientXT.ExtensionInterface;
-using MobileClientXT.ExtensionInterface.Domain.Checks;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.Foundation.LmProbenahmenCheck;
 using MobileClientXT.Persistence;
 using MobileClientXT.Foundation;
 using MobileClientXT.Foundation.PropterySerialization;
@@ -28,9 +25,6 @@ using NLog;
 using System.Windows.Documents;
 using System.IO.Compression;
 using System.Waf.Applications;
-using System.Waf.UI;
-using MobileClientXT.UI.Shared.LmHusten.LmProbenahmePage1;
-using ExtensionHelpers = MobileClientXT.Foundation.ExtensionHelpers;
 
 
 namespace MobileClientXT.Extensions.lmpftNI

@@ -1,21 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using MobileClientXT.ExtensionInterface.Criteria;
 using MobileClientXT.UI.Shared;
-using MobileClientXT.UI.Shared.EntityLoad;
-using MobileClientXT.UI.Shared.Interfaces;
-using MobileClientXT.UI.Shared.Localizing;
-using MobileClientXT.UI.Shared.PdfGeneration;
-using MobileClientXT.UI.Shared.ReadScan;
-using MobileClientXT.UI.Shared.ViewGenerationExtension;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Attributes;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.Metadata;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.ExtensionInterface.UI;
-using MobileClientXT.Foundation.Logging;
 using NLog;
 using MobileClientXT.Foundation.PropterySerialization;
 

@@ -236,9 +236,9 @@ namespace MobileClientXT.Extensions.lmpftNI
 
             //Z Verteiler
             if (IsPost || IsAusdruck || IsFax)
-                lmProbenahme.FormAttachedDocuments.Add(CommonUtils.GetFullyQualifiedEnumName(DocumentFormAction.DocumentAction.PrintReport));
+                lmProbenahme.FormAttachedDocuments.Add(CommonUtils.GetFullyQualifiedEnumName(DocumentFormAction.DocumentAction.print));
             if (IsEmail)
-                lmProbenahme.FormAttachedDocuments.Add(CommonUtils.GetFullyQualifiedEnumName(DocumentFormAction.DocumentAction.MailReport));         
+                lmProbenahme.FormAttachedDocuments.Add(CommonUtils.GetFullyQualifiedEnumName(DocumentFormAction.DocumentAction.email));         
 
             // Save all settings of the form into a merged property container of the domain model object
             lmProbenahme.ExtendedPropertiesContainer.AddPropertyGroup(

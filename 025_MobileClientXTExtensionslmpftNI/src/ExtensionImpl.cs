@@ -41,11 +41,11 @@ namespace MobileClientXT.Extensions.lmpftNI
 
             // New forms get default values, copies get their copy preparation; any other mode
             // shows the bound data unchanged.
-            if (formMode == ExtensionFormMode.New)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }
@@ -103,7 +103,7 @@ namespace MobileClientXT.Extensions.lmpftNI
                             Height = 22,
                             Width = 200,
                             PageNumber = 1,
-                            VectorBarcodeType = VectorBarcodeType.Code128
+                            VectorBarcodeType = VectorBarcodeType.vbtCode128
                         }
                     }
             });
@@ -116,9 +116,9 @@ namespace MobileClientXT.Extensions.lmpftNI
                 // 2020-01-31_Probe_123_456; Betrieb must not be null here.
                 doc.Name = string.Format("{0}_Probe_{1}_{2}", lmProbenahme.StartTime.ToString("yyyy-MM-dd"), viewModel.ProbeNummer, lmProbenahme.Betrieb.BetriebNr);
                 doc.Remark = "Lebensmittel - Probenahmebeleg Garradex";
-                doc.Class = AttachedDocumentClass.GenericDocument;
+                doc.Class = AttachedDocumentClass.adcProbenahmeForm;
                 doc.SourceExtension = EXTENSION_IDENTIFIER;
-                doc.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+                doc.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
                 attachedDocumentList.Add(doc);
 
                 // The Hersteller notice reuses the same XPS bytes under a separate document class.
@@ -127,9 +127,9 @@ namespace MobileClientXT.Extensions.lmpftNI
                     var doc2 = new AttachedDocument();
                     doc2.Name = string.Format("Herstellerinfo_{0}", viewModel.ProbeNummer);
                     doc2.Remark = doc2.Name;
-                    doc2.Class = AttachedDocumentClass.GenericHerstellerinfoDocument;
+                    doc2.Class = AttachedDocumentClass.adcHerstellerAnschreiben;
                     doc2.SourceExtension = EXTENSION_IDENTIFIER;
-                    doc2.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+                    doc2.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
                     attachedDocumentList.Add(doc2);
                 }
             }

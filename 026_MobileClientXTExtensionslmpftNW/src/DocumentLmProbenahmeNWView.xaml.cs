@@ -94,9 +94,31 @@ namespace MobileClientXT.Extensions.lmpftNW
             txtProbenummer.Select(5, 7);
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften);
+        }
+
+        public void RemoveSignatures()
+        {
+            FocusFirstControl();
+            SignatureHelper.RemoveSignatures(LayoutRoot, ViewModel.Unterschriften, ViewModel.SetWriteProtection);
         }
 
         public void CreateSignature(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Extensions.lmpftNW.Model;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Persistence.Repositories;
 using System.Waf.Applications;
@@ -71,7 +70,7 @@ namespace MobileClientXT.Extensions.lmpftNW
             });
 
             // Loaded once with caching on the first read, ordered by name and then by code.
-            entnahmeplatzCatalog = catalogEntryRepository.ListAll<EntnahmeplatzCatalogEntry>(CatalogOrder.ByNameThenCode, cacheOnFirstRead: true);
+            entnahmeplatzCatalog = catalogEntryRepository.ListAll2<EntnahmeplatzCatalogEntry>(new[] { CatalogOrder.coName, CatalogOrder.coCode }, useCache: true);
             ProbenahmeMethodenCatMapper = new VmCatalogMapper<ProbenahmeMethodenCatalogEntry, DocumentLmProbenahmeNWViewModel>(catalogEntryRepository, vm => vm.ProbenahmeMethode);
             ProbenartCatMapper = new VmCatalogMapper<ProbenartenCatalogEntry, LmProbenahme>(catalogEntryRepository, probe => probe.Probenart)
             {

@@ -1,6 +1,5 @@
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.ExtensionInterface.Repositories;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
 using MobileClientXT.Foundation.PropterySerialization;

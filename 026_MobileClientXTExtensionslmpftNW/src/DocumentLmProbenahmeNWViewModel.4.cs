@@ -20,9 +20,9 @@ namespace MobileClientXT.Extensions.lmpftNW
         /// bemerkung have no attribute at all. Changing an attribute changes what that serializer
         /// sees.
         /// </summary>
-        [SerializeModelProperty(IsExportProperty = false)]
         bool isAnalysenangaben = false;
 
+#if false // repeats the fields of DocumentLmProbenahmeNWViewModel.cs (CS0102) and puts SerializeModelProperty on fields (CS0592); the .cs copy is built
         /// <summary>
         /// DateTime defaults to DateTime.MinValue, so an unset sampling date reads as 01.01.0001
         /// rather than as empty. Date and time are held in two separate values.
@@ -226,12 +226,13 @@ namespace MobileClientXT.Extensions.lmpftNW
         [SerializeModelProperty(IsExportProperty = false)]
         bool isKategorieDirektVermarktungEnabled;
         #endregion
+#endif
 
         #region Hersteller contact item submitted form
 
-        [SerializeModelProperty(IsExportProperty = false)]
         string herstellerName;
 
+#if false // repeat, see above
         [SerializeModelProperty(IsExportProperty = false)]
         string herstellerBezeichnung;
 
@@ -249,11 +250,13 @@ namespace MobileClientXT.Extensions.lmpftNW
 
         [SerializeModelProperty(IsExportProperty = false)]
         string herstellerOrt;
+#endif
 
         #endregion
 
         #region Bezugsquelle Lieferant submitted form
 
+#if false // repeat, see above
         [SerializeModelProperty]
         string bezugsquelleGKZ;
 
@@ -277,6 +280,7 @@ namespace MobileClientXT.Extensions.lmpftNW
 
         [SerializeModelProperty(IsExportProperty = false)]
         bool isBezugsQuelleInverkehrbringerHersteller = false;
+#endif
 
         #endregion
 

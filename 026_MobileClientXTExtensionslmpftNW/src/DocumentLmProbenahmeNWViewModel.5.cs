@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.Shared.Extension;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation.PropterySerialization;
 using System.Xml.Linq;
-using MobileClientXT.Foundation.DomainMasks.XmlMask;
-using MobileClientXT.ExtensionInterface.lmpf;
-using MobileClientXT.Foundation.Shared.Common.Util;
 
 namespace MobileClientXT.Extensions.lmpftNW
 {

@@ -3,10 +3,7 @@ using System.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.ExtensionInterface;
-using MobileClientXT.ExtensionInterface.Composition;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.ExtensionInterface.UI;
-using MobileClientXT.UI;
 using NLog;
 
 namespace MobileClientXT.Extensions.lmpftNW

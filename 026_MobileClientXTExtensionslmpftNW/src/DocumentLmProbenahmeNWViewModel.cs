@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Contracts;
 using MobileClientXT.ExtensionInterface.Shared;
 
 namespace MobileClientXT.Extensions.lmpftNW
@@ -83,8 +82,8 @@ namespace MobileClientXT.Extensions.lmpftNW
         /// </summary>
         private DateTime entnahmeDatum;
         private DateTime entnahmeUhrzeit;
-        private string losNr;
-        private string chargenNr;
+        private string losNr = string.Empty;
+        private string chargenNr = string.Empty;
         private bool selbstbedienungJa;
         private string internerBearbeitungsvermerk;
         private bool isDurchPost;
@@ -92,15 +91,15 @@ namespace MobileClientXT.Extensions.lmpftNW
         private bool isDurchKurier;
         private bool isGekuehltGefroren;
         private bool isNichtGekuehlt;
-        private string loggerNummer;
+        private string loggerNummer = string.Empty;
         private bool isGebuehrenpflichtig;
         #endregion
-        private string nachprobeZuNummer;
+        private string nachprobeZuNummer = string.Empty;
         private bool isSonderkennung;
         private string sonderkennung;
         private string projektnummer;
         private string bezeichnung;
-        private string externeProbenKennung;
+        private string externeProbenKennung = string.Empty;
         private Boolean isWarencode;
         private string verbrauchsTemperatur;
         private string haltbarkeit;

@@ -231,11 +231,11 @@ namespace MobileClientXT.Extensions.lmpftNW
       switch (formMode)
       {
         // Initialize values for new instances from the initial values
-        case ExtensionFormMode.NewInstance:
+        case ExtensionFormMode.efrmNew:
           viewModel.InitialValues();
           break;
 
-        case ExtensionFormMode.Copy:
+        case ExtensionFormMode.efrmCopy:
           viewModel.PrepareCopyValues();
           break;
 
@@ -285,7 +285,7 @@ namespace MobileClientXT.Extensions.lmpftNW
       {
         Name = string.Format("Probe_{0}_{1}", viewModel.ProbeNummer, (lmProbenahme.Betrieb).BetriebNr),
         Remark = "Lebensmittel - Probenahmebeleg Nordrhein-Westfalen",
-        Class = AttachedDocumentClass.ExtensionDocument,
+        Class = AttachedDocumentClass.adcProbenahmeForm,
         SourceExtension = ExtensionImplNW.EXTENSION_IDENTIFIER
       };
     }
@@ -310,7 +310,7 @@ namespace MobileClientXT.Extensions.lmpftNW
             Height = 22,
             Width = 160,
             PageNumber = 1,
-            VectorBarcodeType = VectorBarcodeType.Code39
+            VectorBarcodeType = VectorBarcodeType.vbtCode39
           }
         }
       });
@@ -320,7 +320,7 @@ namespace MobileClientXT.Extensions.lmpftNW
       if (xpsBinary != null)
       {
         var lmProbenahmeAttachedDocument = CreateAttachedDocumentWithMetaInfo();
-        lmProbenahmeAttachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+        lmProbenahmeAttachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
         result.Add(lmProbenahmeAttachedDocument);
 
         // The producer notice reuses the same XPS binary as the receipt; it is only added when the
@@ -330,9 +330,9 @@ namespace MobileClientXT.Extensions.lmpftNW
           var lmProbenahmeAttachedDocumentHIA = new AttachedDocument();
           lmProbenahmeAttachedDocumentHIA.Name = string.Format("Herstellerinfo_{0}", viewModel.ProbeNummer);
           lmProbenahmeAttachedDocumentHIA.Remark = lmProbenahmeAttachedDocumentHIA.Name;
-          lmProbenahmeAttachedDocumentHIA.Class = AttachedDocumentClass.ExtensionInfo;
+          lmProbenahmeAttachedDocumentHIA.Class = AttachedDocumentClass.adcHerstellerAnschreiben;
           lmProbenahmeAttachedDocumentHIA.SourceExtension = ExtensionImplNW.EXTENSION_IDENTIFIER;
-          lmProbenahmeAttachedDocumentHIA.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+          lmProbenahmeAttachedDocumentHIA.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
 
           result.Add(lmProbenahmeAttachedDocumentHIA);
         }

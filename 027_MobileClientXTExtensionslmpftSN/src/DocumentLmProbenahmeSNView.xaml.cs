@@ -56,6 +56,22 @@ namespace MobileClientXT.Extensions.lmpftSN
             ZEBSWarencode.Select(1, 0);
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         /// <summary>
         /// Tracks every binding error raised inside this view; the form is valid only while the set
         /// is empty.
@@ -110,6 +126,12 @@ namespace MobileClientXT.Extensions.lmpftSN
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften);
+        }
+
+        public void RemoveSignatures()
+        {
+            FocusFirstControl();
+            SignatureHelper.RemoveSignatures(LayoutRoot, ViewModel.Unterschriften, ViewModel.SetWriteProtection);
         }
 
         public void CreateSignature(object sender, EventArgs e)

@@ -378,7 +378,7 @@ namespace MobileClientXT.Extensions.lmpftSN {
                     RaisePropertyChanged(nameof(IsEntnahmeCatalogEntryEmpty));
                     // EntnahmeAbteilung is raised along with this, so bindings to that property
                     // refresh when the free-text state changes.
-                    RaisePropertyChanged(nameof(EntnahmeAbteilung));
+                    RaisePropertyChanged(nameof(LmProbenahme.EntnahmeAbteilung));
                 }
             }
         }
@@ -393,7 +393,7 @@ namespace MobileClientXT.Extensions.lmpftSN {
                     entnahmeplatzText = value;
                     RaisePropertyChanged(nameof(EntnahmeplatzText));
                     // Raised for EntnahmeAbteilung as well, so its bindings see the new free text.
-                    RaisePropertyChanged(nameof(EntnahmeAbteilung));
+                    RaisePropertyChanged(nameof(LmProbenahme.EntnahmeAbteilung));
                 }
             }
         }
@@ -2176,7 +2176,7 @@ namespace MobileClientXT.Extensions.lmpftSN {
 
             var numberPart = 0;
 
-            if (numberProvider.TryGetNextNumber(ref numberPart, suffix)) {
+            if (numberProvider.TryGetNextNumber(out numberPart, suffix)) {
                 ProbeNummerSegment4 = numberPart.ToString();
             }
         }

@@ -61,11 +61,11 @@ namespace MobileClientXT.Extensions.lmpftSN
             // left unchanged.
             viewModel.BindToViewModel(lmProbenahme);
 
-            if (formMode == ExtensionFormMode.Create)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }
@@ -108,7 +108,7 @@ namespace MobileClientXT.Extensions.lmpftSN
             {
 Name = string.Format("Probe_{0}_{1}", viewModel.ProbeNummer, lmProbenahme.Betrieb.BetriebNr),
 Remark = "Lebensmittel - Probenahmebeleg Sachsen",
-Class = AttachedDocumentClass.AMTLICH,
+Class = AttachedDocumentClass.adcProbenahmeForm,
 SourceExtension = EXTENSION_IDENTIFIER
             };
         }
@@ -134,7 +134,7 @@ SourceExtension = EXTENSION_IDENTIFIER
                             Height = 23.0f,
                             Width = 130.0f,
                             PageNumber = 1,
-                            VectorBarcodeType = VectorBarcodeType.Code128
+                            VectorBarcodeType = VectorBarcodeType.vbtCode128
                         }
                     }
                 }
@@ -145,7 +145,7 @@ SourceExtension = EXTENSION_IDENTIFIER
             if (binary != null)
             {
                 var lmpAttDoc = CreateAttachedDocumentWithMetaInfo();
-                lmpAttDoc.AddDocumentInstance(binary, AttachedDocumentFormat.FixedDocument);
+                lmpAttDoc.AddDocumentInstance(binary, AttachedDocumentFormat.adfXPS);
                 result.Add(lmpAttDoc);
             }
 

@@ -104,10 +104,10 @@ namespace MobileClientXT.Extensions.lmpattNI.allergene
                 // Example: sample number 17 at Betrieb 4711 gives "Anlage_Allergene_17_4711";
                 // throws if the sample has no Betrieb.
                 attachedDocument.Name = String.Format("Anlage_Allergene_{0}_{1}", lmProbenahme.Nummer, lmProbenahme.Betrieb.BetriebNr);
-                attachedDocument.Class = AttachedDocumentClass.Attachment;
+                attachedDocument.Class = AttachedDocumentClass.adcProbenahmeAttachment;
                 attachedDocument.SourceExtension = EXTENSION_IDENTIFIER;
 
-                attachedDocument.AddDocumentInstance(xpsDocumentContent, AttachedDocumentFormat.Xps);
+                attachedDocument.AddDocumentInstance(xpsDocumentContent, AttachedDocumentFormat.adfXPS);
 
                 listAttachedDocument.Add(attachedDocument);
             }

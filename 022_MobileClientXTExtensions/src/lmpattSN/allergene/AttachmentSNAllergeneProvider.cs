@@ -4,7 +4,6 @@ using System.Windows.Media;
 using MobileClientXT.Domain;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.UI.Shared.Providers;
 using MobileClientXT.Persistence.Repositories;
 
 namespace MobileClientXT.Extensions.lmpattSN.allergene
@@ -35,12 +34,12 @@ namespace MobileClientXT.Extensions.lmpattSN.allergene
             // Modes other than Create and Copy keep the values loaded from the sample unchanged.
             switch (formMode)
             {
-                case ExtensionFormMode.Create:
+                case ExtensionFormMode.efrmNew:
                     {
                         viewModel.InitialValues();
                     }
                     break;
-                case ExtensionFormMode.Copy:
+                case ExtensionFormMode.efrmCopy:
                     {
                         viewModel.PrepareCopyValues();
                     }

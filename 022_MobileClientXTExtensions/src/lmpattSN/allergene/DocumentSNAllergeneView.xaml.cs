@@ -81,6 +81,22 @@ namespace MobileClientXT.Extensions.lmpattSN.allergene
             Keyboard.Focus(ChkSchild);
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften);

@@ -91,10 +91,10 @@ namespace MobileXT.lmpattSN.zusatzangabenprobe
                 // 45 gives "Anlage_Zusatzangaben_123_45"; a null Betrieb would throw here.
                 attachedDoc.Name = string.Format("Anlage_Zusatzangaben_{0}_{1}", lmProbenahme.Nummer, lmProbenahme.Betrieb.BetriebNr);
                 attachedDoc.Remark = "Beleg für \"Anlage Zusatzangaben\" SN";
-                attachedDoc.Class = AttachedDocumentClass.PDF;
+                attachedDoc.Class = AttachedDocumentClass.adcProbenahmeAttachment;
                 attachedDoc.SourceExtension = EXTENSION_IDENTIFIER;
                 // The bytes from the XPS helper are stored as the PDF instance of the document.
-                attachedDoc.AddDocumentInstance(xamlFlowDoc, AttachedDocumentFormat.PDF);
+                attachedDoc.AddDocumentInstance(xamlFlowDoc, AttachedDocumentFormat.adfPDF);
                 attachedDocuments.Add(attachedDoc);
             }
 

@@ -50,11 +50,11 @@ namespace MobileXT.Extensions.lmpftHE
             // applied on top of the loaded record and not overwritten by it.
             viewModel.BindToViewModel(lmProbenahme);
 
-            if (formMode == ExtensionFormMode.Initial)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
-            if (formMode == ExtensionFormMode.Copied)
+            if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }
@@ -104,7 +104,7 @@ namespace MobileXT.Extensions.lmpftHE
             {
                 Name = string.Format("Probe_{0}_{1}", viewModel.Probenummer, this.lmProbenahme.Betrieb.BetriebNr),
                 Remark = "Lebensmittel - Probenahmebeleg Hessen",
-                Class = AttachedDocumentClass.LmProbenahme,
+                Class = AttachedDocumentClass.adcProbenahmeForm,
                 SourceExtension = EXTENSION_IDENTIFIER
             };
         }
@@ -125,7 +125,7 @@ namespace MobileXT.Extensions.lmpftHE
                     Height = 27,
                     Width = 160,
                     PageNumber = 1,
-                    VectorBarcodeType = VectorBarcodeType.Code128B
+                    VectorBarcodeType = VectorBarcodeType.vbtCode128
                 }
             };
 
@@ -138,7 +138,7 @@ namespace MobileXT.Extensions.lmpftHE
             if (xpsBytes != null)
             {
                 AttachedDocument attachedDocument = CreateAttachedDocumentWithMetaInfo();
-                attachedDocument.AddDocumentInstance(xpsBytes, AttachedDocumentFormat.Xps);
+                attachedDocument.AddDocumentInstance(xpsBytes, AttachedDocumentFormat.adfXPS);
                 result.Add(attachedDocument);
             }
 

@@ -6,9 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using MobileClientXT.ExtensionInterface.CatalogProviders;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.UI.Shared.Resources;
 using MobileClientXT.UI.Shared.UIElements;
 
 namespace MobileClientXT.Extensions.lmpattSN.zusatzangabenprobe
@@ -87,6 +85,22 @@ namespace MobileClientXT.Extensions.lmpattSN.zusatzangabenprobe
         public void FocusFirstControl()
         {
 
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
         }
         public void SetSignatures()
         {

@@ -1,13 +1,10 @@
-using MobileClientXT.Foundation.Logging;
 using MobileClientXT.Persistence.Repositories;
 using System.Windows;
 using System.Waf.Applications;
 using System.Windows.Controls;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Exceptions;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.Foundation.Messaging;
 using MobileClientXT.Foundation.PropterySerialization;
 using MobileClientXT.UI.Shared.UIElements;
 

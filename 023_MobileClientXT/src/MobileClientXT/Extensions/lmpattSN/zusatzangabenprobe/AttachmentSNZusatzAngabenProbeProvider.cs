@@ -1,7 +1,6 @@
 using MobileClientXT.Domain;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.Foundation.Logging;
 using MobileClientXT.Persistence.Repositories;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
@@ -36,11 +35,11 @@ namespace MobileClientXT.Extensions.lmpattSN.zusatzangabenprobe
             // values.
             this.viewModel.BindToViewModel(domainObject);
 
-            if (formMode == ExtensionFormMode.Create)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 this.viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 this.viewModel.PrepareCopyValues();
             }

@@ -82,6 +82,22 @@ namespace MobileClientXT.Extensions.MobilXT.lmpftHE
             Keyboard.Focus(txtProbenummer);
             ((TextBox)txtProbenummer).Select(8, 0);
         }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
         
         public Visual GetPrintableVisual()
         {

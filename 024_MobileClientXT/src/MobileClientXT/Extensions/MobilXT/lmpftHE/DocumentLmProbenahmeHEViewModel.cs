@@ -10,7 +10,6 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Logging;
 using MobileClientXT.Foundation.PropterySerialization;
 using MobileClientXT.Persistence.Repositories;
 using NLog;
