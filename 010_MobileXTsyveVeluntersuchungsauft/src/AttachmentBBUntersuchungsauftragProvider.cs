@@ -32,12 +32,12 @@ namespace MobileXT.syveVel.untersuchungsauftrag
             // lists that the binding created.
             viewModel.BindToViewModel(domainObject);
 
-            if (formMode == ExtensionFormMode.New)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
 
-            if (formMode == ExtensionFormMode.Copy)
+            if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }
@@ -74,6 +74,12 @@ namespace MobileXT.syveVel.untersuchungsauftrag
             }
 
             return null;
+        }
+
+        public System.Collections.Generic.List<AttachedDocument> CreateAttachedDocuments()
+        {
+            // The container builds the combined attachment; the single form adds none of its own.
+            return new System.Collections.Generic.List<AttachedDocument>();
         }
         
         public void SetAccount(Account value)

@@ -46,7 +46,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 if (uAuftragZusatzList != value)
                 {
                     uAuftragZusatzList = value;
-                    NotifyPropertyChanged("UAuftragZusatzList");
+                    RaisePropertyChanged("UAuftragZusatzList");
                 }
             }
         }
@@ -67,7 +67,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 if (uProfileText != value)
                 {
                     uProfileText = value;
-                    NotifyPropertyChanged("UProfileText");
+                    RaisePropertyChanged("UProfileText");
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 if (uProfilList != value)
                 {
                     uProfilList = value;
-                    NotifyPropertyChanged("UProfilList");
+                    RaisePropertyChanged("UProfilList");
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 if (selectedUProfiles != value)
                 {
                     selectedUProfiles = value;
-                    NotifyPropertyChanged("SelectedUProfiles");
+                    RaisePropertyChanged("SelectedUProfiles");
                 }
             }
         }

@@ -86,11 +86,11 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 var attachedDocument = new AttachedDocument {
                                                                 Name = string.Format("{0}_UA", fmProbenahme.Nummer.Replace("/","_")),
                                                                 Remark = "Beleg für \"Anlage Untersuchungsauftrag\" BB",
-                                                                Class = AttachedDocumentClass.Form,
+                                                                Class = AttachedDocumentClass.adcProbenahmeAttachment,
                                                                 SourceExtension = EXTENSION_IDENTIFIER
                                                             };
 
-                attachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+                attachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
 
                 attachedDocuments.Add(attachedDocument);
             }

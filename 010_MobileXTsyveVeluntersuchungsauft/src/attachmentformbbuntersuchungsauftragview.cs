@@ -1,6 +1,5 @@
 using MobileClientXT.Domain;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.ExtensionInterface.Shared.WorklistRules;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
@@ -55,6 +54,16 @@ namespace MobileXT.syveVel.untersuchungsauftrag
         public void FocusFirstControl()
         {
             Keyboard.Focus(ChoiceControlUProfile);
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
@@ -157,7 +166,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
 
             // The line's current entry, if any, is passed in as the preselection; otherwise no
             // entry is preselected.
-            var treeWindow = new CatalogEntryTreeWindow(configurationService, uaCatalogEntries,
+            var treeWindow = new CatalogEntryTreeWindow(configurationService, uaCatalogEntries.ToList(),
                 new CodeNameCatalogFilterEvaluator(), null,
                 uAuftragZusatz.UAuf != null
                     ? new List<HierarchicalCatalogEntry> { uAuftragZusatz.UAuf }

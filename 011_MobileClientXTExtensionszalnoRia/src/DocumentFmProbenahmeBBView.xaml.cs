@@ -90,6 +90,22 @@ namespace MobileClientXT.Extensions.zalnoRia
 			this.txtBezeichnung.Select(0, 0);
 		}
 
+		public void SetPrintStyle()
+		{
+			controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+		}
+
+		public void SetInputStyle()
+		{
+			controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+		}
+
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			SetInputStyle();
+			FocusFirstControl();
+		}
+
 		private void ManualSignature_OnRequestSignatureDeviceManagerEvent(object sender, EventArgs<ISignatureDeviceManager> e)
 		{
 			e.Value = this.signatureDeviceManager;
@@ -97,7 +113,7 @@ namespace MobileClientXT.Extensions.zalnoRia
 
 		public void SetSignatures()
 		{
-			this.LayoutRoot.SetSignatures(this.ViewModel.Unterschriften);
+			SignatureHelper.SetSignatures(this.LayoutRoot, this.ViewModel.Unterschriften);
 		}
 
 		public void RemoveSignatures()
@@ -107,7 +123,7 @@ namespace MobileClientXT.Extensions.zalnoRia
 			FocusFirstControl();
 
 			// The callback lets signature removal switch the view model's write protection.
-			LayoutRoot.RemoveSignatures(this.ViewModel.Unterschriften, (value)=>this.ViewModel.SetWriteProtection(value));
+			SignatureHelper.RemoveSignatures(LayoutRoot, this.ViewModel.Unterschriften, (value)=>this.ViewModel.SetWriteProtection(value));
 		}
 
 		public void CreateSignature(object sender, System.EventArgs e)

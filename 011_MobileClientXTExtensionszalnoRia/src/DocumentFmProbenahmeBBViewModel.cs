@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Waf.Applications;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.Properties;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
@@ -1295,7 +1294,7 @@ namespace MobileClientXT.Extensions.zalnoRia
                                                             ? ProbenKennzeichnungsPruefung.Vorschrift
                                                             : IsKennzNichtVorschrift
                                                                 ? ProbenKennzeichnungsPruefung.KeineVorschrift
-                                                                : ProbenKennzeichnungsPruefung.Keine;
+                                                                : ProbenKennzeichnungsPruefung.pkpNone;
 
             fmProbenahme.Inverkehrbringer = SelectedInverkehrbringerArtenCatalogEntry;
             // At most one species/quota pair is ever stored, and it is always rebuilt.
@@ -1512,7 +1511,7 @@ namespace MobileClientXT.Extensions.zalnoRia
             int newNumber = 0;
             // When no number is available, segment 4 stays empty and validation reports the
             // missing sample number.
-            if( numberProvider.TryGetNextNumber( ref newNumber, prefix ) )
+            if( numberProvider.TryGetNextNumber( out newNumber, prefix ) )
             {
                 ProbeNummerSegment4 = newNumber.ToString();
             }

@@ -65,11 +65,11 @@ namespace MobileClientXT.Extensions.zalnoRia
 			this.viewModel.BindToViewModel(fmProbenahme);
 
 			// Initial values only for new 
-			if (formMode == ExtensionFormMode.New)
+			if (formMode == ExtensionFormMode.efrmNew)
 			{
 				this.viewModel.InitialValues();
 			}
-			else if (formMode == ExtensionFormMode.Copy)
+			else if (formMode == ExtensionFormMode.efrmCopy)
 			{
 				this.viewModel.PrepareCopyValues();
 			}
@@ -121,9 +121,9 @@ namespace MobileClientXT.Extensions.zalnoRia
 				var document = new AttachedDocument();
 				document.Name = string.Format("{0}_{1}_{2}_{3}", viewModel.ProbeNummerSegment1, viewModel.ProbeNummerSegment2, viewModel.ProbeNummerSegment3, viewModel.ProbeNummerSegment4);
 				document.Remark = "Futtermittel - Probenahmebeleg Ixvilor";
-				document.Class = AttachedDocumentClass.Protocol;
+				document.Class = AttachedDocumentClass.adcProbenahmeForm;
 				document.SourceExtension = EXTENSION_IDENTIFIER;
-				document.AddDocumentInstance(doc, AttachedDocumentFormat.xps);
+				document.AddDocumentInstance(doc, AttachedDocumentFormat.adfXPS);
 				result.Add(document);
 			}
 

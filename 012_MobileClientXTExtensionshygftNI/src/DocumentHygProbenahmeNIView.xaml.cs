@@ -63,6 +63,22 @@ namespace MobileClientXT.Extensions.hygftNI
 		{
 		}
 
+		public void SetPrintStyle()
+		{
+			controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+		}
+
+		public void SetInputStyle()
+		{
+			controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+		}
+
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			SetInputStyle();
+			FocusFirstControl();
+		}
+
 		public void SetSignatures()
 		{
 			// Signature capture, restoration and removal go through SignatureHelper against the

@@ -13,7 +13,6 @@ using MobileClientXT.Foundation.PropterySerialization;
 using System.Linq;
 using System.ComponentModel.Composition;
 using System.Windows;
-using MobileClientXT.ExtensionInterface.Plugins;
 
 #endregion
 
@@ -87,7 +86,7 @@ namespace MobileClientXT.Extensions.hygftNI
       // changes, so the combined summary text stays current. These two mappers, and the
       // Schwerpunkte mapper, bind to properties of this view model rather than of the domain
       // object.
-      this.MaterialCatMapper = new VmCatalogMapper<HygMaterialCatalogEntry, DocumentHygProbenahmeNIViewModel>(catalogEntryRepository, vm => vm.HygMaterial, catMapperReferencesChanged: e => this.RaisePropertyChanged("MaterialTierartSelected"));
+      this.MaterialCatMapper = new VmCatalogMapper<HygMaterialCatalogEntry, DocumentHygProbenahmeNIViewModel>(catalogEntryRepository, vm => vm.HygMaterial, afterSelectedAction: e => this.RaisePropertyChanged("MaterialTierartSelected"));
 
       // The lambda falls back to the mapper's own default message, which is assigned in the
       // initializer just below. The lambda runs only after construction, when the property is
@@ -95,12 +94,12 @@ namespace MobileClientXT.Extensions.hygftNI
       this.ProbenArtCatMapper =
         new VmCatalogMapper<HygProbenartenCatalogEntry, HygProbenahme>(catalogEntryRepository,
                                                                        probenahme => probenahme.Probenart,
-                                                                       defaultValidationMessageText: entry => (entry == null ? this.ProbenArtCatMapper.DefaultValidationMessageText : "")) {
+                                                                       customValidation: entry => (entry == null ? this.ProbenArtCatMapper.DefaultValidationMessageText : "")) {
                                                                          ForceSelectionInListMode = true,
                                                                          DefaultValidationMessageText = "Eine Probenart muss ausgewählt werden."
                                                                        };
 
-      this.TierArtCatMapper = new VmCatalogMapper<HygTierartCatalogEntry, DocumentHygProbenahmeNIViewModel>(catalogEntryRepository, vm => vm.HygTierArt, catMapperReferencesChanged: entry => this.RaisePropertyChanged("MaterialTierartSelected"));
+      this.TierArtCatMapper = new VmCatalogMapper<HygTierartCatalogEntry, DocumentHygProbenahmeNIViewModel>(catalogEntryRepository, vm => vm.HygTierArt, afterSelectedAction: entry => this.RaisePropertyChanged("MaterialTierartSelected"));
       this.SchwerpunkteCatMapper = new VmCatalogMapper<HygPSchwerpunkteCatalogEntry, DocumentHygProbenahmeNIViewModel>(catalogEntryRepository, vm => vm.HygPSchwerpunkte);
 
       this.UntersuchungsamtCatMapper =

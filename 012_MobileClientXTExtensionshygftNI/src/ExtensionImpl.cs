@@ -86,9 +86,9 @@ namespace MobileClientXT.Extensions.hygftNI
             // keeps the bound values unchanged.
             viewModel.BindToViewModel(domainObject);
 
-            if (formMode == ExtensionFormMode.New)
+            if (formMode == ExtensionFormMode.efrmNew)
                 viewModel.InitialValues();
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
                 viewModel.PrepareCopyValues();
 
             return viewModel.View;
@@ -133,7 +133,7 @@ namespace MobileClientXT.Extensions.hygftNI
             {
                 Name = $"{viewModel.ProbeNummer}_{domainObject.EntnahmeDatum:yyMMdd}",
                 Remark = "Hygiene Probenahme Niedersachen",
-                Class = AttachedDocumentClass.Default,
+                Class = AttachedDocumentClass.adcProbenahmeForm,
                 SourceExtension = EXTENSION_IDENTIFIER
             };
         }
@@ -153,7 +153,7 @@ namespace MobileClientXT.Extensions.hygftNI
             if (xps != null)
             {
                 AttachedDocument attachedDocument = CreateAttachedDocumentAndMetaInfo();
-                attachedDocument.AddDocumentInstance(xps, AttachedDocumentFormat.PDF);
+                attachedDocument.AddDocumentInstance(xps, AttachedDocumentFormat.adfXPS);
                 result.Add(attachedDocument);
             }
             return result;

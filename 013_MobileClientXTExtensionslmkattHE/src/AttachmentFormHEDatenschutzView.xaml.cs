@@ -74,6 +74,22 @@ namespace MobileClientXT.Extensions.lmkattHE.datenschutz
         {
         }
 
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
 	    public void SetSignatures()
 	    {
           

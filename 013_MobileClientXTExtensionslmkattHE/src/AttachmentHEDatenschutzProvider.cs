@@ -26,11 +26,11 @@ namespace MobileClientXT.Extensions.lmkattHE.datenschutz
             // Stored values are loaded first, so InitialValues and PrepareCopyValues act on a view
             // model that already holds them.
             viewModel.BindToViewModel(domainObject);
-            if (formMode == ExtensionFormMode.Erfassung)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Kopieren)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }

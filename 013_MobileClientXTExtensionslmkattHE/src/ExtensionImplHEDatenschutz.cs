@@ -94,11 +94,11 @@ namespace MobileClientXT.Extensions.lmkattHE.datenschutz
                                           {
                                               Name = "Beleg Anlage Datenschutz",
                                               Remark = "Beleg für \"Anlage Datenschutz\" Hessen",
-                                              Class = AttachedDocumentClass.ExtensionDocument,
+                                              Class = AttachedDocumentClass.adcKontrollAttachment,
                                               SourceExtension = EXTENSION_IDENTIFIER
                                           };
 
-                    attachedDoc.AddDocumentInstance(document, AttachedDocumentFormat.Xps);
+                    attachedDoc.AddDocumentInstance(document, AttachedDocumentFormat.adfXPS);
 
                     documents.Add(attachedDoc);
                 }

@@ -70,6 +70,22 @@ namespace MobileClientXT.Extensions.lmkattNW.gebuehren
         {
         }
 
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
+        private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(this.LayoutRoot, this.ViewModel.Unterschriften);

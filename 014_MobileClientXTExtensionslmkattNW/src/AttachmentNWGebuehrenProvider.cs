@@ -34,11 +34,11 @@ namespace MobileClientXT.Extensions.lmkattNW.gebuehren
             // overwrite what was bound.
             this.viewModel.BindToViewModel(domainObject);
 
-            if (formMode == ExtensionFormMode.Add)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 this.viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 this.viewModel.PrepareCopyValues();
             }

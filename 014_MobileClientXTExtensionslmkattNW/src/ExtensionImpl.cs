@@ -16,7 +16,6 @@ namespace MobileClientXT.Extensions.lmkattNW.gebuehren
     /// Die Implementierung einer XT-Client-Erweiterung. Die Erweiterung stellt
     /// im Formularsatz "Lebensmittelüberwachung" die Anlage Gebühren für NRW bereit.
     /// </summary>
-    [Export(typeof (IExtension))]
     public class ExtensionImpl : IExtensionFormProviderContainer<LmKontrolle>, IExtensionInfoProvider
     {
 
@@ -134,11 +133,11 @@ namespace MobileClientXT.Extensions.lmkattNW.gebuehren
                 documentType4.Remark = "Beleg für \"Anlage Gebuehren\" NRW";
                 // Marked as generated, so the document comes from the form content and is not a
                 // user upload.
-                documentType4.Class = AttachedDocumentClass.Generated;
+                documentType4.Class = AttachedDocumentClass.adcKontrollAttachment;
                 // The source extension uses the same identifier as ProvideInfo, which ties the
                 // generated receipt back to this extension.
                 documentType4.SourceExtension = EXTENSION_IDENTIFIER;
-                documentType4.AddDocumentInstance(xpsContent, AttachedDocumentFormat.Xps);
+                documentType4.AddDocumentInstance(xpsContent, AttachedDocumentFormat.adfXPS);
                 attachedDocumentList.Add(documentType4);
             }
 

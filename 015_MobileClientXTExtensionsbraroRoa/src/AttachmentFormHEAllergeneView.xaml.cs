@@ -74,6 +74,28 @@ namespace MobileClientXT.Extensions.braroRo.allergene
 
         }
 
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void RemoveSignatures()
+        {
+            FocusFirstControl();
+            SignatureHelper.RemoveSignatures(LayoutRoot, ViewModel.Unterschriften, ViewModel.SetWriteProtection);
+        }
+
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften, null);

@@ -5,10 +5,7 @@ namespace MobileClientXT.Extensions.braroRo.allergene
     using System.Linq;
     using System.Windows.Media;
     using MobileClientXT.Domain;
-    using MobileClientXT.Domain.Extensions.Configuration;
     using MobileClientXT.ExtensionInterface;
-    using MobileClientXT.ExtensionInterface.Attributes;
-    using MobileClientXT.ExtensionInterface.Zenrevik.CK;
     using MobileClientXT.ExtensionInterface.Shared;
     using MobileClientXT.Persistence.Repositories;
 
@@ -31,11 +28,11 @@ namespace MobileClientXT.Extensions.braroRo.allergene
 
             // Any mode other than Open or Copy uses the bound values without further
             // initialisation.
-            if (formMode == ExtensionFormMode.Open)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 this.viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 this.viewModel.PrepareCopyValues();
             }

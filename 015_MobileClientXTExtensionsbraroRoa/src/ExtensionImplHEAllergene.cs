@@ -1,7 +1,6 @@
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Extensions;
 using MobileClientXT.ExtensionInterface;
-using MobileClientXT.ExtensionInterface.Zenrevik.CK;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Persistence.Repositories;
 using System;
@@ -90,11 +89,11 @@ namespace MobileClientXT.Extensions.braroRo.allergene
                 // record number 123 and establishment number 456.
                 attachedDocument.Name = string.Format("Anlage_Allergene_{0}_{1}", lmProbenahme.Nummer, lmProbenahme.Betrieb.BetriebNr);
                 attachedDocument.Remark = "Beleg für \"Anlage Allergene\" Zenrevik";
-                attachedDocument.Class = AttachedDocumentClass.Distillation;
+                attachedDocument.Class = AttachedDocumentClass.adcProbenahmeAttachment;
                 // Tags the document with this extension's identifier so it can be traced back to
                 // this form.
                 attachedDocument.SourceExtension = EXTENSION_IDENTIFIER;
-                attachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+                attachedDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
                 attachedDocuments.Add(attachedDocument);
             }
             return attachedDocuments;

@@ -69,6 +69,22 @@ namespace MobileClientXT.Extensions.braroRo.frittierfett
 		{
 			Keyboard.Focus(chkGaststaette);
 		}
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
         object System.Waf.Applications.IView.DataContext
         {
             get { return this.DataContext; }

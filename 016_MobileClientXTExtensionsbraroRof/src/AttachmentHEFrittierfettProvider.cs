@@ -39,9 +39,9 @@ namespace MobileClientXT.Extensions.braroRo.frittierfett
 
             // Order matters: stored values are read first, then New or Copy mode may overwrite
             // them; Edit keeps them unchanged.
-            if (formMode == ExtensionFormMode.New)
+            if (formMode == ExtensionFormMode.efrmNew)
                 this.viewModel.InitialValues();
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
                 this.viewModel.PrepareCopyValues();
 
             return this.viewModel.View;

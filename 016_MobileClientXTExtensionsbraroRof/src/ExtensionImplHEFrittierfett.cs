@@ -131,11 +131,11 @@ namespace MobileClientXT.Extensions.braroRo.frittierfett
                 {
                     Name = $"Anlage_Frittierfett_{lmProbenahme.Nummer}_{lmProbenahme.Betrieb.BetriebNr}",
                     Remark = "Beleg für \"Anlage Frittierfett\" Hessen",
-                    Class = AttachedDocumentClass.Form,
+                    Class = AttachedDocumentClass.adcProbenahmeAttachment,
                     SourceExtension = EXTENSION_IDENTIFIER,
                 });
                 // Erhaltenes xpsData hinzufügen
-                result[result.Count - 1].AddDocumentInstance(xpsData, AttachedDocumentFormat.XPS);
+                result[result.Count - 1].AddDocumentInstance(xpsData, AttachedDocumentFormat.adfXPS);
 
                 // Name uses sample number and business number, e.g. "Anlage_Frittierfett_17_4711",
                 // so a sample without a business cannot be named here.

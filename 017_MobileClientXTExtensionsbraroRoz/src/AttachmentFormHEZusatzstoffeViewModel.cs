@@ -1,8 +1,6 @@
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Context;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Extensibility;
 using MobileClientXT.Foundation.PropterySerialization;
 using MobileClientXT.Persistence.Repositories;
 using System;

@@ -59,6 +59,22 @@ namespace MobileClientXT.Extensions.lmpftNIZusatzstoffe
             Keyboard.Focus(chkAushang);
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         /// <summary>
         /// Adds or removes the error and then recomputes validity from the whole set, so the order
         /// in which several fields gain and lose errors does not matter.

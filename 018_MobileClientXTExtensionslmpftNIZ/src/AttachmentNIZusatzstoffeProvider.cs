@@ -27,11 +27,11 @@ namespace MobileClientXT.Extensions.lmpftNIZusatzstoffe
             viewModel.BindToViewModel(domainObject);
             // Starting values are applied only after binding, so they overwrite what the record
             // brought in; edit mode keeps the bound values unchanged.
-            if (formMode == ExtensionFormMode.AddNew)
+            if (formMode == ExtensionFormMode.efrmNew)
             {
                 viewModel.InitialValues();
             }
-            else if (formMode == ExtensionFormMode.CopyData)
+            else if (formMode == ExtensionFormMode.efrmCopy)
             {
                 viewModel.PrepareCopyValues();
             }

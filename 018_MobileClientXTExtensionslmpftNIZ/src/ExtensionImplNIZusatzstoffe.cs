@@ -91,11 +91,11 @@ namespace MobileClientXT.Extensions.lmpftNIZusatzstoffe
                 // here.
                 attachment.Name = string.Format("{0}_Anlage_Zusatzstoffe_{1}_{2}", lmProbenahme.StartTime.ToString("yyyy-MM-dd"), lmProbenahme.Nummer, lmProbenahme.Betrieb.BetriebNr);
                 attachment.Remark = "Beleg für \"Anlage Zusatzstoffe\" NI";
-                attachment.Class = AttachedDocumentClass.XPS;
+                attachment.Class = AttachedDocumentClass.adcProbenahmeAttachment;
                 // Marks the document as produced by this extension through the identifier also
                 // reported in ProvideInfo.
                 attachment.SourceExtension = EXTENSION_IDENTIFIER;
-                attachment.AddDocumentInstance(xpsData, AttachedDocumentFormat.XPS);
+                attachment.AddDocumentInstance(xpsData, AttachedDocumentFormat.adfXPS);
                 result.Add(attachment);
             }
             return result;

@@ -75,7 +75,7 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
             // The country mapper writes into the sample record through Herkunfsland; the postal
             // mappers below have no source expression and keep their selection only through
             // PlzCode in the extended properties.
-            LandCatMapper = new MobileClientXT.ExtensionInterface.Shared.VmCatalogMapper<LaenderCatalogEntry, LmProbenahme>(catalogEntryRepository, probe => probe.Herkunfsland, catalogChangedDelegate: ent =>
+            LandCatMapper = new MobileClientXT.ExtensionInterface.Shared.VmCatalogMapper<LaenderCatalogEntry, LmProbenahme>(catalogEntryRepository, probe => probe.Herkunfsland, afterSelectedAction: ent =>
             {
                 // PlzCode is raised before IsDe changes, so bindings on the postal code refresh
                 // even when the country switch leaves IsDe unchanged.
@@ -91,8 +91,8 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
             };
 
             PlzCatMapper = new VmCatalogMapper<PostleitzahlenCatalogEntry, AttachmentFormNWObstGemueseViewModel>(catalogEntryRepository,
-                                    sourceExp: null,
-                                    catalogFilter: ent =>
+                                    bindExpression: null,
+                                    listPostProcessAction: ent =>
                                     {                                      
                                         // Doppelte PLZ-Gebiete entfernen
                                         return ent.GroupBy(x => x.Gkz8).Select(y => y.First()).OrderBy(o => o.Gkz8).ToList();
@@ -102,7 +102,7 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
                                 };
 
             // Alle PLZ ungefiltert
-            PlzCatMapperAll = new VmCatalogMapper<PostleitzahlenCatalogEntry, AttachmentFormNWObstGemueseViewModel>(catalogEntryRepository, sourceExp: null);
+            PlzCatMapperAll = new VmCatalogMapper<PostleitzahlenCatalogEntry, AttachmentFormNWObstGemueseViewModel>(catalogEntryRepository, bindExpression: null);
             
             // Command zum Aufruf von ShowDe um Deutschland als Herkunftsland auszuwählen
             deCommand = new DelegateCommand(ShowDe, CanShowDe);

@@ -62,6 +62,22 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
       Keyboard.Focus(txtErzBezeichnung);
     }
 
+    private void OnLoaded(object sender, RoutedEventArgs e)
+    {
+      SetInputStyle();
+      FocusFirstControl();
+    }
+
+    public void SetPrintStyle()
+    {
+      controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+    }
+
+    public void SetInputStyle()
+    {
+      controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+    }
+
     object IView.DataContext
     {
       get { return DataContext; }

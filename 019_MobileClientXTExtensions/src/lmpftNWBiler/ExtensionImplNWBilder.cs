@@ -87,12 +87,12 @@ namespace MobileClientXT.Extensions.lmpftNWBiler
                 {
                     Name = string.Format("Anlage_Bilder_{0}_{1}", lmProbenahme.Nummer, lmProbenahme.Betrieb.BetriebNr),
                     Remark = "Beleg für \"Anlage Bilder\" JALVOTRA",
-                    Class = AttachedDocumentClass.Beleg,
+                    Class = AttachedDocumentClass.adcProbenahmeAttachment,
                     SourceExtension = EXTENSION_IDENTIFIER
                 };
                 // The document is stored as a receipt in XPS format, tagged with this extension's
                 // identifier.
-                newDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.Xps);
+                newDocument.AddDocumentInstance(xpsBinary, AttachedDocumentFormat.adfXPS);
                 attachedDocuments.Add(newDocument);
             }
 

@@ -74,9 +74,31 @@ namespace MobileClientXT.Extensions.lmpattNW.bilder
         {
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            SetInputStyle();
+            FocusFirstControl();
+        }
+
+        public void SetPrintStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetPrintStyle);
+        }
+
+        public void SetInputStyle()
+        {
+            controlStylingService.SetStyles(LayoutRoot, controlStylingService.SetInputStyle);
+        }
+
         public void SetSignatures()
         {
             SignatureHelper.SetSignatures(LayoutRoot, ViewModel.Unterschriften);
+        }
+
+        public void RemoveSignatures()
+        {
+            FocusFirstControl();
+            SignatureHelper.RemoveSignatures(LayoutRoot, ViewModel.Unterschriften, ViewModel.SetWriteProtection);
         }
 
         public void CreateSignature(object sender, EventArgs e)
@@ -93,7 +115,7 @@ namespace MobileClientXT.Extensions.lmpattNW.bilder
             if (img != null)
             {
                 var image = sender as Image;
-                image.Source = CommonUtils.GetBitmapSource(img, defaultSize: width);
+                image.Source = CommonUtils.GetBitmapSource(img, width: width);
             }
         }
 

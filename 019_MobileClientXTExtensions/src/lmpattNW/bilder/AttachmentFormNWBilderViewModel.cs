@@ -38,7 +38,7 @@ namespace MobileClientXT.Extensions.lmpattNW.bilder
             var list = attachedFileRepository.FindByOwner(lmprobenahme.Id)
                 .Where(i => i.IsUsageInReport).ToList();
 
-            list.AddRange(attachedFileRepository.ListByTemporaryState(AttachedFileTemporaryState.Temporary)
+            list.AddRange(attachedFileRepository.ListByTemporaryState(new[] { AttachedFileTemporaryState.afTemporary })
                .Where(i => i.IsUsageInReport && i.OwnerId.Equals(TMP_PICTURE_ID)).ToList());
 
             // Only the first four images are shown; any further ones are ignored, and slots

@@ -26,9 +26,9 @@ namespace MobileClientXT.Extensions.lmpattNW.bilder
             // work on already bound values.
             viewModel.BindToViewModel(domainObject);
 
-            if (formMode == ExtensionFormMode.Add)
+            if (formMode == ExtensionFormMode.efrmNew)
                 viewModel.InitialValues();
-            else if (formMode == ExtensionFormMode.Copy)
+            else if (formMode == ExtensionFormMode.efrmCopy)
                 viewModel.PrepareCopyValues();
 
             // The view is returned and the extension container pairs it with this provider.
