@@ -4,6 +4,8 @@
 set -u
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+# The embedded Firebird engine takes over SIGSEGV, so Mono must not rely on it for null checks.
+export MONO_DEBUG=explicit-null-checks
 dotnet build MobileClientXT.sln -c Debug -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 results=$(mktemp -d)

@@ -26,6 +26,9 @@ namespace MobileClientXT.Migration
             Alter.Table("CAT_CHECKLISTS").AddColumn("POS").AsInt32().WithDefaultValue(-1);
             Alter.Table("CAT_EINHEITEN").AddColumn("POS").AsInt32().WithDefaultValue(-1);
             Alter.Table("CAT_ENTNAHMEPLATZARTEN").AddColumn("POS").AsInt32().WithDefaultValue(-1);
+            // Firebird gives rows that exist already NULL in a nullable column added with a default; the row seeded by
+            // Migration_4 gets the default here.
+            Update.Table("CAT_ENTNAHMEPLATZARTEN").Set(new { POS = -1 }).AllRows();
             Alter.Table("CAT_EXTERNEPROBENKENNUNGEN").AddColumn("POS").AsInt32().WithDefaultValue(-1);
             Alter.Table("CAT_FACHBEREICHE").AddColumn("POS").AsInt32().WithDefaultValue(-1);
             Alter.Table("CAT_GEBINDE").AddColumn("POS").AsInt32().WithDefaultValue(-1);
