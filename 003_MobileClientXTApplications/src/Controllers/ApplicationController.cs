@@ -653,7 +653,7 @@ namespace MobileClientXT.Applications.Controllers
             // dem DB-Switch geladen werden. Das Sync-Modul lädt ebenfalls die Lizenz, daher bleibt das einmalige
             // Lesen der Datanbank-Settings bis zur Implementeirung einer Abhängigkeitenverwaltung unter
             // den (MEF-Import-)Services erhalten.
-            if (configurationService.LoadAndValidateLicense() == LicenseValidationResult.Successful)
+            if (configurationService.LoadAndValidateLicense() == LicenseValidationResult.licOk)
             {
                 isDemoVersion = configurationService.GetLicenseInfo().LicenseType == LicenseType.Demo;
                 SwitchToProductLine(GetCurrentFachbereichForUser(), null, null, true);

@@ -12,7 +12,6 @@ using MobileClientXT.RemoteServices;
 using MobileClientXT.RemoteServices.EntityAccessService;
 using MobileClientXT.RemoteServices.UnifiedExportService;
 using MobileClientXT.UI.Shared;
-using MobileClientXT.UI.Shared.Messages;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -231,7 +231,7 @@ namespace MobileClientXT.Applications.Controllers
                // The last flag is true only when the user setting is on and at least one document
                // picked for e-mail is of class EntnahmeDoc; it is worked out for each document,
                // but every document gets the same value.
-               emailSettings = doc.Item2.ProvideEmailSettings(ConfigurationService.GetUserSettings(), doc.Item1, configurationService.GetFbUserSettings().IsHerstellerAttachProbenahmeToEmails && emailDocuments.Any(ad => ad.Item1.Class == AttachedDocumentClass.EntnahmeDoc));
+               emailSettings = doc.Item2.ProvideEmailSettings(ConfigurationService.GetUserSettings(), doc.Item1, configurationService.GetFbUserSettings().IsHerstellerAttachProbenahmeToEmails && emailDocuments.Any(ad => ad.Item1.Class == AttachedDocumentClass.adcProbenahmeForm));
             }
             if (emailSettings != null)
                foreach (var docEmailSetting in emailSettings)

@@ -135,15 +135,15 @@ namespace MobileClientXT.Applications.Controllers
                 currentAttachedDocument = attDocument;
                 currentAttachedFile = null;
 
-                if (attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Xps) != null)
+                if (attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfXPS) != null)
                 {
-                    var attDocumentXPS = attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Xps);
+                    var attDocumentXPS = attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfXPS);
                     canPrintDocument = true;
                     documentPrintViewModel.Document = XpsHelperService.ConvertBinaryXpsToDocumentSequence(attDocumentXPS.GetContent());
                 }
-                else if (attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Pdf) != null)
+                else if (attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF) != null)
                 {
-                    var attDocumentPDF = attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Pdf);
+                    var attDocumentPDF = attDocument.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF);
                     canPrintDocument = true;
                     documentPrintViewModel.PdfDocumentBuffer = attDocumentPDF.GetContent();
                 }
@@ -187,7 +187,7 @@ namespace MobileClientXT.Applications.Controllers
             currentAttachedDocument = null;
             currentAttachedFile = attFile;
 
-            if (attFile.FileType == AttachedFileType.Picture)
+            if (attFile.FileType == AttachedFileType.afImage)
             {
                 documentPrintViewModel.ImageSource = CommonUtils.GetBitmapFrame(content);
             }

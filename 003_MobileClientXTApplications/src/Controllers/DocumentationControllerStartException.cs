@@ -1,5 +1,4 @@
 using System;
-using MobileClientXT.Foundation.Entities;
 
 namespace MobileClientXT.Applications.Controllers
 {

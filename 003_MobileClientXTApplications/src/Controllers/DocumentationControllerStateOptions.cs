@@ -1,4 +1,3 @@
-using MobileClientXT.Foundation.Entities;
 
 namespace MobileClientXT.Applications.Controllers
 {

@@ -234,7 +234,7 @@ namespace MobileClientXT.Applications.Controllers
             // CanStartProcesses repeats the licence and Fachbereich checks but not the sync or
             // active-process checks, so it can be true while individual start commands are still
             // disabled.
-            processNavigatorViewModel.CanStartProcesses = !ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.MobilNone;
+            processNavigatorViewModel.CanStartProcesses = !ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.None;
             processNavigatorViewModel.IsKontrollen = ConfigurationService.IsKontrolleEnabled();
             processNavigatorViewModel.IsProbenahmen = ConfigurationService.IsProbenahmeEnabled();
             processNavigatorViewModel.IsRisikobeurteilungen = ConfigurationService.IsRisikoBeurteilungEnabled();
@@ -295,7 +295,7 @@ namespace MobileClientXT.Applications.Controllers
         /// </summary>
         private bool IsProcessStartAllowed()
         {
-            return !IsProcessActive && ConfigurationService.IsSynchronizedRecently() && !ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.MobilNone;
+            return !IsProcessActive && ConfigurationService.IsSynchronizedRecently() && !ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.None;
         }
 
         // Implementation of main process
@@ -545,7 +545,7 @@ namespace MobileClientXT.Applications.Controllers
             ShellViewModel.ExpandNavigation();
             // Resets the global process marker so the next start begins from an undefined process
             // rather than the one just left.
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Undefined, false);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.None, false);
             UpdateCommands();
         }
 
@@ -566,10 +566,10 @@ namespace MobileClientXT.Applications.Controllers
         public void LoadVademekumAndHelpfiles()
         {
             // Get commands for the vademekum display
-            shellViewModel.VademekumDocuments = DefineDisplayCommandsForAttachedFiles(AttachedFileType.VadeMekum);
+            shellViewModel.VademekumDocuments = DefineDisplayCommandsForAttachedFiles(AttachedFileType.afVademekum);
 
             // Get commands for the help files (readme) display
-            shellViewModel.HelpDocuments = DefineDisplayCommandsForAttachedFiles(AttachedFileType.HelpFile);
+            shellViewModel.HelpDocuments = DefineDisplayCommandsForAttachedFiles(AttachedFileType.afHilfedokument);
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace MobileClientXT.Applications.Controllers
             syncViewModel.PropertyChanged += SyncViewModelPropertyChanged;
 
             // The last sync date is shown only for a licensed program with a valid Fachbereich.
-            if (!ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.Invalid)
+            if (!ConfigurationService.IsProgramUnlicensed() && FbGlobal.Current != FbGlobal.MobilFachbereich.None)
             {
                 syncViewModel.LastSync = ConfigurationService.GetLastSyncDate();
             }
@@ -640,11 +640,11 @@ namespace MobileClientXT.Applications.Controllers
                         }
 
                         var validationResult = ConfigurationService.LoadAndValidateLicense();
-                        if (validationResult == LicenseValidationResult.OK && ConfigurationService.GetLicenseInfo().FachbereichSettings != null)
+                        if (validationResult == LicenseValidationResult.licOk && ConfigurationService.GetLicenseInfo().FachbereichSettings != null)
                         {
                             // Fachbereiche finden, aber Fachbereich muss noch manuell zugeordnet werden
                             if (ConfigurationService.GetLicenseInfo().FachbereichSettings.Count() > 1 &&
-                                ProductLineActivationService.GetCurrentFachbereichForUser() == FbGlobal.MobilFachbereich.Invalid)
+                                ProductLineActivationService.GetCurrentFachbereichForUser() == FbGlobal.MobilFachbereich.None)
                             {
                                 if (!isSessionPassword) usernameToken = null;
 
@@ -671,10 +671,10 @@ namespace MobileClientXT.Applications.Controllers
                             var detail = "";
                             switch (validationResult)
                             {
-                                case LicenseValidationResult.Expired:
+                                case LicenseValidationResult.licExpired:
                                     detail = i18N.Loc("LizenzabrufAbgelaufen");
                                     break;
-                                case LicenseValidationResult.Corrupt:
+                                case LicenseValidationResult.licInvalidContent:
                                     detail = i18N.Loc("LizenzabrufInhalt", "\n");
                                     break;
                             }

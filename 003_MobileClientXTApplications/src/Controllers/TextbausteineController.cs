@@ -15,7 +15,6 @@ using WPFLocalizeExtension.Engine;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Waf.Foundation;
-using MobileClientXT.Applications.CrossServices;
 using MobileClientXT.ExtensionInterface;
 
 namespace MobileClientXT.Applications.Controllers

@@ -57,7 +57,7 @@ namespace MobileClientXT.Applications.Services
             return betriebsBesuchRepository.ListByBetriebAndState(taetigkeit.Betrieb, Transferable.GetValidEditStates())
                 .Where(bb => bb.TaetigkeitList.Any(t => 
                     (t.TaetigkeitBase is KontrolleBase && Transferable.GetValidEditStates().Contains( t.TaetigkeitBase.State ) ) 
-                    || bb.State == MutableState.REPEAT_WJ)).ToList();
+                    || bb.State == MutableState.TRANSMISSION_REPEAT)).ToList();
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace MobileClientXT.Applications.Services
             
             // check if one activity is active, set state for whole BB
             betriebsBesuchRepository.SetState( betriebsBesuch, betriebsBesuch.TaetigkeitList
-                .Any( t => t.TaetigkeitBase is KontrolleBase ) ? MutableState.QUESTIONARY : MutableState.REPEAT_WJ, null );
+                .Any( t => t.TaetigkeitBase is KontrolleBase ) ? MutableState.QUESTIONARY : MutableState.TRANSMISSION_REPEAT, null );
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace MobileClientXT.Applications.Services
                 Betrieb = betrieb,
                 Name = GetDefaultName( betrieb, DateTime.Now ),
                 StartTime = DateTime.Now,
-                State = configurationService.GetLicenseInfo().GetFachbereichSettings().IsBetriebsBesuchMehrtaegigEnabled ? MutableState.REPEAT_WJ : MutableState.EDIT
+                State = configurationService.GetLicenseInfo().GetFachbereichSettings().IsBetriebsBesuchMehrtaegigEnabled ? MutableState.TRANSMISSION_REPEAT : MutableState.EDIT
             };
         }
         

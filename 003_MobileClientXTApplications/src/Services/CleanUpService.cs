@@ -38,7 +38,7 @@ namespace MobileClientXT.Applications.Services
         /// </summary>
         public void CleanUp(FbGlobal.MobilFachbereich fachbereich)
         {
-            if (fachbereich == FbGlobal.MobilFachbereich.Unspecified)
+            if (fachbereich == FbGlobal.MobilFachbereich.None)
             {
                 return;
             }
@@ -73,7 +73,7 @@ namespace MobileClientXT.Applications.Services
         private void CleanUpKontrollen(FbGlobal.MobilFachbereich fachbereich)
         {
             // An unlimited unit means inspections are kept forever, so nothing is deleted.
-            if (configService.GetUserSettings().KontrolleValidityUnit.Equals(DeadLineUnit.unlimited))
+            if (configService.GetUserSettings().KontrolleValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
             }
@@ -110,7 +110,7 @@ namespace MobileClientXT.Applications.Services
         {
             // Unlimited general sampling also skips hygiene and residue sampling, whatever their
             // own units say.
-            if (configService.GetUserSettings().ProbenahmeValidityUnit.Equals(DeadLineUnit.unlimited))
+            if (configService.GetUserSettings().ProbenahmeValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
             }
@@ -166,7 +166,7 @@ namespace MobileClientXT.Applications.Services
         {
             // The check uses the risk unit, but the date below is built from the inspection unit
             // and value.
-            if (configService.GetUserSettings().RisikoValidityUnit.Equals(DeadLineUnit.unlimited))
+            if (configService.GetUserSettings().RisikoValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
             }
@@ -183,7 +183,7 @@ namespace MobileClientXT.Applications.Services
 
         private void CleanUpWeitereTaetigkeiten()
         {
-            if (configService.GetUserSettings().WtValidityUnit.Equals(DeadLineUnit.unlimited))
+            if (configService.GetUserSettings().WtValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
             }
@@ -227,7 +227,7 @@ namespace MobileClientXT.Applications.Services
         private void CleanUpHistorie()
         {
             // Unlimited keeps all history entries.
-            if (configService.GetUserSettings().TaetigkeitHistorieValidityUnit.Equals(DeadLineUnit.unlimited))
+            if (configService.GetUserSettings().TaetigkeitHistorieValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
             }

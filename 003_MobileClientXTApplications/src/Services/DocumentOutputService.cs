@@ -196,7 +196,7 @@ namespace MobileClientXT.Applications.Services
 					continue;
 
 				//First try to save as pdf 
-				AttachedDocumentInstance pdfInstance = ad.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.PDF);
+				AttachedDocumentInstance pdfInstance = ad.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF);
 				bool isConverted = false;
 
 				// A stored PDF instance is copied as is. XPS is converted only when no PDF
@@ -218,7 +218,7 @@ namespace MobileClientXT.Applications.Services
 				else
 				{
 					//Then try to save as xps and convert it to pdf on the fly
-					var xpsInstance = ad.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.XPS);
+					var xpsInstance = ad.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfXPS);
 					if(xpsInstance != null)
 					{
 						// The converter gets a no-op progress callback and a title of the form

@@ -24,7 +24,7 @@ namespace MobileClientXT.Applications.Services {
         /// </summary>
         public bool ProbenummerExists(string probenummer) {
             var envIsKnown = false;
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.Fm) {
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM) {
                 envIsKnown = fmProbenahmeRepository.ExistsWithProbeNummer(probenummer);
             }
 

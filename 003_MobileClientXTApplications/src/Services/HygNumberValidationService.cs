@@ -24,7 +24,7 @@ namespace MobileClientXT.Applications.Services {
         /// </summary>
         public bool ProbenummerExists(string probenummer) {
             var envIsKnown = false;
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.Hyg) {
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM) {
                 envIsKnown = hygProbenahmeRepository.ExistsWithProbeNummer(probenummer);
             }
 

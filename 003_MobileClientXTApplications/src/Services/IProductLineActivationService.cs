@@ -1,4 +1,4 @@
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 using System;
 
 namespace MobileClientXT.Applications.Services

@@ -25,7 +25,7 @@ namespace MobileClientXT.Applications.Services
         {
             var prob = false;
 
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.Nrkp)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
             {
                 prob = this.nrkpProbenahmeRepository.ExistsWithProbeNummer(probenummer);
             }

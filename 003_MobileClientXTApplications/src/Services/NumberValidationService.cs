@@ -28,14 +28,14 @@ namespace MobileClientXT.Applications.Services
         public virtual bool ProbenummerExists(string probenummer)
         {
             bool probeNummerExisting = false;
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.FB_1)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
             {
                 if (lmProbenahmeRepository != null)
                 {
                     probeNummerExisting = lmProbenahmeRepository.ExistsWithProbeNummer(probenummer);
                 }    
             }
-            else if (FbGlobal.Current == FbGlobal.MobilFachbereich.FB_2)
+            else if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
             {
                 if (fmProbenahmeRepository != null)
                 {

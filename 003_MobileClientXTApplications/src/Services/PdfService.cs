@@ -40,7 +40,7 @@ namespace MobileClientXT.Applications.Services
                 sec.OwnerPassword = PDF_PASSWORD;
             }
 
-            sec.PermitAccessibilityExtractContent = true;
+            // PermitAccessibilityExtractContent = true: PDFsharp 6 has no such setting (PDF 2.0 readers ignore that bit).
             sec.PermitExtractContent = false;
             sec.PermitFormsFill = false;
             sec.PermitModifyDocument = false;

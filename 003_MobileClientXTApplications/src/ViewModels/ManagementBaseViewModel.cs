@@ -5,7 +5,7 @@ using MobileClientXT.Foundation;
 using System.Collections.Generic;
 using System.Waf.Applications;
 using System.Windows.Input;
-using static MobileClientXT.Applications.Controllers.ControllerBase;
+using MobileClientXT.Applications.Controllers.ControllerBase;
 
 namespace MobileClientXT.Applications.ViewModels
 {

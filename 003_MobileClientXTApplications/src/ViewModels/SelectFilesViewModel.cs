@@ -421,7 +421,7 @@ namespace MobileClientXT.Applications.ViewModels
                     // Akzeptierte Dateien
                     // Leere "zugelassene", aktive Filter uebergangen
                     if (dataFile.Extensions != null && dataFile.Extensions.Any()
-                        && dataFile.Extensions.Any(e => e.Type == DataFileExtensionType.Standard && !e.IsActive))
+                        && dataFile.Extensions.Any(e => e.Type == FileType.All && !e.IsActive))
                     {
                         // A file matching two active user filters shows up twice, because each
                         // filter is enumerated on its own.

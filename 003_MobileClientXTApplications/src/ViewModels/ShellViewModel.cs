@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
-using System.Waf.Resources;
 using System.Windows;
 using System.Windows.Input;
-using MobileClientXT.Applications.Properties;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Applications.Views;
-using MobileClientXT.Applications.Weiteretaetigkeiten.Services;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Config;
 using MobileClientXT.Persistence.Services;
-using MobileClientXT.Persistence.SettingTypes;
 
 namespace MobileClientXT.Applications.ViewModels
 {

@@ -723,6 +723,16 @@ namespace MobileClientXT.Applications.ViewTypes
                 this.switchSetResult[celltype](this.CellDefinition);
             }
         }
+        /// <summary>
+        /// Reuses the cell's existing result of the matching type; otherwise starts a new one for
+        /// the column of the cell definition (ColumnIndex must match, see
+        /// ChecklistEntryCellDefinition).
+        /// </summary>
+        private T ConstructResultType<T>(T existing) where T : ChecklistResultCell, new()
+        {
+            return existing ?? new T { ColumnIndex = this.CellDefinition.ColumnIndex };
+        }
+
         private ChecklistResultCell GetResult()
         {
             if (this.switchCreateResult.ContainsKey(this.CellDefinition.GetType()))

@@ -27,7 +27,7 @@ namespace MobileClientXT.Applications.ViewTypes
         public KontrollPunktBaseViewType()
         {
             BehebungsZeitraumResult = new BehebungsZeitraumResult();
-            BehebungsZeitraumResult.Behebung = KontrollPunktBehebung.Offen;
+            BehebungsZeitraumResult.Behebung = KontrollPunktBehebung.kpbNone;
             isVorbelegterVerstoss = false;
 
             Id = CommonUtils.GenerateGUID();

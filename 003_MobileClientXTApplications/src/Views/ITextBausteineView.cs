@@ -1,4 +1,3 @@
-using MobileClientXT.Domain.Textbausteine;
 using System.Waf.Applications;
 
 namespace MobileClientXT.Applications.Views

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using MobileClientXT.Applications.Controllers.BetriebsbesuchControllers;
 using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.EventArguments;
 using MobileClientXT.Applications.Services;
@@ -20,9 +19,7 @@ using MobileClientXT.Applications.Services.Reporting;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.ViewModels.Betriebe;
 using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
-using MobileClientXT.Applications.Views.Betrieb;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Business;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Domain.Settings;
@@ -170,15 +167,15 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
             editBetriebViewModel.SetInfoMessage = SetInfoMessage;
 
             // An empty entry is inserted first so no month or salutation can be chosen.
-            var months = new List<MonateCatalogEntry>(catalogEntryRepository.ListAll<MonateCatalogEntry>(order: CatalogOrder.Code));
+            var months = new List<MonateCatalogEntry>(catalogEntryRepository.ListAll<MonateCatalogEntry>(order: CatalogOrder.coCode));
             months.Insert(0, new MonateCatalogEntry());
             editBetriebViewModel.Months = months;
 
-            var anreden = catalogEntryRepository.ListAll<AnredenCatalogEntry>(order: CatalogOrder.Code).ToList();
+            var anreden = catalogEntryRepository.ListAll<AnredenCatalogEntry>(order: CatalogOrder.coCode).ToList();
             anreden.Insert(0, new AnredenCatalogEntry());
             editBetriebViewModel.Anreden = anreden;
 
-            editBetriebViewModel.EntnahmePlatzCatalog = catalogEntryRepository.ListAll<EntnahmeplatzCatalogEntry>(order: CatalogOrder.Name, filter: (epce) => !epce.IsGesamteBetriebsStaette);
+            editBetriebViewModel.EntnahmePlatzCatalog = catalogEntryRepository.ListAll<EntnahmeplatzCatalogEntry>(order: CatalogOrder.coName, filter: (epce) => !epce.IsGesamteBetriebsStaette);
             editBetriebViewModel.BetriebsartList = betrieb.BetriebsartList;
 
             foreach (var sid in betrieb.SortimentsPositionList)
@@ -191,8 +188,8 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
 
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.FleischHygiene:
-                case FbGlobal.MobilFachbereich.KonformitaetFutter:
+                case FbGlobal.MobilFachbereich.LM:
+                case FbGlobal.MobilFachbereich.FM:
                     // Departments are edited only in FleischHygiene and KonformitaetFutter; their
                     // Entnahmeplatz entries are swapped for the matching catalog instances so
                     // combo boxes can select them by reference.
@@ -225,8 +222,8 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                 betriebsPersonal.IsEdit = string.IsNullOrEmpty(betriebsPersonal.Nachname) ;
             }
             editBetriebViewModel.BetriebsPersonal = betriebsPersonalList;
-            editBetriebViewModel.PersonalFunktionCatalog = catalogEntryRepository.ListAll<PersonalFunktionCatalogEntry>(order: CatalogOrder.Name);
-            editBetriebViewModel.SachkundeNachweisCatalog = catalogEntryRepository.ListAll<SachkundeNachweisCatalogEntry>(order: CatalogOrder.Name);
+            editBetriebViewModel.PersonalFunktionCatalog = catalogEntryRepository.ListAll<PersonalFunktionCatalogEntry>(order: CatalogOrder.coName);
+            editBetriebViewModel.SachkundeNachweisCatalog = catalogEntryRepository.ListAll<SachkundeNachweisCatalogEntry>(order: CatalogOrder.coName);
 
             var dctx = orMappingService.GetNewDataContext();
             using (var uow = new UnitOfWork(dctx))
@@ -237,7 +234,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
 
                 switch (FbGlobal.Current)
                 {
-                    case FbGlobal.MobilFachbereich.KonformitaetFutter:
+                    case FbGlobal.MobilFachbereich.FM:
                         editBetriebViewModel.TierartenCatalog = uow.Repository<TierartenCatalogEntry>().Query().Get().OrderBy(n => n.Name).ToList();
                         editBetriebViewModel.FuttermittelCatalog = uow.Repository<FuttermittelartCatalogEntry>().Query().Get().OrderBy(n => n.Name).ToList();
                         // Additives are the Futtermittel catalog entries whose code starts with
@@ -274,7 +271,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
 
         public void StartEditBetrieb(string heading, Betrieb betrieb, TransitionDirection transitionDirection = TransitionDirection.tdInitial, bool canAbort = true)
         {
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.FarbcodeUndMassnahme);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.EditBetrieb);
             editBetriebViewModel.AbortProcessCommand = canAbort ? abortEditBetriebCommand : null;
             InitEditForBetrieb(betrieb);
 
@@ -337,7 +334,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                 {
                     betriebPersonalRepository.Delete(personalToDelete);
                 }
-                if (FbGlobal.Current == FbGlobal.MobilFachbereich.KonformitaetFutter)
+                if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
                 {
                     // All product positions of the Betrieb are deleted and written again from the
                     // edit list; the second Store argument marks touched or soft-deleted entries.
@@ -571,7 +568,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
         private void AddBetriebsSortimentPosition(object obj)
         {
             SortimentsPositionBase sortimentsPosition = null;
-            if (FbGlobal.Current == FbGlobal.MobilFachbereich.KonformitaetFutter)
+            if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
             {
                 sortimentsPosition = new FmSortimentsPosition {GetIsMandatoryField = s => ConfigurationService.GetLicenseInfo().GetFachbereichSettings().GetIsMandatoryField(s)};
             }
@@ -1180,7 +1177,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
             var tasks = new List<Task>();
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.FleischHygiene:
+                case FbGlobal.MobilFachbereich.LM:
                     #region 
                     if (ConfigurationService.GetLicenseInfo().IsBetriebsDetailLicensed(
                         LicensedBetriebsDetail.Probenahmen))
@@ -1302,7 +1299,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                     }
                     #endregion
                     break;
-                case FbGlobal.MobilFachbereich.KonformitaetFutter:
+                case FbGlobal.MobilFachbereich.FM:
                     #region
                     if (ConfigurationService.GetLicenseInfo().IsBetriebsDetailLicensed(
                         LicensedBetriebsDetail.Probenahmen))
@@ -1391,7 +1388,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                     }
                     #endregion
                     break;
-                case FbGlobal.MobilFachbereich.Tam:
+                case FbGlobal.MobilFachbereich.TAM:
                     #region
                     if (ConfigurationService.GetLicenseInfo().IsBetriebsDetailLicensed(LicensedBetriebsDetail.Kontrollen))
                     {
@@ -2015,10 +2012,10 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                                            {
                                                SourceExtension = "Betriebsliste",
                                                Name = currentPrintBetriebListReportTitle,
-                                               Class = AttachedDocumentClass.BetriebsListe
+                                               Class = AttachedDocumentClass.adcBetriebsListe
                                            };
 
-                attachedDocument.AddDocumentInstance(e.RenderResult.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                attachedDocument.AddDocumentInstance(e.RenderResult.PdfRenderResult, AttachedDocumentFormat.adfPDF);
 
                 betriebslistPreviewController.ShowAttachedDocument(attachedDocument, betriebsListe, true, IsBetriebCentral);
             }

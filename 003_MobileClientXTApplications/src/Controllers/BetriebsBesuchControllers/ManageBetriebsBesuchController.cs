@@ -11,7 +11,6 @@ using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.EventArguments;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
-using MobileClientXT.Applications.ViewModels.TaetigkeitBase;
 using MobileClientXT.Applications.Views.Betriebsbesuch;
 using MobileClientXT.Domain;
 using MobileClientXT.ExtensionInterface;
@@ -141,7 +140,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebsBesuchControllers
 			this.removeTaetigkeitCommand = new System.Waf.Applications.DelegateCommand(this.RemoveTaetigkeit);
 			this.attachTaetigkeitCommand = new System.Waf.Applications.DelegateCommand(this.AttachTaetigkeit);
 			// Only visits in the repeat-documentation state can be toggled.
-			this.toggleRepeatStateCommand = new System.Waf.Applications.DelegateCommand(this.ToggleRepeatState, () => this.manageBetriebsBesuchViewModel.SelectedBetriebsBesuch != null && MutableState.DOKU_WIEDERHOLEN == this.manageBetriebsBesuchViewModel.SelectedBetriebsBesuch.State);
+			this.toggleRepeatStateCommand = new System.Waf.Applications.DelegateCommand(this.ToggleRepeatState, () => this.manageBetriebsBesuchViewModel.SelectedBetriebsBesuch != null && MutableState.TRANSMISSION_REPEAT == this.manageBetriebsBesuchViewModel.SelectedBetriebsBesuch.State);
 
 
 			this.manageBetriebsBesuchViewModel.BackCommand = this.exitProcessCommand;

@@ -454,7 +454,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
     /// Executes the transition with a forward move direction behavior
     /// </summary>
     /// <remarks>Slides in/out from right to left</remarks>
-    public object ExecuteForwardTransition(ProcessTransition processTransition, object param)
+    public object ExecuteForwardTransition(ProcessTransition processTransition, object param = null)
     {
       return ExecuteTransition(processTransition, param, TransitionDirection.tdForward);
     }
@@ -463,7 +463,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
     /// Executes the transition with a backward move direction behavior
     /// </summary>
     /// <remarks>Slides in/out from left to right</remarks>
-    public object ExecuteBackwardTransition(ProcessTransition processTransition, object param)
+    public object ExecuteBackwardTransition(ProcessTransition processTransition, object param = null)
     {
       return ExecuteTransition(processTransition, param, TransitionDirection.tdBackward);
     }
@@ -472,7 +472,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
     /// Executes the transition with an intermediate move direction behavior
     /// </summary>
     /// <remarks>Fade in/out</remarks>
-    public object ExecuteIntermediateTransition(ProcessTransition processTransition, object param)
+    public object ExecuteIntermediateTransition(ProcessTransition processTransition, object param = null)
     {
       return ExecuteTransition(processTransition, param, TransitionDirection.tdIntermediate);
     }
@@ -481,7 +481,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
     /// Executes the transition with an intermediate out move direction behavior
     /// </summary>
     /// <remarks>Slides out to top and fade in</remarks>
-    public object ExecuteIntermediateOutTransition(ProcessTransition processTransition, object param)
+    public object ExecuteIntermediateOutTransition(ProcessTransition processTransition, object param = null)
     {
       return ExecuteTransition(processTransition, param, TransitionDirection.tdIntermediateOut);
     }
@@ -490,7 +490,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
     /// Executes the transition for special uses in betriebcentral
     /// </summary>
     public object ExecuteBetriebCentralTransition(ProcessTransition processTransition,
-      object param)
+      object param = null)
     {
       if (processTransition == null)
       {

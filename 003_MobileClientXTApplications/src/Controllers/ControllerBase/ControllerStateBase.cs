@@ -1,5 +1,3 @@
-using MobileClientXT.Applications.ResourceHelpers.Implementations;
-using MobileClientXT.Foundation.Entities;
 
 namespace MobileClientXT.Applications.Controllers.ControllerBase
 {

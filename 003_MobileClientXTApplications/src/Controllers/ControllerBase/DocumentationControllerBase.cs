@@ -3,12 +3,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition.Hosting;
 using System.Data;
 using System.Windows.Input;
-using MobileClientXT.Applications.ChartDefinitions;
-using MobileClientXT.Applications.ControllerProcessDefinition;
 using MobileClientXT.Applications.Services;
-using MobileClientXT.Applications.Utils;
 using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
-using MobileClientXT.Applications.ViewModels.ChartViewModels;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Domain;
 using MobileClientXT.Foundation;
@@ -291,10 +287,10 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
             // Files in the Created state were attached during this documentation. They become
             // Normal only after the repository store has run, so aborting earlier lets CleanUp
             // remove them.
-            var tempFiles = AttachedFileRepository.ListByTemporaryState(AttachedFileTemporaryState.Created);
+            var tempFiles = AttachedFileRepository.ListByTemporaryState(new[] { AttachedFileTemporaryState.afTemporary });
             foreach (var attachedFile in tempFiles)
             {
-                AttachedFileRepository.SetTemporaryState(attachedFile.Id, AttachedFileTemporaryState.Normal);
+                AttachedFileRepository.SetTemporaryState(attachedFile.Id, AttachedFileTemporaryState.afNormal);
                 // With no stored object, the files are still made permanent, but ownership stays
                 // with the temporary ids.
                 if (obj == null) continue;
@@ -303,7 +299,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
             }
             // Files marked Deleted during editing are removed only now, after the store. Until
             // then CleanUp can still restore them.
-            AttachedFileRepository.DeleteByTemporaryState(AttachedFileTemporaryState.Deleted);
+            AttachedFileRepository.DeleteByTemporaryState(AttachedFileTemporaryState.afDeletion);
 
         }
 
@@ -393,11 +389,11 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
             // This reverses AfterSuccessfullStore. New temporary files are discarded and files
             // marked for deletion go back to Normal, so an abort leaves attachments as they were
             // before editing. The guards in the transitions have to match these steps.
-            AttachedFileRepository.DeleteByTemporaryState(AttachedFileTemporaryState.Created);
+            AttachedFileRepository.DeleteByTemporaryState(AttachedFileTemporaryState.afTemporary);
 
-            foreach (var attachedFile in AttachedFileRepository.ListByTemporaryState(AttachedFileTemporaryState.Deleted))
+            foreach (var attachedFile in AttachedFileRepository.ListByTemporaryState(new[] { AttachedFileTemporaryState.afDeletion }))
             {
-                AttachedFileRepository.SetTemporaryState(attachedFile.Id, AttachedFileTemporaryState.Normal);
+                AttachedFileRepository.SetTemporaryState(attachedFile.Id, AttachedFileTemporaryState.afNormal);
             }
         }
 
@@ -460,6 +456,17 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
 
         protected virtual void SetValidationMessages(string messages)
         {
+        }
+
+        /// <summary>
+        /// Fills the finish page for the stored object (Current) and offers the further actions
+        /// added by the caller.
+        /// </summary>
+        private object ShowFinishPageFunc(object obj)
+        {
+            processStepFinishDocumentationViewModel.FurtherActions = finishPageFurtherActionsList;
+            SetupFinishedPage(Current, processStepFinishDocumentationViewModel, DocumentOutputSettingsControllerFinshPage);
+            return obj;
         }
 
         /// <summary>

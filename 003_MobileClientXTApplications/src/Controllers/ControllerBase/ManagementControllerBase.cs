@@ -150,7 +150,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
             }
 
             // Any other perspective loads no list and passes a null transition.
-            ExecuteTransition(transitionAfterShowing, direction: direction);
+            ExecuteTransition(transitionAfterShowing, null, direction);
         }
 
         private void LoadList(ManagementPerspective targetPerspective)
@@ -160,11 +160,11 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
                 case ManagementPerspective.mpEdit:
                     // The edit list holds every state that is not yet transmitted, including
                     // paused records. The transmitted list holds only msUebertragenEingeleitet.
-                    ManagementBaseViewModel.ElementList = Repository.ListByState(MobileClientXT.Domain.MutableState.msFertigenEingeleitet, MobileClientXT.Domain.MutableState.msFertigenAusgeleitet,
-                        MobileClientXT.Domain.MutableState.msBereit, MobileClientXT.Domain.MutableState.msUebertragenAusgeleitet, MobileClientXT.Domain.MutableState.msSynchronisationPausiert);
+                    ManagementBaseViewModel.ElementList = Repository.ListByState(new[] { MobileClientXT.Domain.MutableState.msFertigenEingeleitet, MobileClientXT.Domain.MutableState.msFertigenAusgeleitet,
+                        MobileClientXT.Domain.MutableState.OPEN, MobileClientXT.Domain.MutableState.msUebertragenAusgeleitet, MobileClientXT.Domain.MutableState.TRANSMISSION_PAUSED });
                     break;
                 case ManagementPerspective.mpTransmitted:
-                    ManagementBaseViewModel.ElementList = Repository.ListByState(MobileClientXT.Domain.MutableState.msUebertragenEingeleitet);
+                    ManagementBaseViewModel.ElementList = Repository.ListByState(MobileClientXT.Domain.MutableState.TRANSMISSION_INITIATED);
                     break;
                 default:
                     break;
@@ -308,12 +308,12 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
 
             // A single record can be paused only when it is in a valid edit state and not already
             // paused.
-            return Transferable.GetValidEditStates().Contains(ManagementBaseViewModel.SelectedElement.State) && (ManagementBaseViewModel.SelectedElement.State != MutableState.msSynchronisationPausiert);
+            return Transferable.GetValidEditStates().Contains(ManagementBaseViewModel.SelectedElement.State) && (ManagementBaseViewModel.SelectedElement.State != MutableState.TRANSMISSION_PAUSED);
         }
 
         private void PauseSync()
         {
-            SetState(MutableState.msSynchronisationPausiert);
+            SetState(MutableState.TRANSMISSION_PAUSED);
         }
 
         private bool CanActivateSync()
@@ -331,12 +331,28 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
 
             // A single record can be resumed only from msSynchronisationPausiert; resuming sets it
             // to msBereit.
-            return ManagementBaseViewModel.SelectedElement.State == MutableState.msSynchronisationPausiert;
+            return ManagementBaseViewModel.SelectedElement.State == MutableState.TRANSMISSION_PAUSED;
         }
 
         private void ActivateSync()
         {
-            SetState(MutableState.msBereit);
+            SetState(MutableState.OPEN);
+        }
+
+        private void SetStateOpen()
+        {
+            SetState(MutableState.OPEN);
+        }
+
+        /// <summary>
+        /// Fills the finish page for the edited record handed on by the edit controller and offers
+        /// the default further activities.
+        /// </summary>
+        private object ShowFinishPageTransitionFunc(object obj)
+        {
+            ProcessStepFinishDocumentationViewModel.FurtherActions = DefaultFinishPageFurtherActivites;
+            SetupFinishedPage(ProcessStepFinishDocumentationViewModel, (TTaetigkeitType)obj);
+            return obj;
         }
 
         private void SetState(MutableState state)
@@ -490,7 +506,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
                         // Single selection: unlike the multi-selection branch, the document output
                         // is editable only when the record is in state msBereit, not merely
                         // because the edit perspective is shown.
-                        DocumentOutputSettingsControllerQuickSelection.ResetAvailableDocuments(local.IsEmailVersand, local.State == MutableState.msBereit);
+                        DocumentOutputSettingsControllerQuickSelection.ResetAvailableDocuments(local.IsEmailVersand, local.State == MutableState.OPEN);
 
                         if (local.AttachedDocuments != null && local.AttachedDocuments.Count > 0)
                         {
@@ -529,8 +545,8 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
                     var afl = AttachedFileRepository.FindByOwner(taetigkeit.Id);
                     // Files of type tUnknown are counted as plain files and tPicture as pictures;
                     // other file types appear in neither count.
-                    ManagementBaseViewModel.AnzahlSelectedFiles = afl.Count(af => af.FileType == AttachedFileType.tUnknown).ToString();
-                    ManagementBaseViewModel.AnzahlSelectedPics = afl.Count(af => af.FileType == AttachedFileType.tPicture).ToString();
+                    ManagementBaseViewModel.AnzahlSelectedFiles = afl.Count(af => af.FileType == AttachedFileType.afGeneric).ToString();
+                    ManagementBaseViewModel.AnzahlSelectedPics = afl.Count(af => af.FileType == AttachedFileType.afImage).ToString();
                 }
                 else
                 {

@@ -9,6 +9,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
         tdForward,
         tdBackward,
         tdIntermediate,
-        tdIntermediateOut
+        tdIntermediateOut,
+        tdNeutral
     }
 }

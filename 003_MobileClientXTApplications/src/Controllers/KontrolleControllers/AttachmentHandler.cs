@@ -7,7 +7,6 @@ using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
-using MobileClientXT.ExtensionInterface.Services;
 using MobileClientXT.Persistence.Services;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
@@ -62,7 +61,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                             container.GetExportedValue<IXpsHelperService>(),
                             container.GetExportedValue<IControlStylingService>(),
                             baseObj,
-                            isEditMode ? ExtensionFormMode.EditForm : ExtensionFormMode.NewForm);
+                            isEditMode ? ExtensionFormMode.efrmEdit : ExtensionFormMode.efrmNew);
                         foreach (var formProvider in tmpFormProviderContainer.ExtensionInterface.GetFormProviders())
                         {
                             // Registriere Validitäts änderung für jeden FormProvider des Attachement-Containers

@@ -7,24 +7,17 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
     using AutoMapper;
 
-    using MobileClientXT.Applications.ControlTypes;
     using MobileClientXT.Applications.Controllers.ControllerBase;
     using MobileClientXT.Applications.Controllers.RiskAssessmentControllers.Calculation;
-    using MobileClientXT.Applications.DefaultCreators;
     using MobileClientXT.Applications.Views;
     using MobileClientXT.Domain;
     using MobileClientXT.Domain.Catalogs;
     using MobileClientXT.Domain.Checklists;
-    using MobileClientXT.Domain.Repositories;
     using MobileClientXT.Domain.Settings;
-    using MobileClientXT.Extension;
-    using MobileClientXT.ExtensionInterface.DataProviders;
     using MobileClientXT.Persistence.Repositories;
     using MobileClientXT.UI.Shared.Services;
 
     using ViewModels;
-    using ViewModels.Checklist;
-    using ViewModels.Hierarchical;
     using ViewModels.Kontrolle;
     using ViewModels.Risikobeurteilung;
 
@@ -39,7 +32,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         {
             // Without the licensed checklist step or a checklist view model with available
             // checklists, the user settings are not touched at all.
-            if (configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Checklists)
+            if (configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Checklist)
                 && DocumentKontrolleBaseChecklistViewModel != null && DocumentKontrolleBaseChecklistViewModel.AvailableChecklists != null)
             {
                 // The settings object is read once and written back whole at the end, so the new

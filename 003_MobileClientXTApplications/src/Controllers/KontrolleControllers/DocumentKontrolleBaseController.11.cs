@@ -1,27 +1,13 @@
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {
-    using MobileClientXT.Applications.Controllers.AdministrationControllers;
     using MobileClientXT.Applications.Controllers.ControllerBase;
-    using MobileClientXT.Applications.Controllers.StepA;
-    using MobileClientXT.Applications.ViewFactories;
-    using MobileClientXT.Applications.ViewModels.DataEditor;
-    using MobileClientXT.Applications.ViewModels.DataEditor.Checklists;
     using MobileClientXT.Applications.ViewModels.Kontrolle;
-    using MobileClientXT.Applications.ViewModels.KontrolleVergleich;
     using MobileClientXT.Applications.ViewTypes;
     using MobileClientXT.Domain;
-    using MobileClientXT.Domain.AppConfigurations.Bulletins;
     using MobileClientXT.Domain.Checklists;
     using MobileClientXT.Domain.Checklists.CellTypes;
-    using MobileClientXT.Domain.KontrolleTypes;
-    using MobileClientXT.Domain.Logs;
     using MobileClientXT.Domain.Reports;
-    using MobileClientXT.Domain.Sampling;
-    using MobileClientXT.Domain.Sampling.Articles;
-    using MobileClientXT.Domain.Sampling.Attachments;
-    using MobileClientXT.Domain.Sampling.Products;
     using MobileClientXT.Foundation;
-    using MobileClientXT.Foundation.Configuration;
     using MobileClientXT.Persistence.Repositories;
     using System;
     using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using OnMobile.Interfaces.GlobalFunctions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,52 +5,25 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Waf.Applications;
-using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Controls;
-using MobileClientXT.Applications.Comparers;
 using MobileClientXT.Applications.Controllers.ControllerBase;
-using MobileClientXT.Applications.Controllers.ReferenceCheckerControllers;
 using MobileClientXT.Applications.Controllers.SelectFilesControllers;
 using MobileClientXT.Applications.Controllers.SelectPicturesControllers;
-using MobileClientXT.Applications.Controllers.PdfDocumentationControllers.FoodManager;
-using MobileClientXT.Applications.Model.CommonContent.ContentUtils;
-using MobileClientXT.Applications.Properties;
-using MobileClientXT.Applications.Renderer;
-using MobileClientXT.Applications.Resources;
 using MobileClientXT.Applications.Services;
-using MobileClientXT.Applications.Utilities;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
-using MobileClientXT.Applications.ViewModels.Shared;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.DataSources;
 using MobileClientXT.Domain.Extensions;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.ExtensionInterface.Shared.Rendering;
-using MobileClientXT.ExtensionInterface.TenantSpecific;
-using MobileClientXT.ExtensionInterface.TenantSpecific.Rendering.NormalFormats;
 using MobileClientXT.Persistence;
-using MobileClientXT.Persistence.Extensions;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.RemoteServices;
-using MobileClientXT.ReferenceChecker.Common;
-using MobileClientXT.ReferenceChecker.Extensions;
-using MobileClientXT.Shared.Services;
-using MobileClientXT.Shared.Threading;
-using MobileClientXT.Utilities;
 using MobileClientXT.Applications.Controllers.ProbenahmeControllers;
 using MobileClientXT.Applications.EventArguments;
-using MobileClientXT.Applications.ReferenceChecker;
-using MobileClientXT.Applications.Renderer.Checklist;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Domain.Exceptions;
-using MobileClientXT.Domain.Global;
-using MobileClientXT.Domain.Utilities;
-using MobileClientXT.ExtensionInterface.TenantSpecific.Rendering;
-using MobileClientXT.ExtensionInterface.TenantSpecific.Rendering.NormalFormats.PdfFormats;
 
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
@@ -499,15 +471,15 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseViewModel.SelectFirstProcessStepOnShow = true;
             // Each process step command is passed on only when its step is licensed; null leaves
             // that step out of the view.
-            DocumentKontrolleBaseViewModel.DocumentKontrollPunkteCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckKontrollpunkte) ? documentKontrollPunkteCommand : null;
-            DocumentKontrolleBaseViewModel.DocumentChecklistsCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckChecklists) ? documentChecklistsCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentKontrollPunkteCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Kontrollpunkte) ? documentKontrollPunkteCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentChecklistsCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Checklist) ? documentChecklistsCommand : null;
             DocumentKontrolleBaseViewModel.DocumentRiskChecklistCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckRisikochecklisten) ? documentRiskChecklistCommand : null;
-            DocumentKontrolleBaseViewModel.DocumentAllgemeineKontrolldatenCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckKontrolldaten1) ? documentAllgemeineKontrolldatenCommand : null;
-            DocumentKontrolleBaseViewModel.DocumentTermineCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckTermine) ? documentTermineCommand : null;
-            DocumentKontrolleBaseViewModel.DocumentMassnahmenCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckMassnahmen) ? documentMassnahmenCommand : null;
-            DocumentKontrolleBaseViewModel.DocumentAllgemeineKontrolldaten2Command = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckKontrolldaten2) ? documentAllgemeineKontrolldaten2Command : null;
-            DocumentKontrolleBaseViewModel.ShowAttachmentsCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckBilderUndDokumente) ? showAttachmentsCommand : null;
-            DocumentKontrolleBaseViewModel.PrintPreviewCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.CheckVorschau) ? printPreviewKontrolleCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentAllgemeineKontrolldatenCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.AllgemeneKontrolldaten) ? documentAllgemeineKontrolldatenCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentTermineCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Termine) ? documentTermineCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentMassnahmenCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Masnahmen) ? documentMassnahmenCommand : null;
+            DocumentKontrolleBaseViewModel.DocumentAllgemeineKontrolldaten2Command = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.AllgemeneKontrolldaten2) ? documentAllgemeineKontrolldaten2Command : null;
+            DocumentKontrolleBaseViewModel.ShowAttachmentsCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Anlagen) ? showAttachmentsCommand : null;
+            DocumentKontrolleBaseViewModel.PrintPreviewCommand = configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Vorschau) ? printPreviewKontrolleCommand : null;
 
             DocumentKontrolleBaseViewModel.SelectPicsCommand = configurationService.GetLicenseInfo().ImagesEnabled ? selectPicturesCommand : null;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Waf.Applications;
 using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.EventArguments;
-using MobileClientXT.Applications.Services.DataExchange;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
@@ -95,12 +94,12 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
             // This flag is set even when isNew is false, once the license check has passed.
             isNewProcess = true;
-            DocumentKontrolleBasePunktViewModel.TextBlockList = catalogEntryRepository.ListAll<TextBlockCatalogEntry>(CatalogOrder.SEQUENCE);
-            DocumentKontrolleBasePunktViewModel.TextBlockListBehebung = catalogEntryRepository.ListAll<TextBlockCatalogEntry>(CatalogOrder.SEQUENCE);
+            DocumentKontrolleBasePunktViewModel.TextBlockList = catalogEntryRepository.ListAll<TextBlockCatalogEntry>(CatalogOrder.coPosition);
+            DocumentKontrolleBasePunktViewModel.TextBlockListBehebung = catalogEntryRepository.ListAll<TextBlockCatalogEntry>(CatalogOrder.coPosition);
             //alle Kontrollkataloge ermitteln
             DocumentKontrolleBasePunktViewModel.BaseKontrollPunkteCatalog = new List<KontrollPunkteCatalogEntry>(catalogEntryRepository.ListAll<KontrollPunkteCatalogEntry>((CatalogOrder)configurationService.GetUserSettings().KontrollpunktCatalogOrder));
             //Markierte entfernen, Favoriten setzen
-            DocumentKontrolleBasePunktViewModel.FavoriteKontrollPunktItems = catalogEntryRepository.ListAll<KontrollPunkteCatalogEntry>(CatalogOrder.PINNEDPOS, true, hkp => hkp.Position >= 0);
+            DocumentKontrolleBasePunktViewModel.FavoriteKontrollPunktItems = catalogEntryRepository.ListAll<KontrollPunkteCatalogEntry>(CatalogOrder.coPosition, true, hkp => hkp.Position >= 0);
             //Neue Kontrolle initialisieren
             if (isNew)
             {
@@ -254,7 +253,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                         var deadLine = configurationService.GetUserSettings().KontrolleVerstossbehebungVorbelegung;
                         // A user-defined deadline unit means a fix within a deadline; every other
                         // unit means an immediate fix.
-                        kp.BehebungsZeitraumResult = new BehebungsZeitraumResult { Behebung = deadLine.Unit == DeadLineUnit.USER_DEFINED ? KontrollPunktBehebung.Frist : KontrollPunktBehebung.Unverzueglich, DeadLine = deadLine };
+                        kp.BehebungsZeitraumResult = new BehebungsZeitraumResult { Behebung = deadLine.Unit == DeadLineUnit.USER_DEFINED ? KontrollPunktBehebung.kpbZeitraum : KontrollPunktBehebung.kpbUnverz, DeadLine = deadLine };
                     }
                     AddWeakEventListener(kp, KontrollPunktPropertyChanged);
                     var pos = selectedKontrollBereich.KontrollPunkte

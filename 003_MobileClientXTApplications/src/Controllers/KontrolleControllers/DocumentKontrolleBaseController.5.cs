@@ -3,15 +3,10 @@ using System.ComponentModel;
 using System.IO;
 using System.Waf.Applications;
 using System.Linq;
-using MobileClientXT.Applications.ProcessGuards;
 using MobileClientXT.Applications.ViewTypes;
-using OnMobile.Interfaces.ProcessGuards;
 using MobileClientXT.Applications.Controllers.ControllerBase;
-using MobileClientXT.Applications.Views.Documentation;
-using MobileClientXT.Applications.Formulas;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Catalogs;
-using Catalog = MobileClientXT.Domain.Catalog;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
 using MobileClientXT.Domain;
 using System.Windows;
@@ -230,7 +225,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             var res = new List<KontrollPunkteCatalogEntry>();
             // Top-ten entries come in external catalog order; entries whose Kontrollpunkt external
             // id has no catalog entry are skipped, so the result can hold fewer than ten.
-            var tops = CatalogEntryRepository.ListAll<VeaTopTenCatalogEntry>(Persistence.Repositories.CatalogOrder.OrderedByExternalOrder, true, ttce => ttce.KontrollBereichExternalId == kontrollBereichCatId).ToList();
+            var tops = CatalogEntryRepository.ListAll<VeaTopTenCatalogEntry>(Persistence.Repositories.CatalogOrder.coExternalId, true, ttce => ttce.KontrollBereichExternalId == kontrollBereichCatId).ToList();
             tops.ForEach(s =>
             {
                 var entry = CatalogEntryRepository.FindByExternalId<KontrollPunkteCatalogEntry>(s.KontrollpunktExternalId);

@@ -7,10 +7,7 @@ using System.Linq.Expressions;
 using System.Waf.Applications;
 using System.Windows;
 using System.Collections.ObjectModel;
-using OnMobile.Interfaces.API.Tools;
-using MobileClientXT.Applications.Freistellung;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
-using MobileClientXT.Applications.ViewServices;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
@@ -19,9 +16,7 @@ using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.Applications.Controllers.ControllerBase;
-using MobileClientXT.Applications.Helpers;
 using MobileClientXT.Applications.EventArguments;
-using MobileClientXT.Applications.Controllers.Mangel;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {
@@ -62,9 +57,9 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
             //load necessary values
             DocumentKontrolleBaseDatenAViewModel.KontrollartenCatalog = catalogEntryRepository.ListAndSortByPosition<KontrollartenCatalogEntry>();
-            DocumentKontrolleBaseDatenAViewModel.SchwerpunkteCatalog = catalogEntryRepository.ListAll<KSchwerpunkteCatalogEntry>(CatalogOrder.PositionAsc, true);
-            DocumentKontrolleBaseDatenAViewModel.BehoerdenPersonalCatalog = catalogEntryRepository.ListAll<BehoerdenPersonalCatalogEntry>(CatalogOrder.PositionAsc, true);
-            DocumentKontrolleBaseDatenAViewModel.VorgangCatalog = catalogEntryRepository.ListAll<VorgangCatalogEntry>(CatalogOrder.PositionAsc, true);
+            DocumentKontrolleBaseDatenAViewModel.SchwerpunkteCatalog = catalogEntryRepository.ListAll<KSchwerpunkteCatalogEntry>(CatalogOrder.coPosition, true);
+            DocumentKontrolleBaseDatenAViewModel.BehoerdenPersonalCatalog = catalogEntryRepository.ListAll<BehoerdenPersonalCatalogEntry>(CatalogOrder.coPosition, true);
+            DocumentKontrolleBaseDatenAViewModel.VorgangCatalog = catalogEntryRepository.ListAll<VorgangCatalogEntry>(CatalogOrder.coPosition, true);
             DocumentKontrolleBaseDatenAViewModel.BetriebsartenList = betrieb.BetriebsartList;
             DocumentKontrolleBaseDatenAViewModel.BetriebsPersonalList = betrieb.BetriebsPersonalList;
             DocumentKontrolleBaseDatenAViewModel.VorgangTextEmpty = true;
@@ -89,7 +84,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseViewModel.FadeOutDocumentationDetail();
 
             ProcessContainerViewModel.ProcessStepTitle = i18N.Loc("HEADER_KONTROLLE", i18N.Loc("AllgemeineKontrolldaten"));
-            SetSwipes4Kontrolle(KontrolleProcessStepElement.ALLGEMEINE_KONTROLLDATEN_A);
+            SetSwipes4Kontrolle(KontrolleProcessStepElement.AllgemeneKontrolldaten);
 
             DocumentKontrolleBaseViewModel.KontrolleDetailView = DocumentKontrolleBaseDatenAViewModel.View;
             DocumentKontrolleBaseViewModel.FadeInDocumentationDetail();
@@ -166,10 +161,10 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseDatenBViewModel.IsRechtschreibung = ConfigurationService.GetUserSettings().SpellCheck;
 
             //MerkblaetterCatalog
-            DocumentKontrolleBaseDatenBViewModel.MerkblaetterCatalog = catalogEntryRepository.ListAll<MerkblaetterCatalogEntry>(CatalogOrder.PositionAsc, true);
+            DocumentKontrolleBaseDatenBViewModel.MerkblaetterCatalog = catalogEntryRepository.ListAll<MerkblaetterCatalogEntry>(CatalogOrder.coPosition, true);
 
             //QmArbeitsAnweisungenCatalog
-            DocumentKontrolleBaseDatenBViewModel.QmArbeitsAnweisungenCatalog = new List<QmArbeitsAnweisungenCatalogEntry>(catalogEntryRepository.ListAll<QmArbeitsAnweisungenCatalogEntry>(CatalogOrder.PositionAsc, true));
+            DocumentKontrolleBaseDatenBViewModel.QmArbeitsAnweisungenCatalog = new List<QmArbeitsAnweisungenCatalogEntry>(catalogEntryRepository.ListAll<QmArbeitsAnweisungenCatalogEntry>(CatalogOrder.coPosition, true));
 
             // Default values are applied only for a new inspection, so reopening one keeps its
             // entries.
@@ -376,7 +371,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             // from an earlier inspection are not carried over.
             DocumentMassnahmenViewModel.MassnahmeList = new ObservableCollection<MassnahmeViewType>();
             DocumentMassnahmenViewModel.AvailableVerstossList = new List<VerstossForMassnahmeViewType>();
-            DocumentMassnahmenViewModel.IsLm = FbGlobal.Current == FbGlobal.MobilFachbereich.Lm;
+            DocumentMassnahmenViewModel.IsLm = FbGlobal.Current == FbGlobal.MobilFachbereich.LM;
         }
 
         /// <summary>
@@ -403,7 +398,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseViewModel.FadeOutDocumentationDetail();
 
             ProcessContainerViewModel.ProcessStepTitle = i18N.Loc("HEADER_KONTROLLE", i18N.Loc("MassnahmenBearbeiten"));
-            SetSwipes4Kontrolle(KontrolleProcessStepElement.MASSNAHME);
+            SetSwipes4Kontrolle(KontrolleProcessStepElement.Masnahmen);
             AssignAvailableVerstossList(true);
 
             // The first measure is selected, or none if the list is empty.

@@ -12,24 +12,15 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
   using System.Waf.Applications;
   using System;
   using MobileClientXT.Applications.ViewTypes;
-  using MobileClientXT.Extension;
   using MobileClientXT.ExtensionInterface;
   using System.ComponentModel;
-  using MobileClientXT.ExtensionInterface.ViewModels.ChartingView;
-  using MobileClientXT.Core;
   using MobileClientXT.Applications.Views;
   using MobileClientXT.Domain.Settings;
-  using MobileClientXT.UI.Shared.ViewModels.ChartingView;
-  using MobileClientXT.Domain.Attachments;
   using MobileClientXT.Applications.Services.Reporting;
   using Microsoft.Win32;
-  using MobileClientXT.RemoteServices.OnServer.OnRefAutoProxy;
-  using MobileClientXT.Applications.Events;
   using MobileClientXT.Applications.EventArguments;
   using MobileClientXT.Domain.Reports;
   using MobileClientXT.UI.Shared.Services;
-  using MobileClientXT.Domain.Services;
-  using MobileClientXT.UI.Shared.Processing;
   using System.Collections;
 
   /// <summary>
@@ -213,7 +204,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
       this.DocumentKontrolleBaseViewModel.FadeOutDocumentationDetail();
 
       this.ProcessContainerViewModel.ProcessStepTitle = i18N.Loc("HEADER_KONTROLLE", i18N.Loc("BearbeitungAnlagen"));
-      SetSwipes4Kontrolle(KontrolleProcessStepElement.Attachment);
+      SetSwipes4Kontrolle(KontrolleProcessStepElement.Anlagen);
       this.DocumentKontrolleBaseViewModel.KontrolleDetailView = DocumentKontrolleAttachmentViewModel.View;
       this.DocumentKontrolleBaseViewModel.FadeInDocumentationDetail();
       this.DocumentKontrolleBaseViewModel.RecalcBoundings();
@@ -514,8 +505,8 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         var reportList = this.GetAvailableReports();
         // Mobile reports are kept apart from all other reports; the two lists together hold every
         // available report once.
-        this.mobilReports = reportList.Where(rep => rep.ReportInfo.DocumentClass == AttachedDocumentClass.DocumentMobil).ToList();
-        this.allAvailableReports = reportList.Where(rep => rep.ReportInfo.DocumentClass != AttachedDocumentClass.DocumentMobil).ToList();
+        this.mobilReports = reportList.Where(rep => rep.ReportInfo.DocumentClass == AttachedDocumentClass.adcMobilDocument).ToList();
+        this.allAvailableReports = reportList.Where(rep => rep.ReportInfo.DocumentClass != AttachedDocumentClass.adcMobilDocument).ToList();
         this.SetChecklistReports(null);
         this.SetAttachmentReports(null);
         this.SetReports();

@@ -2,7 +2,6 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {
     using MobileClientXT.Applications.Controllers.ControllerBase;
     using MobileClientXT.Applications.Services;
-    using MobileClientXT.Applications.Services.Device.Scanner;
     using MobileClientXT.Applications.Services.Reporting;
     using MobileClientXT.Applications.ViewModels;
     using MobileClientXT.Applications.ViewModels.Kontrolle;
@@ -12,7 +11,6 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
     using MobileClientXT.Domain.Settings;
     using MobileClientXT.Foundation;
     using MobileClientXT.Persistence.Services;
-    using MobileClientXT.Services.Extension;
     using MobileClientXT.UI.Shared.Services;
     using System;
     using System.Collections.Generic;
@@ -116,7 +114,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                             Name = string.IsNullOrEmpty(title) ? report.Title + namesuffix : title,
                             Class = report.AttachedDocumentClass
                         };
-                        attDoc.AddDocumentInstance(result1.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                        attDoc.AddDocumentInstance(result1.PdfRenderResult, AttachedDocumentFormat.adfPDF);
                         docs.Add(attDoc);
                     }
                 }
@@ -152,9 +150,9 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                         {
                             SourceExtension = report.SelectionIdentifier,
                             Name = string.IsNullOrEmpty(title) ? report.Title + namesuffix : title,
-                            Class = (report.AttachedDocumentClass == AttachedDocumentClass.None) ? AttachedDocumentClass.Other : report.AttachedDocumentClass
+                            Class = (report.AttachedDocumentClass == AttachedDocumentClass.adcUnknown) ? AttachedDocumentClass.adcKontrollBericht : report.AttachedDocumentClass
                         };
-                        attDoc.AddDocumentInstance(renderResult.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                        attDoc.AddDocumentInstance(renderResult.PdfRenderResult, AttachedDocumentFormat.adfPDF);
                         localInstance.AttachedDocuments.Add(attDoc);
                         // Only reports that rendered to a non-null result are returned. A report
                         // whose render returns null is left out without any error.
@@ -337,7 +335,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             // state override it.
             SetPreselectReportByChecklist();
             SetPreselectReportByKontrollPunkt();
-            SetSwipes4Kontrolle(KontrolleProcessStepElement.PrintPreview);
+            SetSwipes4Kontrolle(KontrolleProcessStepElement.Vorschau);
             SetReportSettings(false);
         }
 

@@ -1,4 +1,3 @@
-using MobileClientXT.Applications.Properties;
 using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
@@ -6,21 +5,17 @@ using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Checklists;
-using MobileClientXT.Domain.Foto;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence;
 using MobileClientXT.Persistence.Repositories;
-using MobileClientXT.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
 using System.Waf.Applications;
 using System.Windows;
 using System.ComponentModel;
 using System.Reflection;
-using MobileClientXT.Domain.Foto.Services;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {
@@ -76,7 +71,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         {
             // When the license does not enable the checklist step, nothing is prepared. The
             // loader, the available list and the commands then stay as they were.
-            if (!configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Checklists))
+            if (!configurationService.GetLicenseInfo().IsKontrolleProcessStepEnabled(KontrolleProcessStepElement.Checklist))
             {
                 return;
             }
@@ -175,7 +170,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 MethodInfo theMethodGeneric = theMethod.MakeGenericMethod(new Type[] { kontrollType });
                 // The generic ListAll<T> is called through reflection, because T is only known at
                 // runtime. Only entries marked Auswahl are kept.
-                return ((IEnumerable<CommonCatalogEntry>)theMethodGeneric.Invoke(catalogEntryRepository, new object[] { CatalogOrder.CatalogName, false, null })).Where(ent => ent.Auswahl).ToList();
+                return ((IEnumerable<CommonCatalogEntry>)theMethodGeneric.Invoke(catalogEntryRepository, new object[] { CatalogOrder.coName, false, null })).Where(ent => ent.Auswahl).ToList();
             }
             return null;
         }
@@ -383,7 +378,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseViewModel.FadeOutDocumentationDetail();
 
             ProcessContainerViewModel.ProcessStepTitle = i18N.Loc("HEADER_KONTROLLE", i18N.Loc("ChecklistenBearbeiten"));
-            SetSwipes4Kontrolle(KontrolleProcessStepElement.Checklists);
+            SetSwipes4Kontrolle(KontrolleProcessStepElement.Checklist);
 
             DocumentKontrolleBaseViewModel.KontrolleDetailView = DocumentKontrolleBaseChecklistViewModel.View;
             DocumentKontrolleBaseViewModel.FadeInDocumentationDetail();

@@ -4,16 +4,11 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
     using System.ComponentModel.Composition.Hosting;
     using System.Linq;
     using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
-    using MobileClientXT.Applications.ViewModels.DataEditor;
     using MobileClientXT.Applications.ViewModels.Kontrolle;
-    using MobileClientXT.Applications.ViewModels.KontrolleVergleich;
     using MobileClientXT.Applications.ViewTypes;
     using MobileClientXT.Domain;
     using MobileClientXT.Domain.Checklists;
-    using MobileClientXT.Domain.KontrolleTypes;
-    using MobileClientXT.Domain.Logs;
     using MobileClientXT.Domain.Reports;
-    using MobileClientXT.Domain.Sampling;
     using MobileClientXT.Persistence.Repositories;
     using ViewModels;
 
@@ -75,7 +70,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                  {
                      reportID,
                      repInfo = this.ReportManager.ReportExists(reportID)
-                 }).Where(a => a.repInfo != null && a.repInfo.DocumentClass == AttachedDocumentClass.KontrolleProtocol)
+                 }).Where(a => a.repInfo != null && a.repInfo.DocumentClass == AttachedDocumentClass.adcNichtKontrollBericht)
                  .Select(a => new ReportViewType(a.repInfo, null, null, this.ControllerState.IsNew)).ToList();
         }
 

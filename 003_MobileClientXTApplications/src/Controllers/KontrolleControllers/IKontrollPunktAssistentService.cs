@@ -1,6 +1,5 @@
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using System.Waf.Applications.Services;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {

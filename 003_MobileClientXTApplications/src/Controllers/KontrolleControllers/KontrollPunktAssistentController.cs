@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Waf.Applications;
-using System.Waf.Applications.Services;
 using System.Collections.ObjectModel;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Applications.Services;

@@ -108,7 +108,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             Setup();
 
             // startet
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.ppMain, true);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Kontrolle, true);
 
             // REM: Damit die Klassen DocumentKontrolleBaseController und DocumentRiskAssessmentController nicht jedes Mal vom Container exportiert werden
             ManageKontrolleBaseViewModel.Perspective = targetPerspective;            
@@ -187,7 +187,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 var attachments = AttachedFileRepository.FindByOwner(value.Id);
                 // Only original attachments count as files, so derived copies of the same
                 // attachment are not counted twice.
-                ManagementBaseViewModel.AnzahlSelectedFiles = attachments.Count(af => af.FileType == AttachedFileType.afOriginal).ToString();
+                ManagementBaseViewModel.AnzahlSelectedFiles = attachments.Count(af => af.FileType == AttachedFileType.afGeneric).ToString();
                 ManagementBaseViewModel.AnzahlSelectedPics = "-";
                 ManageKontrolleBaseViewModel.AnzahlSelectedPics = AttachedFileRepository.CountImageFilesByKontrolle(value.Id).ToString();
             }

@@ -6,7 +6,6 @@ using System.Waf.Applications;
 using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.Controllers.SelectFilesControllers;
 using MobileClientXT.Applications.Controllers.SelectPicturesControllers;
-using MobileClientXT.Applications.Controllers.ShowFileControllers;
 using MobileClientXT.Applications.EventArguments;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.ViewModels;
@@ -14,7 +13,6 @@ using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
 using MobileClientXT.Applications.ViewModels.Probenahme;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Applications.Views;
-using MobileClientXT.Applications.Properties;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Extensions;
 using MobileClientXT.Domain.Reports;
@@ -151,11 +149,11 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
 
         /// <summary>
         /// An attachment that is not stored as selected on the record is opened with
-        /// ExtensionFormMode.Undefined instead of the main form's mode.
+        /// ExtensionFormMode.efrmUndefined instead of the main form's mode.
         /// </summary>
         protected ExtensionFormMode GetExtentsionFormModeForAttachement(ProbenahmeBase probenahme, ExtensionFormMode currentMainFormMode, string attachementId)
         {
-            if (!probenahme.IsExtensionOrReportWithIdSelected(attachementId)) return ExtensionFormMode.Undefined;
+            if (!probenahme.IsExtensionOrReportWithIdSelected(attachementId)) return ExtensionFormMode.efrmUndefined;
             return currentMainFormMode;
         }
 
@@ -478,7 +476,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
         /// </summary>
         protected override void PrepareDocumentation()
         {
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.BETRIEBS_BESUCH_PROBENAHME_BETRIEBS_BESUCH);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Probenahme);
             // Removing before adding keeps OnConfigurationChanged subscribed exactly once when
             // this controller is reused for another sample.
             container.GetExportedValue<ConfigurationController>().ConfigurationChangedEvent -= OnConfigurationChanged;
@@ -507,7 +505,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
         {
             // Edit mode is set before the base call so that InitializeEditView creates the form
             // providers in edit mode.
-            this.currentExtensionFormMode = ExtensionFormMode.Edit;
+            this.currentExtensionFormMode = ExtensionFormMode.efrmEdit;
             base.StartDocumentationEdit(editabledObject);
         }
 
@@ -577,8 +575,8 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
             // A null result from the repository is treated as no files; Undefined counts as a file
             // and Image as a picture.
             var files = AttachedFileRepository.FindByOwner(obj.Id) ?? new List<AttachedFile>();
-            EditProbenahmeViewModel.AnzahlSelectedFiles = files.Count(af => af.FileType == AttachedFileType.Undefined).ToString();
-            EditProbenahmeViewModel.AnzahlSelectedPics = files.Count(af => af.FileType == AttachedFileType.Image).ToString();
+            EditProbenahmeViewModel.AnzahlSelectedFiles = files.Count(af => af.FileType == AttachedFileType.afGeneric).ToString();
+            EditProbenahmeViewModel.AnzahlSelectedPics = files.Count(af => af.FileType == AttachedFileType.afImage).ToString();
 
             EditProbenahmeViewModel.DocumentView = documentFrameViewModelEditProbenahme.View;
             EditProbenahmeViewModel.BackCommand = LeaveProcessCommand;
@@ -835,13 +833,13 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
         private void SetFileCount()
         {
             var files = AttachedFileRepository.FindByOwner(Current.Id ?? TMP_FILE_ID);
-            EditProbenahmeViewModel.AnzahlSelectedFiles = files.Count(af => af.FileType == AttachedFileType.Undefined).ToString();         
+            EditProbenahmeViewModel.AnzahlSelectedFiles = files.Count(af => af.FileType == AttachedFileType.afGeneric).ToString();         
         }
 
         private void SetPictureCount()
         {
             var files = AttachedFileRepository.FindByOwner(Current.Id ?? TMP_PICTURE_ID);
-            EditProbenahmeViewModel.AnzahlSelectedPics = files.Count(af => af.FileType == AttachedFileType.Image).ToString();
+            EditProbenahmeViewModel.AnzahlSelectedPics = files.Count(af => af.FileType == AttachedFileType.afImage).ToString();
             
         }
 
@@ -882,7 +880,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
 
             // Synchronised means the record is no longer in state IsNew.
             if (ConfigurationService.GetLicenseInfo().GetFachbereichSettings().IsBetriebsBesuchMehrtaegigEnabled)
-                infoTextList.Add(result.State != MutableState.IsNew ? new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Ja")) : new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Nein")));
+                infoTextList.Add(result.State != MutableState.OPEN ? new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Ja")) : new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Nein")));
 
             processStepFinishDocumentationViewModel.InfoTextList = infoTextList.Count > 0 ? infoTextList : null;
         }
@@ -897,6 +895,17 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
         public ProbenahmeBase GetCurrent()
         {
             return Current;
+        }
+
+        public void StartEdit(ProbenahmeBase editabledObject, DocumentationEditOptions editOptions = null)
+        {
+            // A ProbenahmeBase of another subtype arrives here as null.
+            StartDocumentationEdit(editabledObject as TProbenahmeBase, editOptions);
+        }
+
+        public void SetCurrentObject(object currentObj)
+        {
+            Current = currentObj as TProbenahmeBase;
         }
 
         public Action<TaetigkeitBase> GetStoreDelegate()

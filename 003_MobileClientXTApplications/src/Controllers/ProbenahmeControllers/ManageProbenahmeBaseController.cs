@@ -107,7 +107,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
             // Setup runs on every Run call; the derived Setup overrides return early once IsSetup
             // is true, so the view model is created only once.
             Setup();
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.ProbenahmeBase,true);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Probenahme,true);
             // Reset here so a flag left over from an earlier run cannot send AfterLeave back to
             // the sampling-plan detail view.
             isSelectProbenplan = false;

@@ -51,7 +51,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
       BaseController controller = null;
       // In the food department the requested type chooses between hygiene, residue monitoring and
       // the plain food controller; a null or unknown type falls through to the food controller.
-      if (FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel)
+      if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
       {
         if (type != null && typeof(HygProbenahme) == type)
         {
@@ -73,7 +73,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
           controller = this.documentLmProbenahmeController;
         }
       }
-      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel)
+      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
       {
         // The feed department has one controller, so the type argument is ignored here.
         this.documentFmProbenahmeController = this.CreateInstance(this.documentFmProbenahmeController, container);
@@ -94,7 +94,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
       BaseController controller = null;
       // Same selection as for the document controllers: hygiene or residue by type, otherwise
       // food; null type means food.
-      if (FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel)
+      if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
       {
         if (type != null && typeof(HygProbenahme) == type)
         {
@@ -116,7 +116,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
           controller = this.manageLmProbenahmeController;
         }
       }
-      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel)
+      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
       {
         this.manageFmProbenahmeController = this.CreateInstance(this.manageFmProbenahmeController, container);
         controller = this.manageFmProbenahmeController;

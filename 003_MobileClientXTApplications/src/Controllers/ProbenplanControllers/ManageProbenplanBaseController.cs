@@ -101,7 +101,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenplanControllers
 
       #region Initialisieren der UI 
 
-      MobilProcessService.SetProcess(MobilProcessService.MobilProcess.ManageProbenplanPositionProcess, true); //Aktuellen Prozess setzen
+      MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Probenplan, true); //Aktuellen Prozess setzen
 
       //1. Screen = Liste
       showProbenplanPositionViewTransition = new ProcessTransition(manageProbenplanPositionViewModel.View,

@@ -30,7 +30,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenplanControllers
     {
       BaseController controller = null;
 
-      if (FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel)
+      if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM)
       {
         // Both the plan position type and the matching sampling type choose the controller, so
         // callers may pass either. A null type chooses the food controller.
@@ -49,7 +49,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenplanControllers
         }
 #pragma warning restore 612, 618
       }
-      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel)
+      else if (FbGlobal.Current == FbGlobal.MobilFachbereich.FM)
       {
         // For feed the type is not checked; any department other than food or feed returns null.
         controller = this.manageFmProbenplanController = this.CreateInstance(this.manageFmProbenplanController, container);

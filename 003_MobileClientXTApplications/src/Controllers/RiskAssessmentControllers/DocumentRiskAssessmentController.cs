@@ -13,7 +13,6 @@ using MobileClientXT.Applications.ViewModels.Risikobeurteilung;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Extensions;
-using MobileClientXT.Domain.Logging;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.ExtensionInterface;
@@ -220,7 +219,7 @@ namespace MobileClientXT.Applications.Controllers.RiskAssessmentControllers
 
         protected override void PrepareDocumentation()
         {
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.RiskReport);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Risikobeurteilung);
 
             // Unsubscribing first keeps repeated preparation from attaching the handler twice,
             // which would refresh commands once per subscription.
@@ -348,9 +347,9 @@ namespace MobileClientXT.Applications.Controllers.RiskAssessmentControllers
                                 {
                                     SourceExtension = reportname,
                                     Name = string.IsNullOrEmpty(titleFormat) ? defaultTitle : titleFormat,
-                                    Class = reportinfo.DocumentClass == AttachedDocumentClass.Unknown ? AttachedDocumentClass.OtherDevice : reportinfo.DocumentClass
+                                    Class = reportinfo.DocumentClass == AttachedDocumentClass.adcUnknown ? AttachedDocumentClass.adcRisikobeurteilungBericht : reportinfo.DocumentClass
                                 };
-                                doc.AddDocumentInstance(result.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                                doc.AddDocumentInstance(result.PdfRenderResult, AttachedDocumentFormat.adfPDF);
                                 res.AttachedDocuments.Add(doc);
                             }
                         }

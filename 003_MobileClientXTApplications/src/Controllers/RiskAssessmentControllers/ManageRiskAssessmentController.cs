@@ -65,7 +65,7 @@ namespace MobileClientXT.Applications.Controllers.RiskAssessmentControllers
         public void Run(ManagementPerspective targetPerspective, TransitionDirection direction)
         {
             this.Setup();
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Riskassessment, true);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Risikobeurteilung, true);
 
             ManagementBaseViewModel.Perspective = targetPerspective;
 

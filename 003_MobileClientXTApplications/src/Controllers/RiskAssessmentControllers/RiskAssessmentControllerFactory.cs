@@ -30,7 +30,7 @@ namespace MobileClientXT.Applications.Controllers.RiskAssessmentControllers {
 			DocumentRiskAssessmentController retValue = null;
 			// Only the Lebensmittel and Tam areas get a controller; for any other area, including
 			// NotSet, this returns null and callers must handle that.
-			if (FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel || FbGlobal.Current == FbGlobal.MobilFachbereich.Tam) {
+			if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM || FbGlobal.Current == FbGlobal.MobilFachbereich.TAM) {
 				// The stored instance is handed back into CreateInstance so an existing controller
 				// is kept and only a missing one is built.
 				this.documentRiskAssessmentController = CreateInstance<DocumentRiskAssessmentController>(this.documentRiskAssessmentController, container);
@@ -49,7 +49,7 @@ namespace MobileClientXT.Applications.Controllers.RiskAssessmentControllers {
 			ManageRiskAssessmentController retValue = null;
 			// Same area rule as the document controller: outside Lebensmittel and Tam the result
 			// is null.
-			if (FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel || FbGlobal.Current == FbGlobal.MobilFachbereich.Tam) {
+			if (FbGlobal.Current == FbGlobal.MobilFachbereich.LM || FbGlobal.Current == FbGlobal.MobilFachbereich.TAM) {
 				this.manageRiskAssessmentController = CreateInstance<ManageRiskAssessmentController>(this.manageRiskAssessmentController, container);
 				retValue = this.manageRiskAssessmentController;
 			}

@@ -238,7 +238,7 @@ namespace MobileClientXT.Applications.Controllers.SelectFilesControllers
       alreadyAssignedFileIds = new List<String>();
 
       var files = from af in attachedFileRepository.FindByOwner(ownerId)
-                  where af.FileType == AttachedFileType.UserDefined
+                  where af.FileType == AttachedFileType.afGeneric
                   select af;
 
       selectFilesViewModel.SelectedFiles = new ObservableCollection<DataFileViewType>();
@@ -308,7 +308,7 @@ namespace MobileClientXT.Applications.Controllers.SelectFilesControllers
       if (fileConfirmed)
       {
         // Hinzugefügte Datei automatisch umbenennen
-        SimpleTemplateEngine templateEngine = new SimpleTemplateEngine(ConfigurationService.GetUserSettings().FilenameTemplate, PlaceholderType.Simple);
+        SimpleTemplateEngine templateEngine = new SimpleTemplateEngine(ConfigurationService.GetUserSettings().FilenameTemplate, PlaceholderType.FileName);
         selectFilesViewModel.SelectedFile.Name = templateEngine.ProcessTemplate(selectFilesViewModel.SelectedFile.Name);
 
         selectFilesViewModel.SelectedFiles.Add(selectFilesViewModel.SelectedFile);
@@ -370,12 +370,12 @@ namespace MobileClientXT.Applications.Controllers.SelectFilesControllers
             AttachedFile attachedFile = new AttachedFile()
             {
               FileName = selectFile.Name,
-              FileType = AttachedFileType.UserDefined,
+              FileType = AttachedFileType.afGeneric,
               OwnerId = ownerId,
               Remark = selectFile.Remark,
               DokumentArt = selectFile.DokumentArt,
               Thumbnail = selectFile.Thumbnail != null ? CommonUtils.GetBytesFromBitmapSource(selectFile.Thumbnail) : null,
-              TemporaryState = allowAbort ? AttachedFileTemporaryState.Unconfirmed : AttachedFileTemporaryState.Confirmed
+              TemporaryState = allowAbort ? AttachedFileTemporaryState.afTemporary : AttachedFileTemporaryState.afNormal
             };
 
             attachedFileRepository.Store(attachedFile, ownerId);
@@ -397,7 +397,7 @@ namespace MobileClientXT.Applications.Controllers.SelectFilesControllers
           }
           else
           {
-            attachedFileRepository.SetTemporaryState(id, AttachedFileTemporaryState.ToBeDeleted);
+            attachedFileRepository.SetTemporaryState(id, AttachedFileTemporaryState.afDeletion);
           }
         }
       }

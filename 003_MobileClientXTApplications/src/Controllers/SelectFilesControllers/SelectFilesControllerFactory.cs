@@ -12,7 +12,7 @@ namespace MobileClientXT.Applications.Controllers.SelectFilesControllers
     {
       SelectFilesController rtnController = null;
       // No controller is handed out while the department is unknown; callers then receive null.
-      if (FbGlobal.Current != FbGlobal.MobilFachbereich.FbUnknown)
+      if (FbGlobal.Current != FbGlobal.MobilFachbereich.None)
       {
         // The first controller created is cached and returned on every later call.
         this.attachedDocumentController = CreateInstance(attachedDocumentController, container);

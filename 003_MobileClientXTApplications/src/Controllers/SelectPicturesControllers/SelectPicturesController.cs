@@ -10,7 +10,6 @@ using System.Waf.Applications;
 using System.Waf.Foundation;
 using MobileClientXT.Applications.Controllers.SelectFilesControllers;
 using MobileClientXT.Applications.EventArguments;
-using MobileClientXT.Applications.Interfaces;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.ViewModels.Pictures;
 using MobileClientXT.Applications.ViewTypes;
@@ -180,7 +179,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
 
       selectPicturesViewModel.SelectedPhotos.Clear();
 
-      dokumentArten = catalogEntryRepository.ListAll<DokumentArtCatalogEntry>(CatalogOrder.BY_CODE, true, null).ToList();
+      dokumentArten = catalogEntryRepository.ListAll<DokumentArtCatalogEntry>(CatalogOrder.coCode, true, null).ToList();
 
     }
 
@@ -206,7 +205,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
       importedPictureIds = new List<string>();
 
       // Add pictures attached to owner
-      AddSelectedImages(attachedFileRepository.FindByOwner(ownerIdentifier).Where(af => af.FileType == AttachedFileType.IMAGE));
+      AddSelectedImages(attachedFileRepository.FindByOwner(ownerIdentifier).Where(af => af.FileType == AttachedFileType.afImage));
 
       if (subOwnerIds != null)
       {
@@ -219,7 +218,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
           // than the id list, the localized default overlay text is used. For example, with 3 ids
           // and 1 hint, entries 1 and 2 get the default.
           string overlayHint = (subOwnerHints != null && subOwnerHints.Count > i) ? subOwnerHints[i] : overlayHintDefault;
-          AddSelectedImages(attachedFileRepository.FindByOwner(subOwnerIds[i]).Where(af => af.FileType == AttachedFileType.IMAGE), overlayHint);
+          AddSelectedImages(attachedFileRepository.FindByOwner(subOwnerIds[i]).Where(af => af.FileType == AttachedFileType.afImage), overlayHint);
         }
       }
       else
@@ -585,7 +584,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
         else
         {
 
-          SimpleTemplateEngine ste = new SimpleTemplateEngine(ConfigurationService.GetUserSettings().PicturenameTemplate, PlaceholderType.TIMESTAMP_ONLY);
+          SimpleTemplateEngine ste = new SimpleTemplateEngine(ConfigurationService.GetUserSettings().PicturenameTemplate, PlaceholderType.FileName);
 
           // A picture added from the folder is copied with the configured quality, and its name is
           // built from the name template applied to the prefixed file name. The folder file itself
@@ -642,10 +641,10 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
           FileName = ivft.Name,
           // When a picture is selected and saved within subprocess (like in StartBetriebskontrolle) we need this: 
           OwnerId = ivft.OwnerId ?? this.ownerId,
-          FileType = AttachedFileType.IMAGE,
+          FileType = AttachedFileType.afImage,
           Remark = ivft.Remark,
           Thumbnail = CommonUtils.GetBytesFromBitmapSource(ivft.Thumbnail),
-          TemporaryState = allowAbort ? AttachedFileTemporaryState.TEMPORARY : AttachedFileTemporaryState.PERMANENT,
+          TemporaryState = allowAbort ? AttachedFileTemporaryState.afTemporary : AttachedFileTemporaryState.afNormal,
           DokumentArt = ivft.DokumentArt,
           IsUsageInReport = ivft.IsUsageInReport,
           State = ivft.IsSync ? MutableState.CLEAN : MutableState.CHANGED
@@ -666,7 +665,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
         }
         else
         {
-          attachedFileRepository.SetTemporaryState(importedPictureId, AttachedFileTemporaryState.OBSOLETE);
+          attachedFileRepository.SetTemporaryState(importedPictureId, AttachedFileTemporaryState.afDeletion);
         }
       }
 

@@ -28,7 +28,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers {
 			SelectPicturesController retValue = null;
 			// Any set area gets the controller; only NotSet yields null, so callers must check the
 			// result before use.
-			if (FbGlobal.Current != FbGlobal.MobilFachbereich.NotSet) {
+			if (FbGlobal.Current != FbGlobal.MobilFachbereich.None) {
 				this.selectPicturesController = CreateInstance<SelectPicturesController>(this.selectPicturesController, container);
 				retValue = this.selectPicturesController;
 			}

@@ -7,7 +7,6 @@ using MobileClientXT.Applications.Controllers.ControllerBase;
 using MobileClientXT.Applications.Controllers.SelectFilesControllers;
 using MobileClientXT.Applications.EventArguments;
 using MobileClientXT.Applications.ViewModels.Taetigkeitenhistorie;
-using MobileClientXT.Applications.Views.WpfDatatypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Persistence.Repositories;
 using NLog;

@@ -14,15 +14,12 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
     using MobileClientXT.Applications.EventArguments;
     using MobileClientXT.Applications.Services;
     using MobileClientXT.Applications.Services.Reporting;
-    using MobileClientXT.Applications.Utils;
     using MobileClientXT.Applications.ViewModels;
     using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
-    using MobileClientXT.Applications.ViewModels.Filters;
     using MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten;
     using MobileClientXT.Applications.ViewTypes;
     using MobileClientXT.Domain;
     using MobileClientXT.Domain.Catalogs;
-    using MobileClientXT.Domain.Extensions.Args;
     using MobileClientXT.Domain.Reports;
     using MobileClientXT.ExtensionInterface.Shared;
     using MobileClientXT.Persistence;
@@ -226,7 +223,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
             // finished controller no longer gets Betrieb changes.
             this.BetriebCentralService.BetriebModifiedEvent += this.BetriebCentralServiceOnBetriebModifiedEvent;
 
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.DocumentOtherIncidents, false);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Weiteretaetigkeit, false);
             
             this.viewModelErrors = new Dictionary<string, Tuple<string, string>>();
 
@@ -351,7 +348,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
             {
                 // The sync row is shown only when multi-day site visits are enabled; any state
                 // other than Unmodified is shown as "Ja".
-                genInfo.Add(result.State != MutableState.Unmodified ? new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Ja")) : new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Nein")));
+                genInfo.Add(result.State != MutableState.OPEN ? new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Ja")) : new Tuple<string, string>(i18N.Loc("IsSync"), i18N.Loc("Nein")));
             }
 
             processStepFinishDocumentationViewModel.InfoTextList = genInfo;
@@ -567,8 +564,8 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                 
                 // Reports of class Mobil are kept apart: they are never offered in the preview,
                 // but StoreReports always renders them in the background.
-                this.mobilReports = availableReports.Where(rep => rep.ReportInfo.DocumentClass == AttachedDocumentClass.Mobil).ToList();
-                this.allAvailableReports = availableReports.Where(rep => rep.ReportInfo.DocumentClass != AttachedDocumentClass.Mobil).ToList();
+                this.mobilReports = availableReports.Where(rep => rep.ReportInfo.DocumentClass == AttachedDocumentClass.adcMobilDocument).ToList();
+                this.allAvailableReports = availableReports.Where(rep => rep.ReportInfo.DocumentClass != AttachedDocumentClass.adcMobilDocument).ToList();
                 printPreviewWeitereTaetigkeitViewModel.AvailableReports = allAvailableReports;
 
                 this.PreselectStoredReports(this.Current, this.printPreviewWeitereTaetigkeitViewModel.AvailableReports, isNew);
@@ -672,7 +669,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                                     Name = (string.IsNullOrEmpty(title) ? (rep.Title + zusatz) : (title)),
                                     Class = rep.AttachedDocumentClass
                                 };
-                                ad.AddDocumentInstance(renderedReport.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                                ad.AddDocumentInstance(renderedReport.PdfRenderResult, AttachedDocumentFormat.adfPDF);
                                 list.Add(ad);
                             }
                         }
@@ -706,9 +703,9 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                         {
                             SourceExtension = report.SelectionIdentifier,
                             Name = (string.IsNullOrEmpty(title) ? (report.Title + zusatz) : (title)),
-                            Class = report.AttachedDocumentClass == AttachedDocumentClass.Unknown ? AttachedDocumentClass.Reparaturnachweis : report.AttachedDocumentClass
+                            Class = report.AttachedDocumentClass == AttachedDocumentClass.adcUnknown ? AttachedDocumentClass.adcWeitereTaetigkeitBericht : report.AttachedDocumentClass
                         };
-                        ad.AddDocumentInstance(renderedReport.PdfRenderResult, AttachedDocumentFormat.Pdf);
+                        ad.AddDocumentInstance(renderedReport.PdfRenderResult, AttachedDocumentFormat.adfPDF);
 
                         localInstance.AttachedDocuments.Add(ad);
 

@@ -52,7 +52,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 		/// Every call gets a fresh entity id and the current local time, so two messages built from
 		/// the same data still differ.
 		/// </summary>
-		protected metaType BuildMetaType(string description, string businessProcessCode)
+		protected metaType BuildMetaType(string description, string businessProcessCode = null)
 		{
 			var meta = new metaType();
 			meta.entityID = container.GetExportedValue<IGuidService>().GenerateNormalizedGuid();
@@ -132,7 +132,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 				// A raster instance wins over a vector one; the vector instance is used only when
 				// there is no raster instance.
 				var img = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.Raster);
-				var pdf = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.Vector);
+				var pdf = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.adfPDF);
 
 				StreamContainer createdFile = null;
 				if (img != null)
@@ -184,7 +184,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 						case AttachedDocumentClass.Massnahmenplan:
 							d.documenttype = optionDocumentType.Massnahmenplan;
 							break;
-						case AttachedDocumentClass.Protokoll:
+						case AttachedDocumentClass.adcProbenahmeForm:
 							d.documenttype = optionDocumentType.Massnahmenplan;
 							break;
 						case AttachedDocumentClass.Foto:
@@ -234,14 +234,14 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 				// specified.
 				switch (dl.Unit)
 				{
-					case DeadLineUnit.Day:
-						dl2.zeitraumInEinheit = zeitraumInEinheitType.Tag;
+					case DeadLineUnit.dluDays:
+						dl2.zeitraumInEinheit = zeitraumInEinheitType.Tage;
 						break;
-					case DeadLineUnit.Month:
-						dl2.zeitraumInEinheit = zeitraumInEinheitType.Monat;
+					case DeadLineUnit.dluMonths:
+						dl2.zeitraumInEinheit = zeitraumInEinheitType.Monate;
 						break;
-					case DeadLineUnit.Year:
-						dl2.zeitraumInEinheit = zeitraumInEinheitType.Jahr;
+					case DeadLineUnit.dluYears:
+						dl2.zeitraumInEinheit = zeitraumInEinheitType.Jahre;
 						break;
 					case DeadLineUnit.BusinessDay:
 						dl2.zeitraumInEinheit = zeitraumInEinheitType.Werktag;

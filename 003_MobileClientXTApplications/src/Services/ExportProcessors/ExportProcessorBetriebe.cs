@@ -106,7 +106,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
             // unset.
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.LebensMittel:
+                case FbGlobal.MobilFachbereich.LM:
                     // The *Specified flags make the serializer write the bool and date values.
                     // infoRisikokategorieErfolgtAm is only written when the info was given, so the
                     // default date from GetValueOrDefault is never emitted.
@@ -128,7 +128,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                                                         }
                                        };
                     break;
-                case FbGlobal.MobilFachbereich.FuttermittelKfz:
+                case FbGlobal.MobilFachbereich.FM:
                     // Percent values are marked specified only when present, so the fallback 0 is
                     // not sent. bazrGeaendertAm falls back to DateTime.Now, but that value is only
                     // emitted when a change date exists.
@@ -352,7 +352,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
             // early, leaving a sortiment with both parts null.
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.FuttermittelKfz:
+                case FbGlobal.MobilFachbereich.FM:
                 {
                     betrieb.sortiment.sortimentFM = new List<sortimentFMType>();
                     // Cast throws if any position is not an FmSortimentsPosition. In the feed area

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
-using MobileClientXT.Applications.Models;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;

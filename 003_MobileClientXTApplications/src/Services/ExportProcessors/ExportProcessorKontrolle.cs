@@ -51,9 +51,9 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
             // falls irgendwann mal ein Service in der MCXT gebraucht wird, der speziell für die
             // IKontrolleRepositories gedacht ist, also das ILmKontrolleRepository.Einsatzgrund-Property
             // oder die ITamKontrolleRepository.TaetigkeitRepository-Property benötigt.
-            this.lmKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.Lm ? container.GetExportedValue<ILmKontrolleRepository>() : null;
-            this.fmKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.Fm ? container.GetExportedValue<IFmKontrolleRepository>() : null;
-            this.tamKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.Tam ? container.GetExportedValue<ITamKontrolleRepository>() : null;
+            this.lmKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.LM ? container.GetExportedValue<ILmKontrolleRepository>() : null;
+            this.fmKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.FM ? container.GetExportedValue<IFmKontrolleRepository>() : null;
+            this.tamKontrolleRepository = FbGlobal.Current == FbGlobal.MobilFachbereich.TAM ? container.GetExportedValue<ITamKontrolleRepository>() : null;
 
             this.terminRepository = container.GetExportedValue<ITerminRepository>();
             this.betriebsBesuchRepository = container.GetExportedValue<IBetriebsBesuchRepository>();
@@ -117,15 +117,15 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
         {
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.Lm:
+                case FbGlobal.MobilFachbereich.LM:
                     var lmValues = this.BuildRequestValues(transferable as LmKontrolle, settings);
                     return new Tuple<metaType, object>(lmValues.Item1, lmValues.Item2);
 
-                case FbGlobal.MobilFachbereich.Fm:
+                case FbGlobal.MobilFachbereich.FM:
                     var fmValues = this.BuildRequestValues(transferable as FmKontrolle, settings);
                     return new Tuple<metaType, object>(fmValues.Item1, fmValues.Item2);
 
-                case FbGlobal.MobilFachbereich.Tam:
+                case FbGlobal.MobilFachbereich.TAM:
                     var tamValues = this.BuildRequestValues(transferable as TamKontrolle, settings);
                     return new Tuple<metaType, object>(tamValues.Item1, tamValues.Item2);
 
@@ -257,7 +257,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                 // the position come from the account.
                 kontrolleType.meta.surveillant = new surveillantType
                 {
-                    balviSID = "-1",
+                    galsaniaSID = "-1",
                     firstName = kontrolleBase.Account.Personal.Vorname,
                     lastName = kontrolleBase.Account.Personal.Nachname,
                     officialPosition = kontrolleBase.Account.Personal.Dienststellung
@@ -850,7 +850,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
             {
                 fmKontrolleType.meta.surveillant = new surveillantType
                 {
-                    balviSID = "-1",
+                    galsaniaSID = "-1",
                     firstName = kontrolleBase.Account.Personal.Vorname,
                     lastName = kontrolleBase.Account.Personal.Nachname,
                     officialPosition = kontrolleBase.Account.Personal.Dienststellung

@@ -29,13 +29,13 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
             // field throws NotImplementedException, so the transfer stops there.
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.SECRFACHBEREICHMOBIL_LM:
+                case FbGlobal.MobilFachbereich.LM:
                     {
                         var result = BuildRequestValuesLm(transferable as RiskAssessmentResult, settings);
                         var data = new Tuple<metaType, object>(result.Item1, result.Item2);
                         return data;
                     }
-                case FbGlobal.MobilFachbereich.SECRFACHBEREICHMOBIL_FM:
+                case FbGlobal.MobilFachbereich.FM:
                     {
                         var result = BuildRequestValuesFm(transferable as RiskAssessmentResult, settings);
                         var data = new Tuple<metaType, object>(result.Item1, result.Item2);
@@ -118,7 +118,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                 // The inspector is sent with the fixed sid "-1" and identified only by name and
                 // position. Without both an account and its personal data, surveillant stays
                 // unset.
-                riskAssessmentType.meta.surveillant.balviSID = "-1";
+                riskAssessmentType.meta.surveillant.galsaniaSID = "-1";
                 riskAssessmentType.meta.surveillant.firstName = riskAssessmentResult.Account.Personal.Vorname;
                 riskAssessmentType.meta.surveillant.lastName = riskAssessmentResult.Account.Personal.Nachname;
                 riskAssessmentType.meta.surveillant.officialPosition = riskAssessmentResult.Account.Personal.Dienststellung;

@@ -6,7 +6,6 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
-using MobileClientXT.Domain.Util;
 using MobileClientXT.Persistence.Repositories;
 
 namespace MobileClientXT.Applications.Services.ExportProcessors

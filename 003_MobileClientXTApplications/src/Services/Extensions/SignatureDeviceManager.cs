@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Ink;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.SignatureDevice;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;

@@ -4,7 +4,6 @@ using NLog;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Foundation;
-using OnMobile.Interfaces.Common.Values;
 
 namespace MobileClientXT.Applications.Services.GtinEan {
     /// <summary>

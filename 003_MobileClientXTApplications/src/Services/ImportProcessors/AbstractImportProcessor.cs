@@ -57,16 +57,16 @@ namespace MobileClientXT.Applications.Services.ImportProcessors {
                 toCreate.Value = zeitraum.zeitraumIn;
                 switch (zeitraum.zeitraumInEinheit) {
                     case zeitraumInEinheitType.Jahre: {
-                            toCreate.Unit = DeadLineUnit.Years;
+                            toCreate.Unit = DeadLineUnit.dluYears;
                         }; break;
                     case zeitraumInEinheitType.Monate: {
-                            toCreate.Unit = DeadLineUnit.Months;
+                            toCreate.Unit = DeadLineUnit.dluMonths;
                         }; break;
                     case zeitraumInEinheitType.Wochen: {
-                            toCreate.Unit = DeadLineUnit.Weeks;
+                            toCreate.Unit = DeadLineUnit.dluWeeks;
                         }; break;
                     case zeitraumInEinheitType.Tage: {
-                            toCreate.Unit = DeadLineUnit.Days;
+                            toCreate.Unit = DeadLineUnit.dluDays;
                         }; break;
                 }
             }
@@ -112,7 +112,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors {
             // so far are returned, so the map can be incomplete.
             Dictionary<long, T> result = new Dictionary<long, T>();
             try {
-                IEnumerable<T> entries = repo.ListAll<T>(CatalogOrder.Name);
+                IEnumerable<T> entries = repo.ListAll<T>(CatalogOrder.coName);
                 foreach (T t in entries) {
                     result.Add(t.ExternalId, t);
                 }

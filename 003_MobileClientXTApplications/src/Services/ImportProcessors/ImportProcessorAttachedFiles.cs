@@ -61,7 +61,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
                     FileName = dokument.filename,
                     Remark = dokument.bez,
                     State = MutableState.SYNCHRONIZED,
-                    TemporaryState = AttachedFileTemporaryState.NONE
+                    TemporaryState = AttachedFileTemporaryState.afNormal
                 };
             // Keeps only the part after the last directory separator of the local platform.
             if (dokument.filename.Contains(Path.DirectorySeparatorChar.ToString()))
@@ -106,13 +106,13 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
             switch (dokument.documenttype)
             {
                 case optionDocumentType.File:
-                    attachedFile.FileType = AttachedFileType.File;
+                    attachedFile.FileType = AttachedFileType.afGeneric;
                     break;
                 case optionDocumentType.PDF:
                     attachedFile.FileType = AttachedFileType.Pdf;
                     break;
                 case optionDocumentType.Image:
-                    attachedFile.FileType = AttachedFileType.Image;
+                    attachedFile.FileType = AttachedFileType.afImage;
                     break;
                 case optionDocumentType.Video:
                     attachedFile.FileType = AttachedFileType.Videos;

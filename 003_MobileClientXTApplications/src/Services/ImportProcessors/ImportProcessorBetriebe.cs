@@ -11,7 +11,6 @@ using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.Foundation;
 using MobileClientXT.Domain.External.Generated;
-using MobileClientXT.Persistence.Context;
 
 namespace MobileClientXT.Applications.Services.ImportProcessors
 {
@@ -148,7 +147,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 			try
 			{
 				foreach (VorgangCatalogEntry vorgangCatalogEntry in this.catalogEntryRepository.ListAll<VorgangCatalogEntry>(
-					CatalogOrder.ByCode, false, null))
+					CatalogOrder.coCode, false, null))
 				{
 					this.vorgangCatalogEntries.Add(vorgangCatalogEntry.Code, vorgangCatalogEntry);
 				}
@@ -952,15 +951,15 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 									{
 										case SmileyFarbWertungInfoType.gruen:
 											localBetrieb.RiskAssessmentColorRating =
-												RiskAssessmentColorRating.Green;
+												RiskAssessmentColorRating.crGreen;
 											break;
 										case SmileyFarbWertungInfoType.gelb:
 											localBetrieb.RiskAssessmentColorRating =
-												RiskAssessmentColorRating.Yellow;
+												RiskAssessmentColorRating.crYellow;
 											break;
 										case SmileyFarbWertungInfoType.rot:
 											localBetrieb.RiskAssessmentColorRating =
-												RiskAssessmentColorRating.Red;
+												RiskAssessmentColorRating.crRed;
 											break;
 									}
 								}
@@ -1271,7 +1270,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 			// The colour rating is set after the earlier Store, so the business is stored again
 			// when a rating was found. A deleted placeholder keeps None and is therefore never
 			// stored.
-			if (localBetrieb.RiskAssessmentColorRating != RiskAssessmentColorRating.None)
+			if (localBetrieb.RiskAssessmentColorRating != RiskAssessmentColorRating.crNone)
 			{
 				this.betriebRepository.Store(localBetrieb);
 			}
@@ -1290,6 +1289,61 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 		}
 
 		/// <summary>
+		/// Builds a past inspection of the business history from the server's summary: the head
+		/// data, and the listed findings as checked points of one area (named after the kind of
+		/// activity). A finding with a deadline gets it as the date of its rectification.
+		/// </summary>
+		private TKontrolle ConvertKontrolle<TKontrolle, TKontrollBereich, TKontrollPunkt>(kontrolleTaetigkeitInfoType importKontrolle, Betrieb localBetrieb)
+			where TKontrolle : KontrolleBase, new()
+			where TKontrollBereich : KontrollBereichBase, new()
+			where TKontrollPunkt : KontrollPunktBase, new()
+		{
+			var kontrolle = new TKontrolle
+			{
+				ExternalId = importKontrolle.id,
+				State = MutableState.Added,
+				Betrieb = localBetrieb,
+				Vorgang = FindByCode(this.vorgangCatalogEntries, importKontrolle.vorgangsid),
+				StartTime = importKontrolle.datum,
+				Aktenzeichen = importKontrolle.aktenzeichen,
+				KontrollStatus = importKontrolle.standAusgang,
+				SchwerpunktText = importKontrolle.schwerpunktText,
+				Bemerkung = importKontrolle.bemerkung,
+				KontrollBereiche = new List<KontrollBereichBase>()
+			};
+
+			if (importKontrolle.ueberwacher != null)
+			{
+				kontrolle.UeberwacherVorname = importKontrolle.ueberwacher.vorname;
+				kontrolle.UeberwacherNachname = importKontrolle.ueberwacher.nachname;
+			}
+
+			if (importKontrolle.kontrollpunkte != null && importKontrolle.kontrollpunkte.Count > 0)
+			{
+				var kontrollBereich = new TKontrollBereich
+				{
+					Name = importKontrolle.taetigkeitsArt != null ? importKontrolle.taetigkeitsArt.bez : "",
+					IsKontrolliert = true,
+					KontrollPunkte = new List<KontrollPunktBase>()
+				};
+				foreach (verstossType verstoss in importKontrolle.kontrollpunkte)
+				{
+					kontrollBereich.KontrollPunkte.Add(new TKontrollPunkt
+					{
+						KontrollPunktBezeichnung = verstoss.bezeichnung,
+						IsKontrolliert = true,
+						IsVerstoss = verstoss.verstossJNSpecified ? verstoss.verstossJN : true,
+						KontrollPunktBehebung = verstoss.fristBisSpecified ? KontrollPunktBehebung.kpbDatum : KontrollPunktBehebung.kpbNone,
+						BehebungsDatum = verstoss.fristBisSpecified ? verstoss.fristBis : (DateTime?)null
+					});
+				}
+				kontrolle.KontrollBereiche.Add(kontrollBereich);
+			}
+
+			return kontrolle;
+		}
+
+		/// <summary>
 		/// Maps appointment catalog sids to appointment kinds. Any sid not listed here gives
 		/// Unknown.
 		/// </summary>
@@ -1303,7 +1357,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 				case 26001:
 				case 27001:
 				case 28001:
-					return Termin.TerminArtType.Regeltermin;
+					return Termin.TerminArtType.Plankontrolle;
 				case 31001:
 				case 32001:
 				case 33001:
@@ -1314,7 +1368,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 					return Termin.TerminArtType.Wiedervorlage;
 			}
 
-			return Termin.TerminArtType.Unknown;
+			return Termin.TerminArtType.Sonstige;
 		}
 
 		#endregion

@@ -258,7 +258,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors {
                                         cell.InputMask = werteingabe.fld_mask;
 #pragma warning restore 612, 618
                                         cell.Entry = ent;
-                                        cell.PersistenceState = ObjectState.New;
+                                        cell.PersistenceState = ObjectState.Added;
                                         cell.ColumnIndex = wertIpuntColumn.Pos;
                                         ent.Cells.Add(cell);
                                     }
@@ -278,7 +278,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors {
                                                 ChecklistEntryCellDefinition cell = CreateNewValueCellType(colPartner.Item2);
                                                 cell.ColumnIndex = colPartner.Item1.Pos;
                                                 cell.Entry = ent;
-                                                cell.PersistenceState = ObjectState.New;
+                                                cell.PersistenceState = ObjectState.Added;
                                                 ent.Cells.Add(cell);
                                             }
                                         }

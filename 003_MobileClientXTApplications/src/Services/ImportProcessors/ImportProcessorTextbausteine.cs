@@ -55,7 +55,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
                     Edit = textBausteinType.edit,
                     ExternalId = textBausteinType.id,
                     CreatedOn = textBausteinType.createdOn,
-                    State = MutableState.Clean
+                    State = MutableState.CLEAN
                 };
 
                 // Deletion uses the same built entity, so a template that is unknown locally

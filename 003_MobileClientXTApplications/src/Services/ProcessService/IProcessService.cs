@@ -2,11 +2,8 @@ using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Settings;
-using MobileClientXT.Domain.Statistics;
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Foundation.TemporaryProcess;
+using static MobileClientXT.Foundation.FbGlobal;
 using System;
-using System.Waf.Applications.Services;
 
 namespace MobileClientXT.Applications.Services.ProcessService
 {

@@ -3,10 +3,7 @@ using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Settings;
-using MobileClientXT.Domain.Statistics;
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Foundation.TemporaryProcess;
-using System.Waf.Applications.Services;
+using static MobileClientXT.Foundation.FbGlobal;
 
 namespace MobileClientXT.Applications.Services.ProcessService
 {

@@ -61,13 +61,13 @@ namespace MobileClientXT.Applications.Services.ProcessService
                     // A failed site-visit check only changes the state when the base check
                     // reported a terminal state; otherwise the state from
                     // ProcessTransmissionStates stays and only the message is added.
-                    errorState = terminalState ? MutableState.ErrorTransmitted : errorState;
+                    errorState = terminalState ? MutableState.UNFINISHED : errorState;
                     // Messages accumulate newline-separated, so "" + A gives "A" and "A" + B gives
                     // "A\nB"; no leading newline appears when earlier checks found nothing.
                     errorMessage += (string.IsNullOrEmpty(errorMessage) ? "" : "\n") + new LocTextExtension(DICTIONARY, "CheckBetriebsBesuch").ResolveValue();
                 }
                 // Check, ob die Tätigkeit als unvollständig beendet wurde
-                if (activities.CheckUnfinishedState && taetigkeit.State == MutableState.ErrorTransmitted)
+                if (activities.CheckUnfinishedState && taetigkeit.State == MutableState.UNFINISHED)
                 {
                     // The state is left as it is here, since the activity is already
                     // ErrorTransmitted; only the explanatory message is appended.
@@ -105,7 +105,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                     // type; an empty list never triggers it.
                     if (refetchedBetrieb.BetriebsartList.Any(v => v.IsRisikoBetriebsArt))
                     {
-                        errorState = terminalState ? MutableState.ErrorTransmitted : errorState;
+                        errorState = terminalState ? MutableState.UNFINISHED : errorState;
                         errorMessage += (string.IsNullOrEmpty(errorMessage) ? "" : "\n") + new LocTextExtension(DICTIONARY, "AddRiskassessment").ResolveValue();
                     }
                 }
@@ -113,7 +113,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 // Check, ob beim Betrieb ein Betriebsbesuch abgeschlossen wurde
                 if (activities.CheckBetriebsBesuch && betriebsBesuchRepository.FindByTaetigkeitBase(eachTaetigkeit, false) == null)
                 {
-                    errorState = terminalState ? MutableState.ErrorTransmitted : errorState;
+                    errorState = terminalState ? MutableState.UNFINISHED : errorState;
                     errorMessage += (string.IsNullOrEmpty(errorMessage) ? "" : "\n") + new LocTextExtension(DICTIONARY, "CheckBetriebsBesuch").ResolveValue();
                 }
 
@@ -138,16 +138,16 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 FmKontrolle refetchedKontrolle = kontrolleRepository.FindById(eachTaetigkeit.Kontrolle.Id, null);
 
                 // A Kontrolle that no longer exists is treated like one that is not paused.
-                if (refetchedKontrolle != null && refetchedKontrolle.State == MutableState.Paused)
+                if (refetchedKontrolle != null && refetchedKontrolle.State == MutableState.TRANSMISSION_PAUSED)
                 {
                     // Unlike the other checks, a terminal state becomes Paused rather than
                     // ErrorTransmitted, so the assessment waits with its Kontrolle.
-                    errorState = terminalState ? MutableState.Paused : errorState;
+                    errorState = terminalState ? MutableState.TRANSMISSION_PAUSED : errorState;
                     errorMessage += (string.IsNullOrEmpty(errorMessage) ? "" : "\n") + new LocTextExtension(DICTIONARY, "AttachedKontrollePaused").ResolveValue();
                 }
-                else if (!terminalState && eachTaetigkeit.State == MutableState.Paused)
+                else if (!terminalState && eachTaetigkeit.State == MutableState.TRANSMISSION_PAUSED)
                 {
-                    errorState = MutableState.Open;
+                    errorState = MutableState.OPEN;
                 }
 
                 if (!string.IsNullOrEmpty(errorMessage) || eachTaetigkeit.State != errorState)
@@ -215,10 +215,10 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 return kontrolleRepository.CountOpen() + probenahmeRepository.CountOpen() + riskRepository.CountOpen() + weitereTaetigkeitRepository.CountOpen();
             }
 
-            return kontrolleRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                + probenahmeRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                + riskRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                + weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count;
+            return kontrolleRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                + probenahmeRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                + riskRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                + weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count;
         }
 
         public int UnfinishedTaetigkeiten()

@@ -63,7 +63,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 {
                     // Only a completed entity is pushed back to Unfinished; any other state from
                     // ProcessTransmissionStates is kept and just gains the message.
-                    newState = wasCompleted ? MutableState.Unfinished : newState;
+                    newState = wasCompleted ? MutableState.UNFINISHED : newState;
                     // Messages accumulate with a newline separator, so a failed transmission
                     // message and this hint can both appear, e.g. "msg\nhint".
                     message += (string.IsNullOrEmpty(message) ? "" : "\n") + new LocTextExtension(DICTIONARY, "CheckBetriebsBesuch").ResolveValue();
@@ -99,7 +99,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                     // assessment; an empty list never triggers it.
                     if (betrieb.BetriebsartList.Any<Betriebsart>(v => v.IsRisikoBetriebsArt))
                     {
-                        newState = wasCompleted ? MutableState.Unfinished : newState;
+                        newState = wasCompleted ? MutableState.UNFINISHED : newState;
                         message += (string.IsNullOrEmpty(message) ? "" : "\n") + new LocTextExtension(DICTIONARY, "AddRiskassessment").ResolveValue();
                     }
                 }
@@ -109,7 +109,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 {
                     // Both checks may fire on the same Kontrolle, giving Unfinished with two
                     // newline-separated messages.
-                    newState = wasCompleted ? MutableState.Unfinished : newState;
+                    newState = wasCompleted ? MutableState.UNFINISHED : newState;
                     message += (string.IsNullOrEmpty(message) ? "" : "\n") + new LocTextExtension(DICTIONARY, "CheckBetriebsBesuch").ResolveValue();
                 }
 
@@ -133,16 +133,16 @@ namespace MobileClientXT.Applications.Services.ProcessService
 
                 // check for paused attached Kontrolle
                 LmKontrolle kontrolle = kontrolleRepository.FindById(entity.Kontrolle.Id, null);
-                if ((kontrolle != null) && (kontrolle.State == MutableState.Pause))
+                if ((kontrolle != null) && (kontrolle.State == MutableState.TRANSMISSION_PAUSED))
                 {
                     // A completed assessment is held in Pause while its Kontrolle is paused,
                     // rather than being marked Unfinished.
-                    newState = wasCompleted ? MutableState.Pause : newState;
+                    newState = wasCompleted ? MutableState.TRANSMISSION_PAUSED : newState;
                     message += (string.IsNullOrEmpty(message) ? "" : "\n") + new LocTextExtension(DICTIONARY, "AttachedKontrollePaused").ResolveValue();
                 }
-                else if (!wasCompleted && (entity.State == MutableState.Pause))
+                else if (!wasCompleted && (entity.State == MutableState.TRANSMISSION_PAUSED))
                 {
-                    newState = MutableState.Open;
+                    newState = MutableState.OPEN;
                 }
 
                 // apply message or current state (if needed)
@@ -227,12 +227,12 @@ namespace MobileClientXT.Applications.Services.ProcessService
             }
             else
             {
-                ret = kontrolleRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                    + probenahmeRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                    + hygProbenahmeRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                    + nrkpProbenahmeRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                    + riskRepository.ListByBetriebAndState(betrieb, MutableState.Open).Count
-                    + weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, MutableState.Open).ToList().Count;
+                ret = kontrolleRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                    + probenahmeRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                    + hygProbenahmeRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                    + nrkpProbenahmeRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                    + riskRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count
+                    + weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).ToList().Count;
             }
             return ret;
         }

@@ -86,7 +86,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
             dynamic expando = new ExpandoObject();
             // Risk assessments are added to inspections only when that post-process step is
             // enabled and the inspection bundle is licensed.
-            expando.AddRiskassessment2Kontrolle = configurationService.GetLicenseInfo().IsPostProcessEnabled(PostProcessStep.RiskassessmentToKontrolle) && configurationService.GetLicenseInfo().IsProcessBundleLicensed(LicensedProcessBundle.Kontrolle);
+            expando.AddRiskassessment2Kontrolle = configurationService.GetLicenseInfo().IsPostProcessEnabled(PostProcessStep.RiskassessmentToKontrolle) && configurationService.GetLicenseInfo().IsProcessBundleLicensed(LicensedProcessBundle.ProzessControl);
             expando.CheckBetriebsBesuch = true;
 
             try
@@ -129,7 +129,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
             if (!configurationService.GetLicenseInfo().GetFachbereichSettings().IsBetriebsBesuchMehrtaegigEnabled)
                 return;
 
-            var betriebsBesuche = betriebsBesuchRepository.ListByStateWithSimpleTaetigkeiten(MutableState.Neu, MutableState.GemeldetPause, MutableState.Probleme);
+            var betriebsBesuche = betriebsBesuchRepository.ListByStateWithSimpleTaetigkeiten(new[] { MutableState.OPEN, MutableState.GemeldetPause, MutableState.Probleme });
 
             foreach (var bb in betriebsBesuche)
             {
@@ -137,8 +137,8 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 // as Neu. SetState is skipped when the visit is already Neu.
                 if (bb.TaetigkeitList.Any(associatedTaetigkeit => MobileClientXT.Domain.Transferable.GetValidTransimissionStates().Contains(associatedTaetigkeit.TaetigkeitBase.State)))
                 {
-                    if (bb.State != MutableState.Neu)
-                        betriebsBesuchRepository.SetState(bb, MutableState.Neu);
+                    if (bb.State != MutableState.OPEN)
+                        betriebsBesuchRepository.SetState(bb, MutableState.OPEN);
                 }
                 else if (bb.TaetigkeitList.Any(associatedTaetigkeit => !(associatedTaetigkeit.TaetigkeitBase.State == MutableState.Probleme)))
                 {
@@ -281,10 +281,10 @@ namespace MobileClientXT.Applications.Services.ProcessService
                     // listed shows the no-licence text.
                     switch (configurationService.GetLicenseValidationResult())
                     {
-                        case LicenseValidationResult.ExpiredSubscription:
+                        case LicenseValidationResult.licExpired:
                             info2 = i18N.Loc("Version_LicenseExpired");
                             break;
-                        case LicenseValidationResult.VersionNotLicensed:
+                        case LicenseValidationResult.licInvalidVersion:
                             info2 = i18N.Loc("Version_LicenseVersion");
                             break;
                         default:

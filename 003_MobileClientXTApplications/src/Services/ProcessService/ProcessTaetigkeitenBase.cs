@@ -13,7 +13,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
         /// Every state for which ProcessTransmissionStates returns false is in this list, along
         /// with Neu.
         /// </summary>
-        protected static readonly MutableState[] ProcessStates = new MutableState[] { MutableState.Pause, MutableState.Uebertragen, MutableState.Neu, MutableState.Unvollstaendig, MutableState.GemeldetPause };
+        protected static readonly MutableState[] ProcessStates = new MutableState[] { MutableState.TRANSMISSION_PAUSED, MutableState.TRANSMISSION_INITIATED, MutableState.OPEN, MutableState.UNFINISHED, MutableState.GemeldetPause };
 
         protected I18N I18N = new I18N(DICTIONARY);
 
@@ -26,23 +26,23 @@ namespace MobileClientXT.Applications.Services.ProcessService
         public bool ProcessTransmissionStates(TaetigkeitBase taetigkeit, out MutableState targetState, out string infoText)
         {
             infoText = "";
-            targetState = MutableState.Neu;
-            if (taetigkeit.State == MutableState.Pause)
+            targetState = MutableState.OPEN;
+            if (taetigkeit.State == MutableState.TRANSMISSION_PAUSED)
             {
-                targetState = MutableState.Pause;
+                targetState = MutableState.TRANSMISSION_PAUSED;
                 infoText = taetigkeit.AdditionalStateText;
                 return false;
             }
 
-            if (taetigkeit.State == MutableState.Uebertragen)
+            if (taetigkeit.State == MutableState.TRANSMISSION_INITIATED)
             {
-                targetState = MutableState.Uebertragen;
+                targetState = MutableState.TRANSMISSION_INITIATED;
                 infoText = I18N.Loc("TransmissionInitiated");
                 return false;
             }
-            if (taetigkeit.State == MutableState.Unvollstaendig)
+            if (taetigkeit.State == MutableState.UNFINISHED)
             {
-                targetState = MutableState.Unvollstaendig;
+                targetState = MutableState.UNFINISHED;
                 infoText = I18N.Loc("TaetigkeitUnvollstaendig");
                 return false;
             }

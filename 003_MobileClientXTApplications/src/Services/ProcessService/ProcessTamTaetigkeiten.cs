@@ -65,7 +65,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                     {
                         // If the item would be transmitted, it stays at Kontrolliert instead. If
                         // it would not be transmitted anyway, the base state is kept.
-                        newState = doTransmit ? MutableState.Kontrolliert : newState;
+                        newState = doTransmit ? MutableState.UNFINISHED : newState;
 
                         // Messages are joined with a newline, added only when earlier text exists,
                         // so no blank first line appears.
@@ -78,7 +78,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 // assessment. Both messages may appear together.
                 if (activities.CheckBetriebsBesuch && this.betriebsBesuchRepository.FindByTaetigkeitBase(kontrolle, false) == null)
                 {
-                    newState = doTransmit ? MutableState.Kontrolliert : newState;
+                    newState = doTransmit ? MutableState.UNFINISHED : newState;
 
                     description += (string.IsNullOrEmpty(description) ? string.Empty : "\n")
                      + new LocTextExtension(DICTIONARY, "CheckBetriebsBesuch").ResolveValue();
@@ -106,16 +106,16 @@ namespace MobileClientXT.Applications.Services.ProcessService
                 var kontrolle = this.kontrolleRepository.FindById(risk.Kontrolle.Id, null);
                 // An assessment whose control is paused is held as Pausiert rather than
                 // transmitted. A control that is not found does not block it.
-                if (kontrolle != null && kontrolle.State == MutableState.Pausiert)
+                if (kontrolle != null && kontrolle.State == MutableState.TRANSMISSION_PAUSED)
                 {
-                    newState = doTransmit ? MutableState.Pausiert : newState;
+                    newState = doTransmit ? MutableState.TRANSMISSION_PAUSED : newState;
 
                     description += (string.IsNullOrEmpty(description) ? string.Empty : "\n")
                       + new LocTextExtension(DICTIONARY, "AttachedKontrollePaused").ResolveValue();
                 }
-                else if (!doTransmit && risk.State == MutableState.Pausiert)
+                else if (!doTransmit && risk.State == MutableState.TRANSMISSION_PAUSED)
                 {
-                    newState = MutableState.Erfasst;
+                    newState = MutableState.OPEN;
                 }
 
                 if (!string.IsNullOrEmpty(description) || risk.State != newState)
@@ -186,7 +186,7 @@ namespace MobileClientXT.Applications.Services.ProcessService
             }
             else
             {
-                return this.kontrolleRepository.ListByBetriebAndState(betrieb, MutableState.Erfasst).Count + this.riskRepository.ListByBetriebAndState(betrieb, MutableState.Erfasst).Count + this.weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, MutableState.Erfasst).Count;
+                return this.kontrolleRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count + this.riskRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count + this.weitereTaetigkeitRepository.ListByBetriebAndState(betrieb, new[] { MutableState.OPEN }).Count;
             }
         }
 

@@ -4,7 +4,6 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.RemoteServices.PushServices;
-using MobileClientXT.RemoteServices.PushServices.Http;
 using NLog;
 
 namespace MobileClientXT.Applications.Services.SyncJobs

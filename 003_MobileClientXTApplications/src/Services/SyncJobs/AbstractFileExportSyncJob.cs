@@ -1,8 +1,16 @@
 using NLog;
 
+using System;
+using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using MobileClientXT.Applications.Services.ExportProcessors;
+using MobileClientXT.Domain;
+using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
+using MobileClientXT.Persistence.Repositories;
 
 namespace MobileClientXT.Applications.Services.SyncJobs
 {
@@ -21,6 +29,58 @@ namespace MobileClientXT.Applications.Services.SyncJobs
                                                                                                        userSettings,
                                                                                                        userToken)
         {
+        }
+
+        /// <summary>
+        /// Writes one file per record that is ready for transmission (see
+        /// Transferable.GetValidTransimissionStates, narrowed by the processor's filter) into the
+        /// export directory. The file name is the prefix, the record id and the local time, e.g.
+        /// BETRIEB-&lt;id&gt;-050315140709.xml; saveAction receives the processor's result and that
+        /// name and writes the file. A written record is set TRANSMITTED, a failed one
+        /// TRANSMISSION_FAILED with the error text. Without an export directory nothing is written
+        /// and the job fails.
+        /// </summary>
+        protected SyncJobResult DoFileExport<TTransferableType>(AbstractExportProcessor exportProcessor, BackgroundWorker b,
+            IDomainTypeWithStateRepository<TTransferableType> repository, Action<Tuple<metaType, object>, string> saveAction,
+            string fileNamePrefix = null, string message = null) where TTransferableType : Transferable
+        {
+            FileSyncJobResult ret = new FileSyncJobResult { FileSyncFault = FileSyncFault.Success, IsSuccessful = true };
+            if (string.IsNullOrEmpty(settings.ExportDirectory) || !Directory.Exists(settings.ExportDirectory))
+            {
+                ret.IsSuccessful = false;
+                ret.CustomFaultMessage = errNoExportDir;
+                ret.FileSyncFault = FileSyncFault.UnknowError;
+                logger.Error("Export-Directory {0} doesn't exist.", settings.ExportDirectory);
+                return ret;
+            }
+
+            var transferables = exportProcessor.FilterTransferables(repository.ListByState(Transferable.GetValidTransimissionStates())).ToList();
+            string prefix = fileNamePrefix ?? typeof(TTransferableType).Name.ToUpperInvariant();
+            int count = 0;
+            foreach (var transferable in transferables)
+            {
+                PropagateProgessInfo(b, message, ++count);
+                try
+                {
+                    var result = exportProcessor.BuildRequestValuesForTransferable(transferable, userSettings);
+                    string filename = Path.Combine(settings.ExportDirectory, string.Format("{0}-{1}-{2:ddMMyyHHmmss}.xml", prefix, transferable.Id, DateTime.Now));
+                    saveAction(result, filename);
+                    repository.SetState(transferable, MutableState.TRANSMITTED);
+                    if (TransferableSuccessfullExportedHandler != null)
+                    {
+                        TransferableSuccessfullExportedHandler(transferable);
+                    }
+                }
+                catch (Exception e)
+                {
+                    logger.Error(e, "Export of {0} {1} failed.", prefix, transferable.Id);
+                    repository.SetState(transferable, MutableState.TRANSMISSION_FAILED, errSending + " " + e.Message);
+                    ret.IsSuccessful = false;
+                    ret.FileSyncFault = FileSyncFault.UnknowError;
+                }
+            }
+            ret.ExecutionTime = DateTime.Now;
+            return ret;
         }
     }
 

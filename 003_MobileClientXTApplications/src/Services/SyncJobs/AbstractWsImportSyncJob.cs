@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.Applications.Services.ImportProcessors;
-using MobileClientXT.Applications.Services.SyncJobs.Jobs.Diverse;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.Foundation;
@@ -33,7 +32,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs
             string entityBaseElementName, string entityVersion,
             UnifiedExportService.EntityDeserializedHandler deserializationHandler, 
             AbstractImportProcessor importProcessor, 
-            string message, int count = 0, List<Tuple<string, string>> serverParams = null, Action<int> retryHandler = null, 
+            string message = null, int count = 0, List<Tuple<string, string>> serverParams = null, Action<int> retryHandler = null, 
             int currentTaskIndex = 0, int totalTasks = 0) where TEntity : class
         {
 

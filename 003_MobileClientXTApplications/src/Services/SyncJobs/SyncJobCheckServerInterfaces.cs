@@ -143,7 +143,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs
             UnifiedImportService unifiedImportService = new UnifiedImportService(this.settings);
             listUnifiedImportsResponseType allImportServicesBack = unifiedImportService.GetUnifiedImportList(this.userToken);
 
-            fault = unifiedExportService.Fault;
+            fault = unifiedImportService.Fault;
 
             // The list is reset with a fresh header so that the Count > 1 rule applies to import
             // mismatches alone.

@@ -5,10 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Waf.Applications;
 using MobileClientXT.Domain;
-using MobileClientXT.Applications.Services.ViewServices;
-using MobileClientXT.Domain.Interfaces;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Collections;
 using MobileClientXT.Applications.Views;
 
 namespace MobileClientXT.Applications.ViewModels.Betriebe

@@ -138,7 +138,7 @@ namespace MobileClientXT.Applications.ViewModels.Betriebe
                     // BetriebsartList property. string.Equals is ordinal, so the code must match
                     // exactly, case included.
                     if (SelectedBetrieb.BetriebsartList.FirstOrDefault(b => string.Equals(b.BetriebsartenCatalogEntry.Code, "060804")) != null)
-                        return FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel;
+                        return FbGlobal.Current == FbGlobal.MobilFachbereich.LM;
                 }
 
                 return false;

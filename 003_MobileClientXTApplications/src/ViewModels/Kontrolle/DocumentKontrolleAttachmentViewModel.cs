@@ -6,7 +6,6 @@ using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.Views.Kontrolle;
 using MobileClientXT.Domain.Catalogs;
 using System.Waf.Applications;
-using MobileClientXT.Applications.Wizards;
 
 namespace MobileClientXT.Applications.ViewModels.Kontrolle
 {

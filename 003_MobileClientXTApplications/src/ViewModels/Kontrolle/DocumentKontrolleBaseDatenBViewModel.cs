@@ -722,7 +722,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                 nachkontrolleUhrzeit = "";
 
             // INFO: Defaultvalue probably punch...
-            if (instance.NachkontrolleZeitraum != null && (instance.NachkontrolleZeitraum.ConvertToDays > 0 || instance.NachkontrolleZeitraum.Unit == DeadLineUnit.Unspecified))
+            if (instance.NachkontrolleZeitraum != null && (instance.NachkontrolleZeitraum.ConvertToDays > 0 || instance.NachkontrolleZeitraum.Unit == DeadLineUnit.dluNow))
             {
                 // The backing field is set directly so no change notification fires for the unit
                 // during binding; the value and flag below still go through their setters.
@@ -735,7 +735,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                 // Without a follow-up period the unit is reset to None and the date falls back to
                 // the inspection start time, written to the field so NachkontrolleUhrzeit is not
                 // recalculated from it.
-                selectedDluNachkontrolle = DeadLineUnit.None;
+                selectedDluNachkontrolle = DeadLineUnit.dluNow;
                 NachkontrolleZeitraumWert = 0;
                 IsNachkontrolle = false;
                 // Only this branch sets the follow-up date; when a period exists nachkontrolleDate
@@ -744,7 +744,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
             }
 
             // INFO: Defaultvalue probably punch...
-            if (instance.WiedervorlageZeitraum != null && (instance.WiedervorlageZeitraum.ConvertToDays > 0 || instance.WiedervorlageZeitraum.Unit == DeadLineUnit.Unspecified))
+            if (instance.WiedervorlageZeitraum != null && (instance.WiedervorlageZeitraum.ConvertToDays > 0 || instance.WiedervorlageZeitraum.Unit == DeadLineUnit.dluNow))
             {
                 selectedDluWiederVorlage = instance.WiedervorlageZeitraum.Unit;
                 WiederVorlageZeitraumWert = instance.WiedervorlageZeitraum.Value;
@@ -752,7 +752,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
             }
             else
             {
-                selectedDluWiederVorlage = DeadLineUnit.None;
+                selectedDluWiederVorlage = DeadLineUnit.dluNow;
                 WiederVorlageZeitraumWert = 0;
                 IsWiederVorlage = false;
                 wiedervorlageDate = instance.StartTime;
@@ -796,7 +796,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
             instance.BelegNummer = belegnummer;
 
             // Nachkontrolle setzen, wenn Nachkontrolle Wert höher 0 oder
-            if ((NachkontrolleZeitraumWert > 0 || selectedDluNachkontrolle == DeadLineUnit.Unspecified) && IsNachkontrolle)
+            if ((NachkontrolleZeitraumWert > 0 || selectedDluNachkontrolle == DeadLineUnit.dluNow) && IsNachkontrolle)
             {
                 instance.NachkontrolleZeitraum = new DeadLine()
                 {
@@ -829,7 +829,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
             instance.IsNachkontrolleOhneTermin = isNachkontrolleOhneTermin;
 
             // Wiedervorlage setzen, wenn Wiedervorlage Wert höher 0 oder
-            if ((WiederVorlageZeitraumWert > 0 || selectedDluWiederVorlage == DeadLineUnit.Unspecified) && IsWiederVorlage)
+            if ((WiederVorlageZeitraumWert > 0 || selectedDluWiederVorlage == DeadLineUnit.dluNow) && IsWiederVorlage)
             {
                 instance.WiedervorlageZeitraum = new DeadLine()
                 {

@@ -5,13 +5,10 @@ using System.Linq;
 using System.Windows.Input;
 using MobileClientXT.Applications.Views.Kontrolle;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Common;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
-using MobileClientXT.UI.Extensions;
-using MobileClientXT.UI.Interfaces;
 using WPFLocalizeExtension.Extensions;
 
 using System.Waf.Foundation;
@@ -965,7 +962,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                     {
                         kpvt.BehebungsZeitraumResult = new BehebungsZeitraumResult()
                         {
-                            Behebung = vorbelegungBehebungszeitraum.Unit == DeadLineUnit.Jahr ? KontrollPunktBehebung.ZukuenftigeVorkehrung : KontrollPunktBehebung.Unmittelbar,
+                            Behebung = vorbelegungBehebungszeitraum.Unit == DeadLineUnit.dluYears ? KontrollPunktBehebung.ZukuenftigeVorkehrung : KontrollPunktBehebung.kpbUnverz,
                             DeadLine = vorbelegungBehebungszeitraum
                         };
                     }

@@ -1,8 +1,6 @@
 using System.Waf.Applications;
 using MobileClientXT.Applications.Views.Kontrolle;
 using System.Windows.Input;
-using MobileClientXT.Applications.Services.Links;
-using MobileClientXT.Applications.Services.Input;
 
 namespace MobileClientXT.Applications.ViewModels.Kontrolle
 {

@@ -8,7 +8,6 @@ using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Applications.Services;
 using System.Collections.ObjectModel;
 using MobileClientXT.Applications.Views.Kontrolle;
-using MobileClientXT.Applications.Wizards;
 using System.Waf.Applications;
 using System.Windows.Input;
 

@@ -3,7 +3,6 @@ using MobileClientXT.Applications.Views.Kontrolle;
 using MobileClientXT.Domain;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;
-using OnMobile.Services;
 using System.Waf.Applications;
 
 namespace MobileClientXT.Applications.ViewModels.Kontrolle

@@ -3,7 +3,6 @@ using System.Waf.Applications;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Applications.Helper;
 using System.Windows.Input;
 
 namespace MobileClientXT.Applications.ViewModels.Probenahme

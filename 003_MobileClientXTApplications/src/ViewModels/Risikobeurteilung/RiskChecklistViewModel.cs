@@ -1,5 +1,6 @@
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Applications.Views.Risikobeurteilung;
+using MobileClientXT.Applications.Views;
 using System;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -13,7 +14,6 @@ using System.Linq;
 using System.ComponentModel;
 using NLog;
 using MobileClientXT.Applications.Controllers.RiskAssessmentControllers.Calculation;
-using MobileClientXT.Applications.Controllers.RiskAssessmentControllers.Calculation.Methode2;
 
 
 namespace MobileClientXT.Applications.ViewModels.Risikobeurteilung

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Waf.Applications;
 using System.Windows.Input;
-using MobileClientXT.Applications.Views.Taetigkeitenhistorie;
 using MobileClientXT.Domain;
+using MobileClientXT.Applications.Views.Taetigkeitenhistorie;
 
 namespace MobileClientXT.Applications.ViewModels.Taetigkeitenhistorie
 {

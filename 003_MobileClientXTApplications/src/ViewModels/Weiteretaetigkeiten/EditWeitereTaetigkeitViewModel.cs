@@ -207,7 +207,7 @@ namespace MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten
 
             // Activity types are offered sorted by name and chosen from the list.
             WeitereTaetigkeitsArtenMapper = new VmCatalogMapper<WeitereTaetigkeitsArtenCatalogEntry, WeitereTaetigkeit>(catalogEntryRepository,
-                wt => wt.WeitereTaetigkeitArt, selectFromList: true, postSorter: l => l.OrderBy(wt => wt.Name).ToList())
+                wt => wt.WeitereTaetigkeitArt, listPostProcessAction: l => l.OrderBy(wt => wt.Name).ToList())
                 {
                     SelectFromList = true
                 };

@@ -4,16 +4,12 @@ using System.Linq;
 using System.Waf.Applications;
 using System.Windows;
 using System.Windows.Input;
-using MobileClientXT.Applications.Properties;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.Views;
-using MobileClientXT.Applications.Weiteretaetigkeiten.Services;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.Domain;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Persistence.SettingTypes;
-using System.Waf.Resources;
 
 namespace MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten
 {

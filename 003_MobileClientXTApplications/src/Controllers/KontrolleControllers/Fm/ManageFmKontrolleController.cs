@@ -4,8 +4,6 @@ using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Persistence.Repositories;
-using OnMobile.Interfaces.Security;
-using MobileClientXT.Applications.Resources;
 using MobileClientXT.Applications.ViewTypes;
 using System.Windows;
 using MobileClientXT.ExtensionInterface;
@@ -16,8 +14,6 @@ using MobileClientXT.Persistence;
 
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using OnMobile.Utility.Collections;
-using WpfApplicationFramework.Exceptions;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Fm
 {
@@ -67,7 +63,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Fm
             // A selected inspection that is neither New nor UpdateNew is already documented, so no
             // new risk assessment is offered; with no selection the base rule decides.
             if (ManagementBaseViewModel.SelectedElement != null &&
-                ManagementBaseViewModel.SelectedElement.State != MutableState.New &&
+                ManagementBaseViewModel.SelectedElement.State != MutableState.OPEN &&
                 ManagementBaseViewModel.SelectedElement.State != MutableState.UpdateNew)
             {
                 return false;

@@ -5,17 +5,13 @@ using System.Linq;
 using System.Windows;
 using MobileClientXT.Applications.ViewModels.Kontrolle.Lm;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
-using MobileClientXT.Applications.ViewModels.KontrollPunkt;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Applications.Views.Reports;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.Extensions;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.ExtensionInterface;
-using OnMobile.Utility.CheckLists;
-using OnMobile.Utility.Extensions;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Lm
 {
@@ -129,7 +125,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Lm
         protected override void PrepareBasisDatenB(bool isNew)
         {
             ((DocumentLmKontrolleDatenBViewModel)DocumentKontrolleBaseDatenBViewModel).ProduktklasseCatalog =
-              catalogEntryRepository.ListAll<ProduktklasseMarktkontrolleCatalogEntry>(CatalogOrder.ByText);
+              catalogEntryRepository.ListAll<ProduktklasseMarktkontrolleCatalogEntry>(CatalogOrder.coName);
 
             base.PrepareBasisDatenB(isNew);
         }
@@ -210,7 +206,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Lm
         {
             // Offers only unsent (New) inspections with violations, newest first; the full record
             // is loaded by id only when chosen.
-            var probenahmenList = lmKontrolleRepository.ListByBetriebMitVerstoss(betrieb).Where(lmk => (lmk).State == MutableState.New).OrderByDescending(lmk => lmk.StartTime).ToList();
+            var probenahmenList = lmKontrolleRepository.ListByBetriebMitVerstoss(betrieb).Where(lmk => (lmk).State == MutableState.OPEN).OrderByDescending(lmk => lmk.StartTime).ToList();
 
             return new Tuple<List<LmKontrolle>, Func<string, LmKontrolle>>(probenahmenList, id => lmKontrolleRepository.FindById(id));
         }

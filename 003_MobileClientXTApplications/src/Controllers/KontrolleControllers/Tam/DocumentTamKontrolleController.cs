@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using MobileClientXT.Applications.Controllers.ControllerBase;
-using MobileClientXT.Applications.Helpers;
 using MobileClientXT.Applications.ViewModels.Kontrolle;
 using MobileClientXT.Applications.ViewModels.Kontrolle.Tam;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Persistence.Repositories;
-using MobileClientXT.Applications.ViewModels.Kontrolle.HygieneMobile;
 using MobileClientXT.Domain.Reports;
 using System;
 
@@ -160,7 +158,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Tam {
 			// Only completed inspections with violations are listed, newest StartTime first; the
 			// function loads a single inspection by id on demand.
 			return new Tuple<List<TamKontrolle>, Func<string, TamKontrolle>>(
-				this.tamKontrolleRepository.ListByBetriebMitVerstoss(betrieb).Where(tamk => tamk.State == MutableState.Completed).OrderByDescending(tamk => tamk.StartTime).ToList(),
+				this.tamKontrolleRepository.ListByBetriebMitVerstoss(betrieb).Where(tamk => tamk.State == MutableState.TRANSMITTED).OrderByDescending(tamk => tamk.StartTime).ToList(),
 				(string id) => {
 					return this.tamKontrolleRepository.FindById(id, null);
 				}
@@ -174,7 +172,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Tam {
 			if (kontrolleReports != null) {
 				return kontrolleReports
 				.Select(reportId => new { reportId = reportId, repInfo = ReportManager.ReportExists(reportId) })
-				.Where(a => a.repInfo != null && a.repInfo.DocumentClass != AttachedDocumentClass.KontrolleReport)
+				.Where(a => a.repInfo != null && a.repInfo.DocumentClass != AttachedDocumentClass.adcKontrollBericht)
 				.Select(a => new ReportViewType(a.repInfo, null, null, ControllerState.IsNew))
 				.ToList();
 			}

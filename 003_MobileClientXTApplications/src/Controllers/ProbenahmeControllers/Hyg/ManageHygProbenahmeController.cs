@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Waf.Applications;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Qualitaetsmanagement;
 using MobileClientXT.Persistence;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Foundation;

@@ -1,30 +1,17 @@
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
-using MobileClientXT.Applications.Helpers;
-using MobileClientXT.Applications.Models;
-using MobileClientXT.Applications.Resources;
 using MobileClientXT.Applications.ViewModels;
-using MobileClientXT.Applications.ViewModels.Mangement;
 using MobileClientXT.Applications.ViewModels.Probenahme;
 using MobileClientXT.Applications.ViewModels.Probenahme.Lm;
 using MobileClientXT.Applications.Views;
-using MobileClientXT.Applications.Views.Management;
 using MobileClientXT.Applications.Views.Probenahme;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.Domain.Measurements;
-using MobileClientXT.Domain.Probenahme.Print;
 using MobileClientXT.Domain.Reports;
-using MobileClientXT.Domain.Snippets;
-using MobileClientXT.Domain.Snippets.Base;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Services.Interfaces;
-using MobileClientXT.UI.Shared.Services.Interfaces;
-using OnMobile.Utility.BarcodeParser;
-using Meta = MobileClientXT.Persistence.Repositories.LookupMetaModel;
 
 namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers.Lm
 {

@@ -175,19 +175,19 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export {
             // The "as" cast yields null when the transferable is not a KontrolleBase, and
             // ListByKontrolle then receives null.
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeOT)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedFmKontrolle(Transferable transferable) {
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTE)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedTamKontrolle(Transferable transferable) {
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTAM)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
     }
@@ -289,19 +289,19 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export {
 
         private void processTransmittedLmKontrolle(Transferable transferable) {
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeOT)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedFmKontrolle(Transferable transferable) {
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTE)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedTamKontrolle(Transferable transferable) {
             foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTAM)) {
-                this.massnahmeRepository.SetState(massnahme, MutableState.Completed);
+                this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // The extra "ExternalId" argument is passed on to the base export. The other web
             // service jobs shown do not pass it.
             return DoWebServiceExport(new ExportProcessorBetriebe(container), b, betriebRepository,
-                new ServiceInvokerPushBetriebe(settings.ServerAddress), msgImportBetriebWS, "ExternalId");
+                new ServiceInvokerPushBetriebe(settings.ServerAddress), msgImportBetriebWS, transferableIdPropertyName: "ExternalId");
         }
 
         public override bool CanRunSyncJob(MobileClientXT.Persistence.Services.IConfigurationService configurationService, MobileClientXT.Foundation.FbGlobal.MobilFachbereich currentFachbereich)

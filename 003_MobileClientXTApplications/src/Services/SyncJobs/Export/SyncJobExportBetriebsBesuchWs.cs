@@ -6,7 +6,7 @@ using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.RemoteServices.PushServices;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using MobileClientXT.Applications.Services.ExportProcessors;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Domain.Configuration.Generated;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;

@@ -33,7 +33,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // The dependencies and texts are resolved only in the mfEfsa Fachbereich. In any other
             // Fachbereich, these fields stay null.
             FbGlobal.MobilFachbereich currentFachbereich = FbGlobal.Current;
-            if (currentFachbereich == FbGlobal.MobilFachbereich.mfEfsa)
+            if (currentFachbereich == FbGlobal.MobilFachbereich.LM)
             {
                 this.hygProbenahmeRepository = container.GetExportedValue<IHygProbenahmeRepository>();
                 this.msgExportProbenahmeFile = this.I18N.Loc("SyncJob_HygProbenahmeFile");
@@ -60,7 +60,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // The Fachbereich is checked again at run time because FbGlobal.Current is read anew
             // here. The repository and prefix are only set if the constructor also saw mfEfsa.
             FbGlobal.MobilFachbereich currentFachbereich = FbGlobal.Current;
-            if (currentFachbereich == FbGlobal.MobilFachbereich.mfEfsa)
+            if (currentFachbereich == FbGlobal.MobilFachbereich.LM)
             {
                 // A new ExportProcessorProbenahme is created for every run, unlike the site visit
                 // export, which keeps one processor.
@@ -101,7 +101,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
         {
             // The job runs only when hygiene sampling is enabled and the app is in the mfEfsa
             // Fachbereich. This matches the check in DoSyncJob.
-            return configurationService.IsHygProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.mfEfsa;
+            return configurationService.IsHygProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.LM;
         }
 
         private static Logger logger = LogManager.GetCurrentClassLogger();

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.Applications.Services.ExportProcessors;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Configuration.Generated;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
@@ -39,7 +38,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // stay null, and DoSyncJob then takes its default branch.
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Hygiene:
+                case FbGlobal.MobilFachbereich.LM:
                     msgExportProbenahmeWs = I18N.Loc("SyncJob_HygProbenahmeWS");
                     msgInfoItemName = I18N.Loc("SyncName_HygProbenahmeWS");
                     hygProbenahmeRepository   = container.GetExportedValue<IHygProbenahmeRepository>();
@@ -64,7 +63,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // the job was built.
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Hygiene:
+                case FbGlobal.MobilFachbereich.LM:
 
                     return DoWebServiceExport(new ExportProcessorProbenahme(container), b, hygProbenahmeRepository, 
                         new ServiceInvokerPushHygieneProbenahmen(settings.ServerAddress), msgExportProbenahmeWs);
@@ -81,7 +80,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
         {
             // Both conditions must hold: the feature is switched on in the configuration and the
             // device runs the Hygiene Fachbereich.
-            return configurationService.IsHygProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.Hygiene;
+            return configurationService.IsHygProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.LM;
         }
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();

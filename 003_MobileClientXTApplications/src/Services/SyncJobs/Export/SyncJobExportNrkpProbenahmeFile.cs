@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.Applications.Services.ExportProcessors;
 using MobileClientXT.Applications.ViewTypes;
-using MobileClientXT.Domain.Configuration.Generated;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
@@ -41,7 +40,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // any other Fachbereich they stay null.
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Lebensmittel:
+                case FbGlobal.MobilFachbereich.LM:
                     nrkpProbenahmeRepository = container.GetExportedValue<INrkpProbenahmeRepository>();
                     msgExportProbenahmeFile = I18N.Loc("SyncJob_NrkpProbenahmeFile");
                     msgInfoItemName = I18N.Loc("SyncName_NrkpProbenahmeFile");
@@ -64,7 +63,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
 
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Lebensmittel:
+                case FbGlobal.MobilFachbereich.LM:
                     // The callback is called once for each exported record. It writes one file per
                     // record, and that file's list holds only that one record.
                     return DoFileExport(new ExportProcessorProbenahme(container), b, nrkpProbenahmeRepository, (result, filename) =>
@@ -97,7 +96,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
         public override bool CanRunSyncJob(MobileClientXT.Persistence.Services.IConfigurationService configurationService, FbGlobal.MobilFachbereich currentFachbereich)
         {
             // Runs only when Nrkp sampling is enabled and the Fachbereich is Lebensmittel.
-            return configurationService.IsNrkpProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.Lebensmittel;
+            return configurationService.IsNrkpProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.LM;
         }
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.Applications.Services.ExportProcessors;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Configuration.Generated;
 using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
@@ -39,7 +38,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
             // falls to its default branch.
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Lebensmittel:
+                case FbGlobal.MobilFachbereich.LM:
                     msgExportProbenahmeWs = I18N.Loc("SyncJob_NrkpProbenahmeWS");
                     msgInfoItemName = I18N.Loc("SyncName_NrkpProbenahmeWS");
                     nrkpProbenahmeRepository = container.GetExportedValue<INrkpProbenahmeRepository>();
@@ -62,7 +61,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
 
             switch (fbGlobal)
             {
-                case FbGlobal.MobilFachbereich.Lebensmittel:
+                case FbGlobal.MobilFachbereich.LM:
 
                     return DoWebServiceExport(new ExportProcessorProbenahme(container), b, nrkpProbenahmeRepository,
                         new ServiceInvokerPushNrkpProbenahmen(settings.ServerAddress), msgExportProbenahmeWs);
@@ -79,7 +78,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
         {
             // This is the same condition as the Nrkp file export, so both jobs run together when
             // the feature is enabled.
-            return configurationService.IsNrkpProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.Lebensmittel;
+            return configurationService.IsNrkpProbenahmeEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.LM;
         }
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();

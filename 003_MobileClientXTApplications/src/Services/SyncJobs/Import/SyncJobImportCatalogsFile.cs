@@ -18,13 +18,12 @@ using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 
 using MobileClientXT.RemoteServices.EventArguments;
 using MobileClientXT.RemoteServices.UnifiedExportService;
 
 using NLog;
-using MobileClientXT.Applications.Services.SyncJobs.Import.SignatureCheck;
 using MobileClientXT.Applications.Services.SyncJobs.ImportOrder;
 
 namespace MobileClientXT.Applications.Services.SyncJobs.Import

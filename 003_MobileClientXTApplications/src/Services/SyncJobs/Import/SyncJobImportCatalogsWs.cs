@@ -18,8 +18,7 @@ using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Foundation.RestAdapter;
+using static MobileClientXT.Foundation.FbGlobal;
 
 using MobileClientXT.RemoteServices.EventArguments;
 using MobileClientXT.RemoteServices.UnifiedExportService;
@@ -166,7 +165,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
         private void CleanUpAuftraege()
         { 
-            if(FbGlobal.Current != MobilFachbereich.SK) { return; }
+            if(FbGlobal.Current != MobilFachbereich.FM) { return; }
             logger.Info("Entferne freie Aufträge");
             // Collects the AuftragIds of controls that are still in an editable state; free orders
             // referenced by them are kept.

@@ -126,13 +126,13 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             var katalog = new List<MutableState>();
             switch (FbGlobal.Current)
             {
-                case FbGlobal.MobilFachbereich.Lebensmittel:
+                case FbGlobal.MobilFachbereich.LM:
                     katalog = this.lmKontrolleRepository.ListMutableStates();
                     break;
-                case FbGlobal.MobilFachbereich.Futtermittel:
+                case FbGlobal.MobilFachbereich.FM:
                     katalog = this.fmKontrolleRepository.ListMutableStates();
                     break;
-                case FbGlobal.MobilFachbereich.Tierarzneimittel:
+                case FbGlobal.MobilFachbereich.TAM:
                     katalog = this.tamKontrolleRepository.ListMutableStates();
                     break;
             }

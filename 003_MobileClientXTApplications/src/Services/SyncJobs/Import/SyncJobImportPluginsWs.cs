@@ -10,6 +10,7 @@ using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 
 using MobileClientXT.Foundation;
+using MobileClientXT.Persistence.Services;
 
 using NLog;
 using MobileClientXT.RemoteServices.EventArguments;

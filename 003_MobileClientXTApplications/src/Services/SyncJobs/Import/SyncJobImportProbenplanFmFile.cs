@@ -9,7 +9,7 @@ using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
-using MobileClientXT.Foundation.FbGlobal;
+using static MobileClientXT.Foundation.FbGlobal;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 

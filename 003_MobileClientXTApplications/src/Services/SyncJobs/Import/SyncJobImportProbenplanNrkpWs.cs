@@ -141,7 +141,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
         {
             // The job runs only when NRKP sampling plans are enabled in the configuration and the
             // app is in the mfEfsa Fachbereich. Both conditions must hold.
-            return configurationService.IsNrkpProbenplanEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.mfEfsa;
+            return configurationService.IsNrkpProbenplanEnabled() && currentFachbereich == FbGlobal.MobilFachbereich.LM;
         }
 
         private int count;

@@ -1,5 +1,4 @@
 using MobileClientXT.RemoteServices;
-using MobileClientXT.RemoteServices.WinService;
 
 using System.ComponentModel;
 using System.Collections.Generic;

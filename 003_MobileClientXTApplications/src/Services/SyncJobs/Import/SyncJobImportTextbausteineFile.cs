@@ -11,19 +11,13 @@ using MobileClientXT.Applications.Services.SyncJobs.ImportOrder;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
-using MobileClientXT.Domain.Numerics;
-using MobileClientXT.Persistence.Remanent;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.Applications.ViewTypes;
 using MobileClientXT.Foundation;
-using MobileClientXT.Domain.Interfaces;
 
 using System.ComponentModel;
-using MobileClientXT.Applications.Services.ViewServices;
-using MobileClientXT.Applications.Services.Sample;
 using NLog;
 using MobileClientXT.Persistence;
-using MobileClientXT.Foundation.Collections;
 using MobileClientXT.Domain.External;
 using MobileClientXT.ExtensionInterface.Shared;
 

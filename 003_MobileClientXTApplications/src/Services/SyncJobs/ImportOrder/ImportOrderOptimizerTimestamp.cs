@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml;
 using MobileClientXT.Foundation;
 using MobileClientXT.RemoteServices;
-using MobileClientXT.RemoteServices.PullServices;
 using NLog;
 
 namespace MobileClientXT.Applications.Services.SyncJobs.ImportOrder

@@ -330,7 +330,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle.Fm
                 
                 // Every check point is marked New and re-initialised because the area's list was
                 // cleared above and is rebuilt from scratch.
-                kontrollPunkt.PersistenceState = ObjectState.New;
+                kontrollPunkt.PersistenceState = ObjectState.Added;
                 kontrollPunkt.Initialize();
 
                 if (kzkPosVt.FuttermittelArt != null)
@@ -348,7 +348,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle.Fm
                 // link KP to KZK
                 FmKennzeichnungsKontrollPosition fmKzkPos = new FmKennzeichnungsKontrollPosition
                 {
-                    PersistenceState = ObjectState.New
+                    PersistenceState = ObjectState.Added
                 };
 
                 // The check point id is set before mapping, so the link holds only if the mapping

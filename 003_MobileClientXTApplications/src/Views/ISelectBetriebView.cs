@@ -1,0 +1,8 @@
+using System.Waf.Applications;
+
+namespace MobileClientXT.Applications.Views
+{
+    public interface ISelectBetriebView : IView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Waf.Applications;
+
+namespace MobileClientXT.Applications.Views.Probenahme
+{
+    public interface IConfigureProbenahmeAttachmentsView : IView
+    {
+    }
+}
