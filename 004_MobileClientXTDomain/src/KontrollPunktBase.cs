@@ -115,6 +115,12 @@ namespace MobileClientXT.Domain
         public string GroupName { get; set; }
 
         public string KpaNode { get; set; }
+
+        /// <summary>
+        /// A point created from a checklist entry takes the id of that entry's result, so the
+        /// point's id names the checklist result entry it belongs to.
+        /// </summary>
+        public string ChecklistEntryId { get { return Id; } }
         #endregion // Eigenschaften
     }
 }

@@ -47,7 +47,7 @@ namespace MobileClientXT.Applications.Tests
             Assert.Equal(5, new KontrollBarometerPointsCalculationMarkedRelevant().CalculateOverallPoints(result));
         }
 
-        [Fact(Skip = "004 declares zelleTypCheckVerstoss (External/Generated/checkliste/MissingTypes.cs) as an empty enum, so XmlSerializer cannot handle checkliste")]
+        [Fact]
         public void Bayern_scales_the_reached_share_of_the_checklist_maximum_into_the_point_range()
         {
             // Two rows whose highest choices are worth 6 and 4: at most 10 points can be reached.

@@ -6,6 +6,7 @@ using FirebirdSql.Data.FirebirdClient;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Tests.Shared;
 using Xunit;
 
 // One embedded Firebird engine per process: the tests run one after the other.
@@ -23,11 +24,7 @@ namespace MobileClientXT.Applications.Tests
     {
         public ServicesFixture(bool withDatabase)
         {
-            Container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(IBetriebRepository).Assembly)));
-            var batch = new CompositionBatch();
-            batch.AddExportedValue(Container);
-            batch.AddExportedValue<ITextFormatConverterService>(new PlainTextConverter());
-            Container.Compose(batch);
+            Container = PersistenceComposition.Create(batch => batch.AddExportedValue<ITextFormatConverterService>(new PlainTextConverter()));
 
             if (withDatabase)
             {

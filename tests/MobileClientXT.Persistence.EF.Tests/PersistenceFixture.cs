@@ -6,6 +6,7 @@ using MobileClientXT.Domain;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Tests.Shared;
 
 namespace MobileClientXT.Persistence.EF.Tests
 {
@@ -22,12 +23,7 @@ namespace MobileClientXT.Persistence.EF.Tests
         {
             Directory.CreateDirectory(Folder);
             CommonUtils.CommandLine_UserDirectory = Folder;
-            var catalog = new AggregateCatalog();
-            catalog.Catalogs.Add(new AssemblyCatalog(typeof(IBetriebRepository).Assembly));
-            Container = new CompositionContainer(catalog);
-            var batch = new CompositionBatch();
-            batch.AddExportedValue(Container);
-            Container.Compose(batch);
+            Container = PersistenceComposition.Create();
             Container.GetExportedValue<IDataBaseProfileManager>().SwitchTo("LM", Folder, true);
         }
 

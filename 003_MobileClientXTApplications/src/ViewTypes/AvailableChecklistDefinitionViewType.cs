@@ -35,6 +35,16 @@ namespace MobileClientXT.Applications.ViewTypes
 
         public string ExternalId { get; private set; }
 
+        /// <summary>
+        /// Identifies the checklist (its definition id).
+        /// </summary>
+        public string Identifier { get { return Id; } }
+
+        /// <summary>
+        /// The definition's external id, which reports name in their supported checklist ids.
+        /// </summary>
+        public string DefinitionIdentifier { get { return ExternalId; } }
+
         public string InitialSelectionCondition { get; private set; }
         
         /// <summary>

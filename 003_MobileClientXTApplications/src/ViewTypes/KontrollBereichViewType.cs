@@ -44,6 +44,11 @@ namespace MobileClientXT.Applications.ViewTypes
             }
         }
 
+        /// <summary>
+        /// The place of the area in the catalog tree of places.
+        /// </summary>
+        public EntnahmeplatzCatalogEntry Node { get { return EntnahmePlatz; } }
+
         public EntnahmeplatzCatalogEntry EntnahmePlatz
         {
             get

@@ -16,7 +16,7 @@ namespace MobileClientXT.Applications.ViewTypes
         private bool hasSubFolder;
         public bool AllNodesLoaded { get; set; }
 
-        public KontrollPunktAssistentItemViewType(string id, KontrollPunktAssistentItemType kpaType, int? hervorhebung)
+        public KontrollPunktAssistentItemViewType(string id, KontrollPunktAssistentItemType kpaType, int? hervorhebung = null)
         {
             this.id = id;
             this.kpaType = kpaType;

@@ -227,6 +227,24 @@ namespace MobileClientXT.Applications.ViewTypes
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Identifier of the checklist a report that supports all checklists is shown for; set on
+        /// the per-checklist copies made by Clone.
+        /// </summary>
+        public string ActiveChecklistIdentifier { get; set; }
+
+        /// <summary>
+        /// A copy with its own signature slots and no listeners, so one report can be offered once
+        /// per checklist.
+        /// </summary>
+        public object Clone()
+        {
+            var clone = (ReportViewType)MemberwiseClone();
+            clone.PropertyChanged = null;
+            clone.reportSignatures = reportSignatures.Select(u => new Unterschrift { Identifier = u.Identifier, SignatureInfoText = u.SignatureInfoText }).ToList();
+            return clone;
+        }
+
         private void RaisePropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)

@@ -290,6 +290,12 @@ namespace MobileClientXT.Domain.Catalogs
         public Nullable<bool> IsDefaultForKennzeichnung { get; set; }
 
         public string FeststellungsText { get; set; }
+
+        /// <summary>
+        /// Marks control points of the public announcement scheme (Oeffentliches
+        /// Bekanntmachungswesen). No catalog column carries this flag yet, so no entry is marked.
+        /// </summary>
+        public bool IsOeffentlichesBekanntmachungswesen { get { return false; } }
     }
 
     public class KontrollartenCatalogEntry : CommonCatalogEntry

@@ -20,6 +20,16 @@ namespace MobileClientXT.Domain.Catalogs
             // Ordinal, case-sensitive comparison of the Id; a null Id gives false.
             get { return string.Equals(Id, GESAMTER_BETRIEB_ID); }
         }
+
+        /// <summary>
+        /// Places are nested by code: "0102" lies under "01". An entry is not its own child, and
+        /// a parent without a code has no children.
+        /// </summary>
+        public bool IsChildOf(EntnahmeplatzCatalogEntry parent)
+        {
+            return parent != null && !string.IsNullOrEmpty(parent.Code) && Code != null
+                   && Code.Length > parent.Code.Length && Code.StartsWith(parent.Code, StringComparison.Ordinal);
+        }
     }
 
 }

@@ -175,7 +175,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
             anreden.Insert(0, new AnredenCatalogEntry());
             editBetriebViewModel.Anreden = anreden;
 
-            editBetriebViewModel.EntnahmePlatzCatalog = catalogEntryRepository.ListAll<EntnahmeplatzCatalogEntry>(order: CatalogOrder.coName, filter: (epce) => !epce.IsGesamteBetriebsStaette);
+            editBetriebViewModel.EntnahmePlatzCatalog = catalogEntryRepository.ListAll<EntnahmeplatzCatalogEntry>(order: CatalogOrder.coName, filterExpression: (epce) => !epce.IsGesamteBetriebsStaette);
             editBetriebViewModel.BetriebsartList = betrieb.BetriebsartList;
 
             foreach (var sid in betrieb.SortimentsPositionList)
@@ -1049,7 +1049,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
 
         private void SyncStateChangedHandler(object sender, SyncEventArgs e)
         {
-            if (e.SynchronizedItem == SyncEventArgs.SyncItems.Init)
+            if (e.SynchronizedItem == ViewTypes.SyncDescriptorType.sttBetriebe)
             {
                 SearchBetrieb(null);
 

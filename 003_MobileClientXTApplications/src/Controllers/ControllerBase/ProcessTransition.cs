@@ -12,7 +12,7 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
 
         public Dictionary<SwipeFunction, ICommand> SwipeCommands { get; set; }
 
-        public ProcessTransition(object targetView, string processHeading, Func<object, object> execute = null)
+        public ProcessTransition(object targetView, string processHeading = null, Func<object, object> execute = null)
         {
             this.targetView = targetView;
             this.targetTitle = processHeading;

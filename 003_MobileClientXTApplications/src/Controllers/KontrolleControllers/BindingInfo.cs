@@ -15,7 +15,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
     /// Both actions are optional and stay null when omitted, so callers must null-check before
     /// invoking them.
     /// </summary>
-    public BindingInfo(IModelBinder<KontrolleBase> viewModel, bool bindNewKontrolleToViewModel, Action<BindingInfo> afterBindToViewModelAction = null,
+    public BindingInfo(IModelBinder<KontrolleBase> viewModel, bool bindNewKontrolleToViewModel = true, Action<BindingInfo> afterBindToViewModelAction = null,
       Action<BindingInfo> beforeAction = null)
     {
       ViewModel = viewModel;

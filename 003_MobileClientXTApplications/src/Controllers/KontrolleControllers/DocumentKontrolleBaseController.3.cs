@@ -227,7 +227,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 				var riskAssessmentRepository = this.Container.GetExportedValue<IRiskAssessmentRepository>();
 				// Only results in the Gespeichert or Erstellt state are considered as the previous
 				// risk assessment.
-				var lastRiskAssessmentResult = riskAssessmentRepository.FindLastByBetrieb(betrieb, MutableState.Gespeichert, MutableState.Erstellt);
+				var lastRiskAssessmentResult = riskAssessmentRepository.FindLastByBetrieb(betrieb, new[] { MutableState.Gespeichert, MutableState.Erstellt });
 				kontrolle.FormerRiskAssessmentResult = lastRiskAssessmentResult;
 			}
 		}
@@ -248,9 +248,9 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 		{
 			ProcessContainerViewModel.CurrentBetrieb = Current.Betrieb;
 
-			var processData = selectFilesControllerFactory.GetSelectFilesController(this.container)
-														  .SafeAddLeaveCurrentProcessQueryHandler(HandleLeaveSelectFiles)
-														  .SafeAddAfterProcessFinishedHandler(HandleProcessFinishedSelectFiles);
+			var processData = selectFilesControllerFactory.GetSelectFilesController(this.container);
+			processData.SafeAddLeaveCurrentProcessQueryHandler(HandleLeaveSelectFiles);
+			processData.SafeAddAfterProcessFinishedHandler(HandleProcessFinishedSelectFiles);
 
 			// An inspection without an id yet uses TMP_FILE_ID for its files.
 			processData.StartSelectFiles(Current.Id ?? TMP_FILE_ID, false);

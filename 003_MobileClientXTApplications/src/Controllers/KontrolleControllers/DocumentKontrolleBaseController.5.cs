@@ -327,7 +327,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         {
             if (this.DocumentKontrolleBasePunktViewModel != null)
             {
-                this.DocumentKontrolleBasePunktViewModel.CloseKontrollPunkteAssistent(resultAccepted: false);
+                this.DocumentKontrolleBasePunktViewModel.CloseKontrollPunkteAssistent(kpAdded: false);
                 this.DocumentKontrolleBaseViewModel.IsAssistentInUse = false;
                 this.UpdateCommands();
             }
@@ -363,7 +363,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 this.DocumentKontrolleBasePunktViewModel.SelectedKontrollPunkt.KpaNode = kpaIVT.Path;
 
             }
-            this.DocumentKontrolleBasePunktViewModel.CloseKontrollPunkteAssistent(resultAccepted: true);
+            this.DocumentKontrolleBasePunktViewModel.CloseKontrollPunkteAssistent(kpAdded: true);
             DocumentKontrolleBaseViewModel.IsAssistentInUse = false;
             this.UpdateCommands();
         }

@@ -16,6 +16,7 @@ using System.Waf.Applications;
 using System.Windows;
 using System.ComponentModel;
 using System.Reflection;
+using System.Linq.Dynamic.Core;
 
 namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 {
@@ -211,10 +212,10 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             // string and is replaced below if a stored result exists.
             vt.Cells.AddRange(entry.Cells.OrderBy(c => c.ColumnIndex).Select((cell) =>
             {
-                var entryCellViewType = new CheckListEntryCellViewType(this)
+                var entryCellViewType = new CheckListEntryCellViewType()
                 {
                     CellDefinition = cell,
-                    EntryCellResult = new ChecklistResultEntryCell() { CheckResult = String.Empty },
+                    CellResult = new ChecklistResultEntryCell() { CheckResult = String.Empty },
                     CellValidationService = new CellValidationService()
                 };
 
@@ -248,16 +249,16 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             
             if (resultList != null)
             {
-                var resultForEntry = resultList.ResultEntries.FirstOrDefault(r => r.ChecklistEntryDefinition != null && r.ChecklistEntryDefinition.Id == entry.Id);
+                var resultForEntry = resultList.ResultEntries.FirstOrDefault(r => r.ChecklistEntryDefintion != null && r.ChecklistEntryDefintion.Id == entry.Id);
                 if (resultForEntry != null)
                 {
                     vt.EntryResult = resultForEntry;
                     vt.Cells.ForEach((c) =>
                     {
-                        var resRow = resultForEntry.ResultCells.FirstOrDefault(rc => { return rc.CellDefinition != null && rc.CellDefinition.Id == c.CellDefinition.Id; });
+                        var resRow = resultForEntry.ResultCells.FirstOrDefault(rc => { return rc.ColumnIndex == c.CellDefinition.ColumnIndex; });
                         if (resRow != null)
                         {
-                            c.EntryCellResult = resRow;
+                            c.CellResult = resRow;
                         }
                     });
                 }
@@ -460,7 +461,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                             // list holding the current business. The first checklist whose
                             // condition matches is selected. A malformed condition is logged and
                             // skipped.
-                            var test = betriebe.Where(chk.InitialSelectionCondition);
+                            var test = betriebe.AsQueryable().Where(chk.InitialSelectionCondition);
                             if (test != null && test.Any())
                             {
                                 //chk is condition set -> load it

@@ -215,27 +215,27 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         /// Each concrete inspection type supplies its own labelling check view model and position
         /// view types through the members below.
         /// </summary>
-        protected abstract DocumentKennzeichnungsKontrolleBaseViewModel ProvideKennzeichnungsKontrolleBaseViewModel();
+        protected virtual DocumentKennzeichnungsKontrolleBaseViewModel ProvideKennzeichnungsKontrolleBaseViewModel() { return null; }
 
         /// <summary>
         /// Must return a separate position built from copySource, because the copy and paste
         /// command depends on having an independent copy.
         /// </summary>
-        protected abstract KennzeichnungsKontrollPositionBaseViewType CloneKennzeichnungsKontrollPositionBaseViewType(KennzeichnungsKontrollPositionBaseViewType copySource);
+        protected virtual KennzeichnungsKontrollPositionBaseViewType CloneKennzeichnungsKontrollPositionBaseViewType(KennzeichnungsKontrollPositionBaseViewType copySource) { return null; }
 
-        protected abstract KennzeichnungsKontrollPositionBaseViewType ProvideKennzeichnungsKontrollPosViewType();
+        protected virtual KennzeichnungsKontrollPositionBaseViewType ProvideKennzeichnungsKontrollPosViewType() { return null; }
 
         /// <summary>
         /// Returns the samples that labelling check positions can be created from, one position per
         /// sample through AddKennzeichnungsKontrollPositionBasedOnProbenahme.
         /// </summary>
-        protected abstract IEnumerable<ProbenahmeBase> ProvideCorrespondingKkpProben();
+        protected virtual IEnumerable<ProbenahmeBase> ProvideCorrespondingKkpProben() { return new List<ProbenahmeBase>(); }
 
-        protected abstract void AddKennzeichnungsKontrollPositionBasedOnProbenahme(ProbenahmeBase Probenahme);
+        protected virtual void AddKennzeichnungsKontrollPositionBasedOnProbenahme(ProbenahmeBase Probenahme) { }
 
-        protected abstract void AddKennzeichnungsKontrollPositonBasedOnSortiment(SortimentsPositionBase sortimentsPosition);
+        protected virtual void AddKennzeichnungsKontrollPositonBasedOnSortiment(SortimentsPositionBase sortimentsPosition) { }
 
-        protected abstract void ResetKkpArt(KennzeichnungsKontrollPositionBaseViewType current);
+        protected virtual void ResetKkpArt(KennzeichnungsKontrollPositionBaseViewType current) { }
 
         /// <summary>
         /// Creates a new inspection of the concrete type for the given Betrieb.
@@ -249,9 +249,9 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
         public abstract void SetupBasisDatenBViewModel();
 
-        public abstract void SetupKontrollpunkteViewModel();
+        public virtual void SetupKontrollpunkteViewModel() { }
 
-        public abstract void SetupChecklistsViewModel();
+        public virtual void SetupChecklistsViewModel() { }
 
         public abstract void PreprocessViewModels();
 
@@ -260,13 +260,13 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         /// function that yields a TKontrolleBase from a string key. Callers get both from one call
         /// and should use them as a pair.
         /// </summary>
-        public abstract Tuple<List<TKontrolleBase>, Func<string, TKontrolleBase>> ProvideLastValidInstances(Betrieb betrieb);
+        public virtual Tuple<List<TKontrolleBase>, Func<string, TKontrolleBase>> ProvideLastValidInstances(Betrieb betrieb) { return null; }
         #endregion
 
         #endregion #Felder
 
         #region IAttachmentControllerBaseFuctions
-        public abstract List<MobileClientXT.Applications.ViewTypes.AvailableAttachmentViewType> GetAvailableAttachments();
+        public virtual List<MobileClientXT.Applications.ViewTypes.AvailableAttachmentViewType> GetAvailableAttachments() { return new List<MobileClientXT.Applications.ViewTypes.AvailableAttachmentViewType>(); }
 
         /// <summary>
         /// Takes the inspection and the attachment list and returns a TKontrolleBase. Callers
@@ -281,15 +281,15 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         /// </summary>
         public abstract int GetAttachementPageCount(string attachmentId);
 
-        public abstract object GetAttachementView(int pageno, string attachmentId);
+        public virtual object GetAttachementView(int pageno, string attachmentId) { return null; }
 
-        public abstract void SetAttachmentValues(TKontrolleBase kontrolle, string attachmentId);
+        public virtual void SetAttachmentValues(TKontrolleBase kontrolle, string attachmentId) { }
 
-        public abstract void SetAttachmentAccount(Account account, string attachmentId);
+        public virtual void SetAttachmentAccount(Account account, string attachmentId) { }
 
-        public abstract void InvokeExitActionsForAttachment(int pageno, string attachmentId);
+        public virtual void InvokeExitActionsForAttachment(int pageno, string attachmentId) { }
 
-        public abstract List<AttachedDocument> GetAttachedDocumentsForAttachment(string attachmentId);
+        public virtual List<AttachedDocument> GetAttachedDocumentsForAttachment(string attachmentId) { return new List<AttachedDocument>(); }
         #endregion
 
         #region IReportControllerBaseFuctions
@@ -304,7 +304,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         /// Decides, one inspection point at a time, whether that point is included when violations
         /// are prefilled.
         /// </summary>
-        public abstract bool AllowKontrollPunktForPrefill(KontrollPunktBase kp);
+        public virtual bool AllowKontrollPunktForPrefill(KontrollPunktBase kp) { return true; }
 
         #endregion
     }

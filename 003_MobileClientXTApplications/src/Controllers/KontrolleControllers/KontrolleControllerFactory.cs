@@ -48,19 +48,19 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
             if (nonConductableKontrolle)
             {
-                if (FbGlobal.Current == FachbereichRoot.Lm)
+                if (FbGlobal.Current == FachbereichRoot.LM)
                 {
                     // Assigning the result back to the field is what keeps the controller for
                     // reuse. Dropping the assignment would lose the instance after this call.
                     documentNonConductableKontrolleControllerLm = CreateInstance(documentNonConductableKontrolleControllerLm, container);
                     returnController = documentNonConductableKontrolleControllerLm;
                 }
-                else if (FbGlobal.Current == FachbereichRoot.Fm)
+                else if (FbGlobal.Current == FachbereichRoot.FM)
                 {
                     documentNonConductableKontrolleControllerFm = CreateInstance(documentNonConductableKontrolleControllerFm, container);
                     returnController = documentNonConductableKontrolleControllerFm;
                 }
-                else if (FbGlobal.Current == FachbereichRoot.Tam)
+                else if (FbGlobal.Current == FachbereichRoot.TAM)
                 {
                     documentNonConductableKontrolleControllerTam = CreateInstance(documentNonConductableKontrolleControllerTam, container);
                     returnController = documentNonConductableKontrolleControllerTam;
@@ -68,17 +68,17 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             }
             else
             {
-                if (FbGlobal.Current == FachbereichRoot.Lm)
+                if (FbGlobal.Current == FachbereichRoot.LM)
                 {
                     documentLmKontrolleController = CreateInstance(documentLmKontrolleController, container);
                     returnController = documentLmKontrolleController;
                 }
-                else if (FbGlobal.Current == FachbereichRoot.Fm)
+                else if (FbGlobal.Current == FachbereichRoot.FM)
                 {
                     documentFmKontrolleController = CreateInstance(documentFmKontrolleController, container);
                     returnController = documentFmKontrolleController;
                 }
-                else if (FbGlobal.Current == FachbereichRoot.Tam)
+                else if (FbGlobal.Current == FachbereichRoot.TAM)
                 {
                     documentTamKontrolleController = CreateInstance(documentTamKontrolleController, container);
                     returnController = documentTamKontrolleController;
@@ -96,17 +96,17 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
         {
             BaseController returnController = null;
 
-            if (FbGlobal.Current == FachbereichRoot.Lm)
+            if (FbGlobal.Current == FachbereichRoot.LM)
             {
                 manageLmKontrolleController = CreateInstance(manageLmKontrolleController, container);
                 returnController = manageLmKontrolleController;
             }
-            else if (FbGlobal.Current == FachbereichRoot.Fm)
+            else if (FbGlobal.Current == FachbereichRoot.FM)
             {
                 manageFmKontrolleController = CreateInstance(manageFmKontrolleController, container);
                 returnController = manageFmKontrolleController;
             }
-            else if (FbGlobal.Current == FachbereichRoot.Tam)
+            else if (FbGlobal.Current == FachbereichRoot.TAM)
             {
                 manageTamKontrolleController = CreateInstance(manageTamKontrolleController, container);
                 returnController = manageTamKontrolleController;

@@ -131,7 +131,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 documentRiskAssessmentController.ClearFurtherActions();
 
                 // add custom further actions
-                if (targetPerspective == ManagementPerspective.mpAlle)
+                if (targetPerspective == ManagementPerspective.mpEdit)
                     foreach (var item in DefaultFinishPageFurtherActivites)
                         documentRiskAssessmentController.AddFinishPageFurtherAction(() => { item.Item1.Execute(null); }, item.Item2);
                 else
@@ -241,7 +241,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 ManagementBaseViewModel.SelectedElement != null &&
                 ManagementBaseViewModel.SelectedElements.Count == 1 &&
                 !ManagementBaseViewModel.SelectedElement.IsNichtKontrolliert &&
-                ManagementPerspective == ManagementPerspective.mpAlle &&
+                ManagementPerspective == ManagementPerspective.mpEdit &&
                 Transferable.GetValidEditStates().Any(s => s == ManagementBaseViewModel.SelectedElement.State);
         }
 
@@ -299,7 +299,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 ManagementBaseViewModel.SelectedElement != null &&
                 ManagementBaseViewModel.SelectedElements.Count == 1 &&
                 !ManagementBaseViewModel.SelectedElement.IsNichtKontrolliert &&
-                ManagementPerspective == ManagementPerspective.mpAlle &&
+                ManagementPerspective == ManagementPerspective.mpEdit &&
                 Transferable.GetValidEditStates().Any(s => s == ManagementBaseViewModel.SelectedElement.State);
         }
 

@@ -968,7 +968,7 @@ namespace MobileClientXT.Applications.Controllers.MainProcess
         /// </summary>
         private void InternalRun(DocumentActivityForBuisnessPerspective p, string quickSearchText = null)
         {
-            betriebController = CreateSingleton(betriebController, true);
+            betriebController = CreateSingleton(betriebController, new object[] { true });
             betriebController.SafeAddContinueWithObjectHandler(HandleBetriebSelected);
             betriebController.SafeAddAfterProcessFinishedHandler(HandleAfterExitSelectBetriebProcess);
             betriebController.SafeAddAbortParentProcessHandler(HandleAbortSelectBetriebProcess);

@@ -23,7 +23,7 @@ using MobileClientXT.Foundation;
 
 namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
 {
-    public abstract class DocumentProbenahmeBaseController<TProbenahmeBase> 
+    public abstract partial class DocumentProbenahmeBaseController<TProbenahmeBase> 
         : DocumentationControllerBase<TProbenahmeBase>, IDocumentationControllerBaseFuctions<ProbenahmeBase>
       where TProbenahmeBase : ProbenahmeBase, new()
     {

@@ -213,7 +213,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
             // The command needs exactly one selected sample in the regular perspective, a plan
             // controller, an installed sampling form and sampling plans enabled in the
             // configuration.
-            return manageProbenplanController != null && ManagementPerspective == ManagementPerspective.mpRegular
+            return manageProbenplanController != null && ManagementPerspective == ManagementPerspective.mpEdit
                    && ManageProbenahmeViewModel.SelectedElement != null && ManagementBaseViewModel.SelectedElements.Count == 1
                    && ExtensionManager.ExtensionExists(ConfigurationService.GetLicenseInfo().GetFachbereichSettings().ProbenahmeForm) != null
                    && ConfigurationService.IsProbenplanEnabled();
@@ -275,7 +275,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
 
         private bool CanSelectPics(object probenahmeBase)
         {
-            return ManagementBaseViewModel.SelectedElement != null && ManagementPerspective == ManagementPerspective.mpRegular
+            return ManagementBaseViewModel.SelectedElement != null && ManagementPerspective == ManagementPerspective.mpEdit
                    && ConfigurationService.GetLicenseInfo().ImagesEnabled && ManagementBaseViewModel.SelectedElements.Count == 1
                    && Transferable.GetValidEditStates().Any(s => ManagementBaseViewModel.SelectedElement != null && s == ManagementBaseViewModel.SelectedElement.State);
         }
@@ -310,7 +310,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
 
         private bool CanSelectFiles(object probenahmeBase)
         {
-            return ManagementBaseViewModel.SelectedElement != null && ManagementPerspective == ManagementPerspective.mpRegular &&
+            return ManagementBaseViewModel.SelectedElement != null && ManagementPerspective == ManagementPerspective.mpEdit &&
                    ConfigurationService.GetLicenseInfo().FilesEnabled && ManagementBaseViewModel.SelectedElements.Count == 1
                    && Transferable.GetValidEditStates().Any(s => ManagementBaseViewModel.SelectedElement != null && s == ManagementBaseViewModel.SelectedElement.State);
         }

@@ -204,9 +204,9 @@ namespace MobileClientXT.Applications.Controllers.ProbenplanControllers
     {
       //Lade Dokumente anhand des Links
       List<AttachedFile> attachedFiles = attachedFileRepository.FindByType(
-          typeof(TProbenplanType) == typeof(NrkpProbenplanPosition) ? AttachedFileType.FromNrkpProbenplanLink :
-          typeof(TProbenplanType) == typeof(HygProbenplanPosition) ? AttachedFileType.FromHygProbenplanLink :
-          AttachedFileType.ProbenplanOrDevicecatalog);
+          typeof(TProbenplanType) == typeof(NrkpProbenplanPosition) ? AttachedFileType.afProbenplandokumentNrkp :
+          typeof(TProbenplanType) == typeof(HygProbenplanPosition) ? AttachedFileType.afProbenplandokumentHyg :
+          AttachedFileType.afProbenplandokument);
 
       //Mache aus den Dokumenten DelegateCommands, die das StartDisplayCommand aufrufen
       List<Tuple<ICommand, AttachedFile, string>> attachedFilesCommands = attachedFiles.Select(

@@ -45,7 +45,7 @@ namespace MobileClientXT.Applications.Controllers.TaetigkeitHistorieControllers
             this.AddWeakEventListener(listTaetigkeitenHistorieViewModel.SelectedElements, SelectedElementsChangedHandler);
             showListTransition = new ProcessTransition(listTaetigkeitenHistorieViewModel.View);
 
-            documentPreviewController = CreateSingleton(ref documentPreviewController);
+            documentPreviewController = CreateSingleton(documentPreviewController);
             // When the preview finishes, the list is shown again through a backward transition
             // rather than leaving this process.
             documentPreviewController.AfterProcessFinishedEvent += delegate(object sender, ProcessEventArgs args)
@@ -148,7 +148,7 @@ namespace MobileClientXT.Applications.Controllers.TaetigkeitHistorieControllers
             // The history is reloaded from the repository each time the controller runs.
             listTaetigkeitenHistorieViewModel.ElementList = taetigkeitHistorieRepository.ListAll();
             showListTransition.ProcessHeading = i18N.Loc("HeadingListTaetigkeitHistorie");
-            ExecuteTransition(showListTransition, null);
+            ExecuteForwardTransition(showListTransition, null);
         }
 
         private void Delete(object obj)
@@ -181,7 +181,7 @@ namespace MobileClientXT.Applications.Controllers.TaetigkeitHistorieControllers
         public ListTaetigkeitHistorieController GetListTaetigkeitHistorieController(CompositionContainer container)
         {
             ListTaetigkeitHistorieController result = null;
-            listTaetigkeitHistorieController = CreateInstance(ref listTaetigkeitHistorieController, container);
+            listTaetigkeitHistorieController = CreateInstance(listTaetigkeitHistorieController, container);
             result = listTaetigkeitHistorieController;
             return result;
         }

@@ -833,7 +833,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
 
                 // Rendering runs asynchronously; the result arrives through
                 // HandleRenderingComplete, which ends the wait started above.
-                var rep = ReportManager.RenderReportAsync(report.Identifier, report.Title, this.Current);
+                ReportManager.RenderReportAsync(report.Identifier, report.Title, this.Current);
             }
         }
 

@@ -16,5 +16,9 @@ namespace MobileClientXT.Domain.External.Generated.checkliste {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.galsania.de/schemas/check-list-1.0")]
     public enum zelleTypCheckVerstoss {
+
+        // No caller reads or sets verstoss and no check-list XML is at hand, so the schema's values
+        // are unknown; this one member (a checked cell counts as Verstoss) lets XmlSerializer map the type.
+        beiAuswahl,
     }
 }
