@@ -26,7 +26,6 @@ using NLog.Config;
 using NLog.Targets;
 using System.ComponentModel.Composition.Hosting;
 using MobileClientXT.RemoteServices.PushServices;
-using MobileClientXT.RemoteServices.Serializer;
 
 namespace MobileClientXT.Presentation
 {
@@ -91,7 +90,7 @@ namespace MobileClientXT.Presentation
 			base.OnStartup(e);
 
 			// Führende Applikation 
-			FbGlobal.Current = FbGlobal.MobilFachbereich.Futtermittel;
+			FbGlobal.Current = FbGlobal.MobilFachbereich.FM;
 
 			//set the language for the current thread
 			FrameworkElement.LanguageProperty.

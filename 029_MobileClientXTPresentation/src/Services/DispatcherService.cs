@@ -12,7 +12,7 @@ namespace MobileClientXT.Presentation.Services
         /// ticks per millisecond), so queued render and input work runs. The calling thread stays
         /// busy until then.
         /// </summary>
-        public static void Yield(FrameworkElement element, long ticks)
+        public static void Yield(FrameworkElement element, long ticks = 1)
         {
             long v;
             var now = DateTime.Now;

@@ -134,10 +134,10 @@ namespace MobileClientXT.Presentation.Services
                 // A Pdf-format instance still goes through the XPS-to-PDF conversion, and orders
                 // are passed a separate flag. A PdfOriginal instance is only used when no Pdf
                 // instance exists. Documents with neither are logged and skipped.
-                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Pdf) != null)
+                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF) != null)
                 {
                     var ms = new MemoryStream();
-                    ((XpsHelperService)xpsHelperService).ConvertXpsToPdf(doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.Pdf).GetContent(), ms, null, null, doc.Class == AttachedDocumentClass.Order);
+                    ((XpsHelperService)xpsHelperService).ConvertXpsToPdf(doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF).GetContent(), ms, null, null, doc.Class == AttachedDocumentClass.Order);
                     pdfDocumentStreams.Add(ms);
                     continue;
                 }

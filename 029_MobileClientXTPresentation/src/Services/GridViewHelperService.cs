@@ -2,7 +2,6 @@ namespace MobileClientXT.Presentation.Services;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using MobileClientXT.Domain.Serializables.SerializableKeyValuePair;
 using UI.Shared.Behaviors;
 
 public class GridViewHelperService

@@ -2,8 +2,10 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Dynamic;
+using System.Linq;
+using System.Reflection;
+using System.Waf.Applications;
 using System.Windows;
-using MobileClientXT.Applications.Common;
 using MobileClientXT.Applications.ViewModels.Betriebsbesuch;
 using MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten;
 using MobileClientXT.Applications.Views.Betriebsbesuch;
@@ -29,6 +31,44 @@ namespace MobileClientXT.Presentation.Services
         {
             this.container = container;
         }
+
+        /// <summary>
+        /// Creates the view model together with its view: the view model's constructor names the view
+        /// interface first; the view is the class of this assembly implementing it. All other constructor
+        /// parameters of both are taken from the container.
+        /// </summary>
+        public TViewModelClass CreateViewWithViewModel<TViewModelClass>() where TViewModelClass : ViewModel
+        {
+            var viewModelConstructor = typeof(TViewModelClass).GetConstructors()
+                .OrderByDescending(c => c.GetCustomAttributes(typeof(ImportingConstructorAttribute), false).Any())
+                .First();
+            var viewInterface = viewModelConstructor.GetParameters().First().ParameterType;
+            var viewType = typeof(ViewFactoryService).Assembly.GetTypes()
+                .FirstOrDefault(t => t.IsClass && !t.IsAbstract && viewInterface.IsAssignableFrom(t));
+            if (viewType == null)
+            {
+                throw new NotSupportedException(string.Format("No view implements {0} for the ViewModel Class {1}", viewInterface.Name, typeof(TViewModelClass).Name));
+            }
+
+            var view = CreateWithExports(viewType.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First(), null);
+            return (TViewModelClass)CreateWithExports(viewModelConstructor, view);
+        }
+
+        private object CreateWithExports(ConstructorInfo constructor, object first)
+        {
+            var parameters = constructor.GetParameters();
+            var arguments = new object[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                arguments[i] = (i == 0 && first != null)
+                    ? first
+                    : GetExportedValueMethod.MakeGenericMethod(parameters[i].ParameterType).Invoke(container, null);
+            }
+            return constructor.Invoke(arguments);
+        }
+
+        private static readonly MethodInfo GetExportedValueMethod =
+            typeof(ExportProvider).GetMethod("GetExportedValue", Type.EmptyTypes);
 
         /// <summary>
         /// Only EditBetriebsBesuchViewModel and EditWeitereTaetigkeitViewModel are supported, and

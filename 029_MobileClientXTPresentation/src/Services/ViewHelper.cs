@@ -23,11 +23,17 @@ namespace MobileClientXT.Presentation.Services
         /// </summary>
         /// <param name="view">The view instance</param>
         /// <returns>A ViewModel even it's the wrong </returns>
-        private static ViewModel GetMobilViewModel(this IView view)
+        public static T GetMobilViewModel<T>(this IView view) where T : class
         {
             if (view == null)
             {
                 throw new ArgumentNullException("view");
+            }
+
+            var viewModel = view.DataContext as T;
+            if (viewModel != null)
+            {
+                return viewModel;
             }
 
             // The number in the message is a fixed marker that makes this log entry easy to find.
@@ -55,7 +61,7 @@ namespace MobileClientXT.Presentation.Services
 
             // This may still return null, or a view model of an unexpected type, if the assignment
             // has not happened yet.
-            return view.DataContext as ViewModel;
+            return view.DataContext as T;
         }
 
         /// <summary>

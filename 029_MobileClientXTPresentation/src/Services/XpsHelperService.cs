@@ -239,13 +239,13 @@ namespace MobileClientXT.Presentation.Services
                         vectorBarcodes.Placements.Where(pl => pl.PageNumber == page))
                 {
                     XRBarCode barcode = new XRBarCode();
-                    if (vectorBarcodePlacement.VectorBarcodeType == VectorBarcodeType.Code128)
+                    if (vectorBarcodePlacement.VectorBarcodeType == VectorBarcodeType.vbtCode128)
                     {
                         barcode.Symbology = new Code128Generator();
                         ((Code128Generator)barcode.Symbology).CharacterSet = Code128Charset.CharsetA;
                     }
                     // Any other type keeps the XRBarCode's own default symbology.
-                    if (vectorBarcodePlacement.VectorBarcodeType == VectorBarcodeType.QRCode)
+                    if (vectorBarcodePlacement.VectorBarcodeType == VectorBarcodeType.vbtQrCode)
                     {
                         barcode.Symbology = new QRCodeGenerator();
                         ((QRCodeGenerator)barcode.Symbology).CompactionMode = QRCodeCompactionMode.Byte;
@@ -457,7 +457,13 @@ namespace MobileClientXT.Presentation.Services
         public void DrawImageToPdf(PdfPage page, System.Windows.Media.Imaging.BitmapSource bmpSource, double x, double y, double width, double height)
         {
             var graph = XGraphics.FromPdfPage(page);
-            var image = XImage.FromBitmapSource(bmpSource);
+            // PDFsharp 6 (GDI build) has no XImage.FromBitmapSource: the bitmap goes in as PNG.
+            var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(bmpSource));
+            var stream = new System.IO.MemoryStream();
+            encoder.Save(stream);
+            stream.Position = 0;
+            var image = XImage.FromStream(stream);
             graph.DrawImage(image, x, y, width, height);
         }
 

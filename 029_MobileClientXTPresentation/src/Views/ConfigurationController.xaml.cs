@@ -13,7 +13,6 @@ using System.Windows.Navigation;
 using MahApps.Metro.Controls;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.Views;
-using MobileClientXT.Domain.DomainObjects;
 using MobileClientXT.Foundation;
 using MobileClientXT.Presentation.Adorners;
 using MobileClientXT.Presentation.Services;
@@ -432,7 +431,7 @@ namespace MobileClientXT.Presentation.Views
         private void AddDateClick(object sender, RoutedEventArgs e)
         {
             const string format = "yyyy-MM-dd";
-            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.PLACEHOLDER_DATE);
+            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.FileName);
             // The date format follows the "Datum:" prefix inside the placeholder delimiters.
             var placeholderValue = templateEngine.Opener + "Datum:" + format + templateEngine.Closer;
             // templateBox is left unchanged, so the date goes into whichever name-template box
@@ -443,14 +442,14 @@ namespace MobileClientXT.Presentation.Views
         private void AddDateTimeClick(object sender, RoutedEventArgs e)
         {
             const string format = "yyyy-MM-dd_HH:mm:ss";
-            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.PLACEHOLDER_DATE);
+            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.FileName);
             var placeholderValue = templateEngine.Opener + "Datum:" + format + templateEngine.Closer;
             SetTemplateContent(placeholderValue);
         }
 
         private void AddFileNameClick(object sender, RoutedEventArgs e)
         {
-            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.PLACEHOLDER_DATE);
+            var templateEngine = new SimpleTemplateEngine("tmp", PlaceholderType.FileName);
             var placeholderValue = templateEngine.Opener + "Dateiname" + templateEngine.Closer;
             SetTemplateContent(placeholderValue);
         }

@@ -46,15 +46,15 @@ namespace MobileClientXT.Presentation.Views
 		{
 			switch (zoom)
 			{
-				case ZoomLevel.FittedPage:
+				case ZoomLevel.fitSize:
 					this.FitSizeToPresenter();
 					break;
 
-				case ZoomLevel.FittedWidth:
+				case ZoomLevel.fitWidth:
 					this.FitWidthToPresenter();
 					break;
 
-				case ZoomLevel.Original:
+				case ZoomLevel.original:
 					this.SetZoom(1);
 					break;
 			}
@@ -66,7 +66,7 @@ namespace MobileClientXT.Presentation.Views
 			// 0.99, not 1.
 			zoomer.ScaleX *= 1.1;
 			zoomer.ScaleY *= 1.1;
-			ViewModel.DocumentZoomLevel = ZoomLevel.Percent;
+			ViewModel.DocumentZoomLevel = ZoomLevel.standard;
 		}
 
 		public void ZoomOut()
@@ -74,7 +74,7 @@ namespace MobileClientXT.Presentation.Views
 			zoomer.ScaleX *= 0.9;
 			zoomer.ScaleY *= 0.9;
 
-			ViewModel.DocumentZoomLevel = ZoomLevel.Percent;
+			ViewModel.DocumentZoomLevel = ZoomLevel.standard;
 		}
 
 		public void SetZoom(double scale)
@@ -82,7 +82,7 @@ namespace MobileClientXT.Presentation.Views
 			zoomer.ScaleX = scale;
 			zoomer.ScaleY = scale;
 			// Only an exact scale of 1 counts as Original; values near 1 report Percent.
-			ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.Original : ZoomLevel.Percent;
+			ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.original : ZoomLevel.standard;
 
 		}
 
@@ -90,7 +90,7 @@ namespace MobileClientXT.Presentation.Views
 		{
 			zoomer.ScaleX *= scale;
 			zoomer.ScaleY *= scale;
-			ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.Original : ZoomLevel.Percent;
+			ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.original : ZoomLevel.standard;
         }
 
 		public void FitWidthToPresenter()
@@ -104,7 +104,7 @@ namespace MobileClientXT.Presentation.Views
 			// centering uses the old extent.
 			ContentPresenter.UpdateLayout();
 			ContentPresenter.ScrollToHorizontalOffset(ContentPresenter.ScrollableWidth / 2);
-			ViewModel.DocumentZoomLevel = ZoomLevel.FittedWidth;
+			ViewModel.DocumentZoomLevel = ZoomLevel.fitWidth;
 
 		}
 
@@ -123,7 +123,7 @@ namespace MobileClientXT.Presentation.Views
 			ContentPresenter.ScrollToVerticalOffset(ContentPresenter.ScrollableHeight / 2);
 			ContentPresenter.ScrollToHorizontalOffset(ContentPresenter.ScrollableWidth / 2);
 
-			ViewModel.DocumentZoomLevel = ZoomLevel.FittedPage;
+			ViewModel.DocumentZoomLevel = ZoomLevel.fitSize;
 		}
 
 		public void StartStopWait()

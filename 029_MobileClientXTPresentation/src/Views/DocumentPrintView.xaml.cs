@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using MobileClientXT.Applications.Reporting.XtraReport;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Foundation;
@@ -49,14 +48,14 @@ namespace MobileClientXT.Presentation.Views {
                 this.myPdfPanel.ZoomIn();
             else
                 docViewer.IncreaseZoom();
-            ViewModel.DocumentZoomLevel = ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = ZoomLevel.standard;
         }
 
         public void ZoomOut() {
             if(ViewModel.IsPdfPanelVisible)
                 this.myPdfPanel.ZoomOut();
             else docViewer.DecreaseZoom();
-            ViewModel.DocumentZoomLevel = ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = ZoomLevel.standard;
         }
 
         public void SetZoom(double scale) {
@@ -67,7 +66,7 @@ namespace MobileClientXT.Presentation.Views {
 
             SetVerticalOffset(105);
             // Only an exact 1.0 counts as original size. Any other scale is reported as Custom.
-            ViewModel.DocumentZoomLevel = (scale == 1.0) ? ZoomLevel.OriginalSize : ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = (scale == 1.0) ? ZoomLevel.original : ZoomLevel.standard;
         }
 
         public void SetZoomLevel(ZoomLevel zoom) {
@@ -75,13 +74,13 @@ namespace MobileClientXT.Presentation.Views {
             switch (zoom) {
                 default:
                     break;
-                case ZoomLevel.OriginalSize:
+                case ZoomLevel.original:
                     SetZoom(1);
                     break;
-                case ZoomLevel.FitToWidth:
+                case ZoomLevel.fitWidth:
                     FitWidthToPresenter();
                     break;
-                case ZoomLevel.FitToSize:
+                case ZoomLevel.fitSize:
                     FitSizeToPresenter();
                     break;
             }
@@ -91,7 +90,7 @@ namespace MobileClientXT.Presentation.Views {
             docViewer.Zoom = docViewer.Zoom * scale;
 
             SetVerticalOffset(105);
-            ViewModel.DocumentZoomLevel = (scale == 1.0) ? ZoomLevel.OriginalSize : ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = (scale == 1.0) ? ZoomLevel.original : ZoomLevel.standard;
         }
 
         public void FitWidthToPresenter() {
@@ -99,7 +98,7 @@ namespace MobileClientXT.Presentation.Views {
                 this.myPdfPanel.ZoomToWidth();
             else
                 docViewer.FitToWidth();
-            ViewModel.DocumentZoomLevel = ZoomLevel.FitToWidth;
+            ViewModel.DocumentZoomLevel = ZoomLevel.fitWidth;
         }
 
         public void FitSizeToPresenter() {
@@ -107,7 +106,7 @@ namespace MobileClientXT.Presentation.Views {
                 this.myPdfPanel.ZoomToHeight();
             else
                 docViewer.FitToMaxPagesAcross();
-            ViewModel.DocumentZoomLevel = ZoomLevel.FitToSize;
+            ViewModel.DocumentZoomLevel = ZoomLevel.fitSize;
         }
 
         public void SetVerticalOffset(double offset) {

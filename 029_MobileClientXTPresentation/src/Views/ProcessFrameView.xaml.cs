@@ -11,7 +11,6 @@ using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Foundation;
 using MobileClientXT.Presentation.Services;
-using MobileClientXT.UI.Shared.Views;
 
 using Artefact.Animation;
 

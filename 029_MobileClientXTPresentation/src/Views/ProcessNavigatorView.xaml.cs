@@ -8,7 +8,6 @@ using MobileClientXT.Applications.Views;
 using MobileClientXT.Foundation;
 using MobileClientXT.Presentation.Services;
 using MobileClientXT.UI.Shared.Behaviors;
-using MobileClientXT.UI.Shared.Helpers;
 
 namespace MobileClientXT.Presentation.Views
 {

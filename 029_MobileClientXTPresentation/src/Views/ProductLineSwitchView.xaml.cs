@@ -4,12 +4,8 @@ using System.Windows.Controls;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.FbGlobal;
-using MobileClientXT.Persistence.Serialization.Model;
+using static MobileClientXT.Foundation.FbGlobal;
 using MobileClientXT.Presentation.Services;
-using MobileClientXT.ProblemReport;
-using MobileClientXT.Reporting;
-using MobileClientXT.Resources;
 using MobileClientXT.UI.Shared.UIElements;
 
 namespace MobileClientXT.Presentation.Views

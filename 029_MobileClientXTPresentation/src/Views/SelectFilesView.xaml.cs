@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Artefact.Animation;
-using Artefact.Controls;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.ViewTypes;
@@ -187,7 +186,7 @@ namespace MobileClientXT.Presentation.Views
             {
                 // Only available files or images move the directory path; other entries still
                 // become the viewed file below.
-                if (file.Type == DataFileType.File || file.Type == DataFileType.Image)
+                if (file.Type == DataFileType.Standard || file.Type == DataFileType.Image)
                 {
                     if (file.IsAvailable)
                     {
@@ -239,7 +238,7 @@ namespace MobileClientXT.Presentation.Views
             // Only entries that are neither File nor None navigate on double-click.
             if (e.ClickCount == 2 && 
                 ViewModel.SelectedFile != null && 
-                ViewModel.SelectedFile.Type != DataFileType.File && 
+                ViewModel.SelectedFile.Type != DataFileType.Standard && 
                 ViewModel.SelectedFile.Type != DataFileType.None)
             {
                 ViewModel.SelectedDirectory = ViewModel.SelectedFile;   //set directory path

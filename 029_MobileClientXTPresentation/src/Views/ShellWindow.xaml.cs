@@ -19,7 +19,6 @@ using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
 using MobileClientXT.Presentation.Splash;
 using MobileClientXT.Persistence.Services;
-using MobileClientXT.UI.Shared.Utils;
 
 using StatusControl;
 using System.Windows.Controls.Primitives;
@@ -28,12 +27,9 @@ namespace MobileClientXT.Presentation.Views {
 	using WPFLocalizeExtension.Extensions;
 
 	using MahApps.Metro.Controls;
-	using MobileClientXT.Foundation.Utils;
 	using MobileClientXT.Presentation.Services;
 	using MobileClientXT.Domain;
 	using System.Threading;
-	using MobileClientXT.ExtensionInterface.Shared.Services;
-	using MobileClientXT.Applications.ViewModels.PackageTitle;
 
 	[Export(typeof(IShellView))]
 	public partial class ShellWindow : MetroWindow, IShellView {
@@ -250,13 +246,13 @@ namespace MobileClientXT.Presentation.Views {
 			if (BusyDecorator.IsBusyIndicatorShowing)
 				return;
 
-			if (progessIndicatorType == ProgessIndicatorType.General)
+			if (progessIndicatorType == ProgessIndicatorType.PitLoad)
 				this.BusyDecorator.Style = this.FindResource("ProgressLoadingIndicatorStyle") as Style;
 
-			if (progessIndicatorType == ProgessIndicatorType.Storing)
+			if (progessIndicatorType == ProgessIndicatorType.PitStore)
 				this.BusyDecorator.Style = this.FindResource("ProgressStoreIndicatorStyle") as Style;
 
-			if (progessIndicatorType == ProgessIndicatorType.Processing)
+			if (progessIndicatorType == ProgessIndicatorType.PitNew)
 				this.BusyDecorator.Style = this.FindResource("ProgressNewIndicatorStyle") as Style;
 			this.GridBusy.Visibility = Visibility.Visible;
 			this.BusyDecorator.IsBusyIndicatorShowing = true;

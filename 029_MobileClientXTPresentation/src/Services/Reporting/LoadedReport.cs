@@ -1,6 +1,4 @@
 using DevExpress.XtraReports.UI;
-using MobileClientXT.ExtensionInterface.Shared.Report;
-using Common = MobileClientXT.Applications.Common;
 using Domain = MobileClientXT.Domain;
 
 namespace MobileClientXT.Presentation.Services.Reporting

@@ -396,7 +396,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
             foreach (var licensedReportId in licensedReportIds.Distinct())
             {
                 var pluginInstance = pluginManager.FindPermittedPluginInstanceById(licensedReportId);
-                if (pluginInstance != null && pluginInstance.PluginManifest.PluginType == PluginType.Report)
+                if (pluginInstance != null && pluginInstance.PluginManifest.PluginType == PluginType.ptReport)
                 {
                     var manifestStreamInfo = pluginInstance.Files.FirstOrDefault(fi => string.Equals(fi.Item1, REPORT_MANIFEST_FILENAME));
                     if (manifestStreamInfo != null)

@@ -5,7 +5,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
     using System.Drawing.Printing;
     using System.IO;
     using System.Linq;
-    using System.Linq.Dynamic;
+    using System.Linq.Dynamic.Core;
     using System.Runtime.InteropServices;
     using System.Threading.Tasks;
 
@@ -125,7 +125,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
             // clear working sets
             this.stationeryCache.Clear();
 
-            foreach (var pi in this.pluginManager.FindPermittedPluginByType(PluginType.ReportStationery))
+            foreach (var pi in this.pluginManager.FindPermittedPluginByType(PluginType.ptStationery))
             {
                 // When two plugins share an id, the first permitted one wins and the later ones
                 // are never loaded.
@@ -451,7 +451,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
 
                 try
                 {
-                    System.Collections.IEnumerable dataResult = list.Select(stationeryInfo.LinqMapping);
+                    System.Collections.IEnumerable dataResult = list.AsQueryable().Select(stationeryInfo.LinqMapping);
                     foreach (var item in dataResult)
                     {
                         /* NOTE: As soon as new "IQueryable" data has to be
@@ -556,7 +556,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
                 var stationeryPdfError = new PdfSharp.Pdf.PdfDocument();
                 var pageError = stationeryPdfError.AddPage();
                 var gfxError = PdfSharp.Drawing.XGraphics.FromPdfPage(pageError);
-                var font = new PdfSharp.Drawing.XFont("Verdana", 20, PdfSharp.Drawing.XFontStyle.Bold);
+                var font = new PdfSharp.Drawing.XFont("Verdana", 20, PdfSharp.Drawing.XFontStyleEx.Bold);
                 gfxError.DrawString("Interop Error " + ex.Message, font, PdfSharp.Drawing.XBrushes.Black,
                     new PdfSharp.Drawing.XRect(0, 0, (double)pageError.Width, (double)pageError.Height),
                     PdfSharp.Drawing.XStringFormats.Center);

@@ -103,7 +103,7 @@ public partial class BetriebCentralView : UserControl, IBetriebCentralView
         TransitioningContentControl.Content = content;
 
         //Launch MobilProcess
-        ExtensionInterface.Shared.MobilProcessService.SetProcess(ExtensionInterface.Shared.MobilProcessService.MobilProcess.Betrieb, false);
+        ExtensionInterface.Shared.MobilProcessService.SetProcess(ExtensionInterface.Shared.MobilProcessService.MobilProcess.EditBetrieb, false);
     }
 
     /// <summary>Wird vom Framework aufgerufen, wenn der View geschlossen wird.</summary>

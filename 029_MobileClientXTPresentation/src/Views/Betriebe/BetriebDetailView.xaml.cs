@@ -92,9 +92,9 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
             SetLicensedVisibility(GridAusgangsStoffe, LicensedBetriebsDetail.AusgangsStoffe);
 
             // Untergruppen
-            expProbenergebnisse.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Probe) ? Visibility.Visible : Visibility.Collapsed;
-            expKontrollen.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Kontrolle) ? Visibility.Visible : Visibility.Collapsed;
-            expRisikobeurteilungen.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Risikobeurteilung) ? Visibility.Visible : Visibility.Collapsed;
+            expProbenergebnisse.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Probenahmen) ? Visibility.Visible : Visibility.Collapsed;
+            expKontrollen.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Kontrollen) ? Visibility.Visible : Visibility.Collapsed;
+            expRisikobeurteilungen.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Gefaehrdungsbeurteilung) ? Visibility.Visible : Visibility.Collapsed;
             expMassnahmen.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.Massnahmen) ? Visibility.Visible : Visibility.Collapsed;
             expWeitere.Visibility = licenseInfo.IsBetriebsDetailLicensed(LicensedBetriebsDetail.WeitereTaetigkeiten) ? Visibility.Visible : Visibility.Collapsed;
 
@@ -102,7 +102,7 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
             // Breite auf 0 setzen, wenn keiner der Expander sichtbar ist
             ColumnDetailExpanders.Width = ScrollViewerExpanders.FindVisualChildren<Expander>().Any(exp => exp.Visibility == Visibility.Visible) ? new GridLength(1, GridUnitType.Star) : new GridLength(0);
 
-            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.Ready, false);
+            MobilProcessService.SetProcess(MobilProcessService.MobilProcess.None, false);
         }
 
         /// <summary>

@@ -69,7 +69,7 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
 			if (CommonUtils.TransparentProxy == null) {
 				CommonUtils.TransparentProxy = WebRequest.DefaultWebProxy;
 			}
-			if (settings.ProxyUsageProfile == ProxyUsageProfile.UseSystemSettings || settings.ProxyUsageProfile == ProxyUsageProfile.UseSystemSettingsWithStoredCredentials) {
+			if (settings.ProxyUsageProfile == ProxyUsageProfile.puIESetting || settings.ProxyUsageProfile == ProxyUsageProfile.UseSystemSettingsWithStoredCredentials) {
 				//soll Systemeinstellungen übernehmen
 				if (WebRequest.DefaultWebProxy == null) {
 					WebRequest.DefaultWebProxy = CommonUtils.TransparentProxy;
@@ -83,12 +83,12 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
 				}
 				return;
 			}
-			if (settings.ProxyUsageProfile != ProxyUsageProfile.DontUseProxy) {
+			if (settings.ProxyUsageProfile != ProxyUsageProfile.puNoProxy) {
 				// Proxy im Programm setzen
 				WebProxy proxy = null;
 				try {
 					proxy = new WebProxy(settings.ProxyServerAddress, settings.ProxyPort);
-					if (settings.ProxyUsageProfile == ProxyUsageProfile.UseExtraSettingsWithCredentials) {
+					if (settings.ProxyUsageProfile == ProxyUsageProfile.puCustomSettings) {
 						proxy.Credentials = new NetworkCredential {
 							UserName = settings.ProxyAuthUsername,
 							Password = settings.PlainTextProxyPassword,

@@ -78,14 +78,14 @@ namespace MobileClientXT.Presentation.Views.Betriebe
       this.SetIsEnableFilter(this.cbFltFavoriten, this.configurationService.GetLicenseInfo().IsBetriebsFilterLicensed(LicensedBetriebsFilter.Favoriten));
       this.SetIsEnableFilter(this.cbFltUerbwachungsBezirke, this.configurationService.GetLicenseInfo().IsBetriebsFilterLicensed(LicensedBetriebsFilter.Ueberwachungsbezirke));
       // The Aufträge filter is not license-based; it exists only in the Futtermittel domain.
-      this.SetIsEnableFilter(this.cbFltAuftraege, FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel);
+      this.SetIsEnableFilter(this.cbFltAuftraege, FbGlobal.Current == FbGlobal.MobilFachbereich.FM);
       this.SetIsEnableFilter(this.cbPeriod, this.configurationService.GetLicenseInfo().IsBetriebsFilterLicensed(LicensedBetriebsFilter.Termine));
       this.SetIsEnableFilter(this.rbFltBetreiber, this.configurationService.GetLicenseInfo().IsBetriebsFilterLicensed(LicensedBetriebsFilter.Betreiber));
       this.SetIsEnableFilter(this.rbFltNebenbetriebsart, this.configurationService.GetLicenseInfo().IsBetriebsFilterLicensed(LicensedBetriebsFilter.Nebenbetriebsarten) && this.configurationService.GetLicenseInfo().GetFachbereichSettings().IsHauptbetriebsartRelevant());
       // The same radio button is labelled "Nebenbetriebsarten" in Lebensmittel and "Betriebsarten"
       // everywhere else.
       if (this.rbFltNebenbetriebsart.IsVisible)
-        this.rbFltNebenbetriebsart.Content = FbGlobal.Current == FbGlobal.MobilFachbereich.Lebensmittel
+        this.rbFltNebenbetriebsart.Content = FbGlobal.Current == FbGlobal.MobilFachbereich.LM
                         ? (string)new WPFLocalizeExtension.Extensions.LocTextExtension(DICTIONARY, "SucheNebenbetriebsarten").ResolveValue()
                             : (string)new WPFLocalizeExtension.Extensions.LocTextExtension(DICTIONARY, "SucheBetriebsarten").ResolveValue();
       
@@ -146,10 +146,10 @@ namespace MobileClientXT.Presentation.Views.Betriebe
       this.gvBetriebe.SetEnableColumn(this.configurationService.IsKontrolleEnabled(), "LetzterKontrolltermin.FaelligBis");
       this.gvBetriebe.SetEnableColumn(this.configurationService.IsProbenahmeEnabled() || FbGlobal.Current == FbGlobal.MobilFachbereich.Gewerbeaufsicht, "LetzterProbenahmetermin.FaelligBis");
       this.gvBetriebe.SetEnableColumn(this.configurationService.GetLicenseInfo().GetFachbereichSettings().IsHauptbetriebsartRelevant(), "HauptBetriebsArt.BetriebsartenCatalogEntry.Name");
-      this.gvBetriebe.SetEnableColumn(FbGlobal.Current != FbGlobal.MobilFachbereich.Lebensmittel, "Kreis");
-      this.gvBetriebe.SetEnableColumn(FbGlobal.Current != FbGlobal.MobilFachbereich.Lebensmittel, "Kfz");
-      this.gvBetriebe.SetEnableColumn(FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel, "AuftragNummer");
-      this.gvBetriebe.SetEnableColumn(FbGlobal.Current == FbGlobal.MobilFachbereich.Futtermittel, "AuftragProzesscode");
+      this.gvBetriebe.SetEnableColumn(FbGlobal.Current != FbGlobal.MobilFachbereich.LM, "Kreis");
+      this.gvBetriebe.SetEnableColumn(FbGlobal.Current != FbGlobal.MobilFachbereich.LM, "Kfz");
+      this.gvBetriebe.SetEnableColumn(FbGlobal.Current == FbGlobal.MobilFachbereich.FM, "AuftragNummer");
+      this.gvBetriebe.SetEnableColumn(FbGlobal.Current == FbGlobal.MobilFachbereich.FM, "AuftragProzesscode");
 
       // These three columns are driven by the current search mode in SetVisiblityDynamicColumns,
       // so the user may not toggle them in the column dialog.

@@ -100,24 +100,24 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
                 behebungsZeitraumControl.suppressEvents = false;
                 return;
             }
-            behebungsZeitraumControl.dpDate.IsEnabled = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.Datum;
+            behebungsZeitraumControl.dpDate.IsEnabled = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbDatum;
             behebungsZeitraumControl.cbDlUnit.IsEnabled =
-                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.ZeitraumIn;
+                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbZeitraum;
             behebungsZeitraumControl.seFristBis.IsEnabled =
-                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.ZeitraumIn;
-            behebungsZeitraumControl.rbNone.IsChecked = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.None;
+                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbZeitraum;
+            behebungsZeitraumControl.rbNone.IsChecked = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbNone;
             behebungsZeitraumControl.rbUnverz.IsChecked =
-                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.Unverzueglich;
+                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbUnverz;
             behebungsZeitraumControl.rbFristBis.IsChecked =
-                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.ZeitraumIn;
-            behebungsZeitraumControl.rbDate.IsChecked = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.Datum;
+                behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbZeitraum;
+            behebungsZeitraumControl.rbDate.IsChecked = behebungsZeitraumResult.Behebung == KontrollPunktBehebung.kpbDatum;
             behebungsZeitraumControl.dpDate.SelectedDate = behebungsZeitraumResult.BehebungsDatum;
             if (behebungsZeitraumResult.DeadLine != null)
             {
                 // Casts the unit straight to an item index, the reverse of UpdateDeadline. This
                 // only round-trips if Tag through Jahr are 0 to 3 in item order. Any later unit
                 // checks rbUnverz instead.
-                if ((int) behebungsZeitraumResult.DeadLine.Unit <= (int) DeadLineUnit.Jahr)
+                if ((int) behebungsZeitraumResult.DeadLine.Unit <= (int) DeadLineUnit.dluYears)
                 {
                     behebungsZeitraumControl.cbDlUnit.SelectedIndex = (int) behebungsZeitraumResult.DeadLine.Unit;
                 }
@@ -205,13 +205,13 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
             var dl = new DeadLine();
 
             if (this.cbDlUnit.SelectedIndex == 0)
-                dl.Unit = DeadLineUnit.Tag;
+                dl.Unit = DeadLineUnit.dluDays;
             if (this.cbDlUnit.SelectedIndex == 1)
-                dl.Unit = DeadLineUnit.Woche;
+                dl.Unit = DeadLineUnit.dluWeeks;
             if (this.cbDlUnit.SelectedIndex == 2)
-                dl.Unit = DeadLineUnit.Monat;
+                dl.Unit = DeadLineUnit.dluMonths;
             if (this.cbDlUnit.SelectedIndex == 3)
-                dl.Unit = DeadLineUnit.Jahr;
+                dl.Unit = DeadLineUnit.dluYears;
             if (this.seFristBis.Value != null)
                 dl.Value = this.seFristBis.Value.Value;
 
@@ -228,24 +228,24 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
             bool? isChecked1 = this.rbNone.IsChecked;
             // With all buttons unchecked, Behebung keeps its default.
             if (isChecked1.Value)
-                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.None;
+                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.kpbNone;
             bool? isChecked2 = this.rbUnverz.IsChecked;
             if (isChecked2.Value)
             {
-                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.Unverzueglich;
+                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.kpbUnverz;
                 // Unverzueglich replaces the deadline with a fresh one, dropping the spin value
                 // and unit.
                 behebungsZeitraumResult.DeadLine = new DeadLine()
                 {
-                    Unit = DeadLineUnit.Unverzueglich
+                    Unit = DeadLineUnit.dluNow
                 };
             }
             bool? isChecked3 = this.rbFristBis.IsChecked;
             if (isChecked3.Value)
-                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.ZeitraumIn;
+                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.kpbZeitraum;
             bool? isChecked4 = this.rbDate.IsChecked;
             if (isChecked4.Value)
-                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.Datum;
+                behebungsZeitraumResult.Behebung = KontrollPunktBehebung.kpbDatum;
             return behebungsZeitraumResult;
         }
     }

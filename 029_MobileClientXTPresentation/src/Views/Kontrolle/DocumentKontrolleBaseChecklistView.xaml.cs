@@ -732,7 +732,7 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
 		{
 			// An entry counts when it has a validation rule but no value, or when any of its cells
 			// is invalid.
-			FindAndExpandChecklistEntry(false, (ent) => (ent.EntryValidationRule != ChecklistEntryValidationRule.NONE &&
+			FindAndExpandChecklistEntry(false, (ent) => (ent.EntryValidationRule != ChecklistEntryValidationRule.None &&
 				!ent.IsValueSet) || ent.Cells.Any(c => !c.IsValid), ref lastSelectedEntry, false);
 		}
 
@@ -740,7 +740,7 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
 		{
 			// Ein PflichtSoll kann nur vorliegen, wenn a) statische Pflicht und Soll.
 			// b) aktiv nicht abgefüllt wurde
-			FindAndExpandChecklistEntry(true, (ent) => (ent.EntryValidationRule != ChecklistEntryValidationRule.NONE &&
+			FindAndExpandChecklistEntry(true, (ent) => (ent.EntryValidationRule != ChecklistEntryValidationRule.None &&
 				!ent.IsValueSet) || ent.Cells.Any(c => !c.IsValid), ref lastSelectedEntry, true);
 		}
 

@@ -13,7 +13,6 @@ using MobileClientXT.Persistence.Services;
 using MobileClientXT.UI.Shared;
 using MobileClientXT.UI.Shared.Behaviors;
 using MobileClientXT.UI.Shared.UIElements;
-using MobileClientXT.UI.Shared.Debug;
 using Artefact.Animation;
 
 namespace MobileClientXT.Presentation.Views.Kontrolle

@@ -10,7 +10,6 @@ using MobileClientXT.Applications.ViewModels.Kontrolle;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.Presentation.Services;
-using MobileClientXT.Presentation.Views.Risiko;
 using MobileClientXT.UI.Shared.UIElements;
 using MobileClientXT.Domain.Settings;
 using System.Windows.Threading;

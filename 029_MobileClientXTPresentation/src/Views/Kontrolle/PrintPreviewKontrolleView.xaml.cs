@@ -9,11 +9,6 @@ using MobileClientXT.Applications.Views;
 using MobileClientXT.Domain.Reports;
 using MobileClientXT.ExtensionInterface;
 using MobileClientXT.Foundation;
-using MobileClientXT.Foundation.Logging;
-using MobileClientXT.Presentation.Additional.Utils;
-using MobileClientXT.Presentation.Resources.Loc.Util;
-using MobileClientXT.Presentation.Resources.Loc.Views;
-using MobileClientXT.Presentation.Views.Reports;
 using MobileClientXT.UI.Shared.UIElements;
 
 namespace MobileClientXT.Presentation.Views.Kontrolle

@@ -59,8 +59,8 @@ namespace MobileClientXT.Presentation.Views.Pictures
                 return;
             }
 
-            this.usbWatching.WatchForUsbChange(this.HandleDirectoryGone, MobileClientXT.Foundation.UsbTools.UsbEvent.OnDriveRemoved);
-            this.usbWatching.WatchForUsbChange(this.HandleDirectoryRestored, MobileClientXT.Foundation.UsbTools.UsbEvent.OnDriveInserted);
+            this.usbWatching.WatchForUsbChange(this.HandleDirectoryGone, MobileClientXT.Foundation.UsbTools.UsbEvent.Remove);
+            this.usbWatching.WatchForUsbChange(this.HandleDirectoryRestored, MobileClientXT.Foundation.UsbTools.UsbEvent.Create);
             this.ViewModel.UpdateCommands();
         }
 
@@ -71,7 +71,7 @@ namespace MobileClientXT.Presentation.Views.Pictures
         /// <param name="e">EventArgs</param>
         private void UserControlUnloaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.usbWatching.StopUsbWatch(MobileClientXT.Foundation.UsbTools.UsbEvent.All);
+            this.usbWatching.StopUsbWatch(MobileClientXT.Foundation.UsbTools.UsbEvent.Both);
         }
 
         private void TakingPictures(object sender, System.Windows.RoutedEventArgs e)

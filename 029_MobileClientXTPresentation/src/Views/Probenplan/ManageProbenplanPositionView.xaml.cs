@@ -8,7 +8,6 @@ using System.Windows.Input;
 using MobileClientXT.Applications.ViewModels.Probenplan;
 using MobileClientXT.Applications.Views.Probenplan;
 using MobileClientXT.Domain;
-using MobileClientXT.Domain.Survey;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.UI.Shared.Behaviors;

@@ -326,7 +326,7 @@ namespace MobileClientXT.Presentation.Views.Rechtsnormen
                                {
                                    // hasChildren is passed as the negation of HasChildren, which
                                    // is how the repository is called here.
-                                   IEnumerable<RechtsnormTextVerstoss> rtVerstosses = rechtsnormTextRepository.FindRechtsnormTextVerstossByKey(rechtsnormText.Key, hasChildren: !rechtsnormTextRepository.HasChildren(rechtsnormText));
+                                   IEnumerable<RechtsnormTextVerstoss> rtVerstosses = rechtsnormTextRepository.FindRechtsnormTextVerstossByKey(rechtsnormText.Key, includeChilds: !rechtsnormTextRepository.HasChildren(rechtsnormText));
 
                                    if (!string.IsNullOrEmpty(searchText))
                                        rtVerstosses = rtVerstosses.Where(rt => searchText.ContainsWords(rt.KontrollPunkt.Name, true) || searchText.ContainsWords(rt.KontrollPunkt.VerstossText, true));
@@ -365,7 +365,7 @@ namespace MobileClientXT.Presentation.Views.Rechtsnormen
             if (getrechtsnormText != null)
             {
                 LoadVerweiseAsync(getrechtsnormText, l => ViewModel.VerweisAufListe = l,
-                    VerweisKeyField.Source);
+                    VerweisKeyField.vkSource);
 
                 LoadVerweiseAsync(getrechtsnormText,
                     (l) =>
@@ -375,7 +375,7 @@ namespace MobileClientXT.Presentation.Views.Rechtsnormen
                         ViewModel.VerweisVonListe = l.Where(rv => !rv.IsOwi).ToList();
                         ViewModel.RechtsfolgeListe = l.Where(rv => rv.IsOwi).ToList();
                     }
-                    , VerweisKeyField.Dest);
+                    , VerweisKeyField.vkDest);
             }
         }
 
@@ -384,7 +384,7 @@ namespace MobileClientXT.Presentation.Views.Rechtsnormen
             RunAsyncAndUpdateUi(() =>
             {
                 List<string> irrelevantDueToEmptyKeys;
-                List<RechtsnormTextVerweis> destRtVerweise = rechtsnormTextRepository.FindRechtsnormTextVerweisByKey(rechtsnormText.Key, hasChildren: !rechtsnormTextRepository.HasChildren(rechtsnormText), missingMatches: out irrelevantDueToEmptyKeys, verweisKeyField: vk);
+                List<RechtsnormTextVerweis> destRtVerweise = rechtsnormTextRepository.FindRechtsnormTextVerweisByKey(rechtsnormText.Key, includeChilds: !rechtsnormTextRepository.HasChildren(rechtsnormText), missingLinks: out irrelevantDueToEmptyKeys, keyField: vk);
                 if (irrelevantDueToEmptyKeys.Count > 0)
                 {
                    logger.Warn("Verweisziele (SOURCE->DEST) nicht gefunden: " + string.Join("; ", irrelevantDueToEmptyKeys));

@@ -56,21 +56,21 @@ namespace MobileClientXT.Presentation.Views.Risikobeurteilung
         {
             zoomer.ScaleX = zoomer.ScaleX*1.1;
             zoomer.ScaleY = zoomer.ScaleY*1.1;
-            ViewModel.DocumentZoomLevel = ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = ZoomLevel.standard;
         }
 
         public void ZoomOut()
         {
             zoomer.ScaleX = zoomer.ScaleX *0.9;
             zoomer.ScaleY = zoomer.ScaleY *0.9;
-            ViewModel.DocumentZoomLevel = ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = ZoomLevel.standard;
         }
 
         public void SetZoom(double scale)
         {
             zoomer.ScaleX = scale;
             zoomer.ScaleY = scale;
-            ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.Hundretpercent : ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.original : ZoomLevel.standard;
         }
 
         /// <summary>
@@ -82,13 +82,13 @@ namespace MobileClientXT.Presentation.Views.Risikobeurteilung
             var zoomLevel = (ZoomLevel) zoom;
             switch (zoomLevel)
             {
-                case ZoomLevel.FitSize:
+                case ZoomLevel.fitSize:
                     FitSizeToPresenter();
                     break;
-                case ZoomLevel.FitWidth:
+                case ZoomLevel.fitWidth:
                     FitWidthToPresenter();
                     break;
-                case ZoomLevel.Hundretpercent:
+                case ZoomLevel.original:
                     SetZoom(1);
                     break;
             }
@@ -102,7 +102,7 @@ namespace MobileClientXT.Presentation.Views.Risikobeurteilung
         {
             zoomer.ScaleX *= scale;
             zoomer.ScaleY *= scale;
-            ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.Hundretpercent : ZoomLevel.Custom;
+            ViewModel.DocumentZoomLevel = scale == 1 ? ZoomLevel.original : ZoomLevel.standard;
         }
 
         public void FitWidthToPresenter()
@@ -113,7 +113,7 @@ namespace MobileClientXT.Presentation.Views.Risikobeurteilung
             zoomer.ScaleX = ratio;
             zoomer.ScaleY = ratio;
             scrollChecklist.UpdateLayout();
-            ViewModel.DocumentZoomLevel = ZoomLevel.FitWidth;
+            ViewModel.DocumentZoomLevel = ZoomLevel.fitWidth;
         }
 
         public void FitSizeToPresenter()
@@ -129,7 +129,7 @@ namespace MobileClientXT.Presentation.Views.Risikobeurteilung
             zoomer.ScaleX = ratio;
             zoomer.ScaleY = ratio;
             scrollChecklist.UpdateLayout();
-            ViewModel.DocumentZoomLevel = ZoomLevel.FitSize;
+            ViewModel.DocumentZoomLevel = ZoomLevel.fitSize;
         }
 
         /// <summary>

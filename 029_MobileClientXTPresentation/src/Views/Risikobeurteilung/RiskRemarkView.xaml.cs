@@ -6,8 +6,6 @@ using MobileClientXT.Applications.Views.Risikobeurteilung;
 using MobileClientXT.Persistence.Services;
 using System.Windows.Threading;
 using System.Globalization;
-using MobileClientXT.UI.Shared.ApplicationUtils;
-using MobileClientXT.Resources;
 
 namespace MobileClientXT.Presentation.Views.Risikobeurteilung
 {

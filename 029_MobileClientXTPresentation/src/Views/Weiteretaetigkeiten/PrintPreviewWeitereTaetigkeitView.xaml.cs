@@ -166,7 +166,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                 var wp = new WrapPanel();
                 switch (tags.FirstOrDefault().Type)
                 {
-                    case OptionType.Checkbox:
+                    case OptionType.CheckBoxed:
                         {
                             wp.Orientation = Orientation.Horizontal;
                             foreach (var rit in tags)
@@ -193,7 +193,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                             }
                             break;
                         }
-                    case OptionType.Radiobuttonlist:
+                    case OptionType.RadioBoxed:
                         {
                             wp.Orientation = Orientation.Horizontal;
                             Style radioButtonStyle = (Style)this.FindResource("CustomRadioButton");
@@ -229,7 +229,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                             }
                             break;
                         }
-                    case OptionType.Text:
+                    case OptionType.InputField:
                         {
                             wp.Orientation = Orientation.Horizontal;
 
@@ -300,7 +300,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                 return;
             }
             var rit = GetStoredReportInfoTag(rb.Name, true);
-            rit.Type = OptionType.Radiobuttonlist;
+            rit.Type = OptionType.RadioBoxed;
             // "checked" marks a selected option and null marks a cleared one. The Unchecked event
             // takes the same path, so the option that loses the selection is reset.
             rit.Value = rb.IsChecked.GetValueOrDefault() && rb.IsChecked.HasValue ? "checked" : null;
@@ -314,7 +314,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                 return;
             }
             var rit = GetStoredReportInfoTag(tb.Name, true);
-            rit.Type = OptionType.Text;
+            rit.Type = OptionType.InputField;
             // Empty text is stored as null, so it reads the same as an option that was never set.
             rit.Value = String.IsNullOrEmpty(tb.Text) ? null : tb.Text;
         }
@@ -327,7 +327,7 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
                 return;
             }
             var rit = GetStoredReportInfoTag(cb.Name, true);
-            rit.Type = OptionType.Checkbox;
+            rit.Type = OptionType.CheckBoxed;
             rit.Value = cb.IsChecked.GetValueOrDefault() && cb.IsChecked.HasValue ? "checked" : null;
         }
 
