@@ -39,5 +39,7 @@ namespace MobileClientXT.Foundation
         public static System.Collections.Generic.IEnumerable<T> FindVisualChildren<T>(this DependencyObject depObj) where T : DependencyObject => UIUtils.FindVisualChildren<T>(depObj);
 
         public static bool IsMouseOverTarget(this Visual target, Func<IInputElement, System.Windows.Point> getPosition) => UIUtils.IsMouseOverTarget(target, getPosition);
+
+        public static int SetChildren<T>(this DependencyObject parent, Action<T> actOnChild) where T : DependencyObject => UIUtils.SetChildren<T>(parent, actOnChild);
     }
 }

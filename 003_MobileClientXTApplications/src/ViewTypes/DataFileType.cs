@@ -12,6 +12,8 @@ namespace MobileClientXT.Applications.ViewTypes
         Parent,
         GoUp,
         Drive,
-        Favorit
+        Favorit,
+        Image,
+        None
       }
 }

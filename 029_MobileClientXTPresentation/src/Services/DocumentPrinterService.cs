@@ -337,7 +337,7 @@ namespace MobileClientXT.Presentation.Services
             // draws the first preview.
             printerSelectionViewModel.SelectedPrinter = printerSelectionViewModel.Printers.FirstOrDefault(prt => prt.Name == defaultPrinter) ?? printerSelectionViewModel.Printers.FirstOrDefault();
 
-            printerSelectionViewModel.NumberOfCopies = (int)numberOfCopies;
+            printerSelectionViewModel.NumberOfCopies = numberOfCopies;
             printerSelectionViewModel.FromPage = 1;
             printerSelectionViewModel.ToPage = currentPdfDocument.PageCount;
             printerSelectionViewModel.MaxPages = currentPdfDocument.PageCount;

@@ -18,7 +18,7 @@ namespace MobileClientXT.UI.Shared.UIElements
                 new PropertyMetadata(false, (d, e) => ((ModalContentPresenter)d).OnIsModalChanged((bool)e.NewValue)));
 
         public static readonly DependencyProperty ModalContentProperty =
-            DependencyProperty.Register("ModalContent", typeof(object), typeof(ModalContentPresenter), new PropertyMetadata(null));
+            DependencyProperty.Register("ModalContent", typeof(UIElement), typeof(ModalContentPresenter), new PropertyMetadata(null));
 
         public static readonly RoutedEvent ModalContentShownEvent =
             EventManager.RegisterRoutedEvent("ModalContentShown", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ModalContentPresenter));
@@ -48,9 +48,9 @@ namespace MobileClientXT.UI.Shared.UIElements
             set { SetValue(IsModalProperty, value); }
         }
 
-        public object ModalContent
+        public UIElement ModalContent
         {
-            get { return GetValue(ModalContentProperty); }
+            get { return (UIElement)GetValue(ModalContentProperty); }
             set { SetValue(ModalContentProperty, value); }
         }
 

@@ -13,7 +13,7 @@ namespace MobileClientXT.UI.Shared.UIElements
     public class SpinEdit : UserControl
     {
         public static readonly DependencyProperty ValueProperty =
-            DependencyProperty.Register("Value", typeof(double), typeof(SpinEdit),
+            DependencyProperty.Register("Value", typeof(double?), typeof(SpinEdit),
                 new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged, CoerceValue));
 
         public static readonly DependencyProperty MinValueProperty =
@@ -53,9 +53,9 @@ namespace MobileClientXT.UI.Shared.UIElements
 
         public event EventHandler ValueChanged;
 
-        public double Value
+        public double? Value
         {
-            get { return (double)GetValue(ValueProperty); }
+            get { return (double?)GetValue(ValueProperty); }
             set { SetValue(ValueProperty, value); }
         }
 
@@ -79,14 +79,15 @@ namespace MobileClientXT.UI.Shared.UIElements
             textBox.Text = FormatValue(Value);
         }
 
-        private static string FormatValue(double value)
+        private static string FormatValue(double? value)
         {
-            return value.ToString(CultureInfo.CurrentCulture);
+            return value?.ToString(CultureInfo.CurrentCulture) ?? string.Empty;
         }
 
         private static object CoerceValue(DependencyObject d, object baseValue)
         {
             var spinEdit = (SpinEdit)d;
+            if (baseValue == null) return null;
             return Math.Max(spinEdit.MinValue, Math.Min(spinEdit.MaxValue, (double)baseValue));
         }
 
@@ -98,7 +99,7 @@ namespace MobileClientXT.UI.Shared.UIElements
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var spinEdit = (SpinEdit)d;
-            spinEdit.textBox.Text = FormatValue((double)e.NewValue);
+            spinEdit.textBox.Text = FormatValue((double?)e.NewValue);
             spinEdit.ValueChanged?.Invoke(spinEdit, EventArgs.Empty);
         }
     }
