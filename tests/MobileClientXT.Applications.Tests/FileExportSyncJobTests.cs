@@ -1,9 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using MobileClientXT.Applications.Services.SyncJobs;
 using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
+using MobileClientXT.Foundation;
 using Xunit;
 
 namespace MobileClientXT.Applications.Tests
@@ -17,17 +20,18 @@ namespace MobileClientXT.Applications.Tests
         [Fact]
         public void File_export_without_export_directory_fails_with_the_reason()
         {
-            using (var services = new ServicesFixture(false))
+            using (var services = new ServicesFixture(true))
             {
-                var settings = new SyncSettings { ExportDirectory = Path.Combine(Path.GetTempPath(), "mcxt-no-export-" + Guid.NewGuid().ToString("N")) };
-                var job = new SyncJobExportRiskAssessmentResultFile(services.Container, settings, new UserSettings(), null);
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessRiskAssessment } });
+                var userSettings = new UserSettings { SyncSettings = new SyncSettings { ExportDirectory = Path.Combine(Path.GetTempPath(), "mcxt-no-export-" + Guid.NewGuid().ToString("N")) } };
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportRiskAssessmentResultFile>().Single();
 
                 var result = (FileSyncJobResult)job.DoSyncJob(new BackgroundWorker { WorkerReportsProgress = true }, DateTime.Now);
 
                 Assert.False(result.IsSuccessful);
                 Assert.Equal(FileSyncFault.UnknowError, result.FileSyncFault);
                 Assert.Equal("Exportverzeichnis noch nicht angegeben", result.CustomFaultMessage);
-                Assert.False(Directory.Exists(settings.ExportDirectory));
+                Assert.False(Directory.Exists(userSettings.SyncSettings.ExportDirectory));
             }
         }
     }

@@ -18,9 +18,16 @@ namespace MobileClientXT.Tests.Shared
     {
         public static CompositionContainer Create(Action<CompositionBatch> addExports = null)
         {
+            return Create(new AggregateCatalog(), addExports);
+        }
+
+        /// <summary>The persistence part beside the given other parts of the program.</summary>
+        public static CompositionContainer Create(AggregateCatalog otherParts, Action<CompositionBatch> addExports)
+        {
             var profileManagerContract = AttributedModelServices.GetContractName(typeof(IDataBaseProfileManager));
-            var container = new CompositionContainer(new FilteredCatalog(new AssemblyCatalog(typeof(IBetriebRepository).Assembly),
+            otherParts.Catalogs.Add(new FilteredCatalog(new AssemblyCatalog(typeof(IBetriebRepository).Assembly),
                 part => part.ExportDefinitions.All(e => e.ContractName != profileManagerContract)));
+            var container = new CompositionContainer(otherParts);
             var batch = new CompositionBatch();
             batch.AddExportedValue(container);
             var mapping = container.GetExportedValue<DBMappingServiceIBatis>();
