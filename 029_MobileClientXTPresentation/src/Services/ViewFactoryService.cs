@@ -34,8 +34,9 @@ namespace MobileClientXT.Presentation.Services
 
         /// <summary>
         /// Creates the view model together with its view: the view model's constructor names the view
-        /// interface first; the view is the class of this assembly implementing it. All other constructor
-        /// parameters of both are taken from the container.
+        /// interface first; the view is the class of this assembly implementing it, and where several do, the one
+        /// named like the view model (XViewModel: XView or XWindow). All other constructor parameters of both are
+        /// taken from the container.
         /// </summary>
         public TViewModelClass CreateViewWithViewModel<TViewModelClass>() where TViewModelClass : ViewModel
         {
@@ -43,8 +44,10 @@ namespace MobileClientXT.Presentation.Services
                 .OrderByDescending(c => c.GetCustomAttributes(typeof(ImportingConstructorAttribute), false).Any())
                 .First();
             var viewInterface = viewModelConstructor.GetParameters().First().ParameterType;
-            var viewType = typeof(ViewFactoryService).Assembly.GetTypes()
-                .FirstOrDefault(t => t.IsClass && !t.IsAbstract && viewInterface.IsAssignableFrom(t));
+            var viewTypes = typeof(ViewFactoryService).Assembly.GetTypes()
+                .Where(t => t.IsClass && !t.IsAbstract && viewInterface.IsAssignableFrom(t)).ToList();
+            var viewName = typeof(TViewModelClass).Name.Replace("ViewModel", "");
+            var viewType = viewTypes.Count == 1 ? viewTypes[0] : viewTypes.FirstOrDefault(t => t.Name == viewName + "View" || t.Name == viewName + "Window");
             if (viewType == null)
             {
                 throw new NotSupportedException(string.Format("No view implements {0} for the ViewModel Class {1}", viewInterface.Name, typeof(TViewModelClass).Name));
