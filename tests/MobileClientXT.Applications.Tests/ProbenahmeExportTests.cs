@@ -1,0 +1,122 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using MobileClientXT.Applications.Services.SyncJobs;
+using MobileClientXT.Applications.Services.SyncJobs.Export;
+using MobileClientXT.Domain;
+using MobileClientXT.Domain.Catalogs;
+using MobileClientXT.Domain.External;
+using MobileClientXT.Domain.External.Generated;
+using MobileClientXT.Domain.Settings;
+using MobileClientXT.Domain.Sync;
+using MobileClientXT.Foundation;
+using MobileClientXT.Persistence.Repositories;
+using Xunit;
+
+namespace MobileClientXT.Applications.Tests
+{
+    /// <summary>
+    /// The Probenahme file exports as the program runs them: a stored sample ready for sending is written by its
+    /// job, one file per sample, through ExportProcessorProbenahme, and set TRANSMITTED.
+    /// </summary>
+    public class ProbenahmeExportTests
+    {
+        private static readonly LicensedProcessBundle[] Sampling = { LicensedProcessBundle.ProzessSampling };
+
+        [Fact]
+        public void Lm_Hygiene_and_Nrkp_samples_are_written_to_their_files()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = Sampling, HygProbenahmeForm = "hygftNI", NrkpProbenahmeForm = "nrkp" });
+                var betrieb = NewBetrieb(services);
+                var lm = new LmProbenahme { Betrieb = betrieb, Nummer = "LM-2024-7", StartTime = new DateTime(2024, 5, 6, 9, 30, 0) };
+                var hyg = new HygProbenahme { Betrieb = betrieb, Nummer = "HYG-2024-8", StartTime = new DateTime(2024, 5, 7, 10, 0, 0) };
+                var nrkp = new NrkpProbenahme { Betrieb = betrieb, Nummer = "NRKP-2024-9", StartTime = new DateTime(2024, 5, 8, 11, 0, 0) };
+                services.Get<ILmProbenahmeRepository>().Store(lm);
+                services.Get<IHygProbenahmeRepository>().Store(hyg);
+                services.Get<INrkpProbenahmeRepository>().Store(nrkp);
+                var userSettings = NewUserSettings(services);
+                var jobs = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings);
+
+                var lmRequest = RunAndReadBack(jobs.OfType<SyncJobExportProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "LM-PROBENAHME", "LmProbenahme").probenahmeLmInstance.Single();
+                var hygRequest = RunAndReadBack(jobs.OfType<SyncJobExportHygieneProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "HYG-PROBENAHME", "LmProbenahme").probenahmeHygInstance.Single();
+                var nrkpRequest = RunAndReadBack(jobs.OfType<SyncJobExportNrkpProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "NRKP-PROBENAHME", "LmProbenahme").probenahmeNrkpInstance.Single();
+
+                AssertSample(lm, lmRequest.meta, lmRequest.data.probendaten, lmRequest.data);
+                AssertSample(hyg, hygRequest.meta, hygRequest.data.probendaten, hygRequest.data);
+                AssertSample(nrkp, nrkpRequest.meta, nrkpRequest.data.probendaten, nrkpRequest.data);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<ILmProbenahmeRepository>().FindById(lm.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Fm_sample_is_written_to_its_file()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
+            {
+                services.BeginBehindLicenceCheck(new FmFachbereichSettings { LicensedProcessBundles = Sampling });
+                var fm = new FmProbenahme { Betrieb = NewBetrieb(services), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
+                services.Get<IFmProbenahmeRepository>().Store(fm);
+                var userSettings = NewUserSettings(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportProbenahmeFile>().Single();
+
+                var fmRequest = RunAndReadBack(job, userSettings.SyncSettings.ExportDirectory, "FM-PROBENAHME", "FmProbenahme").probenahmeFmInstance.Single();
+
+                AssertSample(fm, fmRequest.meta, fmRequest.data.probendaten, fmRequest.data);
+            }
+        }
+
+        [Fact]
+        public void Hygiene_export_gives_its_fault_result_when_LM_is_no_longer_active()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = Sampling, HygProbenahmeForm = "hygftNI" });
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(NewUserSettings(services)).OfType<SyncJobExportHygieneProbenahmeFile>().Single();
+
+                using (new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
+                {
+                    var result = job.DoSyncJob(new BackgroundWorker { WorkerReportsProgress = true }, DateTime.Now);
+
+                    Assert.IsType<FatalErrorSyncJobResult>(result);
+                    Assert.Equal("Service not Available (20151030135629)", result.CustomFaultMessage);
+                }
+            }
+        }
+
+        private static Betrieb NewBetrieb(ServicesFixture services)
+        {
+            var jahresUmsatz = new JahresUmsatzCatalogEntry { Code = "2", Name = "bis 2 Mio. EUR", ExternalId = 2 };
+            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
+            var betrieb = new Betrieb { Bezeichnung = "Probenbetrieb", Ort = "Musterstadt", ExternalId = "4711", JahresUmsatz = jahresUmsatz };
+            services.Get<IBetriebRepository>().Store(betrieb);
+            return betrieb;
+        }
+
+        private static UserSettings NewUserSettings(ServicesFixture services)
+        {
+            return new UserSettings { SyncSettings = new SyncSettings { ExportDirectory = Directory.CreateDirectory(Path.Combine(services.Folder, "export")).FullName } };
+        }
+
+        /// <summary>Runs the job, then reads back the one file it wrote, which must start with the import instruction.</summary>
+        private static EntityContainerProbenahme RunAndReadBack(AbstractFileExportSyncJob job, string exportDirectory, string prefix, string importIdentifier)
+        {
+            var result = (FileSyncJobResult)job.DoSyncJob(new BackgroundWorker { WorkerReportsProgress = true }, DateTime.Now);
+
+            Assert.True(result.IsSuccessful);
+            var file = Directory.GetFiles(exportDirectory, prefix + "-*.xml").Single();
+            Assert.Contains("<?unifiedImportRequest context=\"MOBIL\" importIdentifier=\"" + importIdentifier + "\"", File.ReadAllText(file));
+            return AdvancedSerializationService<EntityContainerProbenahme>.LoadFromFile(file);
+        }
+
+        private static void AssertSample(ProbenahmeBase sample, taetigkeitMetaType meta, probendatenBaseType probendaten, probenahmeBaseType data)
+        {
+            Assert.Equal(sample.Id, meta.instanceID);
+            Assert.Equal(sample.Betrieb.ExternalId, meta.establishmentID);
+            Assert.Equal(sample.Nummer, probendaten.probenummer.Item);
+            Assert.Equal(sample.StartTime, data.probenahme.datum);
+        }
+    }
+}
