@@ -36,7 +36,7 @@ namespace IBatisNet.Tests
 
             var bert = db.Mapper.QueryForObject<Person>("getPersons", new Dictionary<string, object> { { "tableName", "PERSONS" }, { "id", "2" } });
             Assert.False(bert.Active);
-            Assert.Null(bert.Owner);
+            Assert.Null(bert.Owner.Id);
             Assert.Equal(3, db.Mapper.QueryForObject<int>("countPersons", null));
         }
 

@@ -24,6 +24,7 @@ namespace MobileClientXT.Persistence.EF.Tests
             Directory.CreateDirectory(Folder);
             CommonUtils.CommandLine_UserDirectory = Folder;
             Container = PersistenceComposition.Create();
+            FbGlobal.Current = FbGlobal.MobilFachbereich.LM;
             Container.GetExportedValue<IDataBaseProfileManager>().SwitchTo("LM", Folder, true);
         }
 

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using FirebirdSql.Data.FirebirdClient;
 using MobileClientXT.Persistence.DBProfile;
 using MobileClientXT.Domain.Settings;
+using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.Tests.Shared;
@@ -30,6 +31,7 @@ namespace MobileClientXT.Persistence.Tests
                 Environment.SetEnvironmentVariable("FIREBIRD_LOCK", Directory.CreateDirectory(Path.Combine(Folder, "lock")).FullName);
 
             Container = PersistenceComposition.Create();
+            FbGlobal.Current = FbGlobal.MobilFachbereich.LM;
             Container.GetExportedValue<IDataBaseProfileManager>().SwitchTo("LM", Folder, true);
         }
 

@@ -305,6 +305,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
             {
                 var betrieb = editBetriebViewModel.BindToModel(editBetrieb);
                 betrieb.State = MutableState.Modified;
+                betrieb.IsBetriebDatenChanged = true;
                 betriebRepository.Store(betrieb);
                 // Only touched departments are written; a reorder or toggle must set Touched, or
                 // the change is lost.

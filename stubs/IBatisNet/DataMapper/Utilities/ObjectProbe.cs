@@ -79,7 +79,7 @@ namespace IBatisNet.DataMapper.Utilities
             return true;
         }
 
-        /// <summary>Sets the value at the path; creates null objects on the way (not for a null value).</summary>
+        /// <summary>Sets the value at the path; creates null objects on the way, for a null value too (as iBATIS does).</summary>
         public static void SetValue(object root, string path, object value)
         {
             string[] parts = path.Split('.');
@@ -90,8 +90,6 @@ namespace IBatisNet.DataMapper.Utilities
                 object next = GetMember(member, target);
                 if (next == null)
                 {
-                    if (value == null)
-                        return;
                     next = Activator.CreateInstance(MemberType(member));
                     SetMember(member, target, next);
                 }

@@ -525,11 +525,11 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme
             // returned without throwing.
             DomainTypeHelper.SetTransferableState(SourceTableName, obj, state, stateText);
 
-            // Only the move to Transmitted is logged as Sent; setting that state twice creates two
-            // history entries.
+            // Only the move to Transmitted is logged, with the sample's own kind; setting that state
+            // twice creates two history entries.
             if (state == MutableState.TRANSMITTED)
             {
-                CreateTaetigkeitHistory(obj, TaetigkeitType.ltLmProbenahme);
+                ((IBasicTaetigkeitRepository<TProbenahmeType>)this).CreateTaetigkeitHistory(obj);
             }
         }
 
