@@ -6,8 +6,8 @@ using MobileClientXT.Domain.External.Generated;
 namespace MobileClientXT.Domain.External
 {
     /// <summary>
-    /// The three lists are written in Order 1 to 3, so all food plan elements precede meat plan
-    /// elements, which precede NRKP plan elements.
+    /// The four lists are written in Order 1 to 4, so all food plan elements precede meat plan
+    /// elements, which precede NRKP plan elements, which precede hygiene plan elements.
     /// </summary>
     [Serializable]
     [XmlType(Namespace = "http://www.galsania.de/schemas")]
@@ -23,6 +23,8 @@ namespace MobileClientXT.Domain.External
         private List<probenplanFmType> instanceFieldFm;
 
         private List<probenplanNrkpType> instanceFieldNrkp;
+
+        private List<probenplanHygType> instanceFieldHyg;
 
         [XmlElement(Order = 1)]
         public List<probenplanLmType> probenplanLm
@@ -43,6 +45,13 @@ namespace MobileClientXT.Domain.External
         {
             get { return this.instanceFieldNrkp; }
             set { this.instanceFieldNrkp = value; }
+        }
+
+        [XmlElement(Order = 4)]
+        public List<probenplanHygType> probenplanHyg
+        {
+            get { return this.instanceFieldHyg; }
+            set { this.instanceFieldHyg = value; }
         }
     }
 

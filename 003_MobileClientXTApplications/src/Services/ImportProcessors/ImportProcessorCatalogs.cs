@@ -7,6 +7,7 @@ using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Persistence.Repositories.Ibatis;
 using NLog;
 
 namespace MobileClientXT.Applications.Services.ImportProcessors
@@ -59,6 +60,32 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 
         public override void FinalizeProcessor(SyncJobResult result)
         {
+        }
+
+        #endregion
+
+        #region Import
+
+        /// <summary>
+        /// Stores one catalog entry as T; an entry already stored (found in the cache that
+        /// InitializeCache(typeof(T)) built) is updated, an entry flagged deleted is removed.
+        /// </summary>
+        public void ImportEntity<T>(basisEintragType eintrag) where T : CommonCatalogEntry, new()
+        {
+            var key = catalogEntryRepository.GetFieldForExternalIdentification<T>() == FieldForExternalIdentificationType.efCode ? eintrag.code : eintrag.sid.ToString();
+            string id;
+            externalIdToRealIdMap.TryGetValue(key, out id);
+            var entry = new T { Id = id, ExternalId = eintrag.sid, Name = eintrag.name, ShortName = eintrag.name_kurz, Code = eintrag.code, Position = eintrag.lfdnr, Auswahl = !eintrag.auswahlSpecified || eintrag.auswahl };
+            if (!eintrag.deleted)
+            {
+                catalogEntryRepository.Store(entry);
+                externalIdToRealIdMap[key] = entry.Id;
+            }
+            else if (id != null)
+            {
+                catalogEntryRepository.Delete(entry);
+                externalIdToRealIdMap.Remove(key);
+            }
         }
 
         #endregion

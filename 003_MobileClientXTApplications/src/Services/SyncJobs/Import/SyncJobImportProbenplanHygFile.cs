@@ -50,9 +50,8 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             importOrderOptimizer.SignatureCheckXpath = "//entityContainer/probenplanHyg";
             importOrderOptimizer.TimestampXpath = "//entityContainer/meta/timestamp";
 
-            // The files are chosen by the probenplanHyg signature, but the selector reads
-            // probenplanNrkp entries.
-            result = DoFileImport(b, lastSync, (s, worker, arg3, arg4) => DoImportInternal(s, worker, arg3, arg4, plan => plan.probenplanNrkp.ToList<probenplanBaseType>()), importOrderOptimizer, "", ImportProcessorProbenplan);
+            // The selector reads the Hyg entries, which match the signature checked above.
+            result = DoFileImport(b, lastSync, (s, worker, arg3, arg4) => DoImportInternal(s, worker, arg3, arg4, plan => plan.probenplanHyg.ToList<probenplanBaseType>()), importOrderOptimizer, "", ImportProcessorProbenplan);
 
             // Deletes every stored Hyg entry that was not imported in this run. If no file was
             // imported, excludeList is empty.
