@@ -1,11 +1,15 @@
 using System;
 using System.ComponentModel;
+using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using MobileClientXT.Applications.Services.SyncJobs;
+using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Applications.Services.SyncJobs.Import;
 using MobileClientXT.Applications.Services.SyncJobs.ImportOrder;
+using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
+using MobileClientXT.Domain.External;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.ExtensionInterface.Shared;
@@ -178,6 +182,180 @@ namespace MobileClientXT.Applications.Tests
                     CommonUtils.CommandLine_UserDirectory = userDirectory;
                     CommonUtils.SetExternalTime(null);
                 }
+            }
+        }
+
+        #endregion
+
+        #region Exports
+
+        private static UserSettings ExportTo(ServicesFixture services)
+        {
+            return new UserSettings { SyncSettings = new SyncSettings { ExportDirectory = Directory.CreateDirectory(Path.Combine(services.Folder, "export")).FullName } };
+        }
+
+        /// <summary>The one file written for the record, read back through its container.</summary>
+        private static TContainer Exported<TContainer>(UserSettings userSettings, string prefix, string id)
+        {
+            var file = Directory.GetFiles(userSettings.SyncSettings.ExportDirectory, prefix + "-" + id + "-*.xml").Single();
+            Assert.Contains("<?unifiedImportRequest context=\"MOBIL\" importIdentifier=", File.ReadAllText(file));
+            return AdvancedSerializationService<TContainer>.LoadFromFile(file);
+        }
+
+        /// <summary>
+        /// A Betrieb with a Jahresumsatz: the Betrieb repository reads an LM Betrieb's Jahresumsatz through the
+        /// reference the SQL map fills, which it does not yet make for an empty column.
+        /// </summary>
+        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
+        {
+            var umsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "U1", ExternalId = 501 };
+            services.Get<ICatalogEntryRepository>().Store(umsatz);
+            var betrieb = new Betrieb { Bezeichnung = "Metzgerei Lindenhof", Ort = "Musterstadt", ExternalId = "B-17", State = state, IsBetriebDatenChanged = true, JahresUmsatz = umsatz };
+            services.Get<IBetriebRepository>().Store(betrieb);
+            return betrieb;
+        }
+
+        [Fact]
+        public void Betrieb_is_exported_to_a_file_and_set_transmitted()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var betrieb = NewBetrieb(services, MutableState.OPEN);
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportBetriebeFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = Exported<EntityContainerBetriebe>(userSettings, "BETRIEB", betrieb.Id).data.Single();
+                Assert.Equal("B-17", exported.id);
+                Assert.Equal("Metzgerei Lindenhof", exported.bezeichnung);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IBetriebRepository>().FindById(betrieb.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Betriebsbesuch_is_exported_to_a_file_and_set_transmitted()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var besuch = new BetriebsBesuch { Name = "Besuch Lindenhof", Betrieb = NewBetrieb(services), Account = new Account(), StartTime = new DateTime(2024, 5, 2, 9, 0, 0) };
+                var repository = services.Get<IBetriebsBesuchRepository>();
+                repository.Store(besuch);
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportBetriebsBesuchFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = Exported<EntityContainerBetriebsBesuch>(userSettings, "BETRIEBS-BESUCH", besuch.Id).betriebsbesuchInstance;
+                Assert.Equal("B-17", exported.meta.establishmentID);
+                Assert.Equal("Besuch Lindenhof", exported.meta.caption);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(besuch.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Weitere_Taetigkeit_is_exported_to_a_file_and_set_transmitted()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessOtherActivity } });
+                var art = new WeitereTaetigkeitsArtenCatalogEntry { Name = "Beratung", Code = "BER", ExternalId = 311 };
+                services.Get<ICatalogEntryRepository>().Store(art);
+                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), WeitereTaetigkeitArt = art, StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Aktenzeichen = "AZ-9" };
+                var repository = services.Get<IWeitereTaetigkeitRepository>();
+                repository.Store(taetigkeit);
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportWeitereTaetigkeitFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = Exported<EntityContainerWeitereTaetigkeit>(userSettings, "WEITERE_TAETIGKEIT", taetigkeit.Id).weitereTaetigkeitInstance;
+                Assert.Equal("AZ-9", exported.data.aktenzeichen);
+                Assert.Equal(311, exported.data.taetigkeitsArt.sid);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(taetigkeit.Id, null).State);
+            }
+        }
+
+        /// <summary>The program never offers this job (CanRunSyncJob is false); run as it is written, it exports the file with its owner's Betrieb.</summary>
+        [Fact]
+        public void Attached_file_is_exported_to_a_file_and_set_transmitted()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 9, 0, 0), State = MutableState.CLOSED };
+                services.Get<ILmKontrolleRepository>().Store(kontrolle);
+                var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan" };
+                var repository = services.Get<IAttachedFileRepository>();
+                repository.Store(file, kontrolle.Id);
+                repository.StoreContentOfAttachedFile(new byte[] { 1, 2, 3 }, file);
+                var userSettings = ExportTo(services);
+                var job = new SyncJobExportAttachedFileToFile(services.Container, userSettings.SyncSettings, userSettings, null);
+                Assert.False(job.CanRunSyncJob(services.Get<IConfigurationService>(), FbGlobal.Current));
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = Exported<EntityContainerDateiUpload>(userSettings, "ATTACHED-FILE", file.Id).dateiUploadInstance;
+                Assert.Equal(kontrolle.Id, exported.taetigkeitId);
+                Assert.Equal("B-17", exported.establishmentID);
+                Assert.Equal("lageplan.txt", exported.document.filename);
+                Assert.Equal("txt", exported.document.dateiEndung);
+                Assert.NotEmpty(exported.document.content);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(file.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Risk_assessment_result_is_exported_to_a_file_and_set_transmitted()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessRiskAssessment } });
+                var betrieb = NewBetrieb(services);
+                var kontrolle = new LmKontrolle { Betrieb = betrieb, StartTime = new DateTime(2024, 5, 2, 9, 0, 0), State = MutableState.CLOSED };
+                services.Get<ILmKontrolleRepository>().Store(kontrolle);
+                var catalogs = services.Get<ICatalogEntryRepository>();
+                var checkList = new CheckListCatalogEntry { Name = "Risiko", Code = "R1", ExternalId = 901 };
+                catalogs.Store(checkList);
+                var art = new RisikoBeurteilungsartenCatalogEntry { Name = "Lebensmittel", Code = "LM", ExternalId = 902, CheckListCatalogEntry = checkList };
+                catalogs.Store(art);
+                var klasse = new RisikoKlassenCatalogEntry { Name = "Klasse 3", Code = "3", ExternalId = 903, RangeEnd = 150, RisikoBeurteilungsartenCatalogEntry = art };
+                catalogs.Store(klasse);
+                var betriebsart = new Betriebsart { Betrieb = betrieb, Name = "Metzgerei" };
+                services.Get<IBetriebsartRepository>().Store(betriebsart);
+                var result = new RiskAssessmentResult { Betrieb = betrieb, Kontrolle = kontrolle, Datum = new DateTime(2024, 5, 2), PointResult = 120.5,
+                    RisikoBeurteilungsartenCatalogEntry = art, RisikoKlassenCatalogEntry = klasse, CalcMethod2CatalogEntry = klasse, RisikoBetriebsart = betriebsart };
+                var repository = services.Get<IRiskAssessmentRepository>();
+                repository.Store(result);
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportRiskAssessmentResultFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = Exported<EntityContainerRiskAssessmentResult>(userSettings, "LM-RISIKOBEURTEILUNG", result.Id).risikobeurteilungInstance;
+                Assert.Equal(kontrolle.Id, exported.data.erzeugtauskontrolleid);
+                Assert.Equal(902, exported.data.beurteilungsart.sid);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(result.Id, null).State);
+            }
+        }
+
+        [Fact]
+        public void Client_statistics_are_written_to_a_file_in_file_sync()
+        {
+            using (var services = new ServicesFixture(true))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                AttributedModelServices.ComposeExportedValue(services.Container, "DisplayInformation", "Tablet");
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportClientStatisticsFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                var exported = AdvancedSerializationService<EntityContainerClientStatistics>.LoadFromFile(Directory.GetFiles(userSettings.SyncSettings.ExportDirectory, "CLIENTSTATISTICS-*.xml").Single()).clientStatisticsInstance;
+                Assert.Equal("Tablet", exported.ScreenType);
+                Assert.Equal(services.Container.GetExportedValue<string>("ApplicationVersion"), exported.MobilVersion);
             }
         }
 

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.Linq;
 
 namespace MobileClientXT.Applications.Services.ExportProcessors
 {
@@ -30,6 +31,9 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 		public override Tuple<metaType, Object> BuildRequestValuesForTransferable(Transferable transferable, UserSettings settings)
 		{
 			AttachedFile att = transferable as AttachedFile;
+			// The owner info (Betrieb, parent activity) comes from the repository of the activity
+			// that owns the file.
+			att.OwnerInfo = nonGenericBasicRepositories.Select(r => r.GetTaetigkeitInfo(att.OwnerId)).FirstOrDefault(info => info != null);
 			uploadDateiType uat = new uploadDateiType();
 			uat.instanceID = att.Id;
 			// A file with a parent activity is sent under that activity id; otherwise its owner id

@@ -18,10 +18,9 @@ using NLog;
 namespace MobileClientXT.Applications.Services.SyncJobs.Export
 {
     /// <summary>
-    /// Writes one client statistics file per run. It derives from the web service base class but
-    /// only writes a file.
+    /// Writes one client statistics file per run.
     /// </summary>
-    public class SyncJobExportClientStatisticsFile : AbstractWsExportSyncJob
+    public class SyncJobExportClientStatisticsFile : AbstractFileExportSyncJob
     {
         private readonly ExportProcessorClientStatistics exportProcessorClientStatistics;
 
