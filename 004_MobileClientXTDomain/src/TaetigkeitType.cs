@@ -11,9 +11,6 @@ namespace MobileClientXT.Domain
       ltFmKontrolle = 6,
       ltTamKontrolle = 7,
       ltDmProbenahme = 8,
-      ltDmKontrolle = 9,
-      MassnahmeOT = 10,
-      MassnahmeTE = 11,
-      MassnahmeTAM = 12
+      ltDmKontrolle = 9
   }
 }

@@ -10,6 +10,7 @@ using MobileClientXT.Applications.Services.SyncJobs.ImportOrder;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Domain.External;
+using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.ExtensionInterface.Shared;
@@ -60,7 +61,7 @@ namespace MobileClientXT.Applications.Tests
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
                 var userSettings = ImportFrom(services, "katalog-risikoklassen.xml", "katalog-risikobeurteilungsarten.xml");
 
-                // The Risikoklassen file is older and named first; the worklist still puts the Beurteilungsarten it refers to first.
+                // The Risikoklassen file is the older one; the worklist still puts the Beurteilungsarten it refers to first.
                 var optimizer = new ImportOrderOptimizerCatalog { CatalogWorklist = new LmFachbereichSettings().GetDefaultCatalogServerExportDefintions() };
                 Assert.Equal(new[] { "katalog-risikobeurteilungsarten.xml", "katalog-risikoklassen.xml" },
                     optimizer.OptimizeFileImportOrder(userSettings.SyncSettings.ImportDirectory).Select(f => Path.GetFileName(f.Item1)));
@@ -203,14 +204,21 @@ namespace MobileClientXT.Applications.Tests
         }
 
         /// <summary>
-        /// A Betrieb with a Jahresumsatz: the Betrieb repository reads an LM Betrieb's Jahresumsatz through the
-        /// reference the SQL map fills, which it does not yet make for an empty column.
+        /// A Betrieb with the catalog references that the Betrieb repository reads through their id for the current
+        /// Fachbereich (LM: Jahresumsatz; TAM: the other six): the SQL map leaves a reference null where its column
+        /// is empty, so a Betrieb without them cannot be read back yet.
         /// </summary>
-        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
+        private static Betrieb NewBetrieb(ServicesFixture services)
         {
-            var umsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "U1", ExternalId = 501 };
-            services.Get<ICatalogEntryRepository>().Store(umsatz);
-            var betrieb = new Betrieb { Bezeichnung = "Metzgerei Lindenhof", Ort = "Musterstadt", ExternalId = "B-17", State = state, IsBetriebDatenChanged = true, JahresUmsatz = umsatz };
+            var betrieb = new Betrieb { Bezeichnung = "Metzgerei Lindenhof", Ort = "Musterstadt", ExternalId = "B-17", State = MutableState.OPEN, IsBetriebDatenChanged = true };
+            var catalogs = services.Get<ICatalogEntryRepository>();
+            catalogs.Store(betrieb.JahresUmsatz = new JahresUmsatzCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.VertriebsOrganisation = new VertriebsOrganisationCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.ProbenplanGesetztJahr = new ProbenplanJahrCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.ProbenplanGesetztBetriebkategorie = new BetriebsartKategorieCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.Handel = new HandelCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.Lagerung = new LagerungCatalogEntry { Code = "1" });
+            catalogs.Store(betrieb.Transport = new TransportCatalogEntry { Code = "1" });
             services.Get<IBetriebRepository>().Store(betrieb);
             return betrieb;
         }
@@ -221,7 +229,8 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var betrieb = NewBetrieb(services, MutableState.OPEN);
+                // OPEN is a state the export selects; a Betrieb edited in the program is not yet (BetriebController sets Modified).
+                var betrieb = NewBetrieb(services);
                 var userSettings = ExportTo(services);
                 var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportBetriebeFile>().Single();
 
@@ -304,6 +313,42 @@ namespace MobileClientXT.Applications.Tests
                 Assert.Equal("txt", exported.document.dateiEndung);
                 Assert.NotEmpty(exported.document.content);
                 Assert.Equal(MutableState.TRANSMITTED, repository.FindById(file.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Kontrolle_of_each_Fachbereich_is_exported_and_set_transmitted_with_its_Massnahmen()
+        {
+            var control = new[] { LicensedProcessBundle.ProzessControl };
+            ExportKontrolle(FbGlobal.MobilFachbereich.LM, new LmFachbereichSettings { LicensedProcessBundles = control }, new LmKontrolle(), s => s.Get<ILmKontrolleRepository>(), "LM-KONTROLLE", c => c.kontrolleInstance.meta);
+            ExportKontrolle(FbGlobal.MobilFachbereich.FM, new FmFachbereichSettings { LicensedProcessBundles = control }, new FmKontrolle(), s => s.Get<IFmKontrolleRepository>(), "FM-KONTROLLE", c => c.kontrolleFmInstance.meta);
+            ExportKontrolle(FbGlobal.MobilFachbereich.TAM, new TamFachbereichSettings { LicensedProcessBundles = control }, new TamKontrolle(), s => s.Get<ITamKontrolleRepository>(), "TAM-KONTROLLE", c => c.kontrolleInstance.meta);
+        }
+
+        private static void ExportKontrolle<TKontrolle>(FbGlobal.MobilFachbereich fachbereich, FachbereichSettings settings, TKontrolle kontrolle,
+            Func<ServicesFixture, IBasicTaetigkeitRepository<TKontrolle>> repositoryOf, string prefix, Func<EntityContainerKontrolle, taetigkeitMetaType> metaOf) where TKontrolle : KontrolleBase
+        {
+            using (var services = new ServicesFixture(true, fachbereich))
+            {
+                services.BeginBehindLicenceCheck(settings);
+                kontrolle.Betrieb = NewBetrieb(services);
+                kontrolle.StartTime = new DateTime(2024, 5, 2, 9, 0, 0);
+                kontrolle.NachkontrolleZeitraum = new DeadLine();
+                kontrolle.WiedervorlageZeitraum = new DeadLine();
+                kontrolle.KontrollArt = new KontrollartenCatalogEntry { Name = "Planmaessig", Code = "P", ExternalId = 21 };
+                services.Get<ICatalogEntryRepository>().Store(kontrolle.KontrollArt);
+                kontrolle.Massnahmen.Add(new Massnahme { Betrieb = kontrolle.Betrieb, Taetigkeit = kontrolle, Bezeichnung = "Reinigung anordnen", Datum = kontrolle.StartTime });
+                var repository = repositoryOf(services);
+                repository.Store(kontrolle);
+                var userSettings = ExportTo(services);
+                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportKontrolleFile>().Single();
+
+                Assert.True(Run(job).IsSuccessful);
+
+                Assert.Equal("B-17", metaOf(Exported<EntityContainerKontrolle>(userSettings, prefix, kontrolle.Id)).establishmentID);
+                var stored = repository.FindById(kontrolle.Id);
+                Assert.Equal(MutableState.TRANSMITTED, stored.State);
+                Assert.Equal(MutableState.TRANSMITTED, stored.Massnahmen.Single().State);
             }
         }
 

@@ -107,9 +107,9 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export {
             switch (FbGlobal.Current) {
                 case FbGlobal.MobilFachbereich.LM:
                     this.lmKontrolleRepository = container.GetExportedValue<ILmKontrolleRepository>();
-                    // Once a record has been sent, this handler marks its follow-up actions of
-                    // type MassnahmeOT as completed. The FM and TAM branches do the same with
-                    // MassnahmeTE and MassnahmeTAM.
+                    // Once a record has been sent, this handler marks its follow-up actions, stored
+                    // under ltLmKontrolle, as completed. The FM and TAM branches do the same with
+                    // ltFmKontrolle and ltTamKontrolle.
                     this.TransferableSuccessfullExportedHandler = this.processTransmittedLmKontrolle;
                     msgExportKontrolleWS = this.I18N.Loc("SyncJob_LmKontrolleWS");
                     msgInfoName = this.I18N.Loc("SyncName_LmKontrolleWS");
@@ -174,19 +174,19 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export {
         private void processTransmittedLmKontrolle(Transferable transferable) {
             // The "as" cast yields null when the transferable is not a KontrolleBase, and
             // ListByKontrolle then receives null.
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeOT)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltLmKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedFmKontrolle(Transferable transferable) {
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTE)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltFmKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedTamKontrolle(Transferable transferable) {
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTAM)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltTamKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
@@ -288,19 +288,19 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export {
         }
 
         private void processTransmittedLmKontrolle(Transferable transferable) {
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeOT)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltLmKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedFmKontrolle(Transferable transferable) {
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTE)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltFmKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
 
         private void processTransmittedTamKontrolle(Transferable transferable) {
-            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.MassnahmeTAM)) {
+            foreach (var massnahme in this.massnahmeRepository.ListByKontrolle(transferable as KontrolleBase, TaetigkeitType.ltTamKontrolle)) {
                 this.massnahmeRepository.SetState(massnahme, MutableState.TRANSMITTED);
             }
         }
