@@ -44,6 +44,8 @@ namespace MobileClientXT.RemoteServices
             }
             BindingElementCollection elements = wsBinding.CreateBindingElements();
             elements.Find<TextMessageEncodingBindingElement>().MessageVersion = MessageVersion.Soap11;
+            // No transaction is flowed; under Mono this element leaves a completed TransactionScope on the calling thread.
+            elements.Remove<TransactionFlowBindingElement>();
             return new CustomBinding(elements)
                 {
                     SendTimeout = TimeSpan.FromSeconds(sendTimeoutSeconds)

@@ -63,6 +63,42 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 
         #endregion
 
+        #region Import Catalogs
+
+        /// <summary>
+        /// Stores one catalog entry as T, as an update where the cache of InitializeCache knows its external id (or its
+        /// code, for catalogs identified by code); an entry marked deleted is removed.
+        /// </summary>
+        public void ImportEntity<T>(basisEintragType eintrag) where T : CommonCatalogEntry, new()
+        {
+            string key = catalogEntryRepository.GetFieldForExternalIdentification<T>() == Persistence.Repositories.Ibatis.FieldForExternalIdentificationType.efCode ? eintrag.code : eintrag.sid.ToString();
+            string id = null;
+            if (externalIdToRealIdMap != null && key != null)
+                externalIdToRealIdMap.TryGetValue(key, out id);
+            var entry = new T { Id = id, Name = eintrag.name, ShortName = eintrag.name_kurz, Code = eintrag.code, ExternalId = eintrag.sid, Position = eintrag.lfdnr, Auswahl = eintrag.auswahl };
+            if (eintrag.deleted)
+            {
+                if (id != null)
+                    catalogEntryRepository.Delete(entry);
+                return;
+            }
+            var adresse = eintrag as mitAdresseEintragType;
+            var entryWithAddress = entry as CatalogEntryWithAddress;
+            if (adresse != null && entryWithAddress != null)
+            {
+                entryWithAddress.Strasse = adresse.strasse;
+                entryWithAddress.Hausnummer = adresse.hausnummer;
+                entryWithAddress.Plz = adresse.plz;
+                entryWithAddress.Ort = adresse.ort;
+                entryWithAddress.Ortsteil = adresse.ortsteil;
+                entryWithAddress.Land = adresse.land;
+                entryWithAddress.Email = adresse.email;
+            }
+            catalogEntryRepository.Store(entry);
+        }
+
+        #endregion
+
         #region Convert Catalogs
 
         private static UntersuchungsAuftragsProfil CreateExaminationProfile<T>(uProfil up) where T : CommonCatalogEntry, new()
