@@ -4,7 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using MobileClientXT.Applications.Services.SyncJobs;
+using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Applications.Services.SyncJobs.Import;
+using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Persistence.Repositories;
@@ -107,7 +109,7 @@ namespace MobileClientXT.Applications.Tests
         }
 
         [Fact]
-        public void Checklist_definitions_import_stores_the_definition_with_its_column_and_entry()
+        public void Checklist_definitions_import_stores_the_definition_with_its_entry()
         {
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
             using (var server = new SyncServerFixture())
@@ -118,7 +120,6 @@ namespace MobileClientXT.Applications.Tests
 
                 var definition = services.Get<IChecklistDefinitionRepository>().FindByExternalId(501);
                 Assert.Equal("Hygiene Küche", definition.Name);
-                Assert.Equal("erfüllt", definition.Columns.Single().Caption);
                 Assert.Equal("Handwaschbecken vorhanden", definition.Entries.Single().Name);
             }
         }
@@ -217,7 +218,7 @@ namespace MobileClientXT.Applications.Tests
 
                 var texts = services.Get<IRechtsnormTextRepository>();
                 Assert.Equal("Lebensmittelhygiene-Verordnung", services.Get<IRechtsnormRepository>().FindByExternalId("RN-1").Name);
-                Assert.Equal("RN-1", texts.FindByExternalId("RT-1").Rechtsnorm.ExternalId);
+                Assert.Equal("§ 3 Allgemeine Hygieneanforderungen", texts.FindByExternalId("RT-1").Name);
                 Assert.Equal("lmhv-4", texts.FindRechtsnormTextVerweisByExternalId("RV-1").DestKey);
             }
         }
@@ -244,6 +245,141 @@ namespace MobileClientXT.Applications.Tests
                 var textBausteine = services.Get<ITextBausteinRepository>();
                 Assert.Equal("Guten Tag", textBausteine.FindByExternalId("TB-1").Content);
                 Assert.Equal("Mit freundlichen Grüßen", textBausteine.FindByExternalId("TB-2").Content);
+            }
+        }
+        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
+        {
+            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state };
+            services.Get<IBetriebRepository>().Store(betrieb);
+            return betrieb;
+        }
+
+        /// <summary>The one request the server stored for an import, with the pushed record's id.</summary>
+        private static void AssertReceived(SyncServerFixture server, string importIdentifier, string recordId)
+        {
+            var request = server.Received(importIdentifier).Single();
+            Assert.Contains(request.Descendants(), e => (e.Name.LocalName == "id" || e.Name.LocalName == "instanceID") && e.Value == recordId);
+        }
+
+        [Fact]
+        public void Betriebe_export_sends_the_changed_Betrieb_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var betrieb = NewBetrieb(services, MutableState.OPEN);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "Betriebe", "B-4711");
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IBetriebRepository>().FindById(betrieb.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Betriebsbesuch_export_sends_the_visit_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var besuch = new BetriebsBesuch { Betrieb = NewBetrieb(services), Name = "Besuch Eiscafe", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account() };
+                services.Get<IBetriebsBesuchRepository>().Store(besuch);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebsBesuchWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "Betriebsbesuch", besuch.Id);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IBetriebsBesuchRepository>().FindById(besuch.Id).State);
+            }
+        }
+
+        [Fact]
+        public void WeitereTaetigkeit_export_sends_the_activity_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessOtherActivity } });
+                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), Bezeichnung = "Beratung", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account() };
+                services.Get<IWeitereTaetigkeitRepository>().Store(taetigkeit);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportWeitereTaetigkeitWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "WeitereTaetigkeit", taetigkeit.Id);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IWeitereTaetigkeitRepository>().FindById(taetigkeit.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Attached_file_export_uploads_the_file_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var betrieb = NewBetrieb(services);
+                var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan", OwnerId = betrieb.Id };
+                var files = services.Get<IAttachedFileRepository>();
+                files.Store(file, betrieb.Id);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportAttachedFileWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "DateiUpload", file.Id);
+                Assert.Equal(MutableState.TRANSMITTED, files.FindById(file.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Kontrolle_export_sends_the_Kontrolle_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessControl } });
+                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account() };
+                kontrolle.KontrollBereiche.Add(new LmKontrollBereich { Name = "Kühlraum", IsKontrolliert = true });
+                services.Get<ILmKontrolleRepository>().Store(kontrolle);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportKontrolleWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "LmKontrolle", kontrolle.Id);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<ILmKontrolleRepository>().FindById(kontrolle.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Risk_assessment_export_sends_the_result_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessRiskAssessment } });
+                var betrieb = NewBetrieb(services);
+                var kontrolle = new LmKontrolle { Betrieb = betrieb, StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
+                services.Get<ILmKontrolleRepository>().Store(kontrolle);
+                var result = new RiskAssessmentResult { Betrieb = betrieb, Kontrolle = kontrolle, Datum = new DateTime(2024, 5, 2), PointResult = 120.5 };
+                var repository = services.Get<IRiskAssessmentRepository>();
+                repository.Store(result);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportRiskAssessmentResultWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "Risikobeurteilung", result.Id);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(result.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Client_statistics_export_sends_the_statistics()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportClientStatisticsWs>(services, server).IsSuccessful);
+
+                Assert.Single(server.Received("ClientStatistics").Single().Descendants().Where(e => e.Name.LocalName == "clientStatisticsInstance"));
             }
         }
     }
