@@ -249,7 +249,9 @@ namespace MobileClientXT.Applications.Tests
         }
         private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
         {
-            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state };
+            var jahresUmsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "1", ExternalId = 9401 };
+            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
+            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state, JahresUmsatz = jahresUmsatz };
             services.Get<IBetriebRepository>().Store(betrieb);
             return betrieb;
         }
@@ -301,7 +303,9 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessOtherActivity } });
-                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), Bezeichnung = "Beratung", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account() };
+                var art = new WeitereTaetigkeitsArtenCatalogEntry { Name = "Beratung", Code = "B", ExternalId = 9501 };
+                services.Get<ICatalogEntryRepository>().Store(art);
+                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), Bezeichnung = "Beratung", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account(), WeitereTaetigkeitArt = art };
                 services.Get<IWeitereTaetigkeitRepository>().Store(taetigkeit);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportWeitereTaetigkeitWs>(services, server).IsSuccessful);
@@ -318,10 +322,11 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var betrieb = NewBetrieb(services);
-                var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan", OwnerId = betrieb.Id };
+                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
+                services.Get<ILmKontrolleRepository>().Store(kontrolle);
+                var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan" };
                 var files = services.Get<IAttachedFileRepository>();
-                files.Store(file, betrieb.Id);
+                files.Store(file, kontrolle.Id);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportAttachedFileWs>(services, server).IsSuccessful);
 

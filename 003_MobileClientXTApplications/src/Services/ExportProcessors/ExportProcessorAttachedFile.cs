@@ -4,6 +4,7 @@ using MobileClientXT.Domain.External.Generated;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Persistence.Repositories;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
@@ -30,6 +31,8 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 		public override Tuple<metaType, Object> BuildRequestValuesForTransferable(Transferable transferable, UserSettings settings)
 		{
 			AttachedFile att = transferable as AttachedFile;
+			// The Betrieb and parent activity of the owner come from the repository of the owning activity.
+			att.OwnerInfo = att.OwnerInfo ?? nonGenericBasicRepositories.Select(repository => repository.GetTaetigkeitInfo(att.OwnerId)).FirstOrDefault(info => info != null);
 			uploadDateiType uat = new uploadDateiType();
 			uat.instanceID = att.Id;
 			// A file with a parent activity is sent under that activity id; otherwise its owner id
