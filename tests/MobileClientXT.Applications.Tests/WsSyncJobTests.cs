@@ -342,8 +342,10 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessControl } });
-                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account() };
-                kontrolle.KontrollBereiche.Add(new LmKontrollBereich { Name = "Kühlraum", IsKontrolliert = true });
+                var art = new KontrollartenCatalogEntry { Name = "Planmäßige Kontrolle", Code = "P", ExternalId = 9601 };
+                services.Get<ICatalogEntryRepository>().Store(art);
+                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account(), KontrollArt = art,
+                    NachkontrolleZeitraum = new DeadLine(), WiedervorlageZeitraum = new DeadLine() };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportKontrolleWs>(services, server).IsSuccessful);
@@ -363,7 +365,18 @@ namespace MobileClientXT.Applications.Tests
                 var betrieb = NewBetrieb(services);
                 var kontrolle = new LmKontrolle { Betrieb = betrieb, StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
-                var result = new RiskAssessmentResult { Betrieb = betrieb, Kontrolle = kontrolle, Datum = new DateTime(2024, 5, 2), PointResult = 120.5 };
+                var catalogs = services.Get<ICatalogEntryRepository>();
+                var checkList = new CheckListCatalogEntry { Name = "Risiko", Code = "R1", ExternalId = 9701 };
+                catalogs.Store(checkList);
+                var beurteilungsart = new RisikoBeurteilungsartenCatalogEntry { Name = "Lebensmittel", Code = "LM", ExternalId = 9702, CheckListCatalogEntry = checkList };
+                catalogs.Store(beurteilungsart);
+                var klasse = new RisikoKlassenCatalogEntry { Name = "Klasse 3", Code = "3", ExternalId = 9703, RangeEnd = 150, RisikoBeurteilungsartenCatalogEntry = beurteilungsart,
+                    DeadLine = new DeadLine { Unit = DeadLineUnit.dluMonths, Value = 12 } };
+                catalogs.Store(klasse);
+                var betriebsart = new Betriebsart { Betrieb = betrieb, Name = "Eisdiele" };
+                services.Get<IBetriebsartRepository>().Store(betriebsart);
+                var result = new RiskAssessmentResult { Betrieb = betrieb, Kontrolle = kontrolle, Datum = new DateTime(2024, 5, 2), PointResult = 120.5,
+                    RisikoBeurteilungsartenCatalogEntry = beurteilungsart, RisikoKlassenCatalogEntry = klasse, CalcMethod2CatalogEntry = klasse, RisikoBetriebsart = betriebsart };
                 var repository = services.Get<IRiskAssessmentRepository>();
                 repository.Store(result);
 
