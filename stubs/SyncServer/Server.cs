@@ -22,7 +22,7 @@ namespace SyncServer
 {
     public class Server
     {
-        private const int ChunkSize = 1024;
+        private const int ChunkSize = 256;
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Wsse = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd";
         private static readonly XNamespace Export = "http://www.galsania.de/schemas/unified-export";

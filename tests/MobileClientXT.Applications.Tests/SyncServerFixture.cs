@@ -22,11 +22,15 @@ namespace MobileClientXT.Applications.Tests
 
         private readonly SyncServer.Server server;
 
-        public SyncServerFixture()
+        /// <param name="moreDataFolders">test data folders beside the test assembly whose files the server holds besides WsData</param>
+        public SyncServerFixture(params string[] moreDataFolders)
         {
             DataFolder = ServicesFixture.NewFolder("mcxt-syncserver-");
-            foreach (var file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(SyncServerFixture).Assembly.Location), "WsData")))
-                File.Copy(file, Path.Combine(DataFolder, Path.GetFileName(file)));
+            foreach (var folder in new[] { "WsData" }.Concat(moreDataFolders))
+            {
+                foreach (var file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(SyncServerFixture).Assembly.Location), folder)))
+                    File.Copy(file, Path.Combine(DataFolder, Path.GetFileName(file)), true);
+            }
             server = new SyncServer.Server(FreePort(), DataFolder, Domain + "/" + User, Password);
             server.Start();
         }

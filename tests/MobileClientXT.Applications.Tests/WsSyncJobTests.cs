@@ -8,12 +8,12 @@ using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Applications.Services.SyncJobs.Import;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
-using MobileClientXT.ExtensionInterface.Shared;
-using MobileClientXT.Persistence.Repositories;
-using MobileClientXT.Persistence.Services;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
+using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
+using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Persistence.Services;
 using MobileClientXT.RemoteServices.UnifiedExportService;
 using Xunit;
 
@@ -26,6 +26,30 @@ namespace MobileClientXT.Applications.Tests
     public class WsSyncJobTests
     {
         private static BackgroundWorker Worker => new BackgroundWorker { WorkerReportsProgress = true };
+
+        /// <summary>The job of type TJob as SyncController.GetActiveSyncJobs gives it, run once against the server.</summary>
+        private static SyncJobResult Run<TKind, TJob>(ServicesFixture services, SyncServerFixture server) where TKind : AbstractSyncJob where TJob : TKind
+        {
+            var userSettings = server.NewUserSettings();
+            return services.GetActiveSyncJobs<TKind>(userSettings, server.Token).OfType<TJob>().Single().DoSyncJob(Worker, DateTime.Now);
+        }
+
+        /// <summary>A Betrieb with its Jahresumsatz, which the LM Betrieb repository loads with it.</summary>
+        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
+        {
+            var jahresUmsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "1", ExternalId = 9401 };
+            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
+            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state, JahresUmsatz = jahresUmsatz };
+            services.Get<IBetriebRepository>().Store(betrieb);
+            return betrieb;
+        }
+
+        /// <summary>The one request the server stored for an import, with the pushed record's id.</summary>
+        private static void AssertReceived(SyncServerFixture server, string importIdentifier, string recordId)
+        {
+            var request = server.Received(importIdentifier).Single();
+            Assert.Contains(request.Descendants(), e => (e.Name.LocalName == "id" || e.Name.LocalName == "instanceID") && e.Value == recordId);
+        }
 
         [Fact]
         public void Connection_test_of_the_configuration_dialog_gets_the_login_fault_from_the_server_started_by_its_start_line()
@@ -80,12 +104,6 @@ namespace MobileClientXT.Applications.Tests
                 Assert.IsType<FatalErrorSyncJobResult>(result);
                 Assert.False(result.IsSuccessful);
             }
-        }
-        /// <summary>The job of type TJob as SyncController.GetActiveSyncJobs gives it, run once against the server.</summary>
-        private static SyncJobResult Run<TKind, TJob>(ServicesFixture services, SyncServerFixture server) where TKind : AbstractSyncJob where TJob : TKind
-        {
-            var userSettings = server.NewUserSettings();
-            return services.GetActiveSyncJobs<TKind>(userSettings, server.Token).OfType<TJob>().Single().DoSyncJob(Worker, DateTime.Now);
         }
 
         [Fact]
@@ -246,21 +264,6 @@ namespace MobileClientXT.Applications.Tests
                 Assert.Equal("Guten Tag", textBausteine.FindByExternalId("TB-1").Content);
                 Assert.Equal("Mit freundlichen Grüßen", textBausteine.FindByExternalId("TB-2").Content);
             }
-        }
-        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
-        {
-            var jahresUmsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "1", ExternalId = 9401 };
-            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
-            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state, JahresUmsatz = jahresUmsatz };
-            services.Get<IBetriebRepository>().Store(betrieb);
-            return betrieb;
-        }
-
-        /// <summary>The one request the server stored for an import, with the pushed record's id.</summary>
-        private static void AssertReceived(SyncServerFixture server, string importIdentifier, string recordId)
-        {
-            var request = server.Received(importIdentifier).Single();
-            Assert.Contains(request.Descendants(), e => (e.Name.LocalName == "id" || e.Name.LocalName == "instanceID") && e.Value == recordId);
         }
 
         [Fact]
