@@ -56,8 +56,10 @@ namespace MobileClientXT.Applications.Tests
         {
             string data = ServicesFixture.NewFolder("mcxt-syncserver-");
             int port = SyncServerFixture.FreePort();
-            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --data \"{2}\" --user AMT/meier --password geheim",
-                typeof(SyncServer.Server).Assembly.Location, port, data)) { UseShellExecute = false, RedirectStandardOutput = true }))
+            // the start line of the README, run in the repository's root
+            string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(WsSyncJobTests).Assembly.Location), "../../../.."));
+            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("stubs/SyncServer/bin/Debug/SyncServer.exe --port {0} --data \"{1}\" --user AMT/meier --password geheim", port, data))
+                { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = root }))
             {
                 try
                 {
