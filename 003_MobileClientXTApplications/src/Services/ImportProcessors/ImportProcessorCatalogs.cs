@@ -68,7 +68,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 
         /// <summary>
         /// Stores one catalog entry as T; an entry already stored (found in the cache that
-        /// InitializeCache(typeof(T)) built) is updated, an entry flagged deleted is removed.
+        /// InitializeCache(typeof(T)) built) is updated, an entry flagged deleted is removed. Catalogs with an address take it along.
         /// </summary>
         public void ImportEntity<T>(basisEintragType eintrag) where T : CommonCatalogEntry, new()
         {
@@ -76,6 +76,18 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
             string id;
             externalIdToRealIdMap.TryGetValue(key, out id);
             var entry = new T { Id = id, ExternalId = eintrag.sid, Name = eintrag.name, ShortName = eintrag.name_kurz, Code = eintrag.code, Position = eintrag.lfdnr, Auswahl = !eintrag.auswahlSpecified || eintrag.auswahl };
+            var adresse = eintrag as mitAdresseEintragType;
+            var entryWithAddress = entry as CatalogEntryWithAddress;
+            if (adresse != null && entryWithAddress != null)
+            {
+                entryWithAddress.Strasse = adresse.strasse;
+                entryWithAddress.Hausnummer = adresse.hausnummer;
+                entryWithAddress.Plz = adresse.plz;
+                entryWithAddress.Ort = adresse.ort;
+                entryWithAddress.Ortsteil = adresse.ortsteil;
+                entryWithAddress.Land = adresse.land;
+                entryWithAddress.Email = adresse.email;
+            }
             if (!eintrag.deleted)
             {
                 catalogEntryRepository.Store(entry);
