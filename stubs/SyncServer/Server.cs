@@ -5,7 +5,8 @@
 // - GET rest/partitionedexport/{next|replay|dispose}/{token}: the file of a token in chunks with Content-MD5,
 //   then the EOF marker; an unknown token gets NOT_INITIALIZED;
 // - POST soapws/unifiedImportService/: the import list (lines "<identifier> <version>" of imports.txt in the data
-//   folder) and imports, each stored under <data>/received/ and answered with one importResult per record.
+//   folder) and imports, each stored under <data>/received/ and answered with one importResult per record; an import
+//   that imports.txt does not list is not stored, and each of its records gets the status error with a message.
 // Every SOAP call must carry the WS-Security UsernameToken of --user/--password, else it gets the login fault.
 using System;
 using System.Collections.Generic;
@@ -126,10 +127,8 @@ namespace SyncServer
                         : Envelope(new XElement(Export + "unifiedExportDownloadTokenResponse", new XElement(Export + "tokenId", tokenId))));
                     break;
                 case "listUnifiedImportsRequest":
-                    string list = Path.Combine(data, "imports.txt");
                     Send(context.Response, 200, Envelope(new XElement(Import + "listUnifiedImportsResponse", new XElement(Import + "availableImports", new XAttribute("context", "MOBIL"),
-                        (File.Exists(list) ? File.ReadAllLines(list) : new string[0]).Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Where(line => line.Length >= 2)
-                            .Select(line => new XElement(Import + "unifiedImportInfo", new XElement(Import + "description", line[0]), new XElement(Import + "importIdentifier", line[0]),
+                        Imports().Select(line => new XElement(Import + "unifiedImportInfo", new XElement(Import + "description", line[0]), new XElement(Import + "importIdentifier", line[0]),
                                 new XElement(Import + "importVersion", line[1])))))));
                     break;
                 case "unifiedImportRequest":
@@ -146,6 +145,13 @@ namespace SyncServer
         {
             return Directory.GetFiles(data, "*_*.xml").Select(Path.GetFileNameWithoutExtension).OrderBy(name => name)
                 .Select(name => Tuple.Create(name.Substring(0, name.LastIndexOf('_')), name.Substring(name.LastIndexOf('_') + 1)));
+        }
+
+        /// <summary>The imports of imports.txt: identifier and version of each line.</summary>
+        private IEnumerable<string[]> Imports()
+        {
+            string list = Path.Combine(data, "imports.txt");
+            return (File.Exists(list) ? File.ReadAllLines(list) : new string[0]).Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Where(line => line.Length >= 2);
         }
 
         /// <summary>Opens a stream over the file of a listed export and gives its token; null for an unknown export.</summary>
@@ -191,21 +197,25 @@ namespace SyncServer
         /// <summary>
         /// Stores the request under received/ and answers one importResult per record: each child of an entityContainer
         /// but meta (the children of a data list), with the record's id, else its instanceID, else the meta's entityID.
+        /// A record of an import that imports.txt does not list is not taken: it gets the status error and a message.
         /// </summary>
         private IEnumerable<XElement> Store(XElement request)
         {
             string identifier = (string)request.Element(Import + "importIdentifier");
+            string version = (string)request.Element(Import + "importVersion");
+            bool offered = Imports().Any(line => line[0] == identifier && line[1] == version);
             string folder = Directory.CreateDirectory(Path.Combine(data, "received")).FullName;
             lock (streams)
-                request.Save(Path.Combine(folder, string.Format("{0}_{1}_{2:000}.xml", identifier, (string)request.Element(Import + "importVersion"), Directory.GetFiles(folder).Length + 1)));
+                if (offered)
+                    request.Save(Path.Combine(folder, string.Format("{0}_{1}_{2:000}.xml", identifier, version, Directory.GetFiles(folder).Length + 1)));
             var containers = request.Descendants(Schemas + "entityContainer").Where(c => c.Element(Schemas + "meta") != null).ToList();
             if (containers.Count == 0)
                 return new[] { Result("error", null, "unreadable import " + identifier) };
             return containers.SelectMany(container => container.Elements().Where(e => e.Name.LocalName != "meta")
                 .SelectMany(e => e.Name.LocalName == "data" ? e.Elements() : new[] { e })
-                .Select(record => Result("success", (string)record.Elements().FirstOrDefault(e => e.Name.LocalName == "id")
+                .Select(record => Result(offered ? "success" : "error", (string)record.Elements().FirstOrDefault(e => e.Name.LocalName == "id")
                     ?? (string)record.Descendants().FirstOrDefault(e => e.Name.LocalName == "instanceID")
-                    ?? (string)container.Element(Schemas + "meta").Element(Schemas + "entityID"), null)));
+                    ?? (string)container.Element(Schemas + "meta").Element(Schemas + "entityID"), offered ? null : "import " + identifier + " " + version + " not offered")));
         }
 
         private static XElement Result(string status, string id, string message)

@@ -82,7 +82,8 @@ namespace MobileClientXT.Applications.Tests
             {
                 var userSettings = BeginWithExchangeFolder(services);
                 var repository = services.Get<ITextBausteinRepository>();
-                var textBaustein = new TextBaustein { ExternalId = "TB-1", Name = "Gruss", Content = "Guten Tag", Position = 2, Context = "BEMERKUNG", State = MutableState.OPEN };
+                // edited in the client and stored as TextbausteineController.FinishTextblocks stores it
+                var textBaustein = new TextBaustein { ExternalId = "TB-1", Name = "Gruss", Content = "Guten Tag", Position = 2, Context = "BEMERKUNG", State = MutableState.Edited };
                 repository.Store(textBaustein);
                 TextBlockService.IsTextBlockEnabled = true;
                 try

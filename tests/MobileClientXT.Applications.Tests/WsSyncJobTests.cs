@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using MobileClientXT.Applications.Services.SyncJobs;
 using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Applications.Services.SyncJobs.Import;
@@ -269,18 +270,88 @@ namespace MobileClientXT.Applications.Tests
         }
 
         [Fact]
-        public void Betriebe_export_sends_the_changed_Betrieb_and_sets_it_sent()
+        public void Betriebe_import_stores_the_Betriebe_then_the_favourite()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+
+                Assert.True(Run<AbstractWsImportSyncJob, SyncJobImportBetriebeWs>(services, server).IsSuccessful);
+
+                var betriebe = services.Get<IBetriebRepository>();
+                var lindenhof = betriebe.FindByExternalId("B-1");
+                Assert.Equal("Metzgerei Lindenhof", lindenhof.Bezeichnung);
+                Assert.True(lindenhof.IsFavorit);
+                Assert.False(betriebe.FindByExternalId("B-2").IsFavorit);
+            }
+        }
+
+        [Fact]
+        public void Documents_import_stores_the_document_with_its_content()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+
+                Assert.True(Run<AbstractWsImportSyncJob, SyncJobImportAttachedFilesWs>(services, server).IsSuccessful);
+
+                var files = services.Get<IAttachedFileRepository>();
+                var file = files.FindById("DOK-1");
+                Assert.Equal("merkblatt.txt", file.FileName);
+                Assert.Equal("Hygiene", Encoding.UTF8.GetString(files.LoadContentOfAttachedFile(file)));
+            }
+        }
+
+        /// <summary>
+        /// A Betrieb edited in the client, stored as BetriebController.StoreBetrieb stores it (the controller does not
+        /// load under Mono), goes to the server with its changed core data once, and not again.
+        /// </summary>
+        [Fact]
+        public void Betriebe_export_sends_an_edited_Betrieb_with_its_core_data_once()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var repository = services.Get<IBetriebRepository>();
+                var betrieb = repository.FindById(NewBetrieb(services).Id);
+                betrieb.Bezeichnung = "Eiscafe Venezia am Markt";
+                betrieb.State = MutableState.Modified;
+                betrieb.IsBetriebDatenChanged = true;
+                repository.Store(betrieb);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "Betriebe", "B-4711");
+                Assert.Contains(server.Received("Betriebe").Single().Descendants(), e => e.Name.LocalName == "bezeichnung" && e.Value == "Eiscafe Venezia am Markt");
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(betrieb.Id).State);
+            }
+        }
+
+        /// <summary>
+        /// A push the server does not take (its import is not in imports.txt) is answered with the status error and a
+        /// message; the record keeps that message with TRANSMISSION_FAILED.
+        /// </summary>
+        [Fact]
+        public void Export_the_server_does_not_take_leaves_the_record_failed_with_the_servers_message()
         {
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
                 var betrieb = NewBetrieb(services, MutableState.OPEN);
+                string imports = Path.Combine(server.DataFolder, "imports.txt");
+                File.WriteAllLines(imports, File.ReadAllLines(imports).Where(line => !line.StartsWith("Betriebe ")));
 
-                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
+                Assert.False(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
 
-                AssertReceived(server, "Betriebe", "B-4711");
-                Assert.Equal(MutableState.TRANSMITTED, services.Get<IBetriebRepository>().FindById(betrieb.Id).State);
+                var failed = services.Get<IBetriebRepository>().FindById(betrieb.Id);
+                Assert.Equal(MutableState.TRANSMISSION_FAILED, failed.State);
+                Assert.EndsWith(" import Betriebe 1.8 not offered", failed.AdditionalStateText);
+                Assert.Empty(server.Received("Betriebe"));
             }
         }
 
@@ -317,6 +388,78 @@ namespace MobileClientXT.Applications.Tests
 
                 AssertReceived(server, "WeitereTaetigkeit", taetigkeit.Id);
                 Assert.Equal(MutableState.TRANSMITTED, services.Get<IWeitereTaetigkeitRepository>().FindById(taetigkeit.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Lm_Hygiene_and_Nrkp_sample_exports_send_the_samples_and_set_them_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessSampling }, HygProbenahmeForm = "hygftNI", NrkpProbenahmeForm = "nrkp" });
+                var betrieb = NewBetrieb(services);
+                var lm = new LmProbenahme { Betrieb = betrieb, Nummer = "LM-2024-7", StartTime = new DateTime(2024, 5, 6, 9, 30, 0) };
+                var hyg = new HygProbenahme { Betrieb = betrieb, Nummer = "HYG-2024-8", StartTime = new DateTime(2024, 5, 7, 10, 0, 0) };
+                var nrkp = new NrkpProbenahme { Betrieb = betrieb, Nummer = "NRKP-2024-9", StartTime = new DateTime(2024, 5, 8, 11, 0, 0) };
+                services.Get<ILmProbenahmeRepository>().Store(lm);
+                services.Get<IHygProbenahmeRepository>().Store(hyg);
+                services.Get<INrkpProbenahmeRepository>().Store(nrkp);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportProbenahmeWs>(services, server).IsSuccessful);
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportHygieneProbenahmeWs>(services, server).IsSuccessful);
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportNrkpProbenahmeWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "LmProbenahme", lm.Id);
+                AssertReceived(server, "HygProbenahme", hyg.Id);
+                AssertReceived(server, "NrkpProbenahme", nrkp.Id);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<ILmProbenahmeRepository>().FindById(lm.Id).State);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IHygProbenahmeRepository>().FindById(hyg.Id).State);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<INrkpProbenahmeRepository>().FindById(nrkp.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Fm_sample_export_sends_the_sample_and_sets_it_sent()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new FmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessSampling } });
+                var fm = new FmProbenahme { Betrieb = NewBetrieb(services), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
+                services.Get<IFmProbenahmeRepository>().Store(fm);
+
+                Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportProbenahmeWs>(services, server).IsSuccessful);
+
+                AssertReceived(server, "FmProbenahme", fm.Id);
+                Assert.Equal(MutableState.TRANSMITTED, services.Get<IFmProbenahmeRepository>().FindById(fm.Id).State);
+            }
+        }
+
+        [Fact]
+        public void Textbausteine_export_sends_the_edited_text_block_and_sets_it_sent()
+        {
+            bool textBlocks = TextBlockService.IsTextBlockEnabled;
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
+            using (var server = new SyncServerFixture())
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var repository = services.Get<ITextBausteinRepository>();
+                // made in the client and stored as TextbausteineController.FinishTextblocks stores it
+                var textBaustein = new TextBaustein { Name = "Hinweis", Content = "Bitte um Rückruf", Context = "BEMERKUNG", Edit = true, State = MutableState.Edited };
+                repository.Store(textBaustein);
+                TextBlockService.IsTextBlockEnabled = true;
+                try
+                {
+                    Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportTextbausteineWs>(services, server).IsSuccessful);
+                }
+                finally
+                {
+                    TextBlockService.IsTextBlockEnabled = textBlocks;
+                }
+
+                AssertReceived(server, "Textbausteine", textBaustein.Id);
+                Assert.Equal(MutableState.TRANSMITTED, repository.FindById(textBaustein.Id).State);
             }
         }
 

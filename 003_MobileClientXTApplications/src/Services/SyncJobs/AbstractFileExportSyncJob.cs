@@ -33,8 +33,8 @@ namespace MobileClientXT.Applications.Services.SyncJobs
 
         /// <summary>
         /// Writes one file per record that is ready for transmission (see
-        /// Transferable.GetValidTransimissionStates, and Modified for a Betrieb edited in the client, narrowed by the
-        /// processor's filter) into the
+        /// Transferable.GetValidTransimissionStates, Modified for a Betrieb and Edited for a text block
+        /// edited in the client, narrowed by the processor's filter) into the
         /// export directory. The file name is the prefix, the record id and the local time, e.g.
         /// BETRIEB-&lt;id&gt;-050315140709.xml; saveAction receives the processor's result and that
         /// name and writes the file. A written record is set TRANSMITTED, a failed one
@@ -55,7 +55,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs
                 return ret;
             }
 
-            var transferables = exportProcessor.FilterTransferables(repository.ListByState(Transferable.GetValidTransimissionStates().Concat(new[] { MutableState.Modified }).ToArray())).ToList();
+            var transferables = exportProcessor.FilterTransferables(repository.ListByState(Transferable.GetValidTransimissionStates().Concat(new[] { MutableState.Modified, MutableState.Edited }).ToArray())).ToList();
             string prefix = fileNamePrefix ?? typeof(TTransferableType).Name.ToUpperInvariant();
             int count = 0;
             foreach (var transferable in transferables)

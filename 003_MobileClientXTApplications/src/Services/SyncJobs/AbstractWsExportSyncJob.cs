@@ -24,8 +24,8 @@ namespace MobileClientXT.Applications.Services.SyncJobs
         }
         /// <summary>
         /// Sends each record that is ready for transmission (see
-        /// Transferable.GetValidTransimissionStates, and Modified for a Betrieb edited in the client, narrowed by the
-        /// processor's filter) to the
+        /// Transferable.GetValidTransimissionStates, Modified for a Betrieb and Edited for a text block
+        /// edited in the client, narrowed by the processor's filter) to the
         /// server, one push per record. The server's answer must name the record (by
         /// transferableIdPropertyName, default Id, see HandleWebServiceResponse); the record is then
         /// set TRANSMITTED and onSuccess and TransferableSuccessfullExportedHandler are called.
@@ -36,7 +36,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs
             Action<Transferable> onSuccess = null, string transferableIdPropertyName = null) where TTransferableType : Transferable
         {
             WsSyncJobResult ret = new WsSyncJobResult { WSFault = WSFault.NoFault, IsSuccessful = true };
-            var transferables = exportProcessor.FilterTransferables(repository.ListByState(Transferable.GetValidTransimissionStates().Concat(new[] { MutableState.Modified }).ToArray())).ToList();
+            var transferables = exportProcessor.FilterTransferables(repository.ListByState(Transferable.GetValidTransimissionStates().Concat(new[] { MutableState.Modified, MutableState.Edited }).ToArray())).ToList();
             int count = 0;
             foreach (var transferable in transferables)
             {

@@ -1542,6 +1542,9 @@ namespace MobileClientXT.Domain.External.Generated {
         
         /// <remarks/>
         success,
+        
+        /// <remarks/>
+        error,
     }
     
     /// <remarks/>

@@ -34,6 +34,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
             msgImportBinaryProgress = I18N.Loc("SyncJob_Import_Progress_Binary");
 
+            // The processor stores a document's content on a connection of its own, which does not
+            // see a record stored inside a running import transaction: each step takes effect on its own.
+            EnableTransactionHandling = false;
+
             SyncJobInfo.Name = I18N.Loc("SyncName_Import_Binary");
             SyncJobInfo.SyncDescriptorType = SyncDescriptorType.sttBinaryDocuments;
             SyncJobInfo.IconFileName = "attachedFile_send_receive.png";
