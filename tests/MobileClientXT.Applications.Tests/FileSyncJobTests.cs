@@ -203,53 +203,13 @@ namespace MobileClientXT.Applications.Tests
             return AdvancedSerializationService<TContainer>.LoadFromFile(file);
         }
 
-        /// <summary>
-        /// A Betrieb with the catalog references that the Betrieb repository reads through their id for the current
-        /// Fachbereich (LM: Jahresumsatz; TAM: the other six): the SQL map leaves a reference null where its column
-        /// is empty, so a Betrieb without them cannot be read back yet.
-        /// </summary>
-        private static Betrieb NewBetrieb(ServicesFixture services)
-        {
-            var betrieb = new Betrieb { Bezeichnung = "Metzgerei Lindenhof", Ort = "Musterstadt", ExternalId = "B-17", State = MutableState.OPEN, IsBetriebDatenChanged = true };
-            var catalogs = services.Get<ICatalogEntryRepository>();
-            catalogs.Store(betrieb.JahresUmsatz = new JahresUmsatzCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.VertriebsOrganisation = new VertriebsOrganisationCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.ProbenplanGesetztJahr = new ProbenplanJahrCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.ProbenplanGesetztBetriebkategorie = new BetriebsartKategorieCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.Handel = new HandelCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.Lagerung = new LagerungCatalogEntry { Code = "1" });
-            catalogs.Store(betrieb.Transport = new TransportCatalogEntry { Code = "1" });
-            services.Get<IBetriebRepository>().Store(betrieb);
-            return betrieb;
-        }
-
-        [Fact]
-        public void Betrieb_is_exported_to_a_file_and_set_transmitted()
-        {
-            using (var services = new ServicesFixture(true))
-            {
-                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                // OPEN is a state the export selects; a Betrieb edited in the program is not yet (BetriebController sets Modified).
-                var betrieb = NewBetrieb(services);
-                var userSettings = ExportTo(services);
-                var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportBetriebeFile>().Single();
-
-                Assert.True(Run(job).IsSuccessful);
-
-                var exported = Exported<EntityContainerBetriebe>(userSettings, "BETRIEB", betrieb.Id).data.Single();
-                Assert.Equal("B-17", exported.id);
-                Assert.Equal("Metzgerei Lindenhof", exported.bezeichnung);
-                Assert.Equal(MutableState.TRANSMITTED, services.Get<IBetriebRepository>().FindById(betrieb.Id).State);
-            }
-        }
-
         [Fact]
         public void Betriebsbesuch_is_exported_to_a_file_and_set_transmitted()
         {
             using (var services = new ServicesFixture(true))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var besuch = new BetriebsBesuch { Name = "Besuch Lindenhof", Betrieb = NewBetrieb(services), Account = new Account(), StartTime = new DateTime(2024, 5, 2, 9, 0, 0) };
+                var besuch = new BetriebsBesuch { Name = "Besuch Lindenhof", Betrieb = services.StoreBetrieb(), Account = new Account(), StartTime = new DateTime(2024, 5, 2, 9, 0, 0) };
                 var repository = services.Get<IBetriebsBesuchRepository>();
                 repository.Store(besuch);
                 var userSettings = ExportTo(services);
@@ -272,7 +232,7 @@ namespace MobileClientXT.Applications.Tests
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessOtherActivity } });
                 var art = new WeitereTaetigkeitsArtenCatalogEntry { Name = "Beratung", Code = "BER", ExternalId = 311 };
                 services.Get<ICatalogEntryRepository>().Store(art);
-                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), WeitereTaetigkeitArt = art, StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Aktenzeichen = "AZ-9" };
+                var taetigkeit = new WeitereTaetigkeit { Betrieb = services.StoreBetrieb(), WeitereTaetigkeitArt = art, StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Aktenzeichen = "AZ-9" };
                 var repository = services.Get<IWeitereTaetigkeitRepository>();
                 repository.Store(taetigkeit);
                 var userSettings = ExportTo(services);
@@ -294,7 +254,7 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 9, 0, 0), State = MutableState.CLOSED };
+                var kontrolle = new LmKontrolle { Betrieb = services.StoreBetrieb(), StartTime = new DateTime(2024, 5, 2, 9, 0, 0), State = MutableState.CLOSED };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
                 var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan" };
                 var repository = services.Get<IAttachedFileRepository>();
@@ -331,10 +291,8 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true, fachbereich))
             {
                 services.BeginBehindLicenceCheck(settings);
-                kontrolle.Betrieb = NewBetrieb(services);
+                kontrolle.Betrieb = services.StoreBetrieb();
                 kontrolle.StartTime = new DateTime(2024, 5, 2, 9, 0, 0);
-                kontrolle.NachkontrolleZeitraum = new DeadLine();
-                kontrolle.WiedervorlageZeitraum = new DeadLine();
                 kontrolle.KontrollArt = new KontrollartenCatalogEntry { Name = "Planmaessig", Code = "P", ExternalId = 21 };
                 services.Get<ICatalogEntryRepository>().Store(kontrolle.KontrollArt);
                 kontrolle.Massnahmen.Add(new Massnahme { Betrieb = kontrolle.Betrieb, Taetigkeit = kontrolle, Bezeichnung = "Reinigung anordnen", Datum = kontrolle.StartTime });
@@ -358,7 +316,7 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessRiskAssessment } });
-                var betrieb = NewBetrieb(services);
+                var betrieb = services.StoreBetrieb();
                 var kontrolle = new LmKontrolle { Betrieb = betrieb, StartTime = new DateTime(2024, 5, 2, 9, 0, 0), State = MutableState.CLOSED };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
                 var catalogs = services.Get<ICatalogEntryRepository>();

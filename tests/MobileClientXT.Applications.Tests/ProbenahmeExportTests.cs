@@ -30,7 +30,7 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = Sampling, HygProbenahmeForm = "hygftNI", NrkpProbenahmeForm = "nrkp" });
-                var betrieb = NewBetrieb(services);
+                var betrieb = services.StoreBetrieb();
                 var lm = new LmProbenahme { Betrieb = betrieb, Nummer = "LM-2024-7", StartTime = new DateTime(2024, 5, 6, 9, 30, 0) };
                 var hyg = new HygProbenahme { Betrieb = betrieb, Nummer = "HYG-2024-8", StartTime = new DateTime(2024, 5, 7, 10, 0, 0) };
                 var nrkp = new NrkpProbenahme { Betrieb = betrieb, Nummer = "NRKP-2024-9", StartTime = new DateTime(2024, 5, 8, 11, 0, 0) };
@@ -57,7 +57,7 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
             {
                 services.BeginBehindLicenceCheck(new FmFachbereichSettings { LicensedProcessBundles = Sampling });
-                var fm = new FmProbenahme { Betrieb = NewBetrieb(services), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
+                var fm = new FmProbenahme { Betrieb = services.StoreBetrieb(), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
                 services.Get<IFmProbenahmeRepository>().Store(fm);
                 var userSettings = NewUserSettings(services);
                 var job = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings).OfType<SyncJobExportProbenahmeFile>().Single();
@@ -84,15 +84,6 @@ namespace MobileClientXT.Applications.Tests
                     Assert.Equal("Service not Available (20151030135629)", result.CustomFaultMessage);
                 }
             }
-        }
-
-        private static Betrieb NewBetrieb(ServicesFixture services)
-        {
-            var jahresUmsatz = new JahresUmsatzCatalogEntry { Code = "2", Name = "bis 2 Mio. EUR", ExternalId = 2 };
-            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
-            var betrieb = new Betrieb { Bezeichnung = "Probenbetrieb", Ort = "Musterstadt", ExternalId = "4711", JahresUmsatz = jahresUmsatz };
-            services.Get<IBetriebRepository>().Store(betrieb);
-            return betrieb;
         }
 
         private static UserSettings NewUserSettings(ServicesFixture services)

@@ -9,10 +9,12 @@ using FirebirdSql.Data.FirebirdClient;
 using MobileClientXT.Applications.Controllers;
 using MobileClientXT.Applications.Services;
 using MobileClientXT.Applications.Services.SyncJobs;
+using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
 using MobileClientXT.Domain.Sync;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.DBProfile;
+using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using MobileClientXT.RemoteServices.PushServices;
 using MobileClientXT.Tests.Shared;
@@ -89,6 +91,14 @@ namespace MobileClientXT.Applications.Tests
         {
             typeof(ConfigurationService).GetField("currentLicenseSettings", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(Get<IConfigurationService>(), new LicenseSettings { LicenseType = LicenseType.Full, FachbereichSettings = fachbereichSettings });
+        }
+
+        /// <summary>A Betrieb stored as the Betriebe import or an edit leaves it, in the given state.</summary>
+        public Betrieb StoreBetrieb(MutableState state = MutableState.CLOSED)
+        {
+            var betrieb = new Betrieb { Bezeichnung = "Metzgerei Lindenhof", Ort = "Musterstadt", ExternalId = "B-17", State = state };
+            Get<IBetriebRepository>().Store(betrieb);
+            return betrieb;
         }
 
         public static string NewFolder(string prefix)

@@ -35,16 +35,6 @@ namespace MobileClientXT.Applications.Tests
             return services.GetActiveSyncJobs<TKind>(userSettings, server.Token).OfType<TJob>().Single().DoSyncJob(Worker, DateTime.Now);
         }
 
-        /// <summary>A Betrieb with its Jahresumsatz, which the LM Betrieb repository loads with it.</summary>
-        private static Betrieb NewBetrieb(ServicesFixture services, MutableState state = MutableState.CLOSED)
-        {
-            var jahresUmsatz = new JahresUmsatzCatalogEntry { Name = "bis 1 Mio", Code = "1", ExternalId = 9401 };
-            services.Get<ICatalogEntryRepository>().Store(jahresUmsatz);
-            var betrieb = new Betrieb { Bezeichnung = "Eiscafe Venezia", Ort = "Musterstadt", Plz = "12345", ExternalId = "B-4711", State = state, JahresUmsatz = jahresUmsatz };
-            services.Get<IBetriebRepository>().Store(betrieb);
-            return betrieb;
-        }
-
         /// <summary>The one request the server stored for an import, with the pushed record's id.</summary>
         private static void AssertReceived(SyncServerFixture server, string importIdentifier, string recordId)
         {
@@ -316,8 +306,8 @@ namespace MobileClientXT.Applications.Tests
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
                 var repository = services.Get<IBetriebRepository>();
-                var betrieb = repository.FindById(NewBetrieb(services).Id);
-                betrieb.Bezeichnung = "Eiscafe Venezia am Markt";
+                var betrieb = repository.FindById(services.StoreBetrieb().Id);
+                betrieb.Bezeichnung = "Metzgerei Lindenhof am Markt";
                 betrieb.State = MutableState.Modified;
                 betrieb.IsBetriebDatenChanged = true;
                 repository.Store(betrieb);
@@ -325,8 +315,8 @@ namespace MobileClientXT.Applications.Tests
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebeWs>(services, server).IsSuccessful);
 
-                AssertReceived(server, "Betriebe", "B-4711");
-                Assert.Contains(server.Received("Betriebe").Single().Descendants(), e => e.Name.LocalName == "bezeichnung" && e.Value == "Eiscafe Venezia am Markt");
+                AssertReceived(server, "Betriebe", "B-17");
+                Assert.Contains(server.Received("Betriebe").Single().Descendants(), e => e.Name.LocalName == "bezeichnung" && e.Value == "Metzgerei Lindenhof am Markt");
                 Assert.Equal(MutableState.TRANSMITTED, repository.FindById(betrieb.Id).State);
             }
         }
@@ -342,7 +332,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var betrieb = NewBetrieb(services, MutableState.OPEN);
+                var betrieb = services.StoreBetrieb(MutableState.OPEN);
                 string imports = Path.Combine(server.DataFolder, "imports.txt");
                 File.WriteAllLines(imports, File.ReadAllLines(imports).Where(line => !line.StartsWith("Betriebe ")));
 
@@ -362,7 +352,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var besuch = new BetriebsBesuch { Betrieb = NewBetrieb(services), Name = "Besuch Eiscafe", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account() };
+                var besuch = new BetriebsBesuch { Betrieb = services.StoreBetrieb(), Name = "Besuch Eiscafe", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account() };
                 services.Get<IBetriebsBesuchRepository>().Store(besuch);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportBetriebsBesuchWs>(services, server).IsSuccessful);
@@ -381,7 +371,7 @@ namespace MobileClientXT.Applications.Tests
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessOtherActivity } });
                 var art = new WeitereTaetigkeitsArtenCatalogEntry { Name = "Beratung", Code = "B", ExternalId = 9501 };
                 services.Get<ICatalogEntryRepository>().Store(art);
-                var taetigkeit = new WeitereTaetigkeit { Betrieb = NewBetrieb(services), Bezeichnung = "Beratung", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account(), WeitereTaetigkeitArt = art };
+                var taetigkeit = new WeitereTaetigkeit { Betrieb = services.StoreBetrieb(), Bezeichnung = "Beratung", StartTime = new DateTime(2024, 5, 2, 9, 0, 0), Account = new Account(), WeitereTaetigkeitArt = art };
                 services.Get<IWeitereTaetigkeitRepository>().Store(taetigkeit);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportWeitereTaetigkeitWs>(services, server).IsSuccessful);
@@ -398,7 +388,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessSampling }, HygProbenahmeForm = "hygftNI", NrkpProbenahmeForm = "nrkp" });
-                var betrieb = NewBetrieb(services);
+                var betrieb = services.StoreBetrieb();
                 var lm = new LmProbenahme { Betrieb = betrieb, Nummer = "LM-2024-7", StartTime = new DateTime(2024, 5, 6, 9, 30, 0) };
                 var hyg = new HygProbenahme { Betrieb = betrieb, Nummer = "HYG-2024-8", StartTime = new DateTime(2024, 5, 7, 10, 0, 0) };
                 var nrkp = new NrkpProbenahme { Betrieb = betrieb, Nummer = "NRKP-2024-9", StartTime = new DateTime(2024, 5, 8, 11, 0, 0) };
@@ -426,7 +416,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new FmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessSampling } });
-                var fm = new FmProbenahme { Betrieb = NewBetrieb(services), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
+                var fm = new FmProbenahme { Betrieb = services.StoreBetrieb(), Nummer = "FM-2024-3", StartTime = new DateTime(2024, 6, 1, 8, 15, 0) };
                 services.Get<IFmProbenahmeRepository>().Store(fm);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportProbenahmeWs>(services, server).IsSuccessful);
@@ -470,7 +460,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings());
-                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
+                var kontrolle = new LmKontrolle { Betrieb = services.StoreBetrieb(), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
                 var file = new AttachedFile { FileName = "lageplan.txt", FileType = AttachedFileType.afGeneric, Remark = "Lageplan" };
                 var files = services.Get<IAttachedFileRepository>();
@@ -492,8 +482,7 @@ namespace MobileClientXT.Applications.Tests
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessControl } });
                 var art = new KontrollartenCatalogEntry { Name = "Planmäßige Kontrolle", Code = "P", ExternalId = 9601 };
                 services.Get<ICatalogEntryRepository>().Store(art);
-                var kontrolle = new LmKontrolle { Betrieb = NewBetrieb(services), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account(), KontrollArt = art,
-                    NachkontrolleZeitraum = new DeadLine(), WiedervorlageZeitraum = new DeadLine() };
+                var kontrolle = new LmKontrolle { Betrieb = services.StoreBetrieb(), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account(), KontrollArt = art };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportKontrolleWs>(services, server).IsSuccessful);
@@ -510,7 +499,7 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessRiskAssessment } });
-                var betrieb = NewBetrieb(services);
+                var betrieb = services.StoreBetrieb();
                 var kontrolle = new LmKontrolle { Betrieb = betrieb, StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Account = new Account(), State = MutableState.TRANSMITTED };
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
                 var catalogs = services.Get<ICatalogEntryRepository>();
