@@ -63,6 +63,9 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
             mcBetriebsPersonal.CatalogTreeFilterEvaluator = new NameCatalogFilterEvaluator();
             mcBetriebsPersonal.CatalogTreeShowCodeColumn = false;
             mcBetriebsPersonal.CatalogTreeShowShortNameColumn = false;
+
+            // Betriebsarten are no catalog entries either; the catalog tree shows them by code and name.
+            mcBetriebsarten.TypeToHierarchicalTypeConverterFunc = o => new HierarchicalCatalogEntry { Id = (o as Betriebsart).Id, Code = (o as Betriebsart).Code, Name = (o as Betriebsart).Name };
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
