@@ -42,7 +42,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 		    }
             
 		    documentKennzeichnungsKontrolleViewModel = ProvideKennzeichnungsKontrolleBaseViewModel();
-			DocumentKennzeichnungsKontrolleCommand = new DelegateCommand(DocumentKennzeichungsKontrolle);
+			DocumentKontrolleBaseViewModel.DocumentKennzeichnungsKontrolleCommand = DocumentKennzeichnungsKontrolleCommand = new DelegateCommand(DocumentKennzeichungsKontrolle);
 			addKennzeichnungsKontrollPositionCommand = new DelegateCommand(AddKennzeichnungsKontrollPosition);
 			deleteKennzeichnungsKontrollPositionCommand = new DelegateCommand(DeleteKennzeichnungsKontrollPosition);
 			setKkpKontrolliertCommand = new DelegateCommand(SetKkpKontrolliert);
@@ -329,6 +329,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBaseViewModel.AbortProcessCommand = AbortProcessCommand;
             DocumentKontrolleBaseViewModel.StoreCommand = StoreCommand;
             DocumentKontrolleBaseViewModel.SaveCommand = SaveCommand;
+            DocumentKontrolleBaseViewModel.AddKontrollBereichCommand = ShellViewModel.ShowBuisnessInfoPaneCommand;
             DocumentKontrolleBaseViewModel.IsSaveButtonVisible = false;
             // A null licence hides pictures and files here; InitializeEditView later reads
             // ImagesEnabled without a null check.

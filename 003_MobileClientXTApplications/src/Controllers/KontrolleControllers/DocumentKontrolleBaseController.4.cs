@@ -48,6 +48,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             DocumentKontrolleBasePunktViewModel.SetKontrollBereichKontrolliertCommand = setKontrollBereichKontrolliertCommand;
             DocumentKontrolleBasePunktViewModel.SetKontrollPunktKontrolliertCommand = setKontrollPunktKontrolliertCommand;
             DocumentKontrolleBasePunktViewModel.FilterKontrollBereicheCommand = filterKontrollBereicheCommand;
+            DocumentKontrolleBasePunktViewModel.AddKontrollBereichCommand = ShellViewModel.ShowBuisnessInfoPaneCommand;
             DocumentKontrolleBasePunktViewModel.RenewValidateAction = RenewInfoMessage;
             //Filter Einträge
             DocumentKontrolleBasePunktViewModel.Filters = new List<Tuple<string, string, Func<KontrollBereichViewType, bool>>>

@@ -956,6 +956,7 @@ namespace MobileClientXT.Applications.Controllers.MainProcess
         {
             processStepShowBuisnessDetailViewModel.BackCommand = stepBackBetriebDetailCommand;
             processStepShowBuisnessDetailViewModel.AbortProcessCommand = exitProcessCommand;
+            processStepShowBuisnessDetailViewModel.EditBetriebCommand = ShellViewModel.ShowBuisnessInfoPaneCommand;
 
             processStepFinishDocumentationViewModel.ReturnToNavigationCommand = returnToNavigationCommand;
             processStepFinishDocumentationViewModel.DocumentNewActivityCommand = returnToActivitySelection;
