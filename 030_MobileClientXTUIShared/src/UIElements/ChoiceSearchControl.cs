@@ -11,13 +11,18 @@ namespace MobileClientXT.UI.Shared.UIElements
 {
     /// <summary>
     /// Suchfeld über einer Liste: der eingegebene Text filtert <see cref="ItemsSource"/> (über <see cref="FilterEvaluator"/>,
-    /// sonst nach ToString()), ein gewählter Eintrag wird mit <see cref="ItemSelectedEvent"/> gemeldet.
+    /// sonst nach ToString()), ein gewählter Eintrag steht in <see cref="SelectedItem"/> und wird mit <see cref="ItemSelectedEvent"/> gemeldet.
     /// </summary>
     public class ChoiceSearchControl : UserControl
     {
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(ChoiceSearchControl),
                 new PropertyMetadata(null, (d, e) => ((ChoiceSearchControl)d).ApplyItemsSource()));
+
+        public static readonly DependencyProperty SelectedItemProperty =
+            DependencyProperty.Register("SelectedItem", typeof(object), typeof(ChoiceSearchControl),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                    (d, e) => ((ChoiceSearchControl)d).listBox.SelectedItem = e.NewValue));
 
         private readonly TextBox searchBox = new TextBox();
         private readonly ListBox listBox = new ListBox();
@@ -33,8 +38,10 @@ namespace MobileClientXT.UI.Shared.UIElements
             searchBox.TextChanged += (sender, e) => (listBox.ItemsSource as ICollectionView)?.Refresh();
             listBox.SelectionChanged += (sender, e) =>
             {
-                if (listBox.SelectedItem != null)
-                    ItemSelectedEvent?.Invoke(this, new EventArgs<object>(listBox.SelectedItem));
+                if (listBox.SelectedItem == null)
+                    return;
+                SelectedItem = listBox.SelectedItem;
+                ItemSelectedEvent?.Invoke(this, new EventArgs<object>(listBox.SelectedItem));
             };
         }
 
@@ -44,6 +51,13 @@ namespace MobileClientXT.UI.Shared.UIElements
         {
             get { return (IEnumerable)GetValue(ItemsSourceProperty); }
             set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        /// <summary>Der gewählte Eintrag; er steht fest, bevor <see cref="ItemSelectedEvent"/> gemeldet wird.</summary>
+        public object SelectedItem
+        {
+            get { return GetValue(SelectedItemProperty); }
+            set { SetValue(SelectedItemProperty, value); }
         }
 
         public IFilterEvaluator FilterEvaluator { get; set; }

@@ -8,7 +8,7 @@ namespace MobileClientXT.UI.Shared.UIElements
 {
     /// <summary>
     /// Fehlerhinweis einer Formularansicht: zeigt nach <see cref="Show"/> den Fehlertext des DataContext (Eigenschaft
-    /// "Errors"), wenn es einen gibt; ein Klick blendet ihn wieder aus.
+    /// "Errors", sonst "InfoMessage"), wenn es einen gibt; ein Klick blendet ihn wieder aus.
     /// </summary>
     public class ErrorInfoControl : Border
     {
@@ -22,7 +22,11 @@ namespace MobileClientXT.UI.Shared.UIElements
             BorderThickness = new Thickness(1);
             Padding = new Thickness(8);
             Child = errorText;
-            errorText.SetBinding(TextBlock.TextProperty, new Binding("Errors"));
+            // Die Betriebsansicht meldet ihre Fehler in "Errors", die Dokumentationsansichten in "InfoMessage".
+            var text = new PriorityBinding();
+            text.Bindings.Add(new Binding("Errors"));
+            text.Bindings.Add(new Binding("InfoMessage"));
+            errorText.SetBinding(TextBlock.TextProperty, text);
         }
 
         /// <summary>

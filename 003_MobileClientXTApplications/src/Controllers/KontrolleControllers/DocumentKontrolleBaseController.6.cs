@@ -344,6 +344,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
             DocumentMassnahmenViewModel = (DocumentMassnahmenViewModel)ViewFactoryService.CreateViewWithViewModel<DocumentMassnahmenViewModel>();
             DocumentMassnahmenViewModel.AddMassnahmeCommand = addMassnahmeCommand;
+            DocumentKontrolleBaseViewModel.AddMassnahmeCommand = addMassnahmeCommand;
             DocumentMassnahmenViewModel.AddMassnahmeZuordnungCommand = addMassnahmeZuordnungCommand;
             DocumentMassnahmenViewModel.DeleteMassnahmeCommand = deleteMassnahmeCommand;
             DocumentMassnahmenViewModel.DeleteMassnahmeZuordnungCommand = deleteMassnahmeZuordnungCommand;
