@@ -225,10 +225,15 @@ namespace MobileClientXT.Presentation.Views.Betriebe
       // Runs first so a radius search without a reference business falls back to "all" before
       // columns and flags are worked out.
       this.InitializeUmkreissuche();
+      // As on Return in the search box: the box's text is the search text (set before the flag,
+      // whose setter it would clear), and the search runs after columns and flags are set.
+      ViewModel.SearchText = txtSearch.Text;
       this.SetVisiblityDynamicColumns();
       ViewModel.HasSearchedYet = true;
       popupFilterSelection.IsOpen = false;
       this.ActivateSearchTermine();
+      if (ViewModel.SearchBetriebCommand.CanExecute(txtSearch.Text))
+        ViewModel.SearchBetriebCommand.Execute(txtSearch.Text);
     }
 
     /// <summary>
