@@ -623,7 +623,7 @@ namespace MobileClientXT.Applications.Loc {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Betriebe-Import aus Datei ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die Betriebe-Export in Datei ähnelt.
         /// </summary>
         public static string SyncName_BetriebFile {
             get {
@@ -650,7 +650,7 @@ namespace MobileClientXT.Applications.Loc {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Betriebe-Import über Webservice ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die Betriebe-Export über Webservice ähnelt.
         /// </summary>
         public static string SyncName_BetriebWS {
             get {
