@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using MobileClientXT.Applications.ViewModels;
 using MobileClientXT.Applications.Views;
 using MobileClientXT.Foundation;
+using MobileClientXT.Presentation.Services;
 using MobileClientXT.UI.Shared.UIElements;
 
 namespace MobileClientXT.Presentation.Views
@@ -19,7 +20,7 @@ namespace MobileClientXT.Presentation.Views
 
         private MobilPlusCommunicationViewModel ViewModel
         {
-            get { return this.DataContext as MobilPlusCommunicationViewModel; }
+            get { return ViewHelper.GetMobilViewModel<MobilPlusCommunicationViewModel>(this); }
         }
 
         private ModalContentPresenter modalPresenter { get { return this.ViewModel.ModalContentPresenter as ModalContentPresenter; } }
