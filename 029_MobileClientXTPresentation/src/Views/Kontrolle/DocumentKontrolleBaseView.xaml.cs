@@ -70,7 +70,9 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
                     var pse = pssItems[i];
                     var pses = pse.ToString();
 
-                    AnimatableButton fw = GrMainButtons.FindVisualChildren<AnimatableButton>().FirstOrDefault(btn => btn.Name == pses);
+                    // A step button carries its step in Tag; its Name stays the part name the
+                    // controllers compare SelectedPart with (e.g. "btnPrintPreview").
+                    AnimatableButton fw = GrMainButtons.FindVisualChildren<AnimatableButton>().FirstOrDefault(btn => btn.Tag as string == pses);
                     if (fw == null) continue;
                     // The licensed order overrides the XAML rows: the i-th licensed step goes to
                     // row i. Buttons not listed keep their XAML row and can share a row with a
