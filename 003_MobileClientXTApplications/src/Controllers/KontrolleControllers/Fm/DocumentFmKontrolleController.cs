@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Windows;
@@ -90,6 +91,10 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers.Fm
 
             PrepareTermine(betrieb);
             PrepareBasisDatenA(betrieb);
+            // The free orders (catalog aFreieAuftraege_FM) are offered on page A; the chosen order
+            // builds the Aktenzeichen and is stored as the Kontrolle's AuftragId.
+            ((DocumentFmKontrolleDatenAViewModel)DocumentKontrolleBaseDatenAViewModel).FreieAuftraege =
+                new ObservableCollection<FreierAuftragCatalogEntry>(catalogEntryRepository.ListAll<FreierAuftragCatalogEntry>(CatalogOrder.coPosition, true));
             PrepareKontrollpunkte(betrieb, isNew);
             PrepareChecklists(betrieb, isNew);
             PrepareMassnahmen(betrieb);

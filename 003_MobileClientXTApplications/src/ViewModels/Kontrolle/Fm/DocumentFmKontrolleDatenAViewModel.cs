@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using MobileClientXT.Applications.Views.Kontrolle;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
@@ -83,6 +84,21 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle.Fm
                     RaisePropertyChanged("IsAuftragEnabled");
                 }
             }
+        }
+
+        public override void BindToViewModel(KontrolleBase instance)
+        {
+            // The order is chosen before the base binds, so the stored Aktenzeichen it sets last
+            // replaces the one the selection builds. Matched by Code, as AuftragId holds the code.
+            SelectedAuftrag = FreieAuftraege.FirstOrDefault(val => String.Equals(val.Code, ((FmKontrolle)instance).AuftragId));
+            base.BindToViewModel(instance);
+        }
+
+        public override KontrolleBase BindToModel(KontrolleBase instance)
+        {
+            FmKontrolle fmKontrolle = (FmKontrolle)base.BindToModel(instance);
+            fmKontrolle.AuftragId = SelectedAuftrag != null ? SelectedAuftrag.Code : null;
+            return fmKontrolle;
         }
     }
 }
