@@ -1,4 +1,5 @@
-// Plain stand-in for DevExpress XtraReports, written for this project: the error every rendering call throws.
+// Plain stand-in for DevExpress XtraReports, written for this project: the error that loading a stored document
+// and the image export throw.
 using System;
 
 namespace DevExpress
@@ -7,7 +8,7 @@ namespace DevExpress
     {
         internal static NotSupportedException Renderer()
         {
-            return new NotSupportedException("DevExpress XtraReports is not part of this build: reports and vector barcodes cannot be rendered.");
+            return new NotSupportedException("DevExpress XtraReports is not part of this build: stored report documents cannot be loaded or rendered as images.");
         }
     }
 }

@@ -31,17 +31,18 @@ namespace MobileClientXT.Applications.Tests
     /// (Client.exe, UI.Shared) and the Applications parts that need WPF types do not load under Mono; of Client.exe's
     /// exports the text converter stands here as a pass-through. With a database, the Fachbereich is switched to as
     /// the product-line switch does it (FbGlobal.Current, then the profile of that name in a new folder), on a copy
-    /// of a database migrated once per test run.
+    /// of a database migrated once per test run. Client.exe's parts that load under Mono (they name no WPF type) may be
+    /// added as clientParts.
     /// </summary>
     public sealed class ServicesFixture : IDisposable
     {
-        public ServicesFixture(bool withDatabase, FbGlobal.MobilFachbereich fachbereich = FbGlobal.MobilFachbereich.LM)
+        public ServicesFixture(bool withDatabase, FbGlobal.MobilFachbereich fachbereich = FbGlobal.MobilFachbereich.LM, params Type[] clientParts)
         {
             var applicationParts = ApplicationTypes().Where(IsLoadablePart);
             var version = typeof(ApplicationController).Assembly.GetName().Version.ToString();
             Container = PersistenceComposition.Create(
                 new AggregateCatalog(new AssemblyCatalog(typeof(System.Waf.WafConfiguration).Assembly), new TypeCatalog(applicationParts),
-                    new AssemblyCatalog(typeof(IPushServiceManager).Assembly)),
+                    new AssemblyCatalog(typeof(IPushServiceManager).Assembly), new TypeCatalog(clientParts)),
                 batch =>
                 {
                     batch.AddExportedValue("ApplicationVersion", version);

@@ -1,17 +1,38 @@
-// Plain stand-in for DevExpress XtraPrinting, written for this project: the document of a report and its export
-// options. LoadDocument, ExportToImage and ExportToPdf throw NotSupportedException.
+// Plain stand-in for DevExpress XtraPrinting, written for this project: the document of a report (its blank pages)
+// and its export options. ExportToPdf writes the pages as blank PDF pages with the options' document info (PDFsharp);
+// LoadDocument and ExportToImage throw NotSupportedException.
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using PdfSharp.Pdf;
 
 namespace DevExpress.XtraPrinting
 {
+    /// <summary>A blank page of the document; its size is in points.</summary>
     public class Page
     {
+        internal Page(double width, double height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        internal double Width { get; private set; }
+
+        internal double Height { get; private set; }
     }
 
     public class PrintingSystemBase
     {
+        public PrintingSystemBase()
+        {
+            Pages = new List<Page>();
+        }
+
+        /// <summary>The pages of the document, made by XtraReport.CreateDocument.</summary>
+        internal IList<Page> Pages { get; private set; }
+
         public void LoadDocument(Stream stream)
         {
             throw NotAvailable.Renderer();
@@ -22,9 +43,26 @@ namespace DevExpress.XtraPrinting
             throw NotAvailable.Renderer();
         }
 
+        /// <summary>
+        /// Writes the pages as blank PDF pages, with the title, author, keywords and application (as creator) of the
+        /// options.
+        /// </summary>
         public void ExportToPdf(Stream stream, PdfExportOptions options)
         {
-            throw NotAvailable.Renderer();
+            using (var document = new PdfDocument())
+            {
+                document.Info.Title = options.DocumentOptions.Title;
+                document.Info.Author = options.DocumentOptions.Author;
+                document.Info.Keywords = options.DocumentOptions.Keywords;
+                document.Info.Creator = options.DocumentOptions.Application;
+                foreach (var page in Pages)
+                {
+                    var pdfPage = document.AddPage();
+                    pdfPage.Width = page.Width;
+                    pdfPage.Height = page.Height;
+                }
+                document.Save(stream, false);
+            }
         }
     }
 
