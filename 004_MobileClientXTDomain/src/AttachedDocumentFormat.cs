@@ -10,7 +10,5 @@ namespace MobileClientXT.Domain
         /// </summary>
         adfXtraReportPreviewFormat = 3,
         adfUnknown = 4,
-        PdfOriginal = 5,
-        Raster = 6
     }
 }

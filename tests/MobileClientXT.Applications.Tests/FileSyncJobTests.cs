@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
+using System.Text;
 using MobileClientXT.Applications.Services.SyncJobs;
 using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Applications.Services.SyncJobs.Import;
@@ -277,7 +278,7 @@ namespace MobileClientXT.Applications.Tests
         }
 
         [Fact]
-        public void Kontrolle_of_each_Fachbereich_is_exported_and_set_transmitted_with_its_Massnahmen()
+        public void Kontrolle_of_each_Fachbereich_is_exported_and_set_transmitted_with_its_Massnahmen_and_report()
         {
             var control = new[] { LicensedProcessBundle.ProzessControl };
             ExportKontrolle(FbGlobal.MobilFachbereich.LM, new LmFachbereichSettings { LicensedProcessBundles = control }, new LmKontrolle(), s => s.Get<ILmKontrolleRepository>(), "LM-KONTROLLE", c => c.kontrolleInstance.meta);
@@ -296,6 +297,10 @@ namespace MobileClientXT.Applications.Tests
                 kontrolle.KontrollArt = new KontrollartenCatalogEntry { Name = "Planmaessig", Code = "P", ExternalId = 21 };
                 services.Get<ICatalogEntryRepository>().Store(kontrolle.KontrollArt);
                 kontrolle.Massnahmen.Add(new Massnahme { Betrieb = kontrolle.Betrieb, Taetigkeit = kontrolle, Bezeichnung = "Reinigung anordnen", Datum = kontrolle.StartTime });
+                // The Kontrollbericht as StoreReports attaches it: the rendered PDF, which goes out as it is.
+                var report = new AttachedDocument { Name = "Kontrollbericht", Class = AttachedDocumentClass.adcKontrollBericht };
+                report.AddDocumentInstance(Encoding.ASCII.GetBytes("%PDF-1.4 Kontrollbericht"), AttachedDocumentFormat.adfPDF);
+                kontrolle.AttachedDocuments.Add(report);
                 var repository = repositoryOf(services);
                 repository.Store(kontrolle);
                 var userSettings = ExportTo(services);
@@ -303,7 +308,9 @@ namespace MobileClientXT.Applications.Tests
 
                 Assert.True(Run(job).IsSuccessful);
 
-                Assert.Equal("B-17", metaOf(Exported<EntityContainerKontrolle>(userSettings, prefix, kontrolle.Id)).establishmentID);
+                var meta = metaOf(Exported<EntityContainerKontrolle>(userSettings, prefix, kontrolle.Id));
+                Assert.Equal("B-17", meta.establishmentID);
+                Assert.Equal("Kontrollbericht.pdf", meta.document.Single().filename);
                 var stored = repository.FindById(kontrolle.Id);
                 Assert.Equal(MutableState.TRANSMITTED, stored.State);
                 Assert.Equal(MutableState.TRANSMITTED, stored.Massnahmen.Single().State);

@@ -131,21 +131,21 @@ namespace MobileClientXT.Presentation.Services
 
             foreach (var doc in documents)
             {
-                // A Pdf-format instance still goes through the XPS-to-PDF conversion, and orders
-                // are passed a separate flag. A PdfOriginal instance is only used when no Pdf
+                // An XPS instance goes through the XPS-to-PDF conversion, and orders
+                // are passed a separate flag. A PDF instance is only used when no XPS
                 // instance exists. Documents with neither are logged and skipped.
-                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF) != null)
+                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfXPS) != null)
                 {
                     var ms = new MemoryStream();
-                    ((XpsHelperService)xpsHelperService).ConvertXpsToPdf(doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF).GetContent(), ms, null, null, doc.Class == AttachedDocumentClass.Order);
+                    ((XpsHelperService)xpsHelperService).ConvertXpsToPdf(doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfXPS).GetContent(), ms, null, null, doc.Class == AttachedDocumentClass.Order);
                     pdfDocumentStreams.Add(ms);
                     continue;
                 }
 
                 // there is an original pdf document
-                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.PdfOriginal) != null)
+                if (doc.GetFirstDocumentInstanceWithFormat(AttachedDocumentFormat.adfPDF) != null)
                 {
-                    pdfDocumentStreams.Add(FirstDocInstanceToMemoryStream(doc, AttachedDocumentFormat.PdfOriginal));
+                    pdfDocumentStreams.Add(FirstDocInstanceToMemoryStream(doc, AttachedDocumentFormat.adfPDF));
                     continue;
                 }
 

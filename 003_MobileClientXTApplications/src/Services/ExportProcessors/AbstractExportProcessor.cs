@@ -131,8 +131,8 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 			{
 				// A raster instance wins over a vector one; the vector instance is used only when
 				// there is no raster instance.
-				var img = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.Raster);
-				var pdf = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.adfPDF);
+				var img = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.adfPDF);
+				var pdf = ad.Instances.FirstOrDefault(inst => inst.Format == AttachedDocumentFormat.adfXPS);
 
 				StreamContainer createdFile = null;
 				if (img != null)

@@ -93,8 +93,8 @@ namespace MobileXT.lmpattSN.zusatzangabenprobe
                 attachedDoc.Remark = "Beleg für \"Anlage Zusatzangaben\" SN";
                 attachedDoc.Class = AttachedDocumentClass.adcProbenahmeAttachment;
                 attachedDoc.SourceExtension = EXTENSION_IDENTIFIER;
-                // The bytes from the XPS helper are stored as the PDF instance of the document.
-                attachedDoc.AddDocumentInstance(xamlFlowDoc, AttachedDocumentFormat.adfPDF);
+                // The bytes from the XPS helper are stored as the XPS instance of the document.
+                attachedDoc.AddDocumentInstance(xamlFlowDoc, AttachedDocumentFormat.adfXPS);
                 attachedDocuments.Add(attachedDoc);
             }
 
