@@ -58,6 +58,16 @@ namespace MobileClientXT.Domain {
 
 		public DateTime? AnlieferZeitraumBis { get; set; }
 
+		/// <summary>
+		/// The periods as the position list shows them, "von – bis" in short dates, e.g.
+		/// "01.03.2026 – 31.03.2026"; a missing date leaves its side empty, no date at all gives "".
+		/// </summary>
+		public string EntnahmeZeitraum => FormatZeitraum(EntnahmeZeitraumVon, EntnahmeZeitraumBis);
+
+		public string AnlieferZeitraum => FormatZeitraum(AnlieferZeitraumVon, AnlieferZeitraumBis);
+
+		private static string FormatZeitraum(DateTime? von, DateTime? bis) => von == null && bis == null ? "" : $"{von:d} – {bis:d}";
+
 		public List<PSchwerpunkteCatalogEntry> Schwerpunkte { get; set; }
 
 		public List<BetriebsartenCatalogEntry> PreferedBetriebsarten { get; set; }

@@ -17,6 +17,7 @@ using MobileClientXT.Domain.Sync;
 using MobileClientXT.ExtensionInterface.Shared;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Persistence.Search;
 using MobileClientXT.Persistence.Services;
 using Xunit;
 
@@ -131,7 +132,13 @@ namespace MobileClientXT.Applications.Tests
                 Assert.True(Run(jobs.OfType<SyncJobImportProbenplanHygFile>().Single()).IsSuccessful);
                 Assert.True(Run(jobs.OfType<SyncJobImportProbenplanNrkpFile>().Single()).IsSuccessful);
 
-                Assert.Equal("Hackfleisch", services.Get<ILmProbenplanPositionRepository>().FindByExternalId("PP-LM-1", false).Bezeichnung);
+                var lmPositions = services.Get<ILmProbenplanPositionRepository>();
+                var lm = lmPositions.FindByExternalId("PP-LM-1", false);
+                Assert.Equal("Hackfleisch", lm.Bezeichnung);
+                // The period is stored, so the period search of the list finds the position only inside it.
+                Assert.Equal(new DateTime(2024, 6, 30), lm.EntnahmeZeitraumBis);
+                Assert.Single(lmPositions.ListAllOpen(new SearchRequest(), beginDate: new DateTime(2024, 6, 15)));
+                Assert.Empty(lmPositions.ListAllOpen(new SearchRequest(), beginDate: new DateTime(2024, 7, 1)));
                 Assert.Equal("Tupferproben", services.Get<IHygProbenplanPositionRepository>().FindByExternalId("PP-HYG-1", false).Bezeichnung);
                 Assert.Equal("Rueckstaende", services.Get<INrkpProbenplanPositionRepository>().FindByExternalId("PP-NRKP-1", false).Bezeichnung);
                 AssertArchived(userSettings, "probenplan-lm.xml", "probenplan-hyg.xml", "probenplan-nrkp.xml");
@@ -144,7 +151,9 @@ namespace MobileClientXT.Applications.Tests
 
                 Assert.True(Run(job).IsSuccessful);
 
-                Assert.Equal("Mischfutter", services.Get<IFmProbenplanPositionRepository>().FindByExternalId("PP-FM-1", false).Bezeichnung);
+                var fm = services.Get<IFmProbenplanPositionRepository>().FindByExternalId("PP-FM-1", false);
+                Assert.Equal("Mischfutter", fm.Bezeichnung);
+                Assert.Equal(new DateTime(2024, 7, 1), fm.AnlieferZeitraumVon);
                 AssertArchived(userSettings, "probenplan-fm.xml");
             }
         }
