@@ -1,5 +1,6 @@
 // Plain stand-in for PdfiumViewer's PdfDocument, written for this project: page count and page sizes (in points)
-// come from the file (read with PDFsharp); Render gives a blank white page, as there is no pdfium renderer.
+// come from the file (read with PDFsharp); Render gives a blank white page, as there is no pdfium renderer, and the
+// print document prints those blank pages.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -53,7 +54,7 @@ namespace PdfiumViewer
 
         public PrintDocument CreatePrintDocument(PdfPrintMode printMode, float scale)
         {
-            return new PdfPrintDocument();
+            return new PdfPrintDocument(this, printMode, scale);
         }
 
         public void Dispose()
