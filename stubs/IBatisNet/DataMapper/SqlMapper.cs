@@ -150,17 +150,24 @@ namespace IBatisNet.DataMapper
         private List<object> Query<T>(string statementName, object parameterObject)
         {
             MappedStatement statement = GetStatement(statementName);
-            return Run(statement, parameterObject, command =>
+            var selects = new List<PendingSelect>();
+            List<object> rows = Run(statement, parameterObject, command =>
             {
-                var rows = new List<object>();
+                var list = new List<object>();
                 using (IDataReader reader = command.ExecuteReader())
                 {
                     Dictionary<string, int> columns = MappedStatement.Columns(reader);
                     while (reader.Read())
-                        rows.Add(statement.MapRow(reader, typeof(T), columns));
+                        list.Add(statement.MapRow(reader, typeof(T), columns, selects));
                 }
-                return rows;
+                return list;
             });
+            foreach (PendingSelect select in selects)
+            {
+                List<object> values = Query<object>(select.Property.Select, select.Parameter);
+                ObjectProbe.SetValue(select.Target, select.Property.Property, values.Count > 0 ? values[0] : null);
+            }
+            return rows;
         }
 
         private int Execute(string statementName, object parameterObject)

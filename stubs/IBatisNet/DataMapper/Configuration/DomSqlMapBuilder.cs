@@ -96,6 +96,11 @@ namespace IBatisNet.DataMapper.Configuration
                     statements.Add(key, statement);
                 }
             }
+            foreach (ResultProperty nested in resultMaps.Values.SelectMany(m => m.Properties).Where(p => p.Select != null))
+            {
+                if (!statements.ContainsKey(nested.Select))
+                    throw new DataMapperException("The statement '" + nested.Select + "' that a result map selects does not exist.");
+            }
             return new SqlMapper(dataSource, statements);
         }
 
@@ -172,18 +177,25 @@ namespace IBatisNet.DataMapper.Configuration
             {
                 if (child.LocalName != "result")
                     throw new DataMapperException("<" + child.LocalName + "> in result map '" + key + "' is not supported by this SQL map reader.");
-                if (Attribute(child, "select") != null || Attribute(child, "resultMapping") != null)
-                    throw new DataMapperException("Result map '" + key + "': select/resultMapping are not supported; use property paths such as Betrieb.Id.");
+                if (Attribute(child, "resultMapping") != null)
+                    throw new DataMapperException("Result map '" + key + "': resultMapping is not supported; use property paths such as Betrieb.Id or select.");
                 string property = child.GetAttribute("property");
                 Type propertyType = ObjectProbe.GetMemberType(resultMap.Class, property);
                 if (propertyType == null)
                     throw new DataMapperException("Result map '" + key + "': " + resultMap.Class.FullName + " has no property path '" + property + "'.");
                 resultMap.Properties.RemoveAll(p => p.Property == property);
+                string column = Attribute(child, "column") ?? property;
+                List<KeyValuePair<string, string>> keys = null;
+                if (Attribute(child, "select") != null && column.StartsWith("{"))
+                    keys = column.Trim('{', '}').Split(',').Select(k => k.Split('='))
+                        .Select(k => new KeyValuePair<string, string>(k[0].Trim(), k[k.Length - 1].Trim())).ToList();
                 resultMap.Properties.Add(new ResultProperty
                 {
+                    Select = Attribute(child, "select"),
+                    Keys = keys,
                     Property = property,
                     PropertyType = propertyType,
-                    Column = Attribute(child, "column") ?? property,
+                    Column = column,
                     ColumnIndex = Attribute(child, "columnIndex") != null ? int.Parse(child.GetAttribute("columnIndex")) : -1,
                     NullValue = Attribute(child, "nullValue"),
                     Handler = Attribute(child, "typeHandler") != null

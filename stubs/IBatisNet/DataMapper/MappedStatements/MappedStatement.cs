@@ -1,5 +1,5 @@
 // Part of the small working replacement for iBATIS.NET, written for this project:
-// a statement of a SQL map and the result maps that turn its rows into objects.
+// a statement of a SQL map and the result maps that turn its rows into objects, with the nested selects they name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,18 @@ namespace IBatisNet.DataMapper.MappedStatements
         public int ColumnIndex = -1;
         public string NullValue;
         public ITypeHandlerCallback Handler;
+        /// <summary>select="statement": the property is what that statement returns for the column's value, or for the
+        /// map {key=COLUMN, ...} of column="{key=COLUMN, ...}" (Keys).</summary>
+        public string Select;
+        public List<KeyValuePair<string, string>> Keys;
+    }
+
+    /// <summary>A nested select of a mapped row, run once the reader is closed; the property gets its first row.</summary>
+    internal class PendingSelect
+    {
+        public object Target;
+        public ResultProperty Property;
+        public object Parameter;
     }
 
     internal class ResultMap
@@ -46,13 +58,18 @@ namespace IBatisNet.DataMapper.MappedStatements
         /// the first column. With a dictionary class (Hashtable): all columns by name. Otherwise every column whose name
         /// (or quoted alias such as "Betrieb.Id") matches a property, ignoring case.
         /// </summary>
-        public object MapRow(IDataReader reader, Type requested, Dictionary<string, int> columns)
+        public object MapRow(IDataReader reader, Type requested, Dictionary<string, int> columns, List<PendingSelect> selects)
         {
             if (ResultMap != null)
             {
                 object result = Activator.CreateInstance(ResultMap.Class, true);
                 foreach (ResultProperty property in ResultMap.Properties)
                 {
+                    if (property.Select != null)
+                    {
+                        AddSelect(reader, columns, result, property, selects);
+                        continue;
+                    }
                     int ordinal = property.ColumnIndex >= 0 ? property.ColumnIndex : Ordinal(columns, property.Column);
                     ObjectProbe.SetValue(result, property.Property, ReadValue(reader, ordinal, property.PropertyType, property.Handler, property.NullValue));
                 }
@@ -76,6 +93,32 @@ namespace IBatisNet.DataMapper.MappedStatements
                     ObjectProbe.SetValue(target, column, ReadValue(reader, i, propertyType, Handlers.Find(propertyType), null));
             }
             return target;
+        }
+
+        /// <summary>A key that is NULL in every column leaves the property null, and no select runs.</summary>
+        private void AddSelect(IDataReader reader, Dictionary<string, int> columns, object result, ResultProperty property, List<PendingSelect> selects)
+        {
+            object parameter = null;
+            bool hasKey = false;
+            if (property.Keys == null)
+            {
+                object value = reader.GetValue(Ordinal(columns, property.Column));
+                hasKey = !(value is DBNull);
+                parameter = hasKey ? value : null;
+            }
+            else
+            {
+                var keys = new Hashtable();
+                foreach (KeyValuePair<string, string> key in property.Keys)
+                {
+                    object value = reader.GetValue(Ordinal(columns, key.Value));
+                    hasKey |= !(value is DBNull);
+                    keys[key.Key] = value is DBNull ? null : value;
+                }
+                parameter = keys;
+            }
+            if (hasKey)
+                selects.Add(new PendingSelect { Target = result, Property = property, Parameter = parameter });
         }
 
         private object ReadValue(IDataReader reader, int ordinal, Type propertyType, ITypeHandlerCallback handler, string nullValue)
