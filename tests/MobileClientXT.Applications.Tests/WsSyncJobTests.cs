@@ -480,14 +480,32 @@ namespace MobileClientXT.Applications.Tests
             using (var server = new SyncServerFixture())
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessControl } });
+                var catalogs = services.Get<ICatalogEntryRepository>();
                 var art = new KontrollartenCatalogEntry { Name = "Planmäßige Kontrolle", Code = "P", ExternalId = 9601 };
-                services.Get<ICatalogEntryRepository>().Store(art);
+                var platz = new EntnahmeplatzCatalogEntry { Name = "Küche", Code = "K", ExternalId = 9602 };
+                var punktArt = new KontrollPunkteCatalogEntry { Name = "Reinigung mangelhaft", Code = "KP1", ExternalId = 9603 };
+                var massnahmeArt = new MassnahmenCatalogEntry { Name = "Verwarnung", Code = "V", ExternalId = 9604, IsFormell = true };
+                var status = new MassnahmeStatusCatalogEntry { Name = "Offen", Code = "O", ExternalId = 9605 };
+                catalogs.Store(art);
+                catalogs.Store(platz);
+                catalogs.Store(punktArt);
+                catalogs.Store(massnahmeArt);
+                catalogs.Store(status);
                 var kontrolle = new LmKontrolle { Betrieb = services.StoreBetrieb(), StartTime = new DateTime(2024, 5, 2, 10, 0, 0), Aktenzeichen = "AZ-1", Account = new Account(), KontrollArt = art };
+                var bereich = new LmKontrollBereich { EntnahmeplatzCatalogEntry = platz, IsKontrolliert = true };
+                bereich.KontrollPunkte.Add(new LmKontrollPunkt { KontrollPunkteCatalogEntry = punktArt, IsKontrolliert = true });
+                kontrolle.KontrollBereiche.Add(bereich);
+                kontrolle.Massnahmen.Add(new Massnahme { Betrieb = kontrolle.Betrieb, Taetigkeit = kontrolle, Datum = kontrolle.StartTime, MassnahmenCatalogEntry = massnahmeArt, StatusMassnahme = status });
                 services.Get<ILmKontrolleRepository>().Store(kontrolle);
 
                 Assert.True(Run<AbstractWsExportSyncJob, SyncJobExportKontrolleWs>(services, server).IsSuccessful);
 
                 AssertReceived(server, "LmKontrolle", kontrolle.Id);
+                // The catalog entries go out by the ExternalId the stored Kontrolle reads back.
+                var sent = server.Received("LmKontrolle").Single().Descendants().ToList();
+                Func<string, string> sid = name => sent.First(e => e.Name.LocalName == name).Elements().Single(e => e.Name.LocalName == "sid").Value;
+                Assert.Equal(new[] { "9601", "9602", "9603", "9604", "9605" }, new[] { "taetigkeitsArt", "bereichsart", "kontrollpunktArt", "massnahmeart", "massnahmeStatus" }.Select(sid));
+                Assert.Contains(sent, e => e.Name.LocalName == "formell" && e.Value == "true");
                 Assert.Equal(MutableState.TRANSMITTED, services.Get<ILmKontrolleRepository>().FindById(kontrolle.Id).State);
             }
         }
