@@ -69,6 +69,53 @@ namespace MobileClientXT.Applications.Tests
         }
 
         [Fact]
+        public void Fm_Probenahme_and_Kontrolle_read_back_what_was_stored()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
+            {
+                services.BeginBehindLicenceCheck(new FmFachbereichSettings());
+                var catalogs = services.Get<ICatalogEntryRepository>();
+                var sack = new GebindeCatalogEntry { Name = "Sack", Code = "SA", ExternalId = 9801 };
+                var eimer = new GebindeCatalogEntry { Name = "Eimer", Code = "EI", ExternalId = 9802 };
+                var kilogramm = new EinheitenCatalogEntry { Name = "Kilogramm", Code = "kg", ExternalId = 9803 };
+                var vorgang = new VorgangCatalogEntry { Name = "Planprobe", Code = "PP", ExternalId = 9804 };
+                catalogs.Store(sack);
+                catalogs.Store(eimer);
+                catalogs.Store(kilogramm);
+                catalogs.Store(vorgang);
+                var fm = new FmProbenahme
+                {
+                    Betrieb = services.StoreBetrieb(), Nummer = "FM-2024-5", StartTime = new DateTime(2024, 6, 3, 9, 0, 0), Vorgang = vorgang,
+                    FuttermittelBezeichnung = "Milchleistungsfutter", TierartBezeichnung = "Rind", OekoFuttermittel = true,
+                    ProbenKennzeichnungsPruefung = ProbenKennzeichnungsPruefung.pkpVerstoss, ProbenKennzeichnungsPruefungText = "Zusatzstoff nicht angegeben",
+                    ProbenMengeAnzahl = 2, ProbenMengeGebinde = sack, ProbenMenge = 1.5, ProbenMengeEinheit = kilogramm, IsProbenMengeCa = true, ProbenMengeGesamt = "3 kg",
+                    VorgefundeneMengeAnzahl = 40, VorgefundeneMengeGebinde = sack, VorgefundeneMenge = 25, VorgefundeneMengeEinheit = kilogramm, IsVorgefundeneMengeCa = true, VorgefundeneMengeGesamt = "1000 kg",
+                    GelieferteMengeAnzahl = 10, GelieferteMengeGebinde = eimer, GelieferteMenge = 12.5, GelieferteMengeEinheit = kilogramm, IsGelieferteMengeCa = true, GelieferteMengeGesamt = "125 kg"
+                };
+                services.Get<IFmProbenahmeRepository>().Store(fm);
+
+                var probenahme = services.Get<IFmProbenahmeRepository>().FindById(fm.Id);
+
+                Assert.Equal("Milchleistungsfutter", probenahme.FuttermittelBezeichnung);
+                Assert.Equal("Rind", probenahme.TierartBezeichnung);
+                Assert.True(probenahme.OekoFuttermittel);
+                Assert.Equal(ProbenKennzeichnungsPruefung.pkpVerstoss, probenahme.ProbenKennzeichnungsPruefung);
+                Assert.Equal("Zusatzstoff nicht angegeben", probenahme.ProbenKennzeichnungsPruefungText);
+                Assert.Equal(2, probenahme.ProbenMengeAnzahl);
+                Assert.Equal("Sack", probenahme.ProbenMengeGebinde?.Name);
+                Assert.Equal(1.5, probenahme.ProbenMenge);
+                Assert.Equal("Kilogramm", probenahme.ProbenMengeEinheit?.Name);
+                Assert.True(probenahme.IsProbenMengeCa);
+                Assert.Equal("3 kg", probenahme.ProbenMengeGesamt);
+                Assert.Equal("Sack", probenahme.VorgefundeneMengeGebinde?.Name);
+                Assert.Equal("1000 kg", probenahme.VorgefundeneMengeGesamt);
+                Assert.Equal("Eimer", probenahme.GelieferteMengeGebinde?.Name);
+                Assert.Equal(12.5, probenahme.GelieferteMenge);
+                Assert.Equal("PP", probenahme.Vorgang?.Code);
+            }
+        }
+
+        [Fact]
         public void Hygiene_export_gives_its_fault_result_when_LM_is_no_longer_active()
         {
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM))
