@@ -124,6 +124,7 @@ namespace MobileClientXT.Applications.Tests
             using (var services = new ServicesFixture(true))
             {
                 services.BeginBehindLicenceCheck(new LmFachbereichSettings { LicensedProcessBundles = new[] { LicensedProcessBundle.ProzessSamplingPlan, LicensedProcessBundle.ProzessHygSamplingplan, LicensedProcessBundle.ProzessNrkpSamplingPlan } });
+                services.Get<ICatalogEntryRepository>().Store(new GebindeCatalogEntry { Name = "Beutel", Code = "BTL", ExternalId = 41 });
                 var userSettings = ImportFrom(services, "probenplan-lm.xml", "probenplan-hyg.xml", "probenplan-nrkp.xml");
                 var jobs = services.GetActiveSyncJobs<AbstractFileImportSyncJob>(userSettings);
 
@@ -135,6 +136,10 @@ namespace MobileClientXT.Applications.Tests
                 var lmPositions = services.Get<ILmProbenplanPositionRepository>();
                 var lm = lmPositions.FindByExternalId("PP-LM-1", false);
                 Assert.Equal("Hackfleisch", lm.Bezeichnung);
+                // Project name and sample size are stored, the Gebinde comes back as its whole catalog entry.
+                Assert.Equal("Hackfleisch 2024", lm.ProjektBezeichnung);
+                Assert.Equal(4, lm.ProbenumfangAnzahl);
+                Assert.Equal("Beutel", lm.ProbenumfangGebinde.Name);
                 // The period is stored, so the period search of the list finds the position only inside it.
                 Assert.Equal(new DateTime(2024, 6, 30), lm.EntnahmeZeitraumBis);
                 Assert.Single(lmPositions.ListAllOpen(new SearchRequest(), beginDate: new DateTime(2024, 6, 15)));
