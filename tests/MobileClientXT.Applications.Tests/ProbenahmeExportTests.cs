@@ -112,6 +112,12 @@ namespace MobileClientXT.Applications.Tests
                 Assert.Equal("Eimer", probenahme.GelieferteMengeGebinde?.Name);
                 Assert.Equal(12.5, probenahme.GelieferteMenge);
                 Assert.Equal("PP", probenahme.Vorgang?.Code);
+
+                // The labelling-check area keeps its flag, by which the FM Kontrolle finds its positions.
+                var kontrolle = new FmKontrolle { Betrieb = fm.Betrieb, StartTime = fm.StartTime, Account = new Account() };
+                kontrolle.KontrollBereiche.Add(new FmKontrollBereich { IsKennzeichnungsKontrollWrapper = true, IsKontrolliert = true });
+                services.Get<IFmKontrolleRepository>().Store(kontrolle);
+                Assert.True(((FmKontrollBereich)services.Get<IFmKontrolleRepository>().FindById(kontrolle.Id).KontrollBereiche.Single()).IsKennzeichnungsKontrollWrapper);
             }
         }
 
