@@ -186,7 +186,7 @@ namespace IBatisNet.DataMapper.Configuration
                 resultMap.Properties.RemoveAll(p => p.Property == property);
                 string column = Attribute(child, "column") ?? property;
                 List<KeyValuePair<string, string>> keys = null;
-                if (Attribute(child, "select") != null && column.StartsWith("{"))
+                if (Attribute(child, "select") != null)
                     keys = column.Trim('{', '}').Split(',').Select(k => k.Split('='))
                         .Select(k => new KeyValuePair<string, string>(k[0].Trim(), k[k.Length - 1].Trim())).ToList();
                 resultMap.Properties.Add(new ResultProperty

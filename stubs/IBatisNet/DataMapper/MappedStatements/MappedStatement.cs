@@ -17,8 +17,8 @@ namespace IBatisNet.DataMapper.MappedStatements
         public int ColumnIndex = -1;
         public string NullValue;
         public ITypeHandlerCallback Handler;
-        /// <summary>select="statement": the property is what that statement returns for the column's value, or for the
-        /// map {key=COLUMN, ...} of column="{key=COLUMN, ...}" (Keys).</summary>
+        /// <summary>select="statement": the property is what that statement returns for the map {key=COLUMN, ...} of
+        /// column="{key=COLUMN, ...}" (Keys).</summary>
         public string Select;
         public List<KeyValuePair<string, string>> Keys;
     }
@@ -98,27 +98,16 @@ namespace IBatisNet.DataMapper.MappedStatements
         /// <summary>A key that is NULL in every column leaves the property null, and no select runs.</summary>
         private void AddSelect(IDataReader reader, Dictionary<string, int> columns, object result, ResultProperty property, List<PendingSelect> selects)
         {
-            object parameter = null;
+            var keys = new Hashtable();
             bool hasKey = false;
-            if (property.Keys == null)
+            foreach (KeyValuePair<string, string> key in property.Keys)
             {
-                object value = reader.GetValue(Ordinal(columns, property.Column));
-                hasKey = !(value is DBNull);
-                parameter = hasKey ? value : null;
-            }
-            else
-            {
-                var keys = new Hashtable();
-                foreach (KeyValuePair<string, string> key in property.Keys)
-                {
-                    object value = reader.GetValue(Ordinal(columns, key.Value));
-                    hasKey |= !(value is DBNull);
-                    keys[key.Key] = value is DBNull ? null : value;
-                }
-                parameter = keys;
+                object value = reader.GetValue(Ordinal(columns, key.Value));
+                hasKey |= !(value is DBNull);
+                keys[key.Key] = value is DBNull ? null : value;
             }
             if (hasKey)
-                selects.Add(new PendingSelect { Target = result, Property = property, Parameter = parameter });
+                selects.Add(new PendingSelect { Target = result, Property = property, Parameter = keys });
         }
 
         private object ReadValue(IDataReader reader, int ordinal, Type propertyType, ITypeHandlerCallback handler, string nullValue)
