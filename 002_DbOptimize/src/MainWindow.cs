@@ -81,9 +81,19 @@ namespace DbOptimize {
                 Thread.Sleep(2000);
                 File.Delete(backupPath);
                }));
-            // Runs whether the task succeeded or threw, so FinishOptimize also runs after a failed
-            // backup or restore; the check on the new file decides what happens next.
-            optimizeTask.ContinueWith((Action<Task>)(t => this.FinishOptimize()), scheduleRestoreDb);
+            // Runs whether the task succeeded or threw; FinishOptimize only runs after a successful
+            // backup and restore, and a failure is reported instead.
+            optimizeTask.ContinueWith((Action<Task>)(t =>
+            {
+                if (t.IsFaulted)
+                {
+                    this.ReportProgress("Optimierung fehlgeschlagen: " + t.Exception.GetBaseException().Message + " Alte DB wird beibehalten.");
+                }
+                else
+                {
+                    this.FinishOptimize();
+                }
+            }), scheduleRestoreDb);
             optimizeTask.Start();
         }
 
