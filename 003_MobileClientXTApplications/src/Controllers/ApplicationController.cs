@@ -718,7 +718,7 @@ namespace MobileClientXT.Applications.Controllers
             lastAliveTimeEvent = DateTime.Today;
 
             // Any exception from the checks is logged here and not passed on to the timer.
-            Dispatcher.CurrentDispatcher.Invoke(() =>
+            Application.Current.Dispatcher.Invoke(() =>
                                                 {
                                                     try
                                                     {
