@@ -331,10 +331,10 @@ namespace MobileClientXT.Applications.Controllers.BetriebsBesuchControllers
 					this.editBetriebsBesuchViewModel.BetriebsBesuchList = new ObservableCollection<BetriebsBesuch>(this.betriebsBesuchRepository
 						.ListByState(Transferable.GetValidEditStates()).Where(b => b.StartTime.Date.Equals(this.editBetriebsBesuchViewModel.DetachedTaetigkeit.StartTime.Date) || this.ConfigurationService.GetLicenseInfo().GetFachbereichSettings().IsBetriebsBesuchMehrtaegigEnabled)
 						.Where(b => !string.Equals(b.Id, this.currentBetriebsBesuch.Id)).Where(b => !this.changeList.Select(i => i.Id).Contains(b.Id)).ToList());
-					// Visits created during this session have no Id and so cannot come back from
-					// the repository query. They are appended here so that more activities can be
-					// moved onto them.
-					foreach (var changedBb in this.changeList.Where(bb => string.IsNullOrEmpty(bb.Id)))
+					// Visits in the change list were excluded from the repository query, and visits
+					// created during this session have no Id. Their in-memory instances are appended
+					// here so that more activities can be moved onto them.
+					foreach (var changedBb in this.changeList)
 					{
 						this.editBetriebsBesuchViewModel.BetriebsBesuchList.Add(changedBb);
 					}
