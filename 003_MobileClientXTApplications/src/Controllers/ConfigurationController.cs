@@ -1598,11 +1598,12 @@ namespace MobileClientXT.Applications.Controllers
         private void BrowseForPictureApp()
         {
             // The file dialog starts in the folder of the current application path, or in Program
-            // Files when no path is set. Cancelling leaves the path empty, and the displayed name
+            // Files when no path is set. Cancelling keeps the current path, and the displayed name
             // is kept.
-            pictureAppPath = systemDialogService.ShowOpenDialog(string.IsNullOrEmpty(pictureAppPath) ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Path.GetDirectoryName(pictureAppPath), new LocTextExtension(DICTIONARY, "AppFilter").ResolveValue());
+            var selectedPath = systemDialogService.ShowOpenDialog(string.IsNullOrEmpty(pictureAppPath) ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Path.GetDirectoryName(pictureAppPath), new LocTextExtension(DICTIONARY, "AppFilter").ResolveValue());
 
-            if (string.IsNullOrEmpty(pictureAppPath)) return;
+            if (string.IsNullOrEmpty(selectedPath)) return;
+            pictureAppPath = selectedPath;
 
             int start = Math.Max(0, pictureAppPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             int length = Math.Min(pictureAppPath.LastIndexOf('.'), pictureAppPath.Length - 1) - start;
@@ -1612,9 +1613,10 @@ namespace MobileClientXT.Applications.Controllers
         private void BrowseForOSKApp()
         {
             // Same rules as for the picture application, applied to the on-screen keyboard.
-            oskAppPath = systemDialogService.ShowOpenDialog(string.IsNullOrEmpty(oskAppPath) ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Path.GetDirectoryName(oskAppPath), new LocTextExtension(DICTIONARY, "AppFilter").ResolveValue());
+            var selectedPath = systemDialogService.ShowOpenDialog(string.IsNullOrEmpty(oskAppPath) ? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) : Path.GetDirectoryName(oskAppPath), new LocTextExtension(DICTIONARY, "AppFilter").ResolveValue());
 
-            if (string.IsNullOrEmpty(oskAppPath)) return;
+            if (string.IsNullOrEmpty(selectedPath)) return;
+            oskAppPath = selectedPath;
 
             int start = Math.Max(0, oskAppPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             int length = Math.Min(oskAppPath.LastIndexOf('.'), oskAppPath.Length - 1) - start;
