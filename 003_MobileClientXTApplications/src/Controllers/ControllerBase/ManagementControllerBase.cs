@@ -453,15 +453,15 @@ namespace MobileClientXT.Applications.Controllers.ControllerBase
             // ansonsten KEINE Einstellungen Anzeigen..
             if (ManagementBaseViewModel != null)
             {
-                // Multi-selection: email output is offered only when none of the selected records
-                // uses email dispatch, and the documents are editable only in the edit
+                // Multi-selection: email output is offered only when all of the selected records
+                // use email dispatch, and the documents are editable only in the edit
                 // perspective. Documents of every selected record are added under the record's
                 // Bezeichnung.
                 if (ManagementBaseViewModel.SelectedElements.Count > 1)
                 {
                     // Document domain object will be loaded from database
                     DocumentOutputSettingsControllerQuickSelection.ResetAvailableDocuments(
-                        !ManagementBaseViewModel.SelectedElements.Any(e => e.IsEmailVersand), 
+                        ManagementBaseViewModel.SelectedElements.All(e => e.IsEmailVersand), 
                         ManagementPerspective == ManagementPerspective.mpEdit);
 
                     foreach (var taetigkeit in ManagementBaseViewModel.SelectedElements)
