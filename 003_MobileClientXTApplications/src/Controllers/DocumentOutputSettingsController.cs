@@ -117,11 +117,11 @@ namespace MobileClientXT.Applications.Controllers
          {
             // Printable documents come first, sorted by class and then by name; when non-printable
             // ones are allowed they are appended after them without sorting. A document with both
-            // kinds of instance would appear twice.
+            // kinds of instance is listed once, among the printable ones.
             var filteredDocuments = attachedDocuments.Where(att => att != null && att.Instances.Any(i => i.IsPrintable())).OrderBy(i => i.Class).ThenBy(i => i.Name).ToList();
             if (!allowPrintableDocsOnly)
             {
-               filteredDocuments.AddRange(attachedDocuments.Where(att => att != null && att.Instances.Any(i => !i.IsPrintable())));
+               filteredDocuments.AddRange(attachedDocuments.Where(att => att != null && att.Instances.Any(i => !i.IsPrintable()) && !att.Instances.Any(i => i.IsPrintable())));
             }
             if (hideMobilDocuments)
                filteredDocuments = filteredDocuments.Where(doc => doc.Class != AttachedDocumentClass.MobileReservationCanceled).ToList();
