@@ -76,6 +76,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             // PreselectReportByChecklist; a report with none keeps its current flags.
             foreach (var preselect in this.DocumentKontrolleBasePrintPreviewViewModel.Kontrolle)
             {
+                exists = false;
                 MobileClientXT.Foundation.ListUtils.ForEach (
                     preselect.ReportInfo.PreselectReportByChecklist,
                     idCheckList =>
@@ -90,8 +91,8 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                                 exists = true;
                             }
 
-                            // The flag is declared outside the loops and never reset, so after any
-                            // match no later checklist or report is switched off here.
+                            // The flag is reset for each report, so after a match no later
+                            // checklist of the same report switches it off here.
                             if (!exists) //case 2
                             {
                                 // if the preselected report(repository) is not avablible in the selected checklist from kontrollpunkt while the checklist selection is given
@@ -145,7 +146,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                     CellDefinition = cell,
                     CatalogEntries = cell is CatalogValueCellType ? this.LoadCatalogEntries((cell as CatalogValueCellType).CatalogName) : null,
                     CellValidityChanged = DocumentKontrolleBaseChecklistViewModel.CellValidityChanged
-                });
+                }).ToList();
 
                 // Results without an entry definition are skipped, and the first result whose
                 // definition id equals the entry id is used.
