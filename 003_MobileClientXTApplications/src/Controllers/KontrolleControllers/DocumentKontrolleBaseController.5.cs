@@ -437,7 +437,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                 // including the base entry itself; entries without a code are skipped.
                 var catalog =
                         DocumentKontrolleBasePunktViewModel.BaseKontrollPunkteCatalog
-                        .Where(entry => entry.Code != null && entry.Code.StartsWith(baseEntry.Code)).ToList();
+                        .Where(entry => entry.Code != null && baseEntry.Code != null && entry.Code.StartsWith(baseEntry.Code)).ToList();
                 DocumentKontrolleBasePunktViewModel.SelectedKontrollPunkt.DetailCatalog = catalog;
             }
             else
