@@ -93,7 +93,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             var namesuffix = string.Format("_{1:yyyyMMdd}_{0}", localInstance.Betrieb.BetriebNr, localInstance.StartTime);
 
             // Mobile reports (the mobilReports field, captured here as a tuple) render on a worker
-            // thread while the loop below renders the selected reports on the calling thread.
+            // thread that finishes before the loop below renders the selected reports on the calling thread.
             // Their documents are only added to AttachedDocuments after Wait(), so the list is
             // changed from one thread only.
             Task<List<AttachedDocument>> taskMobilReports = new Task<List<AttachedDocument>>(param =>
@@ -122,6 +122,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             }, new Tuple<KontrolleBase, List<ReportViewType>>(localInstance, mobilReports));
             // Kick off the task
             taskMobilReports.Start();
+            taskMobilReports.Wait();
 
 
             foreach (var report in reports)
@@ -162,7 +163,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             }
 
             // Wait() blocks until every mobile report has rendered. An exception thrown inside the
-            // task comes back out here as an AggregateException.
+            // task comes back out of the first Wait() as an AggregateException.
             taskMobilReports.Wait();
             localInstance.AttachedDocuments.AddRange(taskMobilReports.Result);
 
