@@ -81,7 +81,8 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             var taskScheduler = TaskScheduler.FromCurrentSynchronizationContext();
             // A fresh collection is assigned before any task starts, so results of earlier loads
             // never mix into this list.
-            kontrollPunktAssistentViewModel.LevelItems = new ObservableCollection<KontrollPunktAssistentItemViewType>();
+            var levelItems = new ObservableCollection<KontrollPunktAssistentItemViewType>();
+            kontrollPunktAssistentViewModel.LevelItems = levelItems;
 
             var folders = new List<KontrollpunktAssistentTreeNodeCatalogEntry>();
             // With one breadcrumb entry the current level is the inspected location itself, whose
@@ -152,6 +153,10 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
                     // Runs on the UI scheduler, so LevelItems is touched only on the dispatcher
                     // thread; several folder tasks may finish in any order, so the merged list
                     // order follows task completion, not folder order.
+                    if (!ReferenceEquals(kontrollPunktAssistentViewModel.LevelItems, levelItems))
+                    {
+                        return;
+                    }
                     foreach (var item in task.Result)
                     {
                         // Contains skips items already added by another folder's task or by the
