@@ -249,8 +249,7 @@ namespace MobileClientXT.Applications.Controllers.MainProcess
                 probenahmeControllerBaseFuctions.AddFinishPageFurtherAction(CopyNrkpProbenahmeAndAssignProbenplan,
                                                                             i18N.Loc("ProbeKopierenZuordnen"));
             }
-
-            if (ConfigurationService.IsHygProbenplanEnabled() && probenahmeType == typeof(HygProbenahme))
+            else if (ConfigurationService.IsHygProbenplanEnabled() && probenahmeType == typeof(HygProbenahme))
             {
                 probenahmeControllerBaseFuctions.AddFinishPageFurtherAction(CopyHygProbenahmeAndAssignProbenplan,
                                                                             i18N.Loc("ProbeKopierenZuordnen"));
