@@ -506,7 +506,7 @@ namespace MobileClientXT.Applications.Controllers.ProbenahmeControllers
             // Edit mode is set before the base call so that InitializeEditView creates the form
             // providers in edit mode.
             this.currentExtensionFormMode = ExtensionFormMode.efrmEdit;
-            base.StartDocumentationEdit(editabledObject);
+            base.StartDocumentationEdit(editabledObject, options);
         }
 
         public void PreselectAvailableAttachments(ProbenahmeBase probenahmeBase, IList<AvailableAttachmentViewType> availableAttachments)
