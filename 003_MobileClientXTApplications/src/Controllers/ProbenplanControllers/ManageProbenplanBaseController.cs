@@ -336,8 +336,15 @@ namespace MobileClientXT.Applications.Controllers.ProbenplanControllers
         param => GetProbenplanpositions(searchRequest, filterBetrieb, from, to, ueberwacher, manageProbenplanPositionViewModel.IsSearchNotMyPp), null);
       task.ContinueWith(t =>
       {
-        // t.Result rethrows if the query failed; the loading screen is then not hidden.
-        manageProbenplanPositionViewModel.ProbenplanpositionList = t.Result;
+        // A failed query is logged and the list keeps its current content; the loading screen is hidden either way.
+        if (t.IsFaulted)
+        {
+          logger.Error("Cannot load probenplan positions", t.Exception);
+        }
+        else
+        {
+          manageProbenplanPositionViewModel.ProbenplanpositionList = t.Result;
+        }
         manageProbenplanPositionViewModel.ShowLoadingScreen(false);
       }, uiContext);
       task.Start();
