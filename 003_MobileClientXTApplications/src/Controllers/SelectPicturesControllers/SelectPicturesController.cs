@@ -359,7 +359,7 @@ namespace MobileClientXT.Applications.Controllers.SelectPicturesControllers
 
         if (fileInfo.Exists)
         {
-          string newDestPath = Path.Combine(ConfigurationService.GetUserSettings().PictureDirectory, fileInfo.Name);
+          string newDestPath = Path.Combine(selectPicturesViewModel.SelectedPath ?? ConfigurationService.GetUserSettings().PictureDirectory, fileInfo.Name);
 
           FileInfo fi = new FileInfo(newDestPath);
           // A picture that already exists in the picture directory is never overwritten. The
