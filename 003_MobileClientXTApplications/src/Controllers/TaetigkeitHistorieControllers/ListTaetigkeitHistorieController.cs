@@ -105,9 +105,9 @@ namespace MobileClientXT.Applications.Controllers.TaetigkeitHistorieControllers
 
                                 DocumentOutputSettingsControllerQuickSelection.CopyCount = 1;
                                 // CountDocuments is read after each AddAvailableDocuments call and
-                                // summed, so the total depends on what that method returns after
-                                // each addition.
-                                countDocuments += DocumentOutputSettingsControllerQuickSelection.CountDocuments();
+                                // holds the running total of the shared list, so it is assigned
+                                // rather than summed.
+                                countDocuments = DocumentOutputSettingsControllerQuickSelection.CountDocuments();
                             }
                             var selectedAttachedFiles = attachedFileRepository.FindByOwner(selectedHistorieEntry.Id);
                             if (selectedAttachedFiles != null)
