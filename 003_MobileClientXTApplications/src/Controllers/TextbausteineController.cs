@@ -190,7 +190,7 @@ namespace MobileClientXT.Applications.Controllers
             // view model to null; the result is then dropped. A result that is not an IList of
             // TextBaustein, for example after an exception in DoWork, becomes a null list.
             if (this.textBausteineViewModel != null)
-                textBausteineViewModel.TextBlockList = e.Result as IList<TextBaustein>;
+                textBausteineViewModel.TextBlockList = e.Error == null ? e.Result as IList<TextBaustein> : null;
         }
 
         /// <summary>
@@ -631,6 +631,7 @@ namespace MobileClientXT.Applications.Controllers
                     if(string.IsNullOrEmpty(this.textBausteineViewModel.SelectedTextBlock.ExternalId))
                     {
                         this.textBausteinRepository.Delete(this.textBausteineViewModel.SelectedTextBlock);
+                        this.changedTextBlocks.Remove(this.textBausteineViewModel.SelectedTextBlock);
                     }
                     else
                     {
