@@ -394,9 +394,6 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                 return;
             }
 
-            // IsEditViewModelValid takes the value of the last reporting view model only, not the
-            // combined state; the combined errors are kept in viewModelErrors.
-            this.IsEditViewModelValid = isValid;
             // The suffixes are stripped so that variants of the same view model share one key and
             // one localisation entry, and so replace each other's errors.
             var viewModelName = sender.GetType().Name.Replace("Tam", "").Replace("Lm", "").Replace("Fm", "").Replace("Dm", "");
@@ -413,6 +410,9 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
             {
                 this.viewModelErrors.Add(viewModelName, new Tuple<string, string>(errors, validationSource));
             }
+
+            // IsEditViewModelValid reflects the combined state of all reporting view models.
+            this.IsEditViewModelValid = this.viewModelErrors.Count == 0;
 
             // With no errors the seed stays null and InfoMessage becomes null. Otherwise each
             // entry adds a newline, its title, ": ", a newline and the error text; the leading
@@ -643,7 +643,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                         : ConfigurationService.GetFbUserSettings().Account.Behoerde.KreisKennung),
                         localInstance.StartTime);
 
-            //3) Mobil-Berichte parallel laden und speichern
+            //3) Mobil-Berichte laden und speichern
             var taskmobil = new Task<List<AttachedDocument>>(
                 param =>
                     {
@@ -676,6 +676,7 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                         return list;
                     }, new Tuple<WeitereTaetigkeit, List<ReportViewType>>(localInstance, this.mobilReports));
             taskmobil.Start();
+            taskmobil.Wait();
 
 
             //2) Standardberichte
@@ -716,9 +717,8 @@ namespace MobileClientXT.Applications.Controllers.WeiteretaetigkeitenControllers
                 }
             }
 
-            // The mobil reports render on a worker task while the standard reports render on this
-            // thread; waiting here before adding the result keeps the attachment list from being
-            // modified by two threads at once.
+            // The mobil reports render on a worker task that has finished before the standard
+            // reports render on this thread, so the instance is never used by two threads at once.
             taskmobil.Wait();
             // Mobil attachments are appended after the standard reports, so they always come last
             // in AttachedDocuments.
