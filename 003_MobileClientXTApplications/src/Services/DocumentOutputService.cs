@@ -518,6 +518,8 @@ namespace MobileClientXT.Applications.Services
 			{
 				logger.Info("20151103150453");
 				logger.Error(exc);
+				var failMessage = new LocTextExtension(DICT, "SendMailFail") { FormatSegment1 = attachmentPaths.Aggregate("", (current, ad) => current + ad + ", ").TrimEnd(' ', ',') };
+				messageWindowService.ShowInfoMessage(new LocTextExtension(DICT, "SendMailFail_Title").ResolveValue(), failMessage.ResolveValue());
 			}
 		}
 		#endregion
