@@ -73,7 +73,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
 					if (fileContent != null)
 					{
 						// Generic files are sent zipped, matching the zip mime type set above.
-						uat.document.content = CompressFile(fileContent, att.FileName).Stream.ToArray();
+						uat.document.content = CompressFile(fileContent, att.FileName)?.Stream.ToArray();
 					}
 					else
 					{
