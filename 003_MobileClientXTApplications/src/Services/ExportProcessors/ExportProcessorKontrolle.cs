@@ -558,7 +558,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                     // Only areas that belong to no external department and have a sampling
                     // location other than the whole establishment count as establishment areas.
                     // Only those get a running number; all others are sent with lfdnr 0.
-                    var isBetrieb = kb.BetriebsAbteilung.ExternalId == null && kb.EntnahmeplatzCatalogEntry != null && !kb.EntnahmeplatzCatalogEntry.IsGesamteBetriebsStaette;
+                    var isBetrieb = (kb.BetriebsAbteilung == null || kb.BetriebsAbteilung.ExternalId == null) && kb.EntnahmeplatzCatalogEntry != null && !kb.EntnahmeplatzCatalogEntry.IsGesamteBetriebsStaette;
 
                     // An area with no name and no sampling-location id is dropped, unless one of
                     // the post processors claims it. This is how checklist and labelling wrapper
@@ -578,7 +578,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                     // below. The post processors run after this and may replace it with a fixed
                     // id. That happens before the points are built, so the points carry the final
                     // id.
-                    if (kb.EntnahmeplatzCatalogEntry.IsGesamteBetriebsStaette)
+                    if (kb.EntnahmeplatzCatalogEntry != null && kb.EntnahmeplatzCatalogEntry.IsGesamteBetriebsStaette)
                     {
                         // The whole establishment always goes out under the fixed id "-1",
                         // whatever department it has.
@@ -593,7 +593,7 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                     {
                         expKb.id = kb.Id;
                     }
-                    expKb.bereichsart = new katalogXTType { sid = kb.EntnahmeplatzCatalogEntry.ExternalId };
+                    expKb.bereichsart = kb.EntnahmeplatzCatalogEntry != null ? new katalogXTType { sid = kb.EntnahmeplatzCatalogEntry.ExternalId } : null;
                     expKb.name = kb.Name;
                     expKb.lfdnrSpecified = true;
                     // lfdNr only moves forward after an establishment area. Example: areas A
