@@ -47,9 +47,11 @@ namespace MobileClientXT.Applications.Services.GtinEan {
 
 
         private void SetProductsBgs(string bgsAddress) {
-            // The list is replaced on every call, so results from an earlier lookup never leak
-            // into this one.
+            // The list and the error state are reset on every call, so results from an earlier
+            // lookup never leak into this one.
             Produkte = new List<GtinProduktInfo>();
+            HasError = false;
+            Error = null;
             try {
                 var byteResponse = CommonUtils.PageToByte(bgsAddress);
                 // When no response arrives, the method returns with an empty list and without
