@@ -21,8 +21,8 @@ namespace MobileClientXT.Applications.Services.GtinEan
         public GtinProvider(IConfigurationService configurationService)
         {
             this.configurationService = configurationService;
-            // One GtinBgs instance is shared by all lookups, so overlapping lookups write to the
-            // same product list.
+            // This instance serves GetServiceAddress; each lookup uses its own GtinBgs instance,
+            // so overlapping lookups do not share a product list.
             gtinProvidingInstance = new GtinBgs();
 
         }
@@ -70,16 +70,16 @@ namespace MobileClientXT.Applications.Services.GtinEan
         {
 
             var gtinEanNumber = e.Argument as string;
-            e.Result = gtinProvidingInstance.SetProdukte(gtinEanNumber);
+            Domain.GtinBase lookupInstance = new GtinBgs();
+            e.Result = lookupInstance.SetProdukte(gtinEanNumber);
         }
 
         /// <summary>
-        /// If the lookup threw, reading e.Result rethrows the exception here instead of raising the
-        /// event.
+        /// If the lookup threw, the event is raised without a result.
         /// </summary>
         private void GtinProvidingCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var result = e.Result as Domain.GtinBase;
+            var result = e.Error == null ? e.Result as Domain.GtinBase : null;
 
             RaiseProvidingCompleted(new GtinProviderEventArgs(result));
 
