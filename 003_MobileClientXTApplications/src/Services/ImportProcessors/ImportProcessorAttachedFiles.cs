@@ -31,8 +31,8 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
         {
             if (dokument == null || string.IsNullOrEmpty(dokument.id)) return;
 
-            // Deletes by the untrimmed id, while the record is stored below with a trimmed id.
-            attachedFileRepository.DeleteById(dokument.id);
+            // Deletes by the trimmed id, matching the id the record is stored under below.
+            attachedFileRepository.DeleteById(dokument.id.Trim());
 
             // A deleted document stops here, after the old copy has been removed.
             if (dokument.deleted) return;
