@@ -30,6 +30,7 @@ namespace MobileClientXT.Applications.Services.Plugins
         public PluginInstance()
         {
             extManifestReader = new ExtensionJsonReader();
+            ExtensionAssemblies = new List<List<byte>>();
         }
         
         public bool IsLoadedAndVerified { get; private set; }
