@@ -125,7 +125,7 @@ namespace MobileClientXT.Applications.Services.PortableDevices
                 }
 
                 byte[] buffer = new byte[maxSize];
-                using (MemoryStream memoryStream = new MemoryStream())
+                MemoryStream memoryStream = new MemoryStream();
                 {
                     int read;
                     if ((read = originalData.Read(buffer, 0, buffer.Length)) > 0)
