@@ -65,7 +65,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
         /// <summary>
         /// Returns false if any entry fails to import. A file that cannot be loaded yields a null
-        /// container, and the method then returns true after importing nothing.
+        /// container, and the method then returns false after importing nothing.
         /// </summary>
         protected bool DoImportInternal(string importFile, BackgroundWorker b, int fileCount, Action transactionBatchHandler, Func<EntityContainerProbenPlan, List<probenplanBaseType>> listSelectorFunc)
         {
@@ -102,6 +102,8 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
                 logger.Info("{0} Probenplan entries were processed", importedEntities);
             }
+            else
+                succeded = false;
 
             return succeded;
         }
