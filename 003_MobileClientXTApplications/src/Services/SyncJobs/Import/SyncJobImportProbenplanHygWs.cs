@@ -91,9 +91,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 logger.Debug("DefaultHygProbenplanServerExportDefintion ist in diesem Fachbereich nicht gesetzt");
             }
 
-            // Runs even when the import was skipped. With an empty excludeList, every stored entry
-            // not in the list is deleted.
-            probenplanPositionRepository.DeleteAll(excludeList);
+            // Runs only when the import was done. Every stored entry not in the excludeList is
+            // deleted.
+            if (serverInterfaceDefinitionLM != null)
+                probenplanPositionRepository.DeleteAll(excludeList);
             logger.Info("{0} Hyg Probenplan entries were processed", count);
             return syncResult;
         }
