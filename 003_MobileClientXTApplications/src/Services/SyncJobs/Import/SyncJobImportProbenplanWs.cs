@@ -45,7 +45,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             _msgImportPPlanWSProgress = I18N.Loc("SyncJob_Import_Progress_PPPWS");
 
             // Only LM and FM get a repository; for any other department it stays null, and
-            // DoSyncJob would fail at DeleteAll.
+            // DoSyncJob then skips DeleteAll.
             switch (FbGlobal.Current)
             {
                 case FbGlobal.MobilFachbereich.LM:
@@ -104,10 +104,13 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 Logger.Debug("DefaultProbenplanServerExportDefintion ist in diesem Fachbereich nicht gesetzt");
             }
 
-            // Every position missing from excludeList is deleted. If nothing was imported (no
-            // definition, wrong department or an empty response), excludeList is empty and all
-            // stored positions are removed.
-            probenplanPositionRepository.DeleteAll(excludeList);
+            // Every position missing from excludeList is deleted. Without a definition or without a
+            // repository for the department, nothing is deleted; an empty response leaves
+            // excludeList empty and all stored positions are removed.
+            if (siDefinition != null && probenplanPositionRepository != null)
+            {
+                probenplanPositionRepository.DeleteAll(excludeList);
+            }
 
             Logger.Info("{0} Probenplan entries were processed", Count);
 
