@@ -61,8 +61,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
         private bool DoImport(string importFile, BackgroundWorker b, int fileCount, Action transactionBatchHandler)
         {
-            // This is never set to false, so a file whose container cannot be loaded still returns
-            // true.
+            // Set to false when the file's container cannot be loaded.
             bool result = true;
 
             logger.Info("Starting to import Textblocks from file {0}", importFile);
@@ -92,6 +91,7 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             else
             {
                 logger.Error("Entitycontainer for Textblocks could not be loaded.");
+                result = false;
             }
 
             logger.Info("Anzahl der importierten Textbausteine: " + count);
