@@ -138,6 +138,7 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                     // Each newly loaded checklist starts with the first filter, or none if the
                     // list is empty. Filters must be assigned before this setter runs, because
                     // FirstOrDefault on a null list throws.
+                    this.selectedFilter = null;
                     SelectedFilter = this.filters.FirstOrDefault();
                     RaisePropertyChanged("LoadedChecklist");
                 }
