@@ -729,6 +729,10 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                 selectedDluNachkontrolle = instance.NachkontrolleZeitraum.Unit;
                 NachkontrolleZeitraumWert = instance.NachkontrolleZeitraum.Value;
                 IsNachkontrolle = true;
+                // The stored follow-up date is written to the field, so the controller does not
+                // turn the stored period into hours.
+                if (instance.NachkontrolleDatum != null)
+                    nachkontrolleDate = instance.NachkontrolleDatum.Value;
             }
             else
             {
@@ -738,8 +742,6 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
                 selectedDluNachkontrolle = DeadLineUnit.dluNow;
                 NachkontrolleZeitraumWert = 0;
                 IsNachkontrolle = false;
-                // Only this branch sets the follow-up date; when a period exists nachkontrolleDate
-                // keeps whatever it held before binding.
                 nachkontrolleDate = instance.StartTime;
             }
 
