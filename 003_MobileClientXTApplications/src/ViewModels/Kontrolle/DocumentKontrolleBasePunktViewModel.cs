@@ -826,8 +826,9 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
         public virtual KontrolleBase BindToModel(KontrolleBase instance)
         {
             // Before rebuilding, clears what this screen owns: with a filter, only the areas that
-            // match it; without one, all areas. Areas that the filter excludes, such as other
-            // screens' areas, stay untouched.
+            // match it; without one, all areas. Checklist areas are never shown here and stay in
+            // the model. Areas that the filter excludes, such as other screens' areas, stay
+            // untouched.
             if (instance.KontrollBereiche == null)
             {
                 instance.KontrollBereiche = new List<KontrollBereichBase>();
@@ -835,13 +836,14 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle
 
             else if (GetKontrollbereichFilter() != null)
             {
-                foreach (var kb in instance.KontrollBereiche.Where(GetKontrollbereichFilter()).ToList())
+                foreach (var kb in instance.KontrollBereiche.Where(GetKontrollbereichFilter()).Where(k => !k.IsChecklistenKontrollBereich).ToList())
                 {
                     instance.KontrollBereiche.Remove(kb);
                 }
             }
             else
-                instance.KontrollBereiche.Clear();
+                foreach (var kb in instance.KontrollBereiche.Where(k => !k.IsChecklistenKontrollBereich).ToList())
+                    instance.KontrollBereiche.Remove(kb);
 
             // pos runs across all areas, not per area. With two areas holding 2 and 3 points, the
             // positions are 0,1 then 2,3,4.
