@@ -257,9 +257,12 @@ namespace MobileClientXT.Applications.ViewModels.Kontrolle.Fm
                     // Binden des KP an die View Type.
                     fmKzkPosViewType.KpViewType.BindToViewModel(kp);
 
-                    // If no check point has the stored id, kp is null and this line throws.
-                    fmKzkPosViewType.KpViewType.AssignKontrollPunktCatalogEntry(kp.KontrollPunkteCatalogEntry,
-                       this.KontrollPunkteCatalog, this.KontrollPunkteCatalog);
+                    // If no check point has the stored id, kp is null and no catalog entry is assigned.
+                    if (kp != null)
+                    {
+                        fmKzkPosViewType.KpViewType.AssignKontrollPunktCatalogEntry(kp.KontrollPunkteCatalogEntry,
+                           this.KontrollPunkteCatalog, this.KontrollPunkteCatalog);
+                    }
                 }
 
                 // hack: if SortimentsPosition.Deleted == 1 then a further pre-link
