@@ -151,10 +151,10 @@ namespace MobileClientXT.Applications.ViewModels.Pictures
                 imageBytes = CommonUtils.EncodePicture(imageFrameResult, this.quality);
             } catch (Exception)
             {
-                // If encoding with the carried-over metadata throws, the original frame is encoded
-                // instead, so the output then lacks the edits passed in imageSource.
+                // If encoding with the carried-over metadata throws, the edited bitmap is encoded
+                // on its own instead, so the output keeps the edits but lacks the original metadata.
                 logger.Info("Das Bild {0} konnte nicht gespeichert werden - es wird ohne Änderung der Metadaten gespeichert.", this.ImageName);
-                imageBytes = CommonUtils.EncodePicture(imageFrame, this.quality);
+                imageBytes = CommonUtils.EncodePicture(BitmapFrame.Create(imageSource), this.quality);
             }
 
             // Sync state and owner are taken from the loaded image; remark, name and document type
