@@ -291,9 +291,9 @@ namespace MobileClientXT.Applications.ViewModels
         /// </summary>
         public int TbAvailability { get { return EditedTextBlock != null && string.IsNullOrEmpty(EditedTextBlock.Context) ? 0 : 1; }
             set { 
-                // The guard tests SelectedTextBlock but the body writes EditedTextBlock, so both
-                // must be set before the view pushes a value here.
-                if (this.SelectedTextBlock != null)
+                // The guard tests both SelectedTextBlock and EditedTextBlock, since the body writes
+                // EditedTextBlock; otherwise a pushed value is ignored.
+                if (this.SelectedTextBlock != null && this.EditedTextBlock != null)
                 {
                     // 0 clears Context and Process so the block is not tied to a process; any
                     // other value binds it to this dialog's current Process and Context.
