@@ -235,16 +235,12 @@ namespace MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten
                 // Responsible and present staff are looked up by Id in the business's own list so
                 // the selection is an item the view's list actually holds; with no match they
                 // become null.
-                if (BetriebsPersonalList != null && sourceModel.Verantwortlicher != null && sourceModel.Verantwortlicher.Id != null)
-                {
-                    SelectedVerantwortlicher =
-                        BetriebsPersonalList.FirstOrDefault(bp => bp.Id == sourceModel.Verantwortlicher.Id);
-                }
-                if (BetriebsPersonalList != null && sourceModel.Anwesender != null && sourceModel.Anwesender.Id != null)
-                {
-                    SelectedAnwesender =
-                        BetriebsPersonalList.FirstOrDefault(bp => bp.Id == sourceModel.Anwesender.Id);
-                }
+                SelectedVerantwortlicher = BetriebsPersonalList != null && sourceModel.Verantwortlicher != null && sourceModel.Verantwortlicher.Id != null
+                    ? BetriebsPersonalList.FirstOrDefault(bp => bp.Id == sourceModel.Verantwortlicher.Id)
+                    : null;
+                SelectedAnwesender = BetriebsPersonalList != null && sourceModel.Anwesender != null && sourceModel.Anwesender.Id != null
+                    ? BetriebsPersonalList.FirstOrDefault(bp => bp.Id == sourceModel.Anwesender.Id)
+                    : null;
 
                 // The selections are copied into new collections, so editing them in the view does
                 // not change the model's lists until BindToModel.
@@ -254,10 +250,9 @@ namespace MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten
 
                 // Without a business, the business type and staff selections are left as they were
                 // from any earlier bind.
-                if (sourceModel.Betrieb.BetriebsartList != null && sourceModel.Betriebsart != null && sourceModel.Betriebsart.Id != null)
-                {
-                    SelectedBetriebsart = sourceModel.Betrieb.BetriebsartList.FirstOrDefault(ba => ba.Id == sourceModel.Betriebsart.Id);
-                }
+                SelectedBetriebsart = sourceModel.Betrieb.BetriebsartList != null && sourceModel.Betriebsart != null && sourceModel.Betriebsart.Id != null
+                    ? sourceModel.Betrieb.BetriebsartList.FirstOrDefault(ba => ba.Id == sourceModel.Betriebsart.Id)
+                    : null;
             }
 
             SelectedMerkblaetter = sourceModel.Merkblaetter != null
@@ -270,6 +265,7 @@ namespace MobileClientXT.Applications.ViewModels.Weiteretaetigkeiten
             // Datum is set before the times because the time setters check against Datum. End is
             // set after start; for an open activity it is null.
             Datum = sourceModel.StartTime;
+            UhrzeitEnde = null;
             // For example, a start of 14:05 gives "14:05"; the date part stays in Datum.
             Uhrzeit = sourceModel.StartTime.ToString("HH:mm");
             UhrzeitEnde = sourceModel.EndTime.HasValue ? sourceModel.EndTime.Value.ToString("HH:mm") : null;
