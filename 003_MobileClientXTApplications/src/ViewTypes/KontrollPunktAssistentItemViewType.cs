@@ -128,13 +128,18 @@ namespace MobileClientXT.Applications.ViewTypes
 
         /// <summary>
         /// Equality uses only the id, so two nodes with the same id but different names or paths
-        /// are equal. GetHashCode is not overridden to match, so hash-based collections will not
-        /// treat such nodes as equal.
+        /// are equal. GetHashCode also uses only the id, so hash-based collections treat such
+        /// nodes as equal.
         /// </summary>
         public override bool Equals(object obj)
         {
             var other = obj as KontrollPunktAssistentItemViewType;
             return other != null && string.Equals(other.id, id);
+        }
+
+        public override int GetHashCode()
+        {
+            return id != null ? id.GetHashCode() : 0;
         }
     }
 }
