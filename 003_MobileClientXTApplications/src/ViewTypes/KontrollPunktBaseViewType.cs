@@ -18,7 +18,7 @@ namespace MobileClientXT.Applications.ViewTypes
          IDataErrorInfo
     {
         private bool isValid;
-        private readonly DataErrorSupport dataErrorSupport;
+        private DataErrorSupport dataErrorSupport;
 
         /// <summary>
         /// A new instance starts with remedy status Offen and a fresh GUID as Id; BindToViewModel
@@ -526,7 +526,10 @@ namespace MobileClientXT.Applications.ViewTypes
         /// </summary>
         public KontrollPunktBaseViewType Clone()
         {
-            return (KontrollPunktBaseViewType)MemberwiseClone();
+            var clone = (KontrollPunktBaseViewType)MemberwiseClone();
+            clone.dataErrorSupport = new DataErrorSupport(clone)
+                .AddValidationRule("DetailKontrollPunkt", clone.ValidateDetailKontrollPunkt);
+            return clone;
         }
 
         /// <summary>
