@@ -46,7 +46,7 @@ namespace MobileClientXT.Applications.ViewTypes
 
             if (allowPreselection)
             {
-                this.IsStoreReport = info.Usage == ReportUsage.Standard;
+                this.isStoreReport = info.Usage == ReportUsage.Standard;
             }
 
             this.IsStoreReportVisible = info.Usage < ReportUsage.Document;
