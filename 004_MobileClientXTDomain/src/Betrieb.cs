@@ -185,10 +185,17 @@ namespace MobileClientXT.Domain
         {
             get { return terminList; }
             // When the new list is null, empty or contains only finished appointments, the derived
-            // properties keep the values from the previous list and are not reset.
+            // properties are reset to null.
             set
             {
                 terminList = value;
+                if (NaechsterKontrolltermin != null && NaechsteKontrolle == NaechsterKontrolltermin.FaelligBis)
+                    NaechsteKontrolle = null;
+                NaechsterTermin = null;
+                Nachkontrolltermin = null;
+                LetzterKontrolltermin = null;
+                LetzterProbenahmetermin = null;
+                NaechsterKontrolltermin = null;
                 if (terminList != null && terminList.Count > 0)
                 {
                     //Nur wirklich anstehende Termine. Was letztlich kommt …
@@ -212,7 +219,7 @@ namespace MobileClientXT.Domain
                         List<Termin> naechsteKontrolleTerminList = filteredTerminList.Where(
                             t => t.Terminart == Termin.TerminArtType.Plankontrolle).ToList();
                         // NaechsteKontrolle is only overwritten when there is an open
-                        // Plankontrolle; otherwise it keeps its earlier or separately set value.
+                        // Plankontrolle; otherwise it keeps a separately set value.
                         if (naechsteKontrolleTerminList.Any())
                         {
                             NaechsterKontrolltermin = naechsteKontrolleTerminList.Min();
