@@ -121,12 +121,12 @@ namespace MobileClientXT.Domain {
                 }
             }
             else {
-                // Activity without an end: if it starts after the visit end, the end is recomputed
-                // from the activity's null end.
+                // Activity without an end: if it starts after the visit end, the end is extended
+                // to the activity's start.
                 var newStartDateTimeToCompare = allowMehrtaegig ? (DateTime?)taetigkeit.StartTime : CommonUtils.SetDate(StartTime, taetigkeit.StartTime);
                 if (EndTime != null) {
                     if (newStartDateTimeToCompare.Value > EndTime.Value) {
-                        EndTime = allowMehrtaegig ? taetigkeit.EndTime : CommonUtils.SetDate(EndTime, taetigkeit.EndTime);
+                        EndTime = newStartDateTimeToCompare;
                     }
                 }
             }
