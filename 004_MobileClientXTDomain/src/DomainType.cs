@@ -115,9 +115,9 @@ namespace MobileClientXT.Domain {
         }
 
         public override int GetHashCode() {
-            // Hash code stays reference-based, so two equal objects with the same Id can hash
-            // differently in dictionaries and sets.
-            return base.GetHashCode();
+            // Hash code follows the Id when it is set, so equal objects hash alike; objects
+            // without an Id are equal only to themselves and keep the reference-based hash.
+            return String.IsNullOrEmpty(Id) ? base.GetHashCode() : Id.GetHashCode();
         }
     }
 }
