@@ -13,9 +13,11 @@ namespace MobileClientXT.Domain
             if (bindExpression == null)
                 return;
 
-            // The expression body must be a direct member access to a property; a conversion or
-            // field access makes these casts throw.
-            MemberExpression memberExpression = (MemberExpression)bindExpression.Body;
+            // The expression body must be a member access to a property, optionally wrapped in a
+            // conversion; a field access makes these casts throw.
+            UnaryExpression unaryExpression = bindExpression.Body as UnaryExpression;
+            Expression body = unaryExpression != null && unaryExpression.NodeType == ExpressionType.Convert ? unaryExpression.Operand : bindExpression.Body;
+            MemberExpression memberExpression = (MemberExpression)body;
             PropertyInfo propInfo = (PropertyInfo)memberExpression.Member;
             // Setting null first makes the value count as changed even when the same instance is
             // assigned again.
