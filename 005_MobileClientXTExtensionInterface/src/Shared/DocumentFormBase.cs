@@ -106,6 +106,7 @@ namespace MobileClientXT.ExtensionInterface.Shared
                 if (!this.IsWriteProtected())
                 {
                     this.tempWriteProtection = true;
+                    this.isWriteProtectionScreenEnabled = true;
                 }
             }
             else
