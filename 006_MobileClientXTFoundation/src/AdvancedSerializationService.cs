@@ -78,9 +78,9 @@ namespace MobileClientXT.Foundation
                 Serializer.Serialize(writer, obj);
                 
                 ms.Seek(0, SeekOrigin.Begin);
-                // StreamReader detects a byte order mark, so the text written in the chosen
-                // encoding decodes back correctly.
-                reader = new StreamReader(ms);
+                // StreamReader decodes with the chosen encoding and still honours a byte order
+                // mark, so the text decodes back correctly.
+                reader = new StreamReader(ms, encoding);
                 return reader.ReadToEnd();
             }
             finally
@@ -186,7 +186,7 @@ namespace MobileClientXT.Foundation
                 string xml = Serialize(encoding, obj, beforeSerializationDelegate);
                 // Overwrites any existing file. WriteLine adds a trailing newline after the
                 // document.
-                sw = new StreamWriter(fileName, false, Encoding.UTF8);
+                sw = new StreamWriter(fileName, false, encoding);
                 sw.WriteLine(xml);
                 sw.Close();
             }
