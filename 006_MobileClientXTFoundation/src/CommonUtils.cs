@@ -146,7 +146,7 @@ namespace MobileClientXT.Foundation
         public static float GetFreeMemoryInMB()
         {
             var perfCounter = new System.Diagnostics.PerformanceCounter("Memory", "Available Bytes");
-            return perfCounter.NextValue();
+            return perfCounter.NextValue() / (1024 * 1024);
         }
 
         public static float GetFreeDiskSpaceInMb(string basePath)
@@ -724,7 +724,8 @@ namespace MobileClientXT.Foundation
             {
                 try
                 {
-                    return new Bitmap(fs);
+                    using (var loaded = new Bitmap(fs))
+                        return new Bitmap(loaded);
                 }
                 catch (Exception e)
                 {
@@ -1220,7 +1221,7 @@ namespace MobileClientXT.Foundation
                 {
                     var scaledBitmap = new TransformedBitmap(picture, new ScaleTransform(factor, factor));
                     var size = GetBitmapFrameMemorySize(BitmapFrame.Create(scaledBitmap));
-                    if (size <= maxImageSize)
+                    if (size * 1024 <= maxImageSize)
                         return BitmapFrame.Create(scaledBitmap);
                     factor -= step;
                 }
@@ -1357,7 +1358,7 @@ namespace MobileClientXT.Foundation
             var client = new SmtpClient();
             var credentials = new NetworkCredential(username, password);
             var message = new MailMessage();
-            var addressFrom = new MailAddress("GALSANIA Mobil XT");
+            var addressFrom = new MailAddress(username, "GALSANIA Mobil XT");
 
             client.Host = "smtp.1und1.de";
             client.UseDefaultCredentials = false;
@@ -3237,13 +3238,15 @@ namespace MobileClientXT.Foundation
                 list.Sort((t1, t2) =>
                 {
                     var comparable = GetNestedPropertyValue(t1, propertyName) as IComparable;
-                    return comparable != null ? comparable.CompareTo(GetNestedPropertyValue(t2, propertyName)) : -1;
+                    var other = GetNestedPropertyValue(t2, propertyName);
+                    return comparable != null ? comparable.CompareTo(other) : (other == null ? 0 : -1);
                 });
             else
                 list.Sort((t2, t1) =>
                 {
                     var comparable = GetNestedPropertyValue(t1, propertyName) as IComparable;
-                    return comparable != null ? comparable.CompareTo(GetNestedPropertyValue(t2, propertyName)) : 1;
+                    var other = GetNestedPropertyValue(t2, propertyName);
+                    return comparable != null ? comparable.CompareTo(other) : (other == null ? 0 : -1);
                 });
         }
 
