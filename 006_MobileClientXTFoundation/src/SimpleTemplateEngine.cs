@@ -83,9 +83,9 @@ namespace MobileClientXT.Foundation
             
             string processedItem = template;
 
-            // Opener and Closer go into the pattern as regex text. The lazy .*? takes the shortest
+            // Opener and Closer go into the pattern as literal text. The lazy .*? takes the shortest
             // span, so "{A}{B}" gives two matches.
-            MatchCollection matches = Regex.Matches(template, Opener + ".*?" + Closer);
+            MatchCollection matches = Regex.Matches(template, Regex.Escape(Opener) + ".*?" + Regex.Escape(Closer));
 
             foreach (Match match in matches)
             {
