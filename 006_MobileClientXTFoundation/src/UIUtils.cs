@@ -162,12 +162,16 @@ namespace MobileClientXT.Foundation
                 {
                     var child = VisualTreeHelper.GetChild(reference, i);
 
-                    // A later sibling's recursion overwrites foundChild, so a match found in an
-                    // earlier subtree is lost unless a later branch also matches.
+                    // A match found in an earlier subtree ends the search, so later siblings
+                    // cannot overwrite it.
                     if (child.GetType() != childType)
                     {
                         // recursive
                         foundChild = FindChild(child, childName, childType);
+                        if (foundChild != null)
+                        {
+                            break;
+                        }
                     }
                     else if (!string.IsNullOrEmpty(childName))
                     {
