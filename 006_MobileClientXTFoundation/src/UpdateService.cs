@@ -100,9 +100,9 @@ namespace MobileClientXT.Foundation
                     UpdateCheckInfo info = null;
                     ApplicationDeployment ad = ApplicationDeployment.CurrentDeployment;
                     ApplicationIdentity x = new ApplicationIdentity(ad.UpdatedApplicationFullName);
-                    // Registers a persisted full-trust grant for the updated identity before
-                    // checking, so the update is not stopped by a trust prompt.
-                    System.Security.PermissionSet ps = new System.Security.PermissionSet(PermissionState.Unrestricted);
+                    // Registers a persisted grant for the updated identity before checking, limited
+                    // to the trust already granted to the running application.
+                    System.Security.PermissionSet ps = AppDomain.CurrentDomain.ApplicationTrust.DefaultGrantSet.PermissionSet;
                     ApplicationTrust TrustForThisApp = new ApplicationTrust(x)
                     {
                         DefaultGrantSet = new PolicyStatement(ps),
