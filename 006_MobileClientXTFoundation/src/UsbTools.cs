@@ -151,8 +151,8 @@ namespace MobileClientXT.Foundation
 
 
         /// <summary>
-        /// Starts a fresh watcher for each requested kind and returns false if one of that kind was
-        /// already running.
+        /// Starts a watcher for each requested kind that is not yet running and returns false if one
+        /// of that kind was already running.
         /// </summary>
         public bool WatchForUsbChange(EventArrivedEventHandler usbEventArrived, UsbEvent kind)
         {
@@ -162,18 +162,20 @@ namespace MobileClientXT.Foundation
             {
                 if (bgDeletionEventWatcher != null)
                 {
-                    // A busy worker only sets the result to false; a second worker is still
-                    // started, and both then wait on the same event.
+                    // A busy worker sets the result to false and no second worker is started.
                     if (bgDeletionEventWatcher.IsBusy)
                     {
                         //already watching for this kind of event
                         result = false;
                     }
                 }
-                bgDeletionEventWatcher = new BackgroundWorker();
-                bgDeletionEventWatcher.DoWork += UsbDeletionWatch;
+                if (bgDeletionEventWatcher == null || !bgDeletionEventWatcher.IsBusy)
+                {
+                    bgDeletionEventWatcher = new BackgroundWorker();
+                    bgDeletionEventWatcher.DoWork += UsbDeletionWatch;
 
-                bgDeletionEventWatcher.RunWorkerAsync(usbEventArrived);
+                    bgDeletionEventWatcher.RunWorkerAsync(usbEventArrived);
+                }
             }
             
             if (kind == UsbEvent.Both || kind == UsbEvent.Create)
@@ -186,9 +188,12 @@ namespace MobileClientXT.Foundation
                         result = false;
                     }
                 }                
-                bgCreationEventWatcher = new BackgroundWorker();
-                bgCreationEventWatcher.DoWork += UsbCreationWatch;
-                bgCreationEventWatcher.RunWorkerAsync(usbEventArrived);
+                if (bgCreationEventWatcher == null || !bgCreationEventWatcher.IsBusy)
+                {
+                    bgCreationEventWatcher = new BackgroundWorker();
+                    bgCreationEventWatcher.DoWork += UsbCreationWatch;
+                    bgCreationEventWatcher.RunWorkerAsync(usbEventArrived);
+                }
             }
             return result;
         }
@@ -226,6 +231,7 @@ namespace MobileClientXT.Foundation
         private readonly Stream destStream;
         private readonly string destFileName;
         private readonly Ionic.Zip.ZipFile zippi;
+        private bool streamClosed;
 
         /// <summary>
         /// Create a ZipArchive from a stream
@@ -255,6 +261,7 @@ namespace MobileClientXT.Foundation
             {
                 zippi.Save(destStream);
                 destStream.Close();
+                streamClosed = true;
             }
             else
             {
@@ -308,7 +315,7 @@ namespace MobileClientXT.Foundation
         /// </summary>
         public void Dispose()
         {
-            if (zippi != null)
+            if (zippi != null && !streamClosed)
             {
                 Save();
             }
