@@ -39,8 +39,12 @@ namespace MobileClientXT.Migration
 
         public override void Down()
         {
+            Execute.Sql("DROP PROCEDURE DELETE_KK_POSITIONEN_BY_FMK");
+
             // Dropping this table also drops the data it holds.
             Delete.Table("KENNZ_KONTROLL_POSITIONEN");
+
+            Delete.Column("IS_KENNZKONTROLLE").FromTable("FMK_KONTROLLBEREICHE");
         }
     }
 }
