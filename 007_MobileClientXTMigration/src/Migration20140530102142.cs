@@ -302,8 +302,8 @@ namespace MobileClientXT.Migration
 
             // Risikobewertung
             Rename.Column("LM_KONTROLLEN_ID").OnTable("RISIKO_BEWERTUNGEN").To("KONTROLLEN_ID");
-            // After the rename, the column gets an index under its new name. Down renames it back
-            // but does not drop this index.
+            // After the rename, the column gets an index under its new name. Down drops this index
+            // before renaming the column back.
             Create.Index("IX_RISIKO_BEW_K_ID").OnTable("RISIKO_BEWERTUNGEN").OnColumn("KONTROLLEN_ID");
 
 
@@ -350,8 +350,7 @@ namespace MobileClientXT.Migration
             // SELECT * matches columns by position, not by name. PROBENPLAN_POSITIONEN must hold
             // the same columns in the same order as the list above, including UEBERWACHER as the
             // last column, or the insert fails or shifts values into the wrong columns. Down
-            // rebuilds PROBENPLAN_POSITIONEN without UEBERWACHER, so a Down followed by Up would
-            // need that column to be added again before this line runs.
+            // rebuilds PROBENPLAN_POSITIONEN with UEBERWACHER as its last column as well.
             Execute.Sql("INSERT INTO LM_PROBENPLAN_POSITIONEN SELECT * FROM PROBENPLAN_POSITIONEN ");
             Delete.Table("PROBENPLAN_POSITIONEN");
             
@@ -685,7 +684,9 @@ namespace MobileClientXT.Migration
 
 
             // Spalte KONTROLLEN_ID entfernen
+            Delete.Index("IX_FMK_KONTR_BEREICHE_KONTR_ID").OnTable("FMK_KONTROLLBEREICHE").OnColumn("KONTROLLEN_ID");
             Delete.Column("KONTROLLEN_ID").FromTable("FMK_KONTROLLBEREICHE");
+            Create.Index("IX_FMK_KONTR_BEREICHE_KONTR_ID").OnTable("FMK_KONTROLLBEREICHE").OnColumn("FM_KONTROLLEN_ID");
 
 
             // LMK_KONTROLLBEREICHE
@@ -695,6 +696,7 @@ namespace MobileClientXT.Migration
             Rename.Column("KONTROLLEN_ID").OnTable("TAMK_KONTROLLBEREICHE").To("TAM_KONTROLLEN_ID");
 
             // Risikobewertung
+            Delete.Index("IX_RISIKO_BEW_K_ID").OnTable("RISIKO_BEWERTUNGEN").OnColumn("KONTROLLEN_ID");
             Rename.Column("KONTROLLEN_ID").OnTable("RISIKO_BEWERTUNGEN").To("LM_KONTROLLEN_ID");
             #region PPLAN_POS_SND sometimes not created
             // PROBENPLAN_POSITIONEN
@@ -731,7 +733,8 @@ namespace MobileClientXT.Migration
                 .WithColumn("LABOR_ADV_KENNUNG").AsString(32)
                 .WithColumn("LABOR_BEZ").AsString(64)
                 .WithColumn("LABOR_BEARBEITER").AsString(64)
-                .WithColumn("LABOR_AZGZ").AsString(32);
+                .WithColumn("LABOR_AZGZ").AsString(32)
+                .WithColumn("UEBERWACHER").AsString(128);
             
             // LM_PROBENPLAN_POSITIONEN
             Delete.Table("LM_PROBENPLAN_POSITIONEN");
