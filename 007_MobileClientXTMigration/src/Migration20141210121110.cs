@@ -33,9 +33,10 @@ namespace MobileClientXT.Migration
                 // Builds one instance row per old document, copying its content and format and
                 // keeping the old document ID as the instance ID. Documents are grouped by owner
                 // and source extension, and each group gets one fresh 32-character ID from the
-                // generated UUID with its dashes removed. Because of the JOIN, an old document
-                // whose source extension is null matches no group and is not copied.
-                Execute.Sql(@"INSERT INTO ATTACHED_DOCUMENT_INSTANCES (ID,ATTACHED_DOCUMENTS_ID,FORMAT,CONTENT,CREATED_ON,UPDATED_ON) SELECT a.ID, lookup.id,  a.DOCUMENT_FORMAT, a.CONTENT, CURRENT_TIMESTAMP, CURRENT_TIMESTAMP FROM "+table.Item1+" j LEFT JOIN ATTACHED_DOCUMENTS a ON j.ATTACHED_DOCUMENTS_ID=a.ID JOIN (SELECT min(replace(uuid_to_char(gen_uuid()),'-','')) AS id, "+table.Item2+", a2.source_extension FROM "+table.Item1+" k2 LEFT JOIN ATTACHED_DOCUMENTS a2 ON k2.ATTACHED_DOCUMENTS_ID=a2.ID  GROUP BY "+table.Item2+",a2.source_extension) lookup ON lookup."+table.Item2+"=j."+table.Item2+" AND lookup.source_extension=a.source_extension ");
+                // generated UUID with its dashes removed. An old document whose source extension
+                // is null is matched to the owner's null-extension group and is copied as well. A link
+                // whose document no longer exists is skipped.
+                Execute.Sql(@"INSERT INTO ATTACHED_DOCUMENT_INSTANCES (ID,ATTACHED_DOCUMENTS_ID,FORMAT,CONTENT,CREATED_ON,UPDATED_ON) SELECT a.ID, lookup.id,  a.DOCUMENT_FORMAT, a.CONTENT, CURRENT_TIMESTAMP, CURRENT_TIMESTAMP FROM "+table.Item1+" j JOIN ATTACHED_DOCUMENTS a ON j.ATTACHED_DOCUMENTS_ID=a.ID JOIN (SELECT min(replace(uuid_to_char(gen_uuid()),'-','')) AS id, "+table.Item2+", a2.source_extension FROM "+table.Item1+" k2 LEFT JOIN ATTACHED_DOCUMENTS a2 ON k2.ATTACHED_DOCUMENTS_ID=a2.ID  GROUP BY "+table.Item2+",a2.source_extension) lookup ON lookup."+table.Item2+"=j."+table.Item2+" AND lookup.source_extension IS NOT DISTINCT FROM a.source_extension ");
                 // Creates one parent document per group, taking the group's new ID and the owner
                 // column from the link table. Name, remark and class are copied from the group's
                 // instance with the smallest old ID.
