@@ -32,7 +32,7 @@ namespace MobileClientXT.Migration
                 .AddColumn("GEBUEHR").AsDouble()
                 .AddColumn("BETRIEBS_PERSONAL").AsCustom("BLOB SUB_TYPE TEXT")
                 .AddColumn("BEGLEIT_PERSONAL").AsCustom("BLOB SUB_TYPE TEXT")
-                .AddColumn("START_TIME").AsDateTime().NotNullable()
+                .AddColumn("START_TIME").AsDateTime().Nullable()
                 .AddColumn("END_TIME").AsDateTime()
                 .AddColumn("BAU_HERR").AsString(128)
                 .AddColumn("BEMERKUNG_BAU_HERR").AsCustom("BLOB SUB_TYPE TEXT")
@@ -44,6 +44,9 @@ namespace MobileClientXT.Migration
 
             // Migrate from Start Date Column "DATUM" in to "START_TIME" Column
             Execute.Sql("UPDATE WEITERE_TAETIGKEITEN SET START_TIME=DATUM,CAT_WT_ARTEN_ID='0',IS_GEBUEHREN_RELEVANT=0,IS_GEBUEHR_BEZAHLT=0 ;");
+            // START_TIME is required, but a NOT NULL column without a default cannot be added to a
+            // table that already has rows, so it becomes NOT NULL only once the rows hold their date.
+            Execute.Sql("ALTER TABLE WEITERE_TAETIGKEITEN ALTER START_TIME SET NOT NULL");
             // DELETE OLD DATUM COLUMN FROM TABLE FINALLY
             Delete.Column("DATUM").FromTable("WEITERE_TAETIGKEITEN");
 
