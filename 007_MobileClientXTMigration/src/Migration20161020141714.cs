@@ -38,14 +38,11 @@ namespace MobileClientXT.Migration
 		{
 		    #region BETRIEBSPERSONAL_CAT_PERS_FKT
 
-            // Down does not reverse Up; it creates a personnel-function link table, so rolling
-            // back this version leaves CAT_MASSNAHME_STATUS and the new column in place.
-            Create.Table("BETRIEBSPERSONAL_CAT_PERS_FKT")
-                .WithColumn("BETRIEBSPERSONAL_ID").AsString(32)
-                .WithColumn("CAT_PERSONALFUNKTION_ID").AsString(32);
+            // Down reverses Up; it removes the status column from MASSNAHMEN and drops
+            // CAT_MASSNAHME_STATUS together with its indexes.
+            Delete.Column("C_MASSNAHME_STATUS_ID").FromTable("MASSNAHMEN");
 
-            Create.Index("IX_BETRPERS_CPERSFKT_1").OnTable("BETRIEBSPERSONAL_CAT_PERS_FKT").OnColumn("BETRIEBSPERSONAL_ID");
-            Create.Index("IX_BETRPERS_CPERSFKT_2").OnTable("BETRIEBSPERSONAL_CAT_PERS_FKT").OnColumn("CAT_PERSONALFUNKTION_ID");
+            Delete.Table("CAT_MASSNAHME_STATUS");
 
             #endregion
         }
