@@ -214,7 +214,10 @@ namespace MobileClientXT.Migration
 		public override void Down()
 		{
 			#region LM KONTROLLEN
+			this.Delete.Column("STATE").FromTable("LM_KONTROLLEN");
+			this.Delete.Index("IX_LM_KONTR_KONTR_ARTEN_ID").OnTable("LM_KONTROLLEN");
 			this.Delete.Column("CAT_KONTROLLARTEN_ID").FromTable("LM_KONTROLLEN");
+			this.Delete.Index("IX_LM_KONTR_LMK_SCHWERPUNKTE_ID").OnTable("LM_KONTROLLEN");
 			this.Delete.Column("CAT_LMK_SCHWERPUNKTE_ID").FromTable("LM_KONTROLLEN");
 			this.Delete.Column("IS_NIEDERSCHRIFT_FOLGT").FromTable("LM_KONTROLLEN");
 			this.Delete.Column("IS_LICHTBILDER_ANGEFERTIGT").FromTable("LM_KONTROLLEN");
@@ -238,13 +241,15 @@ namespace MobileClientXT.Migration
 			this.Delete.Table("LMK_KONTROLLBEREICHE");
 			this.Delete.Table("LMK_KONTROLLPUNKTE");
 			this.Delete.Table("TERMINE");
-			this.Delete.Table("LM_KONTROLLEN_TERMINE");
 
+			this.Delete.Index("IX_MASSNAHMEN_CAT_MASSNAHMEN_ID").OnTable("MASSNAHMEN");
 			this.Delete.Column("CAT_MASSNAHMEN_ID").FromTable("MASSNAHMEN");
-			this.Delete.Column("LM_KONTROLLEN_ID").FromTable("MASSNAHMEN");
-			this.Delete.Column("IS_GESAMTE_KONTROLLE").FromTable("MASSNAHMEN");
+			this.Delete.Index("IX_MASSNAHMEN_TAETIGKEIT_ID").OnTable("MASSNAHMEN");
+			this.Delete.Column("TAETIGKEIT_ID").FromTable("MASSNAHMEN");
+			this.Delete.Column("TAETIGKEIT_TYPE").FromTable("MASSNAHMEN");
 			this.Delete.Table("LMK_KONTROLLPUNKTE_MASSNAHMEN");
 
+			this.Delete.Index("IX_BETRIEBS_KONTR_BER_EXTID").OnTable("BETRIEBS_KONTROLLBEREICHE");
 			this.Delete.Column("EXTERNALID").FromTable("BETRIEBS_KONTROLLBEREICHE");
 
 			this.Delete.Table("CAT_HAUPT_KONTROLLPUNKTE");
@@ -252,9 +257,6 @@ namespace MobileClientXT.Migration
 			this.Delete.Table("LM_KONTROLLEN_DOCUMENTS");
 
 			this.Delete.Column("VERSTOSS_TXT").FromTable("CAT_KONTROLLPUNKTE");
-			this.Alter.Table("CAT_KONTROLLPUNKTE")
-				.AddColumn("VERSTOSS_TEXT").AsCustom("VARCHAR(4000)")
-				;
 		}
 	}
 }
