@@ -90,6 +90,7 @@ namespace MobileClientXT.Migration
         {
             // Dropping the table also removes IX_BETREIBER_EXTERNALID, which is defined on it.
             Delete.Table("BETREIBER");
+            Delete.Index("IX_BETRIEBE_BETREIBER_ID").OnTable("BETRIEBE").OnColumn("BETREIBER_ID");
             Delete.Column("BETREIBER_ID").FromTable("BETRIEBE");
             Delete.Column("STATE").FromTable("MASSNAHMEN");
             Delete.Column("STATE").FromTable("WEITERE_TAETIGKEITEN");
