@@ -24,7 +24,9 @@ namespace MobileClientXT.Migration
 
         public override void Down()
         {
+            Delete.Index("IX_TERMINE_EXTERNAL_ID").OnTable("TERMINE").OnColumn("EXTERNALID");
             Delete.Column("EXTERNALID").FromTable("TERMINE");
+            Delete.Index("IX_BETRIEBSARTEN_EXTERNAL_ID").OnTable("BETRIEBSARTEN").OnColumn("EXTERNALID");
             Delete.Column("EXTERNALID").FromTable("BETRIEBSARTEN");
         }
     }
