@@ -55,6 +55,7 @@ namespace MobileClientXT.Migration
             Delete.Column("RISIKO_KLASSE_BEZ").FromTable("RISIKO_BEWERTUNGEN");
             Delete.Column("RISIKO_KLASSE_ZR_EINHEIT").FromTable("RISIKO_BEWERTUNGEN");
             Delete.Column("RISIKO_KLASSE_ZR_WERT").FromTable("RISIKO_BEWERTUNGEN");
+            Delete.Index("IX_CAT_MASSNAHMEN_SG_ID").OnTable("CAT_MASSNAHMEN");
             Delete.Column("CAT_MASSNAHMEN_SCHWEREGRAD_ID").FromTable("CAT_MASSNAHMEN");
         }
     }
