@@ -16,18 +16,20 @@ namespace MobileClientXT.Migration
              * -----------------------------------
              */
 
-            // 1:N wird nicht mehr benötigt
-            //
-            this.Delete.Index("IX_LM_PROBENAHMEN_PPOS_ID").OnTable("LM_PROBENAHMEN");
-            // Any plan-item links stored in this column are lost here. PPLAN_POS_LM_PROBENAHMEN is
-            // created empty and receives none of them.
-            this.Delete.Column("PROBENPLAN_POSITIONEN_ID").FromTable("LM_PROBENAHMEN");
-
             // M:N
             //
             this.Create.Table("PPLAN_POS_LM_PROBENAHMEN").
                 WithColumn("PROBENPLAN_POSITIONEN_ID").AsString(32).
                 WithColumn("LM_PROBENAHMEN_ID").AsString(32);
+
+            // Plan-item links stored in the single-link column are copied into
+            // PPLAN_POS_LM_PROBENAHMEN before the column is removed.
+            this.Execute.Sql("INSERT INTO PPLAN_POS_LM_PROBENAHMEN (PROBENPLAN_POSITIONEN_ID, LM_PROBENAHMEN_ID) SELECT PROBENPLAN_POSITIONEN_ID, ID FROM LM_PROBENAHMEN WHERE PROBENPLAN_POSITIONEN_ID IS NOT NULL");
+
+            // 1:N wird nicht mehr benötigt
+            //
+            this.Delete.Index("IX_LM_PROBENAHMEN_PPOS_ID").OnTable("LM_PROBENAHMEN");
+            this.Delete.Column("PROBENPLAN_POSITIONEN_ID").FromTable("LM_PROBENAHMEN");
 
             // One index per side, as on the other plan-item link tables, so a sample can have
             // several plan items and a plan item several samples.
@@ -41,9 +43,11 @@ namespace MobileClientXT.Migration
 
         public override void Down()
         {
-            // The column is removed and the link table dropped, but the single-link column deleted
-            // in Up is not recreated here.
+            // The column is removed, the single-link column and its index deleted in Up are
+            // recreated, and the link table is dropped.
             this.Delete.Column("GZP_ENTSIEGEL_DATUM").FromTable("LM_PROBENAHMEN");
+            this.Alter.Table("LM_PROBENAHMEN").AddColumn("PROBENPLAN_POSITIONEN_ID").AsString(32).Nullable();
+            this.Create.Index("IX_LM_PROBENAHMEN_PPOS_ID").OnTable("LM_PROBENAHMEN").OnColumn("PROBENPLAN_POSITIONEN_ID");
             this.Delete.Table("PPLAN_POS_LM_PROBENAHMEN");
         }
 
