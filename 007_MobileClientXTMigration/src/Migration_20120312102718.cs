@@ -19,10 +19,12 @@ namespace MobileClientXT.Migration
         }
        
         /// <summary>
-        /// Down does not drop the two indexes created in Up.
+        /// Down drops the two indexes created in Up before dropping the columns.
         /// </summary>
         public override void Down()
         {
+            Delete.Index("IX_BETRIEBE_IS_EIGENER_UEB").OnTable("BETRIEBE").OnColumn("IS_EIGENER_UEB_BEZIRK");
+            Delete.Index("IX_BETRIEBE_IS_FAVORITE").OnTable("BETRIEBE").OnColumn("IS_FAVORITE");
             Delete.Column("STAND_AUSGANG").FromTable("LM_PROBENAHMEN");
             Delete.Column("IS_EIGENER_UEB_BEZIRK").FromTable("BETRIEBE");
         }
