@@ -27,6 +27,7 @@ namespace MobileClientXT.Migration
 
         public override void Down()
         {
+            Delete.Index("IX_BETRIEBE_STATE").OnTable("BETRIEBE");
             Delete.Column("STATE").FromTable("BETRIEBE");
             Delete.Column("TRANSMISSION_DATE").FromTable("BETRIEBE");
             Delete.Column("STATE_TEXT").FromTable("BETRIEBE");
