@@ -212,7 +212,7 @@ namespace MobileClientXT.Migration
         /// </summary>
         public override void Down()
         {
-            // The link tables come first. FM_KONTROLLEN, which they all refer to, is dropped last.
+            // The link tables come first. FM_KONTROLLEN, which they all refer to, is dropped after them.
             Delete.Table("FM_KONTROLLEN_DOCUMENTS");
 
             Delete.Table("FM_KONTROLLEN_CAT_BEPER");
@@ -235,6 +235,38 @@ namespace MobileClientXT.Migration
 
             // Any new table that refers to FM_KONTROLLEN has to be dropped above this line.
             Delete.Table("FM_KONTROLLEN");
+
+            Create.Table("CAT_LMP_SCHWERPUNKTE")
+                 .WithColumn("ID").AsString(32)
+                 .NotNullable().PrimaryKey()
+                 .WithColumn("NAME").AsString(255)
+                 .WithColumn("SHORTNAME").AsString(128)
+                 .WithColumn("CODE").AsString(128).NotNullable()
+                 .WithColumn("EXTERNALID").AsInt64().NotNullable()
+                 .WithColumn("POS").AsInt32().WithDefaultValue(-1)
+                 .WithColumn("DELETED").AsInt16().WithDefaultValue(0)
+                 .WithColumn("CREATED_ON").AsDateTime()
+                 .WithColumn("UPDATED_ON").AsDateTime();
+            Create.Index().OnTable("CAT_LMP_SCHWERPUNKTE").OnColumn("CODE");
+            Create.Index().OnTable("CAT_LMP_SCHWERPUNKTE").OnColumn("EXTERNALID");
+            Execute.Sql("INSERT INTO CAT_LMP_SCHWERPUNKTE (ID, NAME, SHORTNAME, CODE, EXTERNALID, CREATED_ON, UPDATED_ON, POS) SELECT c.ID, c.NAME, c.SHORTNAME, c.CODE, c.EXTERNALID, c.CREATED_ON, c.UPDATED_ON, c.POS FROM CAT_P_SCHWERPUNKTE c");
+            Delete.Table("CAT_P_SCHWERPUNKTE");
+
+            Create.Table("CAT_LMK_SCHWERPUNKTE")
+                 .WithColumn("ID").AsString(32)
+                 .NotNullable().PrimaryKey()
+                 .WithColumn("NAME").AsString(255)
+                 .WithColumn("SHORTNAME").AsString(128)
+                 .WithColumn("CODE").AsString(128).NotNullable()
+                 .WithColumn("EXTERNALID").AsInt64().NotNullable()
+                 .WithColumn("POS").AsInt32().WithDefaultValue(-1)
+                 .WithColumn("DELETED").AsInt16().WithDefaultValue(0)
+                 .WithColumn("CREATED_ON").AsDateTime()
+                 .WithColumn("UPDATED_ON").AsDateTime();
+            Create.Index().OnTable("CAT_LMK_SCHWERPUNKTE").OnColumn("CODE");
+            Create.Index().OnTable("CAT_LMK_SCHWERPUNKTE").OnColumn("EXTERNALID");
+            Execute.Sql("INSERT INTO CAT_LMK_SCHWERPUNKTE (ID, NAME, SHORTNAME, CODE, EXTERNALID, CREATED_ON, UPDATED_ON, POS) SELECT c.ID, c.NAME, c.SHORTNAME, c.CODE, c.EXTERNALID, c.CREATED_ON, c.UPDATED_ON, c.POS FROM CAT_K_SCHWERPUNKTE c");
+            Delete.Table("CAT_K_SCHWERPUNKTE");
         }
 
     }
