@@ -169,6 +169,9 @@ namespace MobileClientXT.Migration
 
             // These deletions cover the added FM_PROBENAHMEN columns one by one. If a column is
             // added to Up, it needs a matching line here.
+            Delete.Column("VERANTWORTLICHERVORNAME").FromTable("FM_PROBENAHMEN");
+            Delete.Column("VERANTWORTLICHERNACHNAME").FromTable("FM_PROBENAHMEN");
+            Delete.Column("EXTENDED_PROPERTIES").FromTable("FM_PROBENAHMEN");
             Delete.Column("ENDE_DATUM").FromTable("FM_PROBENAHMEN");
             Delete.Column("VERANTWORTLICHER_ID").FromTable("FM_PROBENAHMEN");
             Delete.Column("LABOR_NR").FromTable("FM_PROBENAHMEN");
@@ -229,7 +232,8 @@ namespace MobileClientXT.Migration
             Delete.Table("FM_PROBENAHMEN_UAUFTRAEGE");
             Delete.Table("FM_EINMISCHQUOTEN");
             Delete.Table("FM_PROBENAHMEN_EINMISCHQUOTEN");
-            Delete.Table("FM_PROBENAHMEN_BEZUGSQUELLEN");
+            Delete.Index("IX_FM_PROB_BEZQUELLEN_FMPROB_ID").OnTable("FM_PROBENAHMEN_BEZUGSQUELLEN");
+            Delete.Index("IX_FM_PROB_BEZQUELLEN_QUOTEN_ID").OnTable("FM_PROBENAHMEN_BEZUGSQUELLEN");
             Delete.Table("FM_PROBENAHMEN_DOCUMENTS");
 
             // The index must be removed first. A column that is still referenced by an index
