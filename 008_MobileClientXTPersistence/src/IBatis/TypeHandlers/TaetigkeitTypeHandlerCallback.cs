@@ -53,8 +53,8 @@ namespace MobileClientXT.Persistence.IBatis.TypeHandlers
 		{
 			if (parameter != null)
 			{
-                // Any non-null activity is written as 0, not as its type code.
-                setter.Value = 0;
+                // Any non-null activity is written as its type code.
+                setter.Value = (short)ConvertToTaetigkeitTypeId(parameter as TaetigkeitBase);
             }
 		}
 
