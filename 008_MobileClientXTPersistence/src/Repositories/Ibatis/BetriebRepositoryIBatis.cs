@@ -238,14 +238,15 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
       }
 
       // Features and numbers are rewritten from scratch on every store: all existing rows are
-      // deleted, then each list entry is inserted again with a freshly initialized id and dates.
+      // deleted, then each list entry is inserted again with a freshly initialized id and dates;
+      // the display-only approval number entry added by FindById is skipped.
       DeleteExtendedData(betrieb);
       betrieb.BetriebsMerkmalList.ToList().ForEach(merkmal =>
                   {
                     this.domainTypeHelper.InitializeIdAndDates(merkmal);
                     iBatisMappingService.Mapper.Insert("InsertBetriebsMerkmal", merkmal);
                   });
-      betrieb.BetriebsNummerList.ToList().ForEach(betriebsnummer =>
+      betrieb.BetriebsNummerList.Where(n => !(String.IsNullOrEmpty(n.Nummer) && !String.IsNullOrEmpty(betrieb.ZulassungsNummer) && n.NummernArtBezeichnung == betrieb.ZulassungsNummer)).ToList().ForEach(betriebsnummer =>
                   {
                     this.domainTypeHelper.InitializeIdAndDates(betriebsnummer);
                     iBatisMappingService.Mapper.Insert("InsertBetriebsNummer", betriebsnummer);
@@ -350,8 +351,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
           );
 
           // An approval number is put in front of the loaded numbers as a display-only entry with
-          // an empty number; because Store inserts every list entry, storing an object loaded this
-          // way would also save that entry.
+          // an empty number; Store skips that entry, so it is not saved.
           if (!String.IsNullOrEmpty(betrieb.ZulassungsNummer))
           {
             betrieb.BetriebsNummerList.Insert(0, new BetriebsNummer { Betrieb = betrieb, NummernArtBezeichnung = betrieb.ZulassungsNummer, Nummer = "" });
