@@ -109,13 +109,15 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 
 			// Both link tables are rewritten only when PersonalFunktionen is non-null. Old links
 			// are deleted first because the last argument is true. If SachkundeNachweise is null
-			// while PersonalFunktionen is set, new List(null) throws after the person row and role
-			// links have already been written.
+			// while PersonalFunktionen is set, only the role links are rewritten and the expertise
+			// links stay as they are.
 			if (bp.PersonalFunktionen != null) {
 				domainTypeHelper.CreateMultipleDomainObjectAssociations (bp, new List<DomainType> (bp.PersonalFunktionen),
 				                                                         PERSONAL_FUNKTION_TABLE_NAME, "BETRIEBSPERSONAL_ID", "CAT_PERSONALFUNKTION_ID", true);
-				domainTypeHelper.CreateMultipleDomainObjectAssociations (bp, new List<DomainType> (bp.SachkundeNachweise),
-				                                                         PERSONAL_SACHKUNDE_TABLE_NAME, "BETRIEBSPERSONAL_ID", "CAT_SACHKUNDENACHWEIS_ID", true);
+				if (bp.SachkundeNachweise != null) {
+					domainTypeHelper.CreateMultipleDomainObjectAssociations (bp, new List<DomainType> (bp.SachkundeNachweise),
+					                                                         PERSONAL_SACHKUNDE_TABLE_NAME, "BETRIEBSPERSONAL_ID", "CAT_SACHKUNDENACHWEIS_ID", true);
+				}
 			}
 
 		}
