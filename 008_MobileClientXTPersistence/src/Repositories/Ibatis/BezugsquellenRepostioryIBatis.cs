@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
@@ -70,8 +71,8 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 		}
 
 		/// <summary>
-		/// Replaces all supply sources of domainObject. The previously linked sources are deleted
-		/// first, then the link rows, then the new list is stored and linked. A null list, a null
+		/// Replaces all supply sources of domainObject. The previously linked sources that are not in
+		/// the new list are deleted first, then the link rows, then the new list is stored and linked. A null list, a null
 		/// owner or an owner without an Id makes this do nothing.
 		/// </summary>
 		public void StoreAndAssociateWithDomainObject(IList<BezugsQuelle> bezugsquellen, DomainType domainObject, string joinTableName, string domainTypeFieldName) {
@@ -80,7 +81,9 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 				// their ids are read from the join table. Doing the link delete first would leave
 				// these rows orphaned.
 				domainTypeHelper.DeleteAllAssociatedObjectsByDomainObject (domainObject, joinTableName, domainTypeFieldName, "BEZUGSQUELLEN_ID", i => {
-					this.Delete (new BezugsQuelle() { Id = i });
+					if (!bezugsquellen.Any (b => b.Id == i)) {
+						this.Delete (new BezugsQuelle() { Id = i });
+					}
 				});
 
 				domainTypeHelper.DeleteAllAssociationsForDomainObject (domainObject, joinTableName, domainTypeFieldName);
