@@ -69,14 +69,16 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 
 		public void ClearCache()
 		{
-			cachedCatalogs.Clear();
+			lock (cachedCatalogs)
+				cachedCatalogs.Clear();
 		}
 
 		public void PreloadCatalogs(params CatalogLoadingDelegate[] loadingDelegates)
 		{
 			// A synchronous preload empties the whole cache first, so the delegates refill it from
 			// the database.
-			cachedCatalogs.Clear();
+			lock (cachedCatalogs)
+				cachedCatalogs.Clear();
 
 			foreach (var loadingDelegate in loadingDelegates)
 			{
@@ -223,7 +225,7 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 					// Cache entries are keyed by the type name plus the order suffix; a copy of
 					// the list is returned so callers can change it without touching the cached
 					// list.
-					if (cachedCatalogs.TryGetValue(typeof (T) + cacheKey, out catalog))
+					if (filterExpression == null && cachedCatalogs.TryGetValue(typeof (T) + cacheKey, out catalog))
 					{
 						return catalog.Cast<T>().ToList();
 					}
@@ -239,8 +241,9 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 			// A non-cached read drops any cached copy for this key, so the next cached read
 			// reloads from the database.
 			IList<T> nonCacheCatalog = InternalListAll(orders, filterExpression);
-			// This removal runs outside the lock that guards the cached reads above.
-			cachedCatalogs.Remove(typeof (T) + cacheKey);
+			// This removal takes the same lock that guards the cached reads above.
+			lock (cachedCatalogs)
+				cachedCatalogs.Remove(typeof (T) + cacheKey);
 			return nonCacheCatalog;
 		}
 
@@ -452,7 +455,9 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 			IList<CommonCatalogEntry> cacheList;
 
 			// Profile lists are cached under their own key prefix, so ClearCache and
-			// PreloadCatalogs also drop them; this path takes no lock.
+			// PreloadCatalogs also drop them; this path takes the cache lock.
+			lock (cachedCatalogs)
+			{
 			if (cachedCatalogs.TryGetValue("UntersuchungsAuftragCatalogEntry-Profil_" + profilName, out cacheList))
 			{
 				list = cacheList.Cast<UntersuchungsAuftragCatalogEntry>().ToList();
@@ -465,10 +470,11 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
 					iBatisMappingService.Mapper.QueryForList<UntersuchungsAuftragCatalogEntry>(
 						"getAllUntersuchungsAuftraegeForProfil", parameters);
 
-				// Add throws if another thread stored the same profile key between the lookup and
-				// this call.
+				// The lock keeps another thread from storing the same profile key between the
+				// lookup and this call.
 				cachedCatalogs.Add("UntersuchungsAuftragCatalogEntry-Profil_" + profilName,
 					list.Cast<CommonCatalogEntry>().ToList());
+			}
 			}
 
 			return list;
