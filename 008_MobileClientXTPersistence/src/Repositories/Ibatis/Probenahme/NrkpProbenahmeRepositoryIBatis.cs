@@ -100,6 +100,9 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenahme {
                 // Plan positions are shared, so only the link rows are removed and the positions
                 // themselves are kept.
                 DomainTypeHelper.DeleteAllAssociationsForDomainObject(nrkpProbenahme, "PPLAN_POS_PROBENAHMEN", "PROBENAHMEN_ID");
+
+                // Substance groups are catalog entries, so only the link rows are removed.
+                DomainTypeHelper.DeleteAllAssociationsForDomainObject(nrkpProbenahme, "PROBENAHMEN_C_STOFFGRUPPEN", "PROBENAHMEN_ID");
             }
 
             base.Delete(nrkpProbenahme);
