@@ -44,7 +44,8 @@ namespace MobileClientXT.Persistence.Services
                 if (task.IsCompleted)
                 {
                     // Ergebnisse in den Buffer laden ...
-                    if (task.Result != null) this.AddRange(task.Result);
+                    if (task.Status == TaskStatus.RanToCompletion && task.Result != null) this.AddRange(task.Result);
+                    else if (task.IsFaulted) { AggregateException observed = task.Exception; }
                     this.IsLoaded = true;
 
                     // externe Repraesentation updaten
