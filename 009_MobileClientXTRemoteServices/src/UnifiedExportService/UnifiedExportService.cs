@@ -233,7 +233,9 @@ namespace MobileClientXT.RemoteServices.UnifiedExportService
         private void DisposeFunc(string token)
         {
             HttpWebRequest request = CreateRestRequest(CANCEL_REST_URL + token);
-            request.GetResponse();
+            using (request.GetResponse())
+            {
+            }
         }
 
         private HttpWebRequest CreateRestRequest(string restUrl, bool appendRESTful = true)
