@@ -126,8 +126,8 @@ namespace MobileClientXT.RemoteServices
                 ServicePointManager.Expect100Continue = false;
             }
 
-            //@Info: SSL3,TLS,TLS11,TLS12 sind nicht kompatibel mit WinXP und Win2003 - nur einstellen, wenn eine reduzierte Systemvoraussetzung voraussichtlich ist.
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            //@Info: TLS,TLS11,TLS12 sind nicht kompatibel mit WinXP und Win2003 - nur einstellen, wenn eine reduzierte Systemvoraussetzung voraussichtlich ist.
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             // ServerCertificate-Validation aktivieren...
             ServicePointManager.ServerCertificateValidationCallback +=
