@@ -191,8 +191,8 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 untersuchungsAuftraege.AddRange(from itm in this.UAuftragZusatzList select itm.ConvertToUntersuchungsAuftrag() into itm where itm != null select itm);          
             }
 
-            // SerializedProfile is only rewritten when profiles are selected. After all profiles
-            // are cleared it keeps the earlier names.
+            // SerializedProfile is rewritten on every save, so clearing all profiles clears it
+            // too.
             if (SelectedUProfiles.Count > 0)
             {
                 foreach (var u in SelectedUProfiles)
@@ -201,9 +201,9 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                         catalogEntryRepository.FindAllUntersuchungsAuftraegeByProfil(u.Name).Select(up => new UntersuchungsAuftrag
                                 {Untersuchung = up, Masseinheit = up.EinheitenCatalogEntry, BezugsMasseinheit = up.BezugsMasseinheitCatalogEntry}));
                 }
-
-                SerializedProfile = string.Join(";", SelectedUProfiles.Select(s => s.Name));
             }
+
+            SerializedProfile = string.Join(";", SelectedUProfiles.Select(s => s.Name));
 
             fmProbenahme.UntersuchungsAuftraege = untersuchungsAuftraege;
             // The laboratory is always the catalog entry with code "122104", whatever the
@@ -229,6 +229,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
             UAuftragZusatzList.Clear();
             UAuftragZusatzList.AddEmptyUAuftragZusatzItems(30, catalogEntryRepository);
             UAuftragZusatzList[0].UAuftragMapper.PropertyChanged += UAuftragMapperOnPropertyChanged;
+            this.uAuftragZusatzList.ForEach(uAuf => uAuf.UAuftragMapper.UpdateFilter(u => u.Auswahl));
         }
     }
 }
