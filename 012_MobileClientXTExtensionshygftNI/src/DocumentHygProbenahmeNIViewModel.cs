@@ -2218,9 +2218,11 @@ namespace MobileClientXT.Extensions.hygftNI
       int nummer;
       var format = string.Format(PROBENUMMER_FORMAT, this.probeNummerSegment1, this.probeNummerSegment2, "{0}", this.probeNummerSegment4);
       this.ProbeNummerSegment3 = this.numberProvider.TryGetNextNumber(out nummer, format) ? nummer.ToString() : "";
-      // The segment ends up as the out value padded to four digits, e.g. 7 becomes "0007". Four
-      // digits is also the length limit that ValidateProbeNummer enforces.
-      this.ProbeNummerSegment3 = nummer.ToString("0000");
+      // When a number was supplied, the segment ends up as the out value padded to four digits,
+      // e.g. 7 becomes "0007". Four digits is also the length limit that ValidateProbeNummer enforces.
+      if (!String.IsNullOrEmpty(this.ProbeNummerSegment3)) {
+        this.ProbeNummerSegment3 = nummer.ToString("0000");
+      }
     }
 
     /// <summary>
