@@ -149,9 +149,7 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
                 }
                 else
                 {
-                    // With no source list the getter raises its own change notification on every
-                    // read and returns false.
-                    base.RaisePropertyChanged("IsHerstellerAusProbeEnabled");
+                    // With no source list the getter returns false.
                     return false;
                 }
             }
@@ -898,9 +896,10 @@ namespace MobileClientXT.Extensions.lmpftNWObstGemuese
                 LandCode = LandCatMapper.SelectedEntry.Code;
             }
 
-            if (PlzCatMapper != null && PlzCatMapper.SelectedEntry != null)
+            // Before the catalog has loaded the selection is unknown, so PlzCode is kept.
+            if (PlzCatMapper != null && PlzCatMapper.IsLoaded)
             {
-                PlzCode = PlzCatMapper.SelectedEntry.Code;
+                PlzCode = PlzCatMapper.SelectedEntry != null ? PlzCatMapper.SelectedEntry.Code : null;
             }
 
             // Sind auf Property bezogen
