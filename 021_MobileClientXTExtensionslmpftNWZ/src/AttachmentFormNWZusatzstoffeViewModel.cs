@@ -810,6 +810,13 @@ namespace MobileClientXT.Extensions.lmpftNWZusatzstoffe
                     // Raised because IsAZS depends on this value. Without it, views bound to IsAZS
                     // would not refresh when only this box changes.
                     this.RaisePropertyChanged("IsAZS");
+
+                    if(!value && !IsAZSSchriftliche)
+                    {
+                        IsAZSWare = false;
+                        IsAZSNichtVorhanden = false;
+                        IsAZSAushang2 = false;
+                    }
                 }
                 
             }
@@ -831,8 +838,8 @@ namespace MobileClientXT.Extensions.lmpftNWZusatzstoffe
                     // The shared sub-choices (Ware, NichtVorhanden, Aushang2) belong to both
                     // IsAZSSchriftliche and IsAZSAushang. They are cleared here only when neither
                     // is ticked any more. For example, if Schriftliche goes false while Aushang is
-                    // still true, the sub-choices stay. The IsAZSAushang setter contains no
-                    // clearing step of its own.
+                    // still true, the sub-choices stay. The IsAZSAushang setter applies the same
+                    // rule.
                     if(!value && !IsAZSAushang)
                     {
                         IsAZSWare = false;
@@ -855,8 +862,8 @@ namespace MobileClientXT.Extensions.lmpftNWZusatzstoffe
             }
         }
         /// <summary>
-        /// Shared sub-choice of IsAZSSchriftliche and IsAZSAushang. It is cleared only by the
-        /// IsAZSSchriftliche setter, and only when both parents are false.
+        /// Shared sub-choice of IsAZSSchriftliche and IsAZSAushang. It is cleared by either
+        /// parent's setter, and only when both parents are false.
         /// </summary>
         [SerializeModelProperty(IsExportProperty = false)]
         public bool IsAZSWare { get { return this.isAZSWare; } set { if(this.isAZSWare != value) { this.isAZSWare = value; this.RaisePropertyChanged("IsAZSWare"); } } }
