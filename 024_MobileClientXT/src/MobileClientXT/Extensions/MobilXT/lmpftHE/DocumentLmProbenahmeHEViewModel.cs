@@ -499,6 +499,7 @@ namespace MobileClientXT.Extensions.MobilXT.lmpftHE
             // entries in the list are not shown.
             if(lmProbenahme.BezugsQuellen != null && lmProbenahme.BezugsQuellen.Count >= 1 && lmProbenahme.BezugsQuellen[0].Quelle != null)
             {
+                BezugsQuellenArt = lmProbenahme.BezugsQuellen[0].BezugsQuellenArt;
                 if (lmProbenahme.BezugsQuellen[0].BezugsQuellenArt != null && lmProbenahme.BezugsQuellen[0].BezugsQuellenArt.Code.Equals("Hersteller"))
                 {
                     HerstellerCatMapper.SafeSetValue(cat => cat.FirstOrDefault(h => h.Code == lmProbenahme.BezugsQuellen[0].BetriebExternalId));
@@ -513,7 +514,6 @@ namespace MobileClientXT.Extensions.MobilXT.lmpftHE
                 BezugsquelleHausnummer = lmProbenahme.BezugsQuellen[0].Quelle.Hausnummer;
                 BezugsQuellePLZ = lmProbenahme.BezugsQuellen[0].Quelle.Postleitzahl;
                 BezugsQuelleOrt = lmProbenahme.BezugsQuellen[0].Quelle.Ort;
-                BezugsQuellenArt = lmProbenahme.BezugsQuellen[0].BezugsQuellenArt;
             }
                       
             base.BindToViewModel(lmProbenahme);
@@ -960,7 +960,7 @@ namespace MobileClientXT.Extensions.MobilXT.lmpftHE
 
         void NeueNummer()
         {
-            if (CurrentAccount != null)
+            if (CurrentAccount != null && CurrentAccount.Personal != null)
                 ProbeNummerSegment1 = CurrentAccount.Personal.Nummer;
 
             ProbeNummerSegment2 = "";
