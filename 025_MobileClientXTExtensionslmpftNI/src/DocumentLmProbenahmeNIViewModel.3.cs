@@ -603,7 +603,7 @@ namespace MobileClientXT.Extensions.lmpftNI
                     {
                         // Non-null dates are mirrored into the text in dd.MM.yyyy form. Example: 5
                         // March 2024 becomes "05.03.2024".
-                        MhdDatumText = string.Format("{0:dd.MM.yyyy}", value);
+                        mhdDatumText = string.Format("{0:dd.MM.yyyy}", value);
                     }
 
                     RaisePropertyChanged("MhdDatumText");
