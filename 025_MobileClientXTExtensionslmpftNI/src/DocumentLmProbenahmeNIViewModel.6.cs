@@ -144,9 +144,10 @@ namespace MobileClientXT.Extensions.lmpftNI
             //Schwerpunkt
             if (SchwerpunktCatMapper.SelectedEntry != null)
             {
-                // Schwerpunkte is appended to, not replaced, so each bind on the same record adds
-                // the selected entry again.
-                lmProbenahme.Schwerpunkte.Add(SchwerpunktCatMapper.SelectedEntry);
+                // Schwerpunkte is appended to, not replaced; the selected entry is only added when
+                // the record does not already hold it.
+                if (!lmProbenahme.Schwerpunkte.Contains(SchwerpunktCatMapper.SelectedEntry))
+                    lmProbenahme.Schwerpunkte.Add(SchwerpunktCatMapper.SelectedEntry);
             }
             //#############
             // Entnahmeplatz
