@@ -822,13 +822,16 @@ namespace MobileClientXT.Extensions.lmpftNW
                 }
 
                 // Unlike IsAnlage2 and IsFoto, the attachment list is updated on every assignment,
-                // not only when the value changes. Assigning true again calls Add again.
+                // not only when the value changes. Assigning true again adds the name only if it is missing.
                 if (value)
                 {
                     // currentLmProbenahme must be set before this setter runs, or this line throws
                     // a NullReferenceException. The same holds for IsAnlage2 and IsFoto, and for
                     // IsSieheAnlage1 through its call to IsAnlage1.
-                    currentLmProbenahme.FormAttachedDocuments.Add("lmpattNW.zusatzstoffe");
+                    if (!currentLmProbenahme.FormAttachedDocuments.Any(a => a.Equals("lmpattNW.zusatzstoffe")))
+                    {
+                        currentLmProbenahme.FormAttachedDocuments.Add("lmpattNW.zusatzstoffe");
+                    }
                 }
                 else
                 {
