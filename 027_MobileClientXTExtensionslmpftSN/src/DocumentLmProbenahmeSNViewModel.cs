@@ -2220,9 +2220,9 @@ namespace MobileClientXT.Extensions.lmpftSN {
         public void HandleBetriebModified(Domain.Betrieb modifiedBetrieb) {
             EntnahmeBetrieb = modifiedBetrieb;
 
-            // Requires modifiedBetrieb and its list to be non-null. The catalog view is only
-            // switched on here, never off, so an empty list leaves the previous state.
-            if (BetriebsAbteilungList != null && modifiedBetrieb.BetriebsKontrollBereicheList.Count > 0)
+            // Requires modifiedBetrieb to be non-null. The catalog view is only switched on here,
+            // never off, so a null or empty list leaves the previous state.
+            if (BetriebsAbteilungList != null && modifiedBetrieb.BetriebsKontrollBereicheList != null && modifiedBetrieb.BetriebsKontrollBereicheList.Count > 0)
             {
                 foreach (var bkbrlist in modifiedBetrieb.BetriebsKontrollBereicheList)
                 {
@@ -2232,7 +2232,7 @@ namespace MobileClientXT.Extensions.lmpftSN {
             }
 
             // The list ends up holding exactly a copy of this business's areas.
-            BetriebsAbteilungList = new List<BetriebsAbteilung>(modifiedBetrieb.BetriebsKontrollBereicheList);
+            BetriebsAbteilungList = new List<BetriebsAbteilung>(modifiedBetrieb.BetriebsKontrollBereicheList ?? Enumerable.Empty<BetriebsAbteilung>());
             // Raised again because the setter stays silent when the same instance comes back after
             // being modified.
             RaisePropertyChanged(nameof(EntnahmeBetrieb));
