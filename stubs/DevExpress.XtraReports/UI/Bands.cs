@@ -9,7 +9,6 @@ namespace DevExpress.XtraReports.UI
     {
         Detail,
         PageHeader,
-        ReportHeader,
         ReportFooter,
         TopMargin,
         BottomMargin
@@ -39,11 +38,11 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
-    public class ReportHeaderBand : Band
+    public class PageHeaderBand : Band
     {
         public override BandKind BandKind
         {
-            get { return BandKind.ReportHeader; }
+            get { return BandKind.PageHeader; }
         }
     }
 

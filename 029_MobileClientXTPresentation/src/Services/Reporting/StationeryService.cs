@@ -285,12 +285,12 @@ namespace MobileClientXT.Presentation.Services.Reporting
             // Seitenränder von Header und Footer müssen im Designer gesetzt werden
             if (usedMargins.HeaderMargin != null)
             {
-                // This checks for a PageHeader band but adds a ReportHeaderBand. The label holding
+                // A PageHeaderBand is added when none exists. The label holding
                 // a single space keeps the new band from being empty.
                 if (report.Bands[BandKind.PageHeader] == null)
                 {
-                    ReportHeaderBand hdr;
-                    report.Bands.Add(hdr = new ReportHeaderBand { Name = "AHeaderName", Controls = { new XRLabel { Text = " " } } });
+                    PageHeaderBand hdr;
+                    report.Bands.Add(hdr = new PageHeaderBand { Name = "AHeaderName", Controls = { new XRLabel { Text = " " } } });
                 }
                 report.Bands[BandKind.PageHeader].HeightF = usedMargins.HeaderMargin.Value;
             }
@@ -363,7 +363,15 @@ namespace MobileClientXT.Presentation.Services.Reporting
             // check comes first.
             if (this.initStationeryTask != null && !this.initStationeryTask.IsFaulted)
             {
-                this.initStationeryTask.Wait();
+                try
+                {
+                    this.initStationeryTask.Wait();
+                }
+                catch (AggregateException ex)
+                {
+                    logger.Error("Could not render stationery: {0}", ex.Message);
+                    return null;
+                }
                 if (this.initStationeryTask.Result != null && this.initStationeryTask.Result.CanSeek)
                 {
                     // The same stream is reused on every call, so it is rewound before each read.
@@ -522,6 +530,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
                 docxStream.CopyTo(tempStream);
             }
 
+            string pdfTempFile = null;
             try
             {
                 // The Word application is created from its COM class id, which needs a local Word
@@ -530,7 +539,7 @@ namespace MobileClientXT.Presentation.Services.Reporting
                 var application = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(appType);
                 var wordDocuments = application.Documents;
                 var document = wordDocuments.Open(tempFileName);
-                var pdfTempFile = System.IO.Path.GetTempFileName();
+                pdfTempFile = System.IO.Path.GetTempFileName();
                 document.ExportAsFixedFormat(
                         pdfTempFile,
                         Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatPDF);
@@ -566,6 +575,21 @@ namespace MobileClientXT.Presentation.Services.Reporting
                 // stream before it is used.
                 stationeryPdfError.Save(error, false);
                 return error;
+            }
+            finally
+            {
+                try
+                {
+                    File.Delete(tempFileName);
+                    if (pdfTempFile != null)
+                    {
+                        File.Delete(pdfTempFile);
+                    }
+                }
+                catch (IOException ex)
+                {
+                    logger.Warn("Could not delete temporary file: {0}", ex.Message);
+                }
             }
         }
 
