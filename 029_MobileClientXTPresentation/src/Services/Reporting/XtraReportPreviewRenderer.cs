@@ -94,7 +94,10 @@ public class XtraReportPreviewRenderer
             });
 
             // The stream is disposed right after the image is created.
-            var image = System.Drawing.Image.FromStream(stream);
+            stream.Position = 0;
+            System.Drawing.Image image;
+            using (var loaded = System.Drawing.Image.FromStream(stream))
+                image = new Bitmap(loaded);
             stream.Dispose();
 
             return image;
