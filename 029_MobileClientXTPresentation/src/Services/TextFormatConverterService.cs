@@ -33,6 +33,7 @@ namespace MobileClientXT.Presentation.Services
                     // RTF escapes non-ASCII text, so ASCII encoding suits RTF input. Any raw
                     // non-ASCII character is written as '?'.
                     ms.Write(Encoding.ASCII.GetBytes(data), 0, Encoding.ASCII.GetByteCount(data));
+                    ms.Position = 0;
                     FlowDocument doc = new FlowDocument();
                     TextRange tr = new TextRange(doc.ContentStart, doc.ContentEnd);
                     tr.Load(ms, DataFormats.Rtf);
