@@ -336,12 +336,13 @@ namespace MobileClientXT.Presentation.Services
                     // Every output page is A4. Orientation is set after Size, and
                     // page.Width/Height below are read after that.
                     page.Size = PdfSharp.PageSize.A4;
-                    var graph = XGraphics.FromPdfPage(page);
+                    XGraphics graph;
                     if (!a5Etikett)
                     {
                         // The orientation follows the source's aspect ratio, and the source is
                         // stretched over the whole page.
                         page.Orientation = image.Size.Height > image.Size.Width ? PdfSharp.PageOrientation.Portrait : PdfSharp.PageOrientation.Landscape;   
+                        graph = XGraphics.FromPdfPage(page);
                         XRect a5;
                         a5 = new XRect(0, 0, (double) page.Width, (double) page.Height);
                         graph.DrawImage(image, a5);
@@ -353,6 +354,7 @@ namespace MobileClientXT.Presentation.Services
                         // source gives landscape A4 (842 x 595 pt), so each half is 421 x 595 pt,
                         // which is A5 portrait.
                         page.Orientation = image.Size.Height > image.Size.Width ? PdfSharp.PageOrientation.Landscape : PdfSharp.PageOrientation.Portrait;   
+                        graph = XGraphics.FromPdfPage(page);
                         XRect a6;
                         a6 = new XRect(0, 0, (double) page.Width/2, (double) page.Height);
                         graph.DrawImage(image, a6);
