@@ -36,14 +36,17 @@ public static class SplashHelper<TSplashScreen> where TSplashScreen : Window, IS
 		// belongs to a different thread.
 		if (splashWindow != null)
 		{
-			splashWindow.Dispatcher.BeginInvoke(new Action(() => splashWindow.Close()));
+			var oldSplash = splashWindow;
+			oldSplash.Dispatcher.BeginInvoke(new Action(() => oldSplash.Close()));
 		}
 
+        var created = new ManualResetEventSlim(false);
         var thread = new Thread(infoList =>
 		{
-            // The static field is set from inside the new thread, so it may still point to the old
-            // window until this line runs.
+            // The static field is set from inside the new thread; ShowSplashWindow waits until
+            // this line has run.
             SplashWindow = new TSplashScreen();
+            created.Set();
             var splash = SplashWindow;
             splash.SetInfos(infoList as List<string>);
 			
@@ -63,6 +66,7 @@ public static class SplashHelper<TSplashScreen> where TSplashScreen : Window, IS
 		});
 		   thread.SetApartmentState(ApartmentState.STA);
            thread.Start(infos);
+           created.Wait();
 	}
 
 	/// <summary>
@@ -74,7 +78,8 @@ public static class SplashHelper<TSplashScreen> where TSplashScreen : Window, IS
         {
             // Close is marshalled to the splash thread, so the window may still be showing when
             // this method returns.
-            splashWindow.Dispatcher.BeginInvoke(new Action(() => splashWindow.Close()));
+            var oldSplash = splashWindow;
+            oldSplash.Dispatcher.BeginInvoke(new Action(() => oldSplash.Close()));
 
 			if (splashWindow is IDisposable)
 			{
