@@ -71,7 +71,7 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
 			}
 			if (settings.ProxyUsageProfile == ProxyUsageProfile.puIESetting || settings.ProxyUsageProfile == ProxyUsageProfile.UseSystemSettingsWithStoredCredentials) {
 				//soll Systemeinstellungen übernehmen
-				if (WebRequest.DefaultWebProxy == null) {
+				if (WebRequest.DefaultWebProxy != CommonUtils.TransparentProxy) {
 					WebRequest.DefaultWebProxy = CommonUtils.TransparentProxy;
 				}
 				if (settings.ProxyUsageProfile == ProxyUsageProfile.UseSystemSettingsWithStoredCredentials) {
