@@ -34,6 +34,8 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
 
             watermarkHelper = new WatermarkHelper();
             watermarkHelper.AddPair(tbFilter, TextBlockSearchWatermark);
+
+            Unloaded += KontrollPunktAssistentView_OnUnloaded;
         }
 
         private KontrollPunktAssistentViewModel ViewModel
@@ -45,14 +47,24 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
         {
             CommonUtils.CanContinueLoading(GetType(), DataContext);
 
-            // Hooked on every Loaded event, so a view loaded twice gets this handler added twice.
+            // Hooked on every Loaded event; an earlier subscription is removed first so the handler runs once.
             var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ItemsControl));
             if (dpd != null)
             {
+                dpd.RemoveValueChanged(KpItemsControl, KpItemsControlItemsChanged);
                 dpd.AddValueChanged(KpItemsControl, KpItemsControlItemsChanged);
             }
 
             TabletHelper.SetPanning(ScrollViewerItems, PanningMode.VerticalOnly, 1, 2);
+        }
+
+        private void KontrollPunktAssistentView_OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ItemsControl));
+            if (dpd != null)
+            {
+                dpd.RemoveValueChanged(KpItemsControl, KpItemsControlItemsChanged);
+            }
         }
 
         void KpItemsControl_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -91,14 +103,18 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
             ViewModel.FilterText = tbFilter.Text;
 
             // Precedence is (LevelItems non-null and Count < 50) OR filter longer than 3 chars, so
-            // long lists are only filtered from the fourth character on. Once set, the filter is
-            // never removed here; it reads ViewModel.FilterText live.
+            // long lists are only filtered from the fourth character on. Otherwise the filter is
+            // removed; it reads ViewModel.FilterText live.
             if (ViewModel.LevelItems != null && ViewModel.LevelItems.Count < 50 || ViewModel.FilterText.Length > 3)
             {
                 KpItemsControl.Items.Filter = kpaItem =>
                 {
                     return TextBlocksFilter(kpaItem, ViewModel.FilterText);
                 };
+            }
+            else
+            {
+                KpItemsControl.Items.Filter = null;
             }
 
             InvalidateFilterText();
