@@ -131,7 +131,7 @@ namespace MobileClientXT.Presentation.Views.Probenplan
                 // Column settings are stored per view, FbGlobal.Current and plan type. For
                 // example, an Nrkp plan adds the suffix "Nrkp" after the type name and
                 // FbGlobal.Current.
-                gvProbenplaene.LoadSettings(String.Concat(GetType().Name, FbGlobal.Current, ViewModel.IsNrkpPp ? "Nrkp" : ViewModel.IsHygPp ? "Hyg" : ""));
+                gvProbenplaene.LoadSettings(String.Concat(GetType().Name, FbGlobal.Current, ViewModel.IsNrkpPp ? "Nrkp" : ""));
             }
 
             this.FocusFirstControl();
