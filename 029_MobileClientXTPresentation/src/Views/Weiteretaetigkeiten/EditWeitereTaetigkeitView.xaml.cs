@@ -79,8 +79,9 @@ namespace MobileClientXT.Presentation.Views.Weiteretaetigkeiten
 
         private void EditWeitereTaetigkeitView_OnLoaded(object sender, RoutedEventArgs e)
         {
-            // The return value is ignored, so loading continues even when this check fails.
-            CommonUtils.CanContinueLoading(GetType(), DataContext);
+            // Loading stops here when this check fails.
+            if (!CommonUtils.CanContinueLoading(GetType(), DataContext))
+                return;
 
             // Personnel at the business only get a sized row when the activity has a business;
             // otherwise the row collapses to its content.
