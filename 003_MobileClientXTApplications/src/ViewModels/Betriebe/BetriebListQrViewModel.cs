@@ -304,7 +304,7 @@ namespace MobileClientXT.Applications.ViewModels.Betriebe
                 }
 
                 byte[] _buffer = new byte[maxSize];
-                using (MemoryStream partData = new MemoryStream())
+                MemoryStream partData = new MemoryStream();
                 {
                     int bytesRead;
                     if ((bytesRead = originalData.Read(_buffer, 0, _buffer.Length)) > 0)
