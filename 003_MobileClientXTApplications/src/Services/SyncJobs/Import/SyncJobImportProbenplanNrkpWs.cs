@@ -105,9 +105,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 logger.Debug("DefaultNrkpProbenplanServerExportDefintion ist in diesem Fachbereich nicht gesetzt");
             }
 
-            // This runs even when the import failed or was skipped. In those cases excludeList is
-            // empty or only partly filled.
-            this.probenplanPositionRepository.DeleteAll(this.excludeList);
+            // This runs only when the import was done. After a failed import excludeList may be
+            // only partly filled.
+            if (unifiedImportServiceDefinitionNrkp != null)
+                this.probenplanPositionRepository.DeleteAll(this.excludeList);
 
             logger.Info("{0} Nrkp Probenplan entries were processed", this.count);
 
