@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.Data.SqlClient;
 using MobileClientXT.Domain;
@@ -125,12 +126,16 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis
             // removes every existing order and link.
             if (untersuchungsAuftraege != null && domainObject != null && !String.IsNullOrEmpty(domainObject.Id))
             {
-                // Existing linked orders are deleted first, then the join rows, then the given
-                // orders are stored and linked again, so the owner ends up with exactly the passed
-                // list.
+                // Existing linked orders that are not in the given list are deleted first, then
+                // the join rows, then the given orders are stored and linked again, so the owner
+                // ends up with exactly the passed list.
                 domainTypeHelper.DeleteAllAssociatedObjectsByDomainObject(
                     domainObject, joinTableName, domainTypeFieldName,
-                    "UNTERSUCHUNGSAUFTRAG_ID", i => Delete(new UntersuchungsAuftrag() {Id = i}));
+                    "UNTERSUCHUNGSAUFTRAG_ID", i =>
+                    {
+                        if (!untersuchungsAuftraege.Any(u => u.Id == i))
+                            Delete(new UntersuchungsAuftrag() {Id = i});
+                    });
 
                 domainTypeHelper.DeleteAllAssociationsForDomainObject(domainObject, joinTableName, domainTypeFieldName);
 
