@@ -101,5 +101,19 @@ namespace MobileClientXT.Domain.Tests
             Assert.Equal(new DateTime(2024, 6, 1, 8, 30, 0), mehrtaegig.StartTime);
             Assert.Equal(new DateTime(2024, 6, 1, 9, 0, 0), mehrtaegig.EndTime);
         }
+
+        [Fact]
+        public void OpenActivityStartingAfterTheVisitEndMovesTheEndToItsStart()
+        {
+            var offen = new TaetigkeitBase { Id = "t2", StartTime = new DateTime(2024, 6, 4, 11, 0, 0) };
+
+            var mehrtaegig = new BetriebsBesuch { StartTime = new DateTime(2024, 6, 3, 8, 0, 0), EndTime = new DateTime(2024, 6, 3, 9, 0, 0) };
+            mehrtaegig.AddOrUpdateTaetigkeit(offen, true);
+            Assert.Equal(new DateTime(2024, 6, 4, 11, 0, 0), mehrtaegig.EndTime);
+
+            var eintaegig = new BetriebsBesuch { StartTime = new DateTime(2024, 6, 3, 8, 0, 0), EndTime = new DateTime(2024, 6, 3, 9, 0, 0) };
+            eintaegig.AddOrUpdateTaetigkeit(offen);
+            Assert.Equal(new DateTime(2024, 6, 3, 11, 0, 0), eintaegig.EndTime);
+        }
     }
 }
