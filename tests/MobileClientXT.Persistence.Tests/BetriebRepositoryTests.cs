@@ -55,6 +55,23 @@ namespace MobileClientXT.Persistence.Tests
         }
 
         [Fact]
+        public void FindByIdAndStore_WithZulassungsNummer_DoesNotStoreTheDisplayEntry()
+        {
+            var repository = fixture.Get<IBetriebRepository>();
+            Betrieb betrieb = StoreBetrieb("Molkerei Talblick", "EXT-BETRIEB-4");
+#pragma warning disable 618
+            betrieb.ZulassungsNummer = "DE BY 123 EG";
+#pragma warning restore 618
+            repository.Store(betrieb);
+
+            repository.Store(repository.FindById(betrieb.Id));
+            repository.Store(repository.FindById(betrieb.Id));
+
+            Betrieb found = repository.FindById(betrieb.Id);
+            Assert.Equal(new[] { "", "DE-4711" }, found.BetriebsNummerList.Select(n => n.Nummer));
+        }
+
+        [Fact]
         public void SearchList_DateFilter_FindsOnlyBetriebeWithOpenTerminInRange()
         {
             var repository = fixture.Get<IBetriebRepository>();
