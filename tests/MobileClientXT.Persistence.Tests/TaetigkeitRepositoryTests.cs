@@ -99,6 +99,20 @@ namespace MobileClientXT.Persistence.Tests
         }
 
         [Fact]
+        public void Probenahme_StoredAgainAfterLoading_KeepsItsBezugsquelle()
+        {
+            Betrieb betrieb = NewBetrieb("Bezugsquellenbetrieb");
+            var lm = fixture.Get<ILmProbenahmeRepository>();
+            var probe = new LmProbenahme { Betrieb = betrieb, Nummer = "LM-2024-BQ", StartTime = new DateTime(2024, 1, 2) };
+            probe.BezugsQuellen.Add(BezugsQuelle.CreateBezugsQuelle("Hofladen Sonnenhof", null, null, null, "12345", "Musterstadt", null, false, null));
+            lm.Store(probe);
+
+            lm.Store(lm.FindById(probe.Id));
+
+            Assert.Equal("Hofladen Sonnenhof", lm.FindById(probe.Id).BezugsQuellen.Single().Quelle.Bezeichnung);
+        }
+
+        [Fact]
         public void Termine_OfBetriebAreStoredListedAndReleasedFromTaetigkeit()
         {
             Betrieb betrieb = NewBetrieb("Terminbetrieb");
