@@ -274,8 +274,6 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
 		protected void InternalValidityHandler(object sender, bool isValid, string errors, string validationSource)
 		{
-			IsEditViewModelValid = isValid;
-
 			// Strips the suffixes "Tam", "Lm", "Fm" and "Dm" wherever they occur in the type name,
 			// so variants of one view model share a single error entry. Example: "BasisDatenLm"
 			// and "BasisDatenFm" both become "BasisDaten". The stripped name also serves as the
@@ -296,6 +294,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 			{
 				viewModelErrors.Add(vmName, new Tuple<string, string>(errors, validationSource));
 			}
+			IsEditViewModelValid = viewModelErrors.Count == 0;
 			RenewInfoMessage();
 		}
 
