@@ -145,6 +145,7 @@ namespace MobileXT.syveVel.untersuchungsauftrag
                 // constant.
                 ViewModel.UAuftragZusatzList.Remove(uAuftragZusatz);
                 ViewModel.UAuftragZusatzList.AddEmptyUAuftragZusatzItems(1, catalogEntryRepository);
+                ViewModel.UAuftragZusatzList.Last().UAuftragMapper.UpdateFilter(u => u.Auswahl);
             }
         }
 
