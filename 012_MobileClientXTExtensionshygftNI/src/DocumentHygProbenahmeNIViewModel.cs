@@ -2212,7 +2212,9 @@ namespace MobileClientXT.Extensions.hygftNI
     private void NeueNummer()
     {
       this.ProbeNummerSegment1 = CurrentAccount.Behoerde.KreisKennung;
-      this.ProbeNummerSegment2 = CurrentAccount.Personal.Nummer;
+      if (CurrentAccount.Personal != null) {
+        this.ProbeNummerSegment2 = CurrentAccount.Personal.Nummer;
+      }
       this.ProbeNummerSegment4 = DateTime.Now.Year.ToString();
 
       int nummer;
