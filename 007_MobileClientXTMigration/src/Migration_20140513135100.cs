@@ -17,9 +17,9 @@ namespace MobileClientXT.Migration
         /// </summary>
         public override void Up()
         {
-            // The new column is required and gets its own index below. The Down method drops that
-            // index before it drops the column.
-            Alter.Table("SORTIMENTS_POSITIONEN").AddColumn("CAT_FUTTERMITTELARTEN_ID").AsString(32).NotNullable();
+            // The new column stays nullable, as rows already in the table have no value for it, and
+            // gets its own index below. The Down method drops that index before it drops the column.
+            Alter.Table("SORTIMENTS_POSITIONEN").AddColumn("CAT_FUTTERMITTELARTEN_ID").AsString(32);
             Create.Index("IX_SORTIMENTS_POSITIONEN_CFID").OnTable("SORTIMENTS_POSITIONEN").OnColumn("CAT_FUTTERMITTELARTEN_ID");
 
             //CORE.BETRIEBE
