@@ -4,6 +4,10 @@ using System.Linq;
 using System.Xml;
 using FirebirdSql.Data.FirebirdClient;
 using FluentMigrator;
+using FluentMigrator.Runner;
+using FluentMigrator.Runner.Initialization;
+using FluentMigrator.Runner.Processors.Firebird;
+using Microsoft.Extensions.DependencyInjection;
 using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Services;
 using Xunit;
@@ -72,6 +76,63 @@ namespace MobileClientXT.Migration.Tests
             Assert.False(connectionService.GetDatabaseSettings().IsInitialDatabase);
 
             Assert.ThrowsAny<Exception>(() => new MigrationService(connectionService).RunMigrations());
+        }
+
+        [Fact]
+        public void RunMigrations_DatabaseWithRowsFromBefore20140513_AddsTheRequiredColumnsAndKeepsTheDate()
+        {
+            var connectionService = new DBConnectionServiceFirebird("LM", "CLIENT.FDB", folder);
+            MigrateUpTo(connectionService, 20140513135099);
+            Execute(connectionService, "INSERT INTO SORTIMENTS_POSITIONEN (ID, BETRIEBE_ID) VALUES ('sp1', 'b1')");
+            Execute(connectionService, "INSERT INTO WEITERE_TAETIGKEITEN (ID, DATUM) VALUES ('wt1', '2014-05-02 10:00:00')");
+
+            Assert.True(new MigrationService(connectionService).RunMigrations());
+
+            Assert.Equal(1, Scalar(connectionService, "SELECT COUNT(*) FROM WEITERE_TAETIGKEITEN WHERE ID = 'wt1' AND START_TIME = '2014-05-02 10:00:00'"));
+            Assert.Equal(1, Scalar(connectionService, "SELECT RDB$NULL_FLAG FROM RDB$RELATION_FIELDS WHERE RDB$RELATION_NAME = 'WEITERE_TAETIGKEITEN' AND RDB$FIELD_NAME = 'START_TIME'"));
+        }
+
+        [Fact]
+        public void RunMigrations_DocumentWithoutSourceExtensionFromBefore20141210_KeepsItsContent()
+        {
+            var connectionService = new DBConnectionServiceFirebird("LM", "CLIENT.FDB", folder);
+            MigrateUpTo(connectionService, 20141210121109);
+            Execute(connectionService, "INSERT INTO ATTACHED_DOCUMENTS (ID, NAME, DOCUMENT_FORMAT) VALUES ('d1', 'Foto', 1)");
+            Execute(connectionService, "INSERT INTO KONTROLLEN_DOCUMENTS (KONTROLLEN_ID, ATTACHED_DOCUMENTS_ID) VALUES ('k1', 'd1')");
+            // A link whose document is gone.
+            Execute(connectionService, "INSERT INTO KONTROLLEN_DOCUMENTS (KONTROLLEN_ID, ATTACHED_DOCUMENTS_ID) VALUES ('k1', 'gone')");
+
+            Assert.True(new MigrationService(connectionService).RunMigrations());
+
+            Assert.Equal(1, Scalar(connectionService, "SELECT COUNT(*) FROM ATTACHED_DOCUMENT_INSTANCES i JOIN ATTACHED_DOCUMENTS a ON a.ID = i.ATTACHED_DOCUMENTS_ID WHERE i.ID = 'd1' AND a.OWNER_ID = 'k1' AND a.NAME = 'Foto'"));
+        }
+
+        /// <summary>
+        /// Migrates up to the given version only, with the runner set up as MigrationService sets it up.
+        /// </summary>
+        private static void MigrateUpTo(IDbConnectionService connectionService, long version)
+        {
+            var firebirdOptions = FirebirdOptions.AutoCommitBehaviour();
+            firebirdOptions.TruncateLongNames = true;
+            var connectionString = new FbConnectionStringBuilder(connectionService.GetConnectionString()) { Pooling = false }.ToString();
+            using (var serviceProvider = new ServiceCollection().AddFluentMigratorCore()
+                .ConfigureRunner(rb => rb.AddFirebird(firebirdOptions).WithGlobalConnectionString(connectionString).ScanIn(typeof(Migration_1).Assembly).For.All())
+                .Configure<TypeFilterOptions>(o => o.Namespace = "MobileClientXT.Migration")
+                .BuildServiceProvider(false))
+            using (var scope = serviceProvider.CreateScope())
+            {
+                scope.ServiceProvider.GetRequiredService<IMigrationRunner>().MigrateUp(version);
+            }
+        }
+
+        private static void Execute(IDbConnectionService connectionService, string sql)
+        {
+            using (var connection = new FbConnection(new FbConnectionStringBuilder(connectionService.GetConnectionString()) { Pooling = false }.ToString()))
+            using (var command = new FbCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
         }
 
         private static string Schema(IDbConnectionService connectionService)
