@@ -177,7 +177,8 @@ namespace MobileClientXT.Presentation.Views
 
 		private void DocumentFrameView_OnLoaded(object sender, RoutedEventArgs e)
 		{
-			CommonUtils.CanContinueLoading(GetType(), DataContext);
+			if (!CommonUtils.CanContinueLoading(GetType(), DataContext))
+				return;
 			// The saved zoom level is applied on Loaded, when the presenter and grid sizes are
 			// available for the fit calculations.
 			SetZoomLevel(ViewModel.DocumentZoomLevel);
