@@ -70,7 +70,8 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            CommonUtils.CanContinueLoading(this.GetType(), this.DataContext);
+            if (!CommonUtils.CanContinueLoading(this.GetType(), this.DataContext))
+                return;
             // Each extra section is shown only when its matching extension is licensed.
             grErweiterteAngabenBetriebsPersonal.Visibility = licenseService.GetLicenseInfo().IsKontrolleExtensionLicensed(LicensedKontrolleExtension.TALVATO) ? Visibility.Visible : Visibility.Collapsed;
             if (licenseService.GetLicenseInfo().IsKontrolleExtensionLicensed(LicensedKontrolleExtension.OBRIFEN))
