@@ -109,7 +109,8 @@ namespace MobileClientXT.Presentation.Views.Probenplan
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            CommonUtils.CanContinueLoading(this.GetType(), this.DataContext);
+            if (!CommonUtils.CanContinueLoading(this.GetType(), this.DataContext))
+                return;
 
             if (gvProbenplaene != null)
             {
