@@ -132,7 +132,8 @@ namespace MobileClientXT.Presentation.Views.Betriebe {
 		/// doubling from 0.1.
 		/// </summary>
 		private void BetriebMapView_OnLoaded(object sender, RoutedEventArgs e) {
-			CommonUtils.CanContinueLoading(GetType(), DataContext);
+			if (!CommonUtils.CanContinueLoading(GetType(), DataContext))
+				return;
 			this.SetMapMarker();
 			this.ShowAllBoundingBox(cushion);
 			cushion = 0.1;
