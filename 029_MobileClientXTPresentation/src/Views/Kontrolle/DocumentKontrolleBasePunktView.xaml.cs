@@ -94,7 +94,8 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
 
         private void DocumentKontrolleBasePunktView_OnLoaded(object sender, RoutedEventArgs e)
         {
-            CommonUtils.CanContinueLoading(GetType(), DataContext);
+            if (!CommonUtils.CanContinueLoading(GetType(), DataContext))
+                return;
 
             VisibleForFbBehavior.SetVisibilityForAllElements(this);
 
