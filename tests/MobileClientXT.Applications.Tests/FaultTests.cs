@@ -12,7 +12,7 @@ using Xunit;
 
 namespace MobileClientXT.Applications.Tests
 {
-    /// <summary>Faults of issue 16 seen through the sync jobs as the program runs them.</summary>
+    /// <summary>Faults seen through the sync jobs as the program runs them.</summary>
     public class FaultTests
     {
         /// <summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MobileClientXT.Persistence.Tests
 {
-    /// <summary>Faults of issue 16 seen through the repositories with FbGlobal.Current set (LM, by the fixture).</summary>
+    /// <summary>Faults seen through the repositories with FbGlobal.Current set (LM, by the fixture).</summary>
     [Collection("Persistence")]
     public class FaultRepositoryTests
     {
