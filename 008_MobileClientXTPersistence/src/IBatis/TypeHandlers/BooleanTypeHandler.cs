@@ -58,7 +58,7 @@ namespace MobileClientXT.Persistence.IBatis.TypeHandlers
         public void SetParameter(IParameterSetter setter, object parameter)
         {
             // Non-string parameters leave the setter's value unset.
-            if (parameter is string || parameter is String)
+            if (parameter is string)
             {
                 FirebirdSql.Data.FirebirdClient.FbParameter param = (FirebirdSql.Data.FirebirdClient.FbParameter)setter.DataParameter;
                 // A fixed size of 255 keeps the parameter from being sized to the current value;
@@ -86,12 +86,11 @@ namespace MobileClientXT.Persistence.IBatis.TypeHandlers
 
         public object GetResult(IResultGetter getter)
         {
-            var lol = new System.Text.ASCIIEncoding();
+            var asciiEncoding = new System.Text.ASCIIEncoding();
             // Only ASCII characters survive the round trip; any other character becomes '?' before
             // the UTF-8 decoding.
-            byte[] b = lol.GetBytes(getter.Value as String);
-            string u = System.Text.Encoding.UTF8.GetString(b);
-            return u;
+            byte[] b = asciiEncoding.GetBytes(getter.Value as String);
+            return System.Text.Encoding.UTF8.GetString(b);
         }
 
         public void SetParameter(IParameterSetter setter, object parameter)

@@ -147,14 +147,14 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             // With this value, 1000 catalog entries are committed in four transactions of 250.
             MaxItemsPerTransaction = 250;
 
-            ImportOrderOptimizerCatalog iooc = new ImportOrderOptimizerCatalog();
-            iooc.CatalogWorklist = defaultCatalogServerExportDefintions;
+            ImportOrderOptimizerCatalog importOptimizer = new ImportOrderOptimizerCatalog();
+            importOptimizer.CatalogWorklist = defaultCatalogServerExportDefintions;
 
             // Runs before any file is read, so these tables are emptied even when no file imports
             // successfully.
             catalogEntryRepository.CleanKpaTables();
 
-            var result = DoFileImport(b, lastSync, DoImport, iooc, "", importProcessorCatalogs);
+            var result = DoFileImport(b, lastSync, DoImport, importOptimizer, "", importProcessorCatalogs);
             // lastProgessInfo is null when no progress was ever reported, for example when there
             // were no files; the task totals then fall back to 0.
             PropagateProgessInfo(b, msgImportCatalogsFileFinish, totalCount, lastProgessInfo != null ? lastProgessInfo.TotalTasks : 0, lastProgessInfo != null ? lastProgessInfo.TotalTasks : 0);

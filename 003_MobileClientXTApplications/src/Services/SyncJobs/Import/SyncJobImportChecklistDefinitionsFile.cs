@@ -84,15 +84,14 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
         public override SyncJobResult DoSyncJob(BackgroundWorker b, DateTime lastSync)
         {
             count = 0;
-            var iojca = new ImportOrderOptimizerTimestamp();
+            var importOptimizer = new ImportOrderOptimizerTimestamp();
 
             // The order optimizer reads files by these XPaths, checking the signature of the
             // checklist definitions and ordering files by the meta timestamp.
-            iojca.SignatureCheckXpath = "//entityContainer/checklisteDefinition";
-            iojca.TimestampXpath = "//entityContainer/meta/timestamp";
+            importOptimizer.SignatureCheckXpath = "//entityContainer/checklisteDefinition";
+            importOptimizer.TimestampXpath = "//entityContainer/meta/timestamp";
 
-            var result = DoFileImport(b, lastSync, DoImport, iojca, "", importProcessorChecklistDefinitions);
-            return result;
+            return DoFileImport(b, lastSync, DoImport, importOptimizer, "", importProcessorChecklistDefinitions);
         }
 
         public override bool CanRunSyncJob(IConfigurationService configurationService, Foundation.FbGlobal.MobilFachbereich currentFachbereich)
