@@ -589,7 +589,7 @@ namespace MobileClientXT.Foundation
         {
             if (bytes == null)
                 throw new ArgumentNullException("bytes");
-            var chars = new char[(int)bytes.Length << 1];
+            var chars = new char[bytes.Length << 1];
             int i = 0, j = 0;
             while (i < chars.Length)
             {
@@ -637,17 +637,16 @@ namespace MobileClientXT.Foundation
             for (var i = 0; i < bytes.Length; i++)
             {
                 var b = bytes[i];
-                var n = (int)b;
-                var n1 = n & 15;
-                var n2 = (n >> 4) & 15;
-                if (n2 > 9)
-                    result += ((char)(n2 - 10 + 'A')).ToString();
+                var lowNibble = b & 15;
+                var highNibble = (b >> 4) & 15;
+                if (highNibble > 9)
+                    result += ((char)(highNibble - 10 + 'A')).ToString();
                 else
-                    result += n2.ToString();
-                if (n1 > 9)
-                    result += ((char)(n1 - 10 + 'A')).ToString();
+                    result += highNibble.ToString();
+                if (lowNibble > 9)
+                    result += ((char)(lowNibble - 10 + 'A')).ToString();
                 else
-                    result += n1.ToString();
+                    result += lowNibble.ToString();
                 if ((i + 1) != bytes.Length && ((i + 1) % 2) == 0)
                     result += "-";
             }
@@ -2948,16 +2947,14 @@ namespace MobileClientXT.Foundation
 
         public static string GetExtensionDirectory()
         {
-            var result = Path.Combine(GetApplicationDirectory(), EXTENSION_DIRECTORY_NAME);
-            return result;
+            return Path.Combine(GetApplicationDirectory(), EXTENSION_DIRECTORY_NAME);
         }
 
         private const string REPORT_DIRECTORY_NAME = "Reports";
 
         public static string GetReportDirectory()
         {
-            var result = Path.Combine(GetApplicationDirectory(), REPORT_DIRECTORY_NAME);
-            return result;
+            return Path.Combine(GetApplicationDirectory(), REPORT_DIRECTORY_NAME);
         }
 
         private const string DOCUMENT_DIRECTORY_NAME = "Documents";

@@ -575,10 +575,9 @@ namespace MobileClientXT.Presentation.Services
             IntPtr hdevmode = printerSettings.GetHdevmode(printerSettings.DefaultPageSettings);
             IntPtr pDevMode = GlobalLock(hdevmode);
             int sizeNeeded = DocumentProperties(ownerHandle, IntPtr.Zero, printerSettings.PrinterName, IntPtr.Zero, pDevMode, 0);
-            IntPtr devModeData = Marshal.AllocHGlobal((int)sizeNeeded);
-            long num = DocumentProperties(ownerHandle, IntPtr.Zero, printerSettings.PrinterName, devModeData, pDevMode, DM_IN_BUFFER | DM_PROMPT | DM_OUT_BUFFER);
-            long num2 = 1;
-            if (num == num2)
+            IntPtr devModeData = Marshal.AllocHGlobal(sizeNeeded);
+            int result = DocumentProperties(ownerHandle, IntPtr.Zero, printerSettings.PrinterName, devModeData, pDevMode, DM_IN_BUFFER | DM_PROMPT | DM_OUT_BUFFER);
+            if (result == 1)
             {
                 retVal = System.Windows.Forms.DialogResult.OK;
                 printerSettings.SetHdevmode(devModeData);
