@@ -45,7 +45,7 @@ namespace MobileClientXT.Applications.Controllers
     {
         protected const string DICTIONARY = "MobileClientXT.Applications:Loc.ApplicationControllerRes";
         private static Logger logger = LogManager.GetCurrentClassLogger();
-        protected I18N i18N = new I18N("MobileClientXT.Applications:Loc.ApplicationControllerRes");
+        protected I18N i18N = new I18N(DICTIONARY);
         private readonly ProcessNavigatorController processNavigatorController;
 
         private readonly ShellViewModel shellViewModel;

@@ -48,7 +48,7 @@ namespace MobileClientXT.Applications.Services.PortableDevices
             if (originalData.Length > maxSize)
             {
                 CodeIndex = 0;
-                NumberOfCodes = (int)Math.Ceiling((double) originalData.Length / (double) maxSize);
+                NumberOfCodes = (int)Math.Ceiling((double)originalData.Length / maxSize);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace MobileClientXT.Applications.Services.PortableDevices
             if (originalText.Length > maxSize)
             {
                 CodeIndex = 0;
-                NumberOfCodes = (int)Math.Ceiling((double)originalText.Length / (double)maxSize);
+                NumberOfCodes = (int)Math.Ceiling((double)originalText.Length / maxSize);
             }
             else
             {
@@ -182,7 +182,7 @@ namespace MobileClientXT.Applications.Services.PortableDevices
 
         private string originalText; 
         private MemoryStream originalData;
-        private long maxSize = 1060;
+        private long maxSize = maxqrSize;
         private string dataId = "onMobileExport";
     }
 }
