@@ -472,8 +472,7 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
 		public KontrolleBase GetCurrent()
 		{
-			var r = Current as KontrolleBase;
-			return r;
+			return Current as KontrolleBase;
 		}
 
 		public Action<KontrolleBase> AfterStoredAction { get; set; }

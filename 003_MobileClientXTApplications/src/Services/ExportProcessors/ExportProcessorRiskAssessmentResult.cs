@@ -32,14 +32,12 @@ namespace MobileClientXT.Applications.Services.ExportProcessors
                 case FbGlobal.MobilFachbereich.LM:
                     {
                         var result = BuildRequestValuesLm(transferable as RiskAssessmentResult, settings);
-                        var data = new Tuple<metaType, object>(result.Item1, result.Item2);
-                        return data;
+                        return new Tuple<metaType, object>(result.Item1, result.Item2);
                     }
                 case FbGlobal.MobilFachbereich.FM:
                     {
                         var result = BuildRequestValuesFm(transferable as RiskAssessmentResult, settings);
-                        var data = new Tuple<metaType, object>(result.Item1, result.Item2);
-                        return data;
+                        return new Tuple<metaType, object>(result.Item1, result.Item2);
                     }
                 default:
                     throw new NotImplementedException();

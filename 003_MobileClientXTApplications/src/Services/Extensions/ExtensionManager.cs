@@ -270,8 +270,7 @@ namespace MobileClientXT.Applications.Services.Extensions {
                 if (!implementInterface) continue;
 
                 var provider = (IExtensionInfoProvider)Activator.CreateInstance(type);
-                var i = provider.ProvideInfo();
-                return i;
+                return provider.ProvideInfo();
             }
 
             return null;

@@ -167,8 +167,7 @@ namespace MobileClientXT.Applications.Services.Plugins
             if (this.VerifyContent(contentFile))
             {
                 contentFile.Item2.Position = 0;
-                MemoryStream stream2 = new MemoryStream(contentFile.Item2.ToArray());
-                return stream2;
+                return new MemoryStream(contentFile.Item2.ToArray());
             }
 
             return null;

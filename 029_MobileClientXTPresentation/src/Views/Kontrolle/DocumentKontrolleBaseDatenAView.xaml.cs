@@ -57,8 +57,7 @@ namespace MobileClientXT.Presentation.Views.Kontrolle
             mcBetriebsPersonal.TypeToHierarchicalTypeConverterFunc = o =>
             {
                 BetriebsPersonal personal = o as BetriebsPersonal;
-                var newEntry = new HierarchicalCatalogEntry { Id = (personal as DomainType).Id, Name = personal.KompletterName };
-                return newEntry;
+                return new HierarchicalCatalogEntry { Id = personal.Id, Name = personal.KompletterName };
             };
             mcBetriebsPersonal.CatalogTreeFilterEvaluator = new NameCatalogFilterEvaluator();
             mcBetriebsPersonal.CatalogTreeShowCodeColumn = false;
