@@ -84,11 +84,11 @@ namespace MobileClientXT.Extensions.braroRo.frittierfett
             this.formProviders = new List<Tuple<object, IExtensionFormProvider<LmProbenahme>>>();
 
             // erzeuge den Providers für die Bereitstellung der Tab-Formulare
-            var ra = new AttachmentHEFrittierfettProvider();
+            var frittierfettProvider = new AttachmentHEFrittierfettProvider();
             // erzeuge eine Instanz und übergebe dieses an die Implementierung
-            var r2 = new Tuple<object, IExtensionFormProvider<LmProbenahme>>(ra.CreateExtensionFormProvider(container, catalogEntryRepository, xpsHelperService, controlStylingService, domainObject, formMode), ra);
+            var providerTuple = new Tuple<object, IExtensionFormProvider<LmProbenahme>>(frittierfettProvider.CreateExtensionFormProvider(container, catalogEntryRepository, xpsHelperService, controlStylingService, domainObject, formMode), frittierfettProvider);
             // fülle die Liste der Provider
-            this.formProviders.Add(r2);
+            this.formProviders.Add(providerTuple);
 
             // Stored last; CreateCombinedAttachedDocuments depends on it being set.
             this.lmProbenahme = domainObject;

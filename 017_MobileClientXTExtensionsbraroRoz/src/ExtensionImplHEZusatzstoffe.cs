@@ -45,9 +45,9 @@ namespace MobileClientXT.Extensions.braroRo.zusatzstoffe
 
             this.formProviders = new List<Tuple<object, IExtensionFormProvider<LmProbenahme>>>();
 
-            var ra = new AttachmentHEZusatzstoffeProvider();
-            var r2 = new Tuple<object, IExtensionFormProvider<LmProbenahme>>(ra.CreateExtensionFormProvider(container, catalogEntryRepository, xpsHelperService, controlStylingService, domainObject, formMode), ra);
-            this.formProviders.Add(r2);
+            var zusatzstoffeProvider = new AttachmentHEZusatzstoffeProvider();
+            var providerTuple = new Tuple<object, IExtensionFormProvider<LmProbenahme>>(zusatzstoffeProvider.CreateExtensionFormProvider(container, catalogEntryRepository, xpsHelperService, controlStylingService, domainObject, formMode), zusatzstoffeProvider);
+            this.formProviders.Add(providerTuple);
 
             this.lmProbenahme = domainObject;
         }

@@ -2224,9 +2224,9 @@ namespace MobileClientXT.Extensions.lmpftSN {
             // never off, so a null or empty list leaves the previous state.
             if (BetriebsAbteilungList != null && modifiedBetrieb.BetriebsKontrollBereicheList != null && modifiedBetrieb.BetriebsKontrollBereicheList.Count > 0)
             {
-                foreach (var bkbrlist in modifiedBetrieb.BetriebsKontrollBereicheList)
+                foreach (var betriebsAbteilung in modifiedBetrieb.BetriebsKontrollBereicheList)
                 {
-                    BetriebsAbteilungList.Add(bkbrlist);
+                    BetriebsAbteilungList.Add(betriebsAbteilung);
                     IsEntnahmeCatalogEnabled = true; //Katalogansicht für Entnahmeplatz aktiv
                 }
             }

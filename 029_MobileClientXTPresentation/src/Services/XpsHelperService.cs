@@ -343,9 +343,8 @@ namespace MobileClientXT.Presentation.Services
                         // stretched over the whole page.
                         page.Orientation = image.Size.Height > image.Size.Width ? PdfSharp.PageOrientation.Portrait : PdfSharp.PageOrientation.Landscape;   
                         graph = XGraphics.FromPdfPage(page);
-                        XRect a5;
-                        a5 = new XRect(0, 0, (double) page.Width, (double) page.Height);
-                        graph.DrawImage(image, a5);
+                        var pageRect = new XRect(0, 0, (double) page.Width, (double) page.Height);
+                        graph.DrawImage(image, pageRect);
                     }
                     else
                     {
@@ -355,13 +354,11 @@ namespace MobileClientXT.Presentation.Services
                         // which is A5 portrait.
                         page.Orientation = image.Size.Height > image.Size.Width ? PdfSharp.PageOrientation.Landscape : PdfSharp.PageOrientation.Portrait;   
                         graph = XGraphics.FromPdfPage(page);
-                        XRect a6;
-                        a6 = new XRect(0, 0, (double) page.Width/2, (double) page.Height);
-                        graph.DrawImage(image, a6);
+                        var leftHalf = new XRect(0, 0, (double) page.Width/2, (double) page.Height);
+                        graph.DrawImage(image, leftHalf);
 
-                        XRect a62;
-                        a62 = new XRect((double)page.Width / 2, 0, (double)page.Width / 2, (double)page.Height);
-                        graph.DrawImage(image, a62);
+                        var rightHalf = new XRect((double)page.Width / 2, 0, (double)page.Width / 2, (double)page.Height);
+                        graph.DrawImage(image, rightHalf);
                     }
                     // This is drawn after the page image so barcodes lie on top. Placements use
                     // absolute page coordinates and are drawn once, not once per label half.

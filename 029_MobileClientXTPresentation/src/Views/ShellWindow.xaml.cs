@@ -276,14 +276,14 @@ namespace MobileClientXT.Presentation.Views {
 		/* Execute first at Click to resize and set position */
 		private void SetAllowedSize() {
 			var topMostUIElement = UIUtils.GetTopMostUIElement(this);
-			var p5 = puClipboard.TranslatePoint(new Point(0, 0), topMostUIElement);
+			var clipboardOrigin = puClipboard.TranslatePoint(new Point(0, 0), topMostUIElement);
 			
 			// Example: a top-level height of 900 with the popup at Y=100 allows a height of 730
 			// (900 - 100 - 70).
-			this.allowedHeight = topMostUIElement.RenderSize.Height - p5.Y - 70;
+			this.allowedHeight = topMostUIElement.RenderSize.Height - clipboardOrigin.Y - 70;
 			// Example: a top-level width of 1200 with the popup at X=800 allows a width of 750
 			// (1200 - 800 + 350).
-			this.allowedWidth = topMostUIElement.RenderSize.Width - p5.X + 350;
+			this.allowedWidth = topMostUIElement.RenderSize.Width - clipboardOrigin.X + 350;
 		}
 
 		/* Show on Click the Panel with Thumb */

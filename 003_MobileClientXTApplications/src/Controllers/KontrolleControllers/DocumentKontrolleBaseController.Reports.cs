@@ -50,8 +50,8 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
             // Unlike the filter above, this match is case-sensitive. Only a newly selected
             // checklist takes the auto-generate user setting, and deselecting leaves flags as they
             // are.
-            var rep1 = availableChecklistReports.FirstOrDefault(rep => string.Equals(rep.MappedChecklistId, changedChecklistDefinitionViewType.ExternalId));
-            if (rep1 != null) rep1.IsStoreReport = configurationService.GetUserSettings().IsAutoGenerateChecklistDocument;
+            var matchingReport = availableChecklistReports.FirstOrDefault(rep => string.Equals(rep.MappedChecklistId, changedChecklistDefinitionViewType.ExternalId));
+            if (matchingReport != null) matchingReport.IsStoreReport = configurationService.GetUserSettings().IsAutoGenerateChecklistDocument;
         }
 
         private void SetAttachmentReports(AvailableAttachmentViewType changedAttachmentViewType = null)
@@ -68,8 +68,8 @@ namespace MobileClientXT.Applications.Controllers.KontrolleControllers
 
             // This lookup compares the report Identifier, not MappedChecklistId, against the
             // attachment Identifier.
-            var rep1 = availableAttachmentReports.FirstOrDefault(rep => string.Equals(rep.Identifier, changedAttachmentViewType.Identifier));
-            if (rep1 != null) rep1.IsStoreReport = configurationService.GetUserSettings().IsAutoGenerateAttachmentDocument;
+            var matchingReport = availableAttachmentReports.FirstOrDefault(rep => string.Equals(rep.Identifier, changedAttachmentViewType.Identifier));
+            if (matchingReport != null) matchingReport.IsStoreReport = configurationService.GetUserSettings().IsAutoGenerateAttachmentDocument;
         }
 
         private void ResetPrintPreview()
