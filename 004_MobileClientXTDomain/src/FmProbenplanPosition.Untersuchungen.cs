@@ -3,14 +3,14 @@ using MobileClientXT.Domain.Catalogs;
 
 namespace MobileClientXT.Domain
 {
-    public class FmProbenplanPosition : ProbenplanPositionBase
+    public partial class FmProbenplanPosition : ProbenplanPositionBase
     {
         #region Properties
 
         /// <summary>
         /// Not initialised here, so it is null until assigned.
         /// </summary>
-        public List<FmUntersuchungsPositionen> UntersuchungsPositionen { get; set; }
+        public List<FmUntersuchungsAuftragsPosition> UntersuchungsPositionen { get; set; }
 
         public string BemerkungZuEingelegtenUntersuchungen { get; set; }
 

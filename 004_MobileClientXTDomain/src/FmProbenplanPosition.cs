@@ -3,7 +3,7 @@ using MobileClientXT.Foundation;
 using System.Collections.Generic;
 
 namespace MobileClientXT.Domain {
-	public class FmProbenplanPosition : ProbenplanPositionBase {
+	public partial class FmProbenplanPosition : ProbenplanPositionBase {
 
 		/// <summary>
 		/// Both lists start empty so the sort helper can read Count without a null check.
