@@ -147,6 +147,10 @@ namespace MobileClientXT.Applications.Tests
                 Assert.Equal("Tupferproben", services.Get<IHygProbenplanPositionRepository>().FindByExternalId("PP-HYG-1", false).Bezeichnung);
                 Assert.Equal("Rueckstaende", services.Get<INrkpProbenplanPositionRepository>().FindByExternalId("PP-NRKP-1", false).Bezeichnung);
                 AssertArchived(userSettings, "probenplan-lm.xml", "probenplan-hyg.xml", "probenplan-nrkp.xml");
+
+                // A later run that finds no plan file keeps the stored positions.
+                Assert.True(Run(jobs.OfType<SyncJobImportProbenplanFile>().Single()).IsSuccessful);
+                Assert.NotNull(lmPositions.FindByExternalId("PP-LM-1", false));
             }
             using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.FM))
             {

@@ -199,6 +199,16 @@ namespace MobileClientXT.Applications.Tests
                 Assert.Equal("E-1", lm.NummerExtern);
                 Assert.Equal("Tupferproben Küche", services.Get<IHygProbenplanPositionRepository>().FindByExternalId("PP-HYG-1").Bezeichnung);
                 Assert.Equal("Rückstände Schwein", services.Get<INrkpProbenplanPositionRepository>().FindByExternalId("PP-NRKP-1").Bezeichnung);
+
+                // Imports that fail, here because the server no longer serves the plans, keep the stored positions.
+                foreach (var export in new[] { "d0118_P_1.6.xml", "d0118_HYG_1.1.xml", "d0118_NRKP_1.1.xml" })
+                    File.Delete(Path.Combine(server.DataFolder, export));
+                Assert.False(Run<AbstractWsImportSyncJob, SyncJobImportProbenplanWs>(services, server).IsSuccessful);
+                Assert.False(Run<AbstractWsImportSyncJob, SyncJobImportProbenplanHygWs>(services, server).IsSuccessful);
+                Assert.False(Run<AbstractWsImportSyncJob, SyncJobImportProbenplanNrkpWs>(services, server).IsSuccessful);
+                Assert.NotNull(services.Get<ILmProbenplanPositionRepository>().FindByExternalId("PP-LM-1"));
+                Assert.NotNull(services.Get<IHygProbenplanPositionRepository>().FindByExternalId("PP-HYG-1"));
+                Assert.NotNull(services.Get<INrkpProbenplanPositionRepository>().FindByExternalId("PP-NRKP-1"));
             }
         }
 

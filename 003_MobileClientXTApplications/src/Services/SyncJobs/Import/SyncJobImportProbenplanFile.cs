@@ -55,9 +55,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
 
             result = DoFileImport(b, lastSync, (s, worker, arg3, arg4) => DoImportInternal(s, worker, arg3, arg4, plan => plan.probenplanLm.ToList<probenplanBaseType>()), importOrderOptimizer, "", ImportProcessorProbenplan);
 
-            // Deletes every stored LM entry that was not imported in this run. If no file matched,
-            // all stored entries are deleted.
-            ProbenplanPositionRepository.DeleteAll(excludeList);
+            // Once every file of this run was imported without a failure, deletes every stored LM
+            // entry that was not imported. Without a file, or after a failure, nothing is deleted.
+            if (result.IsSuccessful && result.ExecutionTime.HasValue)
+                ProbenplanPositionRepository.DeleteAll(excludeList);
 
             return result;
         }

@@ -82,8 +82,8 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 {
                     ProbenplanPositionBase entity = ImportProcessorProbenplan.ImportEntity(probenplan);
 
-                    // A failed entry is left out of excludeList, so the stored copy of that entry
-                    // is deleted afterwards.
+                    // A failed entry is left out of excludeList and fails the run, so the job
+                    // deletes no stored entry afterwards.
                     if (entity == null)
                         succeded = false;
                     else

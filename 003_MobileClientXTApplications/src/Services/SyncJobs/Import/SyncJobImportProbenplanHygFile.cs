@@ -53,9 +53,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             // The selector reads the Hyg entries, which match the signature checked above.
             result = DoFileImport(b, lastSync, (s, worker, arg3, arg4) => DoImportInternal(s, worker, arg3, arg4, plan => plan.probenplanHyg.ToList<probenplanBaseType>()), importOrderOptimizer, "", ImportProcessorProbenplan);
 
-            // Deletes every stored Hyg entry that was not imported in this run. If no file was
-            // imported, excludeList is empty.
-            ProbenplanPositionRepository.DeleteAll(excludeList);
+            // Once every file of this run was imported without a failure, deletes every stored Hyg
+            // entry that was not imported. Without a file, or after a failure, nothing is deleted.
+            if (result.IsSuccessful && result.ExecutionTime.HasValue)
+                ProbenplanPositionRepository.DeleteAll(excludeList);
 
             return result;
         }

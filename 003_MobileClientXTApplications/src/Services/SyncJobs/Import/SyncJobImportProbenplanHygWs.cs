@@ -91,9 +91,9 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 logger.Debug("DefaultHygProbenplanServerExportDefintion ist in diesem Fachbereich nicht gesetzt");
             }
 
-            // Runs only when the import was done. Every stored entry not in the excludeList is
-            // deleted.
-            if (serverInterfaceDefinitionLM != null)
+            // Runs only when the import was done and succeeded. Every stored entry not in the
+            // excludeList is deleted.
+            if (serverInterfaceDefinitionLM != null && syncResult.IsSuccessful)
                 probenplanPositionRepository.DeleteAll(excludeList);
             logger.Info("{0} Hyg Probenplan entries were processed", count);
             return syncResult;

@@ -105,9 +105,9 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
                 logger.Debug("DefaultNrkpProbenplanServerExportDefintion ist in diesem Fachbereich nicht gesetzt");
             }
 
-            // This runs only when the import was done. After a failed import excludeList may be
-            // only partly filled.
-            if (unifiedImportServiceDefinitionNrkp != null)
+            // This runs only when the import was done and succeeded; after a failed import
+            // excludeList may be only partly filled, so nothing is deleted.
+            if (unifiedImportServiceDefinitionNrkp != null && syncResult.IsSuccessful)
                 this.probenplanPositionRepository.DeleteAll(this.excludeList);
 
             logger.Info("{0} Nrkp Probenplan entries were processed", this.count);

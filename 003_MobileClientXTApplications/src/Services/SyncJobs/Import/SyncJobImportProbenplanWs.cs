@@ -105,9 +105,9 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Import
             }
 
             // Every position missing from excludeList is deleted. Without a definition or without a
-            // repository for the department, nothing is deleted; an empty response leaves
-            // excludeList empty and all stored positions are removed.
-            if (siDefinition != null && probenplanPositionRepository != null)
+            // repository for the department, or after a failed import, nothing is deleted; an
+            // empty response leaves excludeList empty and all stored positions are removed.
+            if (siDefinition != null && probenplanPositionRepository != null && syncJobResult.IsSuccessful)
             {
                 probenplanPositionRepository.DeleteAll(excludeList);
             }
