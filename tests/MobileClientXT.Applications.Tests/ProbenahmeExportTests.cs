@@ -41,8 +41,8 @@ namespace MobileClientXT.Applications.Tests
                 var jobs = services.GetActiveSyncJobs<AbstractFileExportSyncJob>(userSettings);
 
                 var lmRequest = RunAndReadBack(jobs.OfType<SyncJobExportProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "LM-PROBENAHME", "LmProbenahme").probenahmeLmInstance.Single();
-                var hygRequest = RunAndReadBack(jobs.OfType<SyncJobExportHygieneProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "HYG-PROBENAHME", "LmProbenahme").probenahmeHygInstance.Single();
-                var nrkpRequest = RunAndReadBack(jobs.OfType<SyncJobExportNrkpProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "NRKP-PROBENAHME", "LmProbenahme").probenahmeNrkpInstance.Single();
+                var hygRequest = RunAndReadBack(jobs.OfType<SyncJobExportHygieneProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "HYG-PROBENAHME", "HygProbenahme").probenahmeHygInstance.Single();
+                var nrkpRequest = RunAndReadBack(jobs.OfType<SyncJobExportNrkpProbenahmeFile>().Single(), userSettings.SyncSettings.ExportDirectory, "NRKP-PROBENAHME", "NrkpProbenahme").probenahmeNrkpInstance.Single();
 
                 AssertSample(lm, lmRequest.meta, lmRequest.data.probendaten, lmRequest.data);
                 AssertSample(hyg, hygRequest.meta, hygRequest.data.probendaten, hygRequest.data);

@@ -77,9 +77,9 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
                     AdvancedSerializationService<MobileClientXT.Domain.External.EntityContainerProbenahme>.SaveToFile(file, entityContainer,
                         delegate(System.Xml.XmlWriter writer)
                         {
-                            // The processing instruction comes from the push invoker for samplings
-                            // and describes how the file is to be imported on upload.
-                            writer.WriteProcessingInstruction("unifiedImportRequest", this.GetImportProcessingInstructionParams(new ServiceInvokerPushProbenahmen(null)));
+                            // The processing instruction comes from the push invoker for hygiene
+                            // samplings and describes how the file is to be imported on upload.
+                            writer.WriteProcessingInstruction("unifiedImportRequest", this.GetImportProcessingInstructionParams(new ServiceInvokerPushHygieneProbenahmen(null)));
                         });
                 }, this.expFileNamePrefix, this.msgExportProbenahmeFile);
             }

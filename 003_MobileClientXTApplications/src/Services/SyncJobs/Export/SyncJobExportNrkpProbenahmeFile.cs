@@ -77,10 +77,10 @@ namespace MobileClientXT.Applications.Services.SyncJobs.Export
 
                         AdvancedSerializationService<EntityContainerProbenahme>.SaveToFile(fileName, externalExport, (writer) =>
                         {
-                            // The processing instruction stores the push service's import
+                            // The processing instruction stores the Nrkp push service's import
                             // parameters in the file. The invoker gets a null address because it
                             // only supplies those parameters here and sends nothing.
-                            writer.WriteProcessingInstruction("unifiedImportRequest", GetImportProcessingInstructionParams(new ServiceInvokerPushProbenahmen(null)));
+                            writer.WriteProcessingInstruction("unifiedImportRequest", GetImportProcessingInstructionParams(new ServiceInvokerPushNrkpProbenahmen(null)));
                         });
 
                     }, expFileNamePrefix, msgExportProbenahmeFile);
