@@ -1,11 +1,15 @@
 using System;
 using System.ComponentModel;
+using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
+using MobileClientXT.Applications.Services;
+using MobileClientXT.Applications.Services.ProcessService;
 using MobileClientXT.Applications.Services.SyncJobs;
 using MobileClientXT.Applications.Services.SyncJobs.Export;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Settings;
+using MobileClientXT.Foundation;
 using MobileClientXT.Persistence.Repositories;
 using MobileClientXT.Persistence.Services;
 using Xunit;
@@ -50,6 +54,50 @@ namespace MobileClientXT.Applications.Tests
                 Assert.True(job.DoSyncJob(new BackgroundWorker { WorkerReportsProgress = true }, DateTime.Now).IsSuccessful);
                 Assert.Single(Directory.GetFiles(userSettings.SyncSettings.ExportDirectory));
             }
+        }
+
+        /// <summary>
+        /// The clean-up App runs at start deletes sent risk assessments older than the risk assessment retention, not
+        /// the Kontrolle retention.
+        /// </summary>
+        [Fact]
+        public void Clean_up_deletes_sent_risk_assessments_past_their_own_retention()
+        {
+            using (var services = new ServicesFixture(true, FbGlobal.MobilFachbereich.LM, typeof(ProcessServiceWithoutWpf)))
+            {
+                services.BeginBehindLicenceCheck(new LmFachbereichSettings());
+                var userSettings = services.Get<IConfigurationService>().GetUserSettings();
+                userSettings.KontrolleValidityUnit = DeadLineUnit.dluYears;
+                userSettings.KontrolleValidityValue = 1;
+                userSettings.RisikoValidityUnit = DeadLineUnit.dluDays;
+                userSettings.RisikoValidityValue = 30;
+                var betriebOld = new Betrieb { Bezeichnung = "Baeckerei Sonnenblume", ExternalId = "B-18", State = MutableState.CLOSED };
+                services.Get<IBetriebRepository>().Store(betriebOld);
+                var betriebRecent = services.StoreBetrieb();
+                var repository = services.Get<IRiskAssessmentRepository>();
+                repository.Store(new RiskAssessmentResult { Betrieb = betriebOld, Datum = DateTime.Today.AddDays(-60), State = MutableState.TRANSMITTED });
+                repository.Store(new RiskAssessmentResult { Betrieb = betriebRecent, Datum = DateTime.Today.AddDays(-10), State = MutableState.TRANSMITTED });
+
+                services.Get<ICleanUpService>().CleanUp(FbGlobal.Current);
+
+                Assert.Null(repository.FindLastByBetrieb(betriebOld));
+                Assert.NotNull(repository.FindLastByBetrieb(betriebRecent));
+            }
+        }
+
+        /// <summary>
+        /// App's ProcessService names WPF types and does not load under Mono; the clean-up asks it only about
+        /// deregistered Betriebe, which these tests do not store.
+        /// </summary>
+        [Export(typeof(IProcessService))]
+        private class ProcessServiceWithoutWpf : IProcessService
+        {
+            public void ProcessTaetigkeiten() => throw new NotSupportedException();
+            public void ProcessSettings() => throw new NotSupportedException();
+            public void UpdateStatistics() => throw new NotSupportedException();
+            public void UpdateAppTitleAndCustomerLayout(bool licenseChanged = true, string info = null) => throw new NotSupportedException();
+            public int CountOpenTaetigkeiten(Betrieb betrieb = null) => throw new NotSupportedException();
+            public int CountUnfinishedTaetigkeiten() => throw new NotSupportedException();
         }
     }
 }

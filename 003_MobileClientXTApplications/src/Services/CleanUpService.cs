@@ -164,8 +164,6 @@ namespace MobileClientXT.Applications.Services
 
         private void CleanUpRisikobeurteilungen()
         {
-            // The check uses the risk unit, but the date below is built from the inspection unit
-            // and value.
             if (configService.GetUserSettings().RisikoValidityUnit.Equals(DeadLineUnit.dluNow))
             {
                 return;
@@ -173,8 +171,8 @@ namespace MobileClientXT.Applications.Services
 
             var deadline = new Domain.DeadLine
                                {
-                                   Unit = configService.GetUserSettings().KontrolleValidityUnit,
-                                   Value = configService.GetUserSettings().KontrolleValidityValue
+                                   Unit = configService.GetUserSettings().RisikoValidityUnit,
+                                   Value = configService.GetUserSettings().RisikoValidityValue
                                };
             var cleanUpDate = DateTime.Today.AddDays(deadline.ConvertToDays * -1);
             container.GetExportedValue<IRiskAssessmentRepository>()
