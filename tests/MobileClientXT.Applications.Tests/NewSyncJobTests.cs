@@ -27,8 +27,11 @@ namespace MobileClientXT.Applications.Tests
             "<entityContainer xmlns=\"http://www.galsania.de/schemas\">\n" +
             "  <meta><timestamp>2024-05-02T08:00:00</timestamp></meta>\n" +
             "  <data>\n" +
-            "    <betrieb><id>B-1</id><code>0815</code><bezeichnung>Metzgerei Lindenhof</bezeichnung><adresse><strasse>Lindenweg</strasse><hausnummer>3</hausnummer><plz>12345</plz><ort>Talheim</ort></adresse></betrieb>\n" +
-            "    <betrieb><id>B-2</id><code>0816</code><bezeichnung>Baeckerei Sonne</bezeichnung></betrieb>\n" +
+            "    <betrieb><id>B-1</id><code>0815</code><bezeichnung>Metzgerei Lindenhof</bezeichnung><adresse><strasse>Lindenweg</strasse><hausnummer>3</hausnummer><plz>12345</plz><ort>Talheim</ort></adresse><anmeldeDatum>2020-03-01</anmeldeDatum></betrieb>\n" +
+            "    <betrieb><id>B-2</id><code>0816</code><bezeichnung>Baeckerei Sonne</bezeichnung><fachbereiche><fachbereichLM>" +
+            "<risikobeurteilungen xmlns=\"http://www.vendor.example/schemas\"><risikobeurteilung><datum>2024-03-01T00:00:00</datum><betriebsart />" +
+            "<risikodetails><risikobeurteilungspunkt><punkte>5</punkte></risikobeurteilungspunkt></risikodetails></risikobeurteilung></risikobeurteilungen>" +
+            "</fachbereichLM></fachbereiche></betrieb>\n" +
             "  </data>\n" +
             "</entityContainer>\n";
 
@@ -48,7 +51,12 @@ namespace MobileClientXT.Applications.Tests
                 var lindenhof = repository.FindByExternalId("B-1");
                 Assert.Equal("Metzgerei Lindenhof", lindenhof.Bezeichnung);
                 Assert.Equal("Lindenweg", lindenhof.Strasse);
-                Assert.Equal("Baeckerei Sonne", repository.FindByExternalId("B-2").Bezeichnung);
+                // A registration date in the past is stored.
+                Assert.Equal(new DateTime(2020, 3, 1), lindenhof.Anmeldedatum);
+                var sonne = repository.FindByExternalId("B-2");
+                Assert.Equal("Baeckerei Sonne", sonne.Bezeichnung);
+                // A risk assessment whose Betriebsart carries no catalog entry is stored without its name.
+                Assert.Equal(new DateTime(2024, 3, 1), services.Get<IRiskAssessmentRepository>().FindLastByBetrieb(sonne)?.Datum);
                 Assert.Empty(Directory.GetFiles(userSettings.SyncSettings.ImportDirectory));
             }
         }

@@ -293,9 +293,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 					localBetrieb.Abmeldedatum = importBetrieb.abmeldeDatum;
 				}
 
-				// The registration date is taken only when it lies after today. An earlier or
-				// equal date leaves the stored value unchanged.
-				if (importBetrieb.anmeldeDatumSpecified && importBetrieb.anmeldeDatum > DateTime.Today)
+				if (importBetrieb.anmeldeDatumSpecified)
 				{
 					localBetrieb.Anmeldedatum = importBetrieb.anmeldeDatum;
 				}
@@ -895,7 +893,7 @@ namespace MobileClientXT.Applications.Services.ImportProcessors
 							Datum = risikobeurteilung.datum,
 							Betrieb = localBetrieb,
 							RisikoBetriebsart = risikobeurteilung.betriebsart != null ? this.betriebsartRepository.FindByExternalId(risikobeurteilung.betriebsart.id, false) : null,
-							RisikoBetriebsartBezeichnung = risikobeurteilung.betriebsart != null ? risikobeurteilung.betriebsart.betriebsartKatalog.bez : null,
+							RisikoBetriebsartBezeichnung = risikobeurteilung.betriebsart != null && risikobeurteilung.betriebsart.betriebsartKatalog != null ? risikobeurteilung.betriebsart.betriebsartKatalog.bez : null,
 							RisikoBeurteilungsartenCatalogEntry = risikobeurteilung.beurteilungsart != null ? FindByExternalId(this.risikoBeurteilungsartenCatalogEntries,
 								 SafeStringToSidConvert(risikobeurteilung.beurteilungsart.sid)) : null
 						};
