@@ -3,6 +3,7 @@ using System.Linq;
 using MobileClientXT.Domain;
 using MobileClientXT.Domain.Catalogs;
 using MobileClientXT.Persistence.Repositories;
+using MobileClientXT.Persistence.Repositories.Ibatis;
 using MobileClientXT.Persistence.Search;
 using Xunit;
 
@@ -76,6 +77,25 @@ namespace MobileClientXT.Persistence.Tests
 
             var historie = fixture.Get<ITaetigkeitHistorieRepository>().ListAll().Single(h => h.Info == "Probenummer:\nFM-1616");
             Assert.Equal(TaetigkeitType.ltFmProbenahme, historie.HistorieTaetigkeitType);
+        }
+
+        /// <summary>
+        /// A NRKP plan position deleted, as the NRKP plan import deletes the positions the server no longer sends, takes
+        /// its materials and their links with it.
+        /// </summary>
+        [Fact]
+        public void NrkpProbenplanPosition_Delete_RemovesItsMaterialsAndTheirLinks()
+        {
+            var repository = fixture.Get<INrkpProbenplanPositionRepository>();
+            var position = new NrkpProbenplanPosition { Bezeichnung = "Rueckstaende Schwein", ExternalId = "PP-NRKP-DEL" };
+            var material = new NrkpMaterial { Bemerkung = "Niere", Anzahl = 2 };
+            position.Materialien.Add(material);
+            repository.Store(position);
+
+            repository.Delete(position);
+
+            Assert.Empty(fixture.Get<DomainTypeHelper>().FindAllAssociationsForBaseDomainObject<DomainType>(position, "PPLAN_POS_NRKP_MATERIAL", "PROBENPLAN_POSITIONEN_ID", "NRKP_MATERIAL_ID", id => new DomainType { Id = id }));
+            Assert.Null(fixture.Get<INrkpMaterialRepository>().FindById(material.Id));
         }
     }
 }

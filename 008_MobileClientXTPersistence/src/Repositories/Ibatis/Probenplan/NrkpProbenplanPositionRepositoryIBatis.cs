@@ -80,9 +80,12 @@ namespace MobileClientXT.Persistence.Repositories.Ibatis.Probenplan
         {
             domainTypeHelper.DeleteAllAssociationsForDomainObject(probenplanPosition, "PPLAN_POS_CAT_STOFFGRUPPEN", "PROBENPLAN_POSITIONEN_ID");
             domainTypeHelper.DeleteAllAssociationsForDomainObject(probenplanPosition, "PPLAN_POS_CAT_UZIELE", "PROBENPLAN_POSITIONEN_ID");
-            // The link rows for substance groups and investigation goals are removed before the
-            // position row itself, so none of them is left referring to a position that no longer
-            // exists.
+            // The position's own materials go with it, as a new Store replaces them.
+            domainTypeHelper.DeleteAllAssociatedObjectsByDomainObject(probenplanPosition, "PPLAN_POS_NRKP_MATERIAL", "PROBENPLAN_POSITIONEN_ID", "NRKP_MATERIAL_ID", i => nrkpMaterialRepository.Delete(new NrkpMaterial { Id = i }));
+            domainTypeHelper.DeleteAllAssociationsForDomainObject(probenplanPosition, "PPLAN_POS_NRKP_MATERIAL", "PROBENPLAN_POSITIONEN_ID");
+            // The link rows for substance groups, investigation goals and materials are removed
+            // before the position row itself, so none of them is left referring to a position
+            // that no longer exists.
             base.Delete(probenplanPosition);
         }
 
