@@ -57,7 +57,8 @@ namespace MobileClientXT.Migration
         /// </summary>
         public override void Down()
         {
-            // Down removes only the ID columns, and any references stored in them are lost.
+            // Down removes the ID columns, and any references stored in them are lost; the name
+            // and salutation columns come back empty.
             Delete.Column("BETRIEBSPERSONAL_ID_V").FromTable("LM_KONTROLLEN");
             Delete.Column("BETRIEBSPERSONAL_ID_A").FromTable("LM_KONTROLLEN");
 
@@ -66,6 +67,27 @@ namespace MobileClientXT.Migration
 
             Delete.Column("BETRIEBSPERSONAL_ID_V").FromTable("TAM_KONTROLLEN");
             Delete.Column("BETRIEBSPERSONAL_ID_A").FromTable("TAM_KONTROLLEN");
+
+            Alter.Table("LM_KONTROLLEN")
+                .AddColumn("VERANTWORTLICHER_VNAME").AsString(64)
+                .AddColumn("VERANTW_ANREDE").AsString(16)
+                .AddColumn("ANWESENDER_NNAME").AsString(48)
+                .AddColumn("ANWESENDER_VNAME").AsString(48)
+                .AddColumn("ANWESENDER_ANREDE").AsString(16);
+
+            Alter.Table("FM_KONTROLLEN")
+                .AddColumn("VERANTWORTLICHER_VNAME").AsString(64)
+                .AddColumn("VERANTW_ANREDE").AsString(16)
+                .AddColumn("ANWESENDER_NNAME").AsString(48)
+                .AddColumn("ANWESENDER_VNAME").AsString(48)
+                .AddColumn("ANWESENDER_ANREDE").AsString(16);
+
+            Alter.Table("TAM_KONTROLLEN")
+                .AddColumn("VERANTWORTLICHER_VNAME").AsString(64)
+                .AddColumn("VERANTW_ANREDE").AsString(16)
+                .AddColumn("ANWESENDER_NNAME").AsString(48)
+                .AddColumn("ANWESENDER_VNAME").AsString(48)
+                .AddColumn("ANWESENDER_ANREDE").AsString(16);
         }
     }
 }

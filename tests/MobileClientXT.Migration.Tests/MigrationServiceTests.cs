@@ -107,10 +107,22 @@ namespace MobileClientXT.Migration.Tests
             Assert.Equal(1, Scalar(connectionService, "SELECT COUNT(*) FROM ATTACHED_DOCUMENT_INSTANCES i JOIN ATTACHED_DOCUMENTS a ON a.ID = i.ATTACHED_DOCUMENTS_ID WHERE i.ID = 'd1' AND a.OWNER_ID = 'k1' AND a.NAME = 'Foto'"));
         }
 
+        [Fact]
+        public void RunMigrations_DatabaseMigratedDownPast20140806_GetsTheNameColumnsBackAndMigratesUpAgain()
+        {
+            var connectionService = new DBConnectionServiceFirebird("LM", "CLIENT.FDB", folder);
+            MigrateUpTo(connectionService, 20140806145716, 20140806145715);
+
+            Assert.Equal(15, Scalar(connectionService, "SELECT COUNT(*) FROM RDB$RELATION_FIELDS WHERE RDB$RELATION_NAME IN ('LM_KONTROLLEN', 'FM_KONTROLLEN', 'TAM_KONTROLLEN') "
+                + "AND RDB$FIELD_NAME IN ('VERANTWORTLICHER_VNAME', 'VERANTW_ANREDE', 'ANWESENDER_NNAME', 'ANWESENDER_VNAME', 'ANWESENDER_ANREDE')"));
+            Assert.True(new MigrationService(connectionService).RunMigrations());
+        }
+
         /// <summary>
-        /// Migrates up to the given version only, with the runner set up as MigrationService sets it up.
+        /// Migrates up to the given version only, then, where given, down to the second version, with the runner set up
+        /// as MigrationService sets it up.
         /// </summary>
-        private static void MigrateUpTo(IDbConnectionService connectionService, long version)
+        private static void MigrateUpTo(IDbConnectionService connectionService, long version, long? thenDownTo = null)
         {
             var firebirdOptions = FirebirdOptions.AutoCommitBehaviour();
             firebirdOptions.TruncateLongNames = true;
@@ -122,6 +134,8 @@ namespace MobileClientXT.Migration.Tests
             using (var scope = serviceProvider.CreateScope())
             {
                 scope.ServiceProvider.GetRequiredService<IMigrationRunner>().MigrateUp(version);
+                if (thenDownTo.HasValue)
+                    scope.ServiceProvider.GetRequiredService<IMigrationRunner>().MigrateDown(thenDownTo.Value);
             }
         }
 
