@@ -832,8 +832,9 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                     logger.Error("Konnte geo-service nicht aktivieren: {0}", e.Message);
                 }
 
-                // If creating the watcher failed, location is still null at this line.
-                location.MovementThreshold = 100;
+                // If creating the watcher failed, location is still null and stays unused.
+                if (location != null)
+                    location.MovementThreshold = 100;
             }
         }
 
@@ -1117,7 +1118,7 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
 
                 betriebDetailViewModel.TimelineList = new List<Tuple<TaetigkeitBase, List<Tuple<string, List<RiskAssessmentPositon>>>>>();
 
-                cancellationTokenSource = new CancellationTokenSource();
+                var tokenSource = cancellationTokenSource = new CancellationTokenSource();
                 // The outer task receives the task list as its state argument; a null or non-task
                 // list ends it at once.
                 var loaderTask = new Task((taskList) =>
@@ -1132,27 +1133,28 @@ namespace MobileClientXT.Applications.Controllers.BetriebControllers
                         // awaited before the next, and the loop stops taking tasks once
                         // cancellation is requested, so AbortLoading skips every loader that has
                         // not started yet.
-                        foreach (var task in tasks.TakeWhile(task => !cancellationTokenSource.IsCancellationRequested))
+                        foreach (var task in tasks.TakeWhile(task => !tokenSource.IsCancellationRequested))
                         {
                             task.Start();
                             //to force the task in sequentiell order
-                            task.Wait(cancellationTokenSource.Token);
+                            task.Wait(tokenSource.Token);
                         }
                     }
                 , CreateDetailLoaderTasks(betrieb, 3)
-                , cancellationTokenSource.Token);
+                , tokenSource.Token);
 
                 // Runs on the UI context whether the loader finished, faulted or was cancelled, so
-                // the wait indicator is always switched off and DetailsLoaded set to true; the
-                // token source is disposed and cleared so AbortLoading does not cancel a disposed
-                // source.
+                // the wait indicator is always switched off and DetailsLoaded set to true; this
+                // load's token source is disposed, and cleared unless a later load has replaced it,
+                // so AbortLoading does not cancel a disposed source.
                 loaderTask.ContinueWith(task =>
                                         {
                                             betriebDetailViewModel.DetailsLoaded = true;
                                             betriebDetailViewModel.StartStopWait();
 
-                                            cancellationTokenSource.Dispose();
-                                            cancellationTokenSource = null;
+                                            tokenSource.Dispose();
+                                            if (cancellationTokenSource == tokenSource)
+                                                cancellationTokenSource = null;
                                         }, TaskScheduler.FromCurrentSynchronizationContext());
 
 
