@@ -52,8 +52,8 @@ namespace MobileClientXT.Applications.Controllers
          documentOutputService = container.GetExportedValue<IDocumentOutputService>();
          fileRepository = container.GetExportedValue<IAttachedFileRepository>();
          documentOutputSettingsViewModel = ViewFactoryService.CreateViewWithViewModel<DocumentOutputSettingsViewModel>();
-         // The command is enabled while any row has some action ticked. CanExecuteChanged is only
-         // raised for the toggle command, so the UI may not update this one after a change.
+         // The command is enabled while any row has some action ticked; CanExecuteChanged is
+         // raised when rows are added and whenever a row changes.
          processDocumentsCommand = new DelegateCommand(ProcessDocuments, () => documentSettings.Any(doc => doc.ExternalEdit || doc.CreatePrintOut || doc.CreateFile || doc.CreateEmailAttachment));
          toggleSelectionCommand = new DelegateCommand(ToggleSelection, CanToggleSelection);
          documentOutputSettingsViewModel.ProcessSelected = processDocumentsCommand;
@@ -151,6 +151,7 @@ namespace MobileClientXT.Applications.Controllers
          // by default.
          documentOutputSettingsViewModel.IsManyChoices = documentSettings.Count > 1 && documentSettings.Any(ds => ds.CreateEmailAttachment || ds.CreateFile || ds.CreatePrintOut || ds.ExternalEdit);
          toggleSelectionCommand.RaiseCanExecuteChanged();
+         ObserveDocumentSettings();
       }
 
       public void AddAvailableFiles(IList<AttachedFile> attachedFiles, Action<AttachedFile> showDocumentAction = null, IAttachedDocumentEmailSettingsProvider emailSettingsProvider = null, string groupId = null)
@@ -182,6 +183,25 @@ namespace MobileClientXT.Applications.Controllers
          }
          documentOutputSettingsViewModel.DocumentOutputSettings = new System.Collections.ObjectModel.ObservableCollection<DocumentOutputSettingViewType>(documentSettings);
          documentOutputSettingsViewModel.IsManyChoices = documentSettings.Count > 1 && documentSettings.Any(ds => ds.CreateEmailAttachment || ds.CreateFile || ds.CreatePrintOut || ds.ExternalEdit);
+         ObserveDocumentSettings();
+      }
+
+      /// <summary>
+      /// Re-evaluates the process command now and whenever a row's action changes.
+      /// </summary>
+      private void ObserveDocumentSettings()
+      {
+         foreach (var documentSetting in documentSettings)
+         {
+            documentSetting.PropertyChanged -= DocumentSettingChanged;
+            documentSetting.PropertyChanged += DocumentSettingChanged;
+         }
+         processDocumentsCommand.RaiseCanExecuteChanged();
+      }
+
+      private void DocumentSettingChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+      {
+         processDocumentsCommand.RaiseCanExecuteChanged();
       }
 
       private void ProcessDocuments()
