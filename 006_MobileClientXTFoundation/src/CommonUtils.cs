@@ -1762,6 +1762,8 @@ namespace MobileClientXT.Foundation
                 using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
                 {
                     socket.Connect(ipEndPoint);
+                    // A time server that stays silent ends the wait after 3 seconds with the local time.
+                    socket.ReceiveTimeout = 3000;
                     socket.Send(ntpData);
                     socket.Receive(ntpData);
                 }
